@@ -1,0 +1,12 @@
+namespace NORREFEN.Data.VCCCommunication
+{
+    /// <summary>
+    /// Stored as a byte. Blinking is 2, so each state is a single distinct bit.
+    /// </summary>
+    public enum MILStates : byte
+    {
+        Off = 0,
+        On = 1,
+        Blinking = 1 << 1
+    }
+}

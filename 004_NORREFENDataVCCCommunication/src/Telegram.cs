@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using System.Net;
+
+namespace NORREFEN.Data.VCCCommunication
+{
+    public class Telegram
+    {
+
+        public Header Header
+        {
+            get;
+            private set;
+        }
+
+        public Frame Frame
+        {
+            get;
+            set;
+        }
+
+        public Telegram()
+        {
+            this.Header = new Header();
+        }
+
+        public byte[] GetBytes()
+        {
+            // Frame
+            byte[] frameBytes;
+            if (this.Frame != null)
+            {
+                frameBytes = this.Frame.ToRawBytes(this.Header.ProtocolVersion);
+            }
+            else
+            {
+                frameBytes = new byte[0];
+            }
+
+            // The header length is set from the serialized frame on every call, so it always
+            // matches the frame; a frame over 65535 bytes would wrap the value.
+            this.Header.FrameLength = (UInt16)frameBytes.Length;
+
+            // Build payload (and return it)
+            byte[] headerBytes = this.Header.ToRawHeaderFrame();
+            byte[] payload = headerBytes.Concat(frameBytes).ToArray();
+            return payload;
+        }
+
+        public static Telegram Parse(byte[] data, IPAddress senderAddress)
+        {
+            Telegram telegram = null;
+            // 12 is the header size here; the frame begins at that offset.
+            if (data == null || data.Length < 12)
+            {
+                return null;
+            }
+
+            telegram = new Telegram();
+            if (!telegram.Header.FromRawHeaderFrame(data, 0, senderAddress))
+            {
+                return null;
+            }
+
+            // The frame type and its byte order are decided from the parsed header; the result may
+            // be null while the telegram is still returned.
+            telegram.Frame = Frame.FromTelegram(telegram.Header, data, 12);
+            return telegram;
+        }
+    }
+}

@@ -1,0 +1,149 @@
+namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator.Elements.Tables
+{
+  using System;
+  using System.Collections.Generic;
+  using System.IO;
+  using System.Reflection.Emit;
+  using System.Security.Permissions;
+
+  using Common.Runtime.InteropServices;
+  using Common.Security.Cryptography;
+
+  using Entries;
+  using Comparer;
+
+  /// <summary>
+  /// Represents the <see cref="ConnectorTableLoggingEnabled"/> group.
+  /// </summary>
+  public class ConnectorTableLoggingEnabled
+  {
+    /// <summary>
+    /// Gets the <see cref="Entries"/> of the <see cref="ConnectorTableLoggingEnabled"/>.
+    /// </summary>
+    public List<ConnectorTableLoggingEnabledEntry> Entries { get { return this.entries; } }
+
+    /// <summary>
+    /// Gets the bytes of the <see cref="ConnectorTableLoggingEnabled"/>.
+    /// </summary>
+    /// <returns>A <see cref="byte"/> array of various length.</returns>
+    [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
+    public byte[] GetBytes()
+    {
+      // Sorting happens in place, so the public Entries list keeps this order after the call, and
+      // any CSV written afterwards follows it.
+      this.Entries.Sort(new ConnectorTableLoggingEnabledEntryComparer());
+
+      // Every entry takes exactly Size bytes, so three entries give 3 * Size bytes and an empty
+      // list gives an empty array.
+      byte[] result = new byte[this.Entries.Count * ConnectorTableLoggingEnabledEntry.Size];
+
+      int index = 0;
+      foreach (ConnectorTableLoggingEnabledEntry entry in this.Entries)
+      {
+        // Only the first Size bytes of the packed entry are copied, so a longer array from ToBytes
+        // is cut off at the slot boundary.
+        System.Buffer.BlockCopy(entry.ToBytes(false, PackingSize.Size4), 0, result, index, ConnectorTableLoggingEnabledEntry.Size);
+        index += ConnectorTableLoggingEnabledEntry.Size;
+      }
+      return result;
+    }
+
+    /// <summary>
+    /// Saves the <see cref="ConnectorTableLoggingEnabled"/>.
+    /// </summary>
+    /// <param name="outputFolderName">The folder to save the output to.</param>
+    /// <param name="errorMessage">The error message.</param>
+    /// <param name="checksum">The output checksum.</param>
+    [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
+    public bool Save(string outputFolderName, out string errorMessage, out uint checksum)
+    {
+      // A null debug folder turns the CSV copy off.
+      return this.Save(outputFolderName, null, out errorMessage, out checksum);
+    }
+
+    /// <summary>
+    /// Saves the <see cref="ConnectorTableLoggingEnabled"/>.
+    /// </summary>
+    /// <param name="outputFolderName">The folder to save the output to.</param>
+    /// <param name="debugOutputFolderName">The debug folder to save the output to.</param>
+    /// <param name="errorMessage">The error message.</param>
+    /// <param name="checksum">The output checksum.</param>
+    [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
+    public bool Save(string outputFolderName, string debugOutputFolderName, out string errorMessage, out uint checksum)
+    {
+      // An empty string also turns the CSV copy off, not just null.
+      bool produceDebugOutput = !string.IsNullOrEmpty(debugOutputFolderName);
+
+      // The file name differs from the class name, so anything that reads this table looks for
+      // LoggingTable.dat.
+      const string filename = "LoggingTable.dat";
+      string file = Path.Combine(outputFolderName, filename);
+
+      const string csvFilename = "LoggingTable.csv";
+      string csvFile = produceDebugOutput ? Path.Combine(debugOutputFolderName, csvFilename) : null;
+
+      errorMessage = null;
+
+      // GetBytes sorts first, so the checksum covers the sorted layout that is written to the
+      // file.
+      byte[] data = this.GetBytes();
+
+      // The checksum is set before the try block, so it is assigned even when writing fails and
+      // false is returned.
+      checksum = (uint)CRC32.Calculate(data, 0, data.Length);
+
+      try
+      {
+        File.WriteAllBytes(file, data);
+
+        if (produceDebugOutput)
+        {
+          // Only the debug folder is created here; a missing output folder makes the data write
+          // throw and return false.
+          if (!Directory.Exists(debugOutputFolderName))
+          {
+            Directory.CreateDirectory(debugOutputFolderName);
+          }
+
+          File.WriteAllText(csvFile, this.GetCsv());
+        }
+
+      }
+      catch (Exception ex)
+      {
+        // Any exception, including one from the CSV write after the data file was already written,
+        // is reported through its message only.
+        errorMessage = ex.Message;
+        return false;
+      }
+      return true;
+    }
+
+    /// <summary>
+    /// Returns the CSV contents of all entries.
+    /// </summary>
+    public string GetCsv()
+    {
+      // The header line is written even when there are no entries.
+      string result = string.Empty;
+
+      result += ConnectorTableLoggingEnabledEntry.CsvHeader + Environment.NewLine;
+      foreach (ConnectorTableLoggingEnabledEntry entry in this.Entries)
+      {
+        result += entry.GetCsv() + Environment.NewLine;
+      }
+
+      return result;
+    }
+
+    /// <summary>
+    /// An entry list.
+    /// </summary>
+    private List<ConnectorTableLoggingEnabledEntry> entries = new List<ConnectorTableLoggingEnabledEntry>();
+
+    /// <summary>
+    /// A name of the node.
+    /// </summary>
+    private const string nodeName = "LOGCTAB";
+  }
+}

@@ -1,0 +1,11 @@
+namespace NORREFEN.SelraTor.Data
+{
+    public enum   CompressionModes
+    {
+        /// <summary>
+        /// Zero also covers any mode that is not recognised.
+        /// </summary>
+        NoneOrUnknown = 0,
+        GZip = 1,
+    }
+}

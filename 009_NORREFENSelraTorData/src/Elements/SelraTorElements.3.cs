@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using NORREFEN.SelraTor.Data.Definitions;
+using NORREFEN.SelraTor.Data.Elements.Definitions;
+using NORREFEN.SelraTor.Data.Elements.Exceptions;
+
+namespace NORREFEN.SelraTor.Data.Elements
+{
+	public sealed partial class SelraTorElements
+	{
+		/// <summary>
+		/// Returns null for a null or empty selection and throws ArgumentException when any item
+		/// uses a catalogue version that differs from this diagram's.
+		/// </summary>
+		internal PasteResult PasteDesignItems(IEnumerable<DesignItem> designItems, IEnumerable<SelraTorVariable> variables, SelraTorContainer parent, bool cloneLayers = false)
+		{
+			if (designItems == null || !designItems.Any())
+			{
+				return null;
+			}
+			IEnumerable<SelraTorFunctionBlockCatalogue> source = GetDifferentCatalogues(GetCatalogues(designItems, false).ToArray());
+			if (source.Any())
+			{
+				List<string> list = new List<string>();
+				foreach (SelraTorFunctionBlockCatalogue item in source)
+				{
+					// Each differing catalogue is listed on its own line under the message.
+					list.Add(n.FunctionBlockTitle + item.ToStringWithNamespace());
+				}
+				throw new ArgumentException(n.MessagePasteCatalogueDifferences + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, list));
+			}
+			// Maps an original block's name to its pasted copy, including blocks inside pasted
+			// containers. A repeated name keeps the last copy.
+			Dictionary<string, SelraTorFunctionBlock> dictionary = new Dictionary<string, SelraTorFunctionBlock>();
+			List<DesignItem> orderedItems = new List<DesignItem>();
+			// An item matching both filters is pasted twice, and one matching neither is dropped.
+			orderedItems.AddRange(designItems.Where(ac.ze.zo));
+			orderedItems.AddRange(designItems.Where(ac.ze.zp));
+			// The target is resolved by name within this instance. A missing or unknown container
+			// falls back to the root.
+			if (parent != null)
+			{
+				parent = GetContainerByName(parent.Name);
+			}
+			if (parent == null)
+			{
+				parent = mRootContainer;
+			}
+			List<SelraTorVariable> list2 = new List<SelraTorVariable>();
+			List<RelationItem<DesignItem>> list3 = new List<RelationItem<DesignItem>>();
+			foreach (DesignItem designItem in orderedItems)
+			{
+				RelationItem<DesignItem> relationItem = null;
+				SelraTorFunctionBlock selraTorFunctionBlock = designItem as SelraTorFunctionBlock;
+				if (selraTorFunctionBlock != null)
+				{
+					// Layers are carried over only when cloneLayers is set.
+					SelraTorFunctionBlock selraTorFunctionBlock2 = vz(selraTorFunctionBlock.Catalogue, selraTorFunctionBlock.Name, parent, selraTorFunctionBlock.Client, selraTorFunctionBlock.Location, false, cloneLayers ? selraTorFunctionBlock.Layers.ToArray() : null);
+					selraTorFunctionBlock2.Clone(selraTorFunctionBlock, false);
+					dictionary[selraTorFunctionBlock.Name] = selraTorFunctionBlock2;
+					relationItem = new RelationItem<DesignItem>(selraTorFunctionBlock, selraTorFunctionBlock2);
+				}
+				else
+				{
+					SelraTorTextLabel selraTorTextLabel = designItem as SelraTorTextLabel;
+					if (selraTorTextLabel != null)
+					{
+						SelraTorTextLabel selraTorTextLabel2 = wf(string.Empty, System.Drawing.Rectangle.Empty, parent, false);
+						selraTorTextLabel2.Clone(selraTorTextLabel);
+						relationItem = new RelationItem<DesignItem>(selraTorTextLabel, selraTorTextLabel2);
+					}
+					else
+					{
+						SelraTorContainer selraTorContainer = designItem as SelraTorContainer;
+						if (selraTorContainer != null)
+						{
+							SelraTorContainer selraTorContainer2 = new SelraTorContainer(selraTorContainer.Name, this);
+							mElementContainers.Add(selraTorContainer2);
+							PasteResult pasteResult = selraTorContainer2.Clone(selraTorContainer, cloneLayers);
+							if (pasteResult != null)
+							{
+								if (pasteResult.DesignItems.Any())
+								{
+									foreach (RelationItem<DesignItem> childItem in pasteResult.DesignItems)
+									{
+										SelraTorFunctionBlock childBlock = childItem.Item1 as SelraTorFunctionBlock;
+										if (childBlock != null)
+										{
+											// Nested copies are recorded so that connections
+											// crossing the container boundary are rewired to them.
+											dictionary[childBlock.Name] = childItem.Item2 as SelraTorFunctionBlock;
+										}
+									}
+									list3.AddRange(pasteResult.DesignItems);
+								}
+								list2.AddRange(pasteResult.Variables);
+							}
+							parent.AddDesignItems(selraTorContainer2);
+							relationItem = new RelationItem<DesignItem>(selraTorContainer, selraTorContainer2);
+						}
+					}
+				}
+				if (relationItem != null)
+				{
+					list3.Add(relationItem);
+				}
+			}
+			// An endpoint whose block was pasted uses the copy, and any other endpoint keeps the
+			// original block. With block "A" pasted as A2, a variable A.out -> B.in where B was
+			// not pasted connects A2.out to the original B.in.
+			if (variables != null)
+			{
+				foreach (SelraTorVariable variable in variables)
+				{
+					DesignBlock sourceBlock = null;
+					SelraTorFunctionBlock foundSource;
+					if (variable.Source.FunctionBlock != null && dictionary.TryGetValue(variable.Source.FunctionBlock.Name, out foundSource))
+					{
+						sourceBlock = foundSource;
+					}
+					if (sourceBlock == null)
+					{
+						sourceBlock = variable.Source.FunctionBlock;
+					}
+					DesignBlock destinationBlock = null;
+					SelraTorFunctionBlock foundDestination;
+					if (variable.Destination.FunctionBlock != null && dictionary.TryGetValue(variable.Destination.FunctionBlock.Name, out foundDestination))
+					{
+						destinationBlock = foundDestination;
+					}
+					if (destinationBlock == null)
+					{
+						destinationBlock = variable.Destination.FunctionBlock;
+					}
+					SelraTorConnector selraTorConnector = sourceBlock[variable.Source.Catalogue.Name, false];
+					SelraTorConnector selraTorConnector2 = destinationBlock[variable.Destination.Catalogue.Name, true];
+					// A connector that no longer exists on the block drops this connection.
+					if (selraTorConnector == null || selraTorConnector2 == null)
+					{
+						continue;
+					}
+					// Both blocks must belong to this instance, and an existing connection is not
+					// created again.
+					bool skip = !mElementFunctionBlocks.Contains(selraTorConnector.FunctionBlock) || !mElementFunctionBlocks.Contains(selraTorConnector2.FunctionBlock) || ValidateVariableExist(selraTorConnector, selraTorConnector2);
+					if (!skip)
+					{
+						list2.Add(wl(selraTorConnector, selraTorConnector2, variable.Hidden, variable, false));
+					}
+				}
+			}
+			// This runs only after all connections exist, and only for pairs where both the
+			// original and the copy are blocks.
+			foreach (RelationItem<DesignItem> item2 in list3)
+			{
+				DesignBlock designBlock = item2.Item1 as DesignBlock;
+				if (designBlock == null)
+				{
+					continue;
+				}
+				DesignBlock designBlock2 = item2.Item2 as DesignBlock;
+				if (designBlock2 != null)
+				{
+					designBlock2.pc(designBlock);
+				}
+			}
+			orderedItems = null;
+			dictionary = null;
+			// Distinct removes variables reported both by nested containers and by this level.
+			return new PasteResult(list3, list2.Distinct());
+		}
+
+		/// <summary>
+		/// Only the pasted copies are added. This does nothing when vr is null.
+		/// </summary>
+		private void AddDesignBlocksToLayer(IEnumerable<RelationItem<DesignItem>> relationItems)
+		{
+			if (vr == null || relationItems == null)
+			{
+				return;
+			}
+			List<DesignBlock> list = new List<DesignBlock>();
+			foreach (RelationItem<DesignItem> relationItem in relationItems)
+			{
+				DesignBlock designBlock = relationItem.Item2 as DesignBlock;
+				if (designBlock != null)
+				{
+					list.Add(designBlock);
+				}
+			}
+			if (list.Any())
+			{
+				vr.AddDesignBlocks(list.ToArray());
+			}
+		}
+
+		public void ReplaceCatalogue(ReplaceDefinition definition)
+		{
+			ReplaceCatalogue(definition, (SelraTorFunctionBlock[])null);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace NORREFEN.SelraTor.Data
+{
+    public enum PasteMode
+    {
+        /// <summary>
+        /// Value 3 covers the case where both internal and external links are pasted.
+        /// </summary>
+        DesignItems = 0,
+        DesignItemsInternalLinks = 1,
+        DesignItemsExternalLinks = 2,
+        DesignItemsInternalExternalLinks = 3,
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
+using System.Globalization;
+using System.Reflection;
+
+namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
+{
+  /// <summary>
+  /// Lets the designer write a MenuTileItem into generated code as a call to its parameterless
+  /// constructor.
+  /// </summary>
+  public class MenuTileItemTypeConverter : TypeConverter
+  {
+    public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+    {
+      return destinationType == typeof(InstanceDescriptor) || base.CanConvertTo(context, destinationType);
+    }
+
+    public override object ConvertTo(
+      ITypeDescriptorContext context,
+      CultureInfo culture,
+      object value,
+      Type destinationType)
+    {
+      bool flag = destinationType == typeof(InstanceDescriptor) && value is MenuTileItem;
+      if (flag)
+      {
+        // With no parameterless constructor this lookup returns null and conversion falls back to
+        // the base converter.
+        ConstructorInfo constructor = typeof (MenuTileItem).GetConstructor(new Type[0]);
+        if ((ConstructorInfo) null != constructor)
+          return new InstanceDescriptor((MemberInfo) constructor, (ICollection) null, false);
+      }
+      return base.ConvertTo(context, culture, value, destinationType);
+    }
+  }
+}

@@ -1,0 +1,53 @@
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+
+namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
+{
+    public partial class ControlActionList : DesignerActionList
+    {
+        #region Internal Procedures
+
+        /// <summary>
+        /// Returns without action when the designed control is not an OnOff.
+        /// </summary>
+        private void en()
+        {
+            var onOff = ef.Control as OnOff;
+            if (onOff == null)
+            {
+                return;
+            }
+            // Only the off image is cloned. The on image is passed as is, and a missing off image
+            // is passed on as null.
+            var hasImageOff = onOff.ImageOff != null;
+            Image imageOff = null;
+            if (hasImageOff)
+            {
+                imageOff = onOff.ImageOff.Clone() as Image;
+            }
+            ek(onOff.ImageOn, Module.ai("144f"));
+            ek(imageOff, Module.ai("148f"));
+            var uiService = eg;
+            uiService?.Refresh(onOff);
+        }
+
+        private void eo()
+        {
+            // HideUI still runs for the control when RefreshData throws.
+            try
+            {
+                var weather = ef.Control as Weather;
+                weather?.RefreshData();
+            }
+            finally
+            {
+                var uiService = eg;
+                uiService?.HideUI(ef.Control);
+            }
+        }
+
+        #endregion      
+    }
+}

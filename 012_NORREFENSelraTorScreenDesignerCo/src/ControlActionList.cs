@@ -1,0 +1,28 @@
+using System.ComponentModel.Design;
+using NORREFEN.SelraTor.ScreenDesigner.Controls;
+
+namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
+{
+    public partial class ControlActionList : DesignerActionList
+    {
+        private readonly ControlDesigner                  _designer;
+        private readonly DesignerActionUIService          _designerActionSvc;
+        private readonly PropertyGridEx                   _propGrid;
+        private readonly DesignerActionItemCollection     _items;
+
+
+        /// <summary>
+        /// The component goes to the base so that GetService below resolves through that
+        /// component's site. A null designer throws here, before the body runs.
+        /// </summary>
+        public ControlActionList( ControlDesigner designer ) : base( designer.Component )
+        {
+            _designer          = designer;
+            // With "as", either field stays null when the site offers no such service, so later
+            // uses must allow for null.
+            _designerActionSvc = GetService( typeof( DesignerActionUIService ) ) as DesignerActionUIService;
+            _propGrid          = GetService( typeof( PropertyGridEx ) )          as PropertyGridEx;
+            _items             = new DesignerActionItemCollection();
+        }
+    }
+}

@@ -1,0 +1,237 @@
+namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
+{
+    using NORREFEN.SelraTor.ScreenDesigner.Controls;
+    using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.Interfaces;
+    using System;
+    using System.ComponentModel.Design;
+    using System.Drawing;
+    using System.Reflection;
+    using System.Windows.Forms;
+    using System.Windows.Forms.Design;
+    using Collections;
+
+    public class ControlDesigner : NORREFEN.SelraTor.ScreenDesigner.Controls.ScrollableControlDesigner
+    {
+        readonly DesignerVerbCollection _verbs;
+
+        public override DesignerVerbCollection Verbs
+        {
+            get { return _verbs; }
+        }
+
+        public override SelectionRules SelectionRules
+        {
+            get
+            {
+                // Panels that serve as pages of a TabControl, MenuList or MenuListEx get no
+                // selection rules, so the designer cannot move or resize them; their host control
+                // decides where they sit.
+                if (Control is Panel && Control.Parent != null && (Control.Parent is TabControl || Control.Parent is MenuList || Control.Parent is MenuListEx))
+                {
+                    return SelectionRules.None;
+                }
+
+                return SelectionRules.Moveable | SelectionRules.Visible | SelectionRules.TopSizeable | SelectionRules.BottomSizeable | SelectionRules.LeftSizeable | SelectionRules.RightSizeable;
+            }
+
+        }
+
+        public override DesignerActionListCollection ActionLists
+        {
+            get
+            {
+                var designerActionLists = new DesignerActionListCollection { new ControlActionList(this) };
+
+
+                return designerActionLists;
+            }
+        }
+
+
+        public ControlDesigner()
+        {
+            AutoResizeHandles = true;
+            _verbs = new DesignerVerbCollection();
+        }
+
+
+        /// <summary>
+        /// Returning true passes clicks inside the display rectangle to the control itself instead
+        /// of the designer, so tabs and menu items can be switched while designing. Each hit test
+        /// also registers the current pages as design surfaces, so pages added later become
+        /// editable.
+        /// </summary>
+        protected override bool GetHitTest(Point point)
+        {
+            var point1 = Control.PointToClient(point);
+            Rectangle rectangle;
+            bool flag;
+
+            if (Control is MenuList)
+            {
+                var menuList = Control as MenuList;
+
+                rectangle = menuList.DisplayRectangle();
+                // Links and enables menu pages at every nesting level before the hit is decided.
+                FindDesignerControlls(menuList.Items);
+                return rectangle.Contains(point1);
+            }
+
+            if (Control is MenuListEx)
+            {
+                var menuListEx = Control as MenuListEx;
+
+                foreach (var menuListExItem in menuListEx.Items)
+                {
+                    var flag1 = menuListExItem != null;
+
+                    if (flag1)
+                    {
+                        EnableDesignMode(menuListExItem, menuListExItem.Name);
+                    }
+                }
+
+                rectangle = menuListEx.DisplayRectangle();
+                flag = rectangle.Contains(point1);
+                return flag;
+            }
+
+            {
+                TabControl tabControl;
+
+                if (Control is TabControl)
+                {
+                    tabControl = Control as TabControl;
+                    foreach (TabControlItem tabControlItem in tabControl.TabPages)
+                    {
+
+                        if (tabControlItem != null)
+                        {
+                            EnableDesignMode(tabControlItem, tabControlItem.Name);
+                        }
+
+                    }
+
+                    rectangle = tabControl.DisplayRectangle();
+                    flag = rectangle.Contains(point1);
+                    return flag;
+                }
+            }
+
+            // Any other control type uses the default hit testing.
+            return base.GetHitTest(point);
+        }
+
+        /// <summary>
+        /// Walks the menu item tree depth-first. A null or empty collection ends that branch.
+        /// </summary>
+        private void FindDesignerControlls(MenuListItemCollection itemCollection)
+        {
+            bool flag = itemCollection == null || itemCollection.Count == 0;
+            if (flag) return;
+
+            foreach (MenuListItem menuListItem in itemCollection)
+            {
+                // A page that is not yet linked is found among the child controls by a key equal
+                // to the item's GUID. Items with no matching child stay unlinked.
+                bool flag4 = menuListItem.MenuListPage == null && Control.Controls.ContainsKey(menuListItem.GUID);
+                if (flag4)
+                {
+                    menuListItem.MenuListPage = Control.Controls[menuListItem.GUID] as Panel;
+                    // A newly linked page starts hidden, so it does not show on top of the page
+                    // that is currently selected.
+                    menuListItem.MenuListPage.Visible = false;
+                }
+
+                bool flag6 = menuListItem.MenuListPage != null;
+
+                if (flag6)
+                {
+                    // Makes the page's child controls selectable and editable in the designer
+                    // under the page's own name.
+                    EnableDesignMode(menuListItem.MenuListPage, menuListItem.MenuListPage.Name);
+                }
+
+                bool flag7;
+
+                if (menuListItem.Items != null)
+                {
+                    flag7 = menuListItem.Items.Count > 0;
+                }
+                else
+                {
+                    flag7 = false;
+                }
+
+                bool flag9 = flag7;
+
+                if (flag9)
+                {
+                    FindDesignerControlls(menuListItem.Items);
+                }
+            }
+
+
+        }
+
+
+
+
+        /// <summary>
+        /// Runs the public instance method whose name matches the verb text exactly, using an
+        /// ordinal, case-sensitive comparison. The method is called with no arguments.
+        /// </summary>
+        void OnInvokeMethod(object sender, EventArgs e)
+        {
+            var designerVerb = sender as DesignerVerb;
+            bool flag1 = designerVerb == null;
+            // Senders that are not a DesignerVerb are ignored.
+            if (flag1)
+            {
+                return;
+            }
+
+            MethodInfo[] methodInfos = base.Component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public);
+
+            object[] customAttributes;
+            int i = 0;
+
+            for (; i < methodInfos.Length; i++)
+            {
+                MethodInfo methodInfo = methodInfos[i];
+
+                bool flag2 = string.Compare(designerVerb.Text, methodInfo.Name, StringComparison.Ordinal) != 0;
+                if (flag2)
+                {
+                    continue;
+                }
+
+                customAttributes = methodInfo.GetCustomAttributes(typeof(System.ComponentModel.BrowsableAttribute), true);
+
+                // A method with no BrowsableAttribute counts as browsable. Methods marked
+                // Browsable(false) are skipped, and the search moves on to the next method with
+                // the same name.
+                var flag4 = customAttributes == null || customAttributes.Length == 0;
+                bool flag5;
+
+                if (flag4)
+                {
+                    flag5 = true;
+                }
+                else
+                {
+                    flag5 = ((System.ComponentModel.BrowsableAttribute)customAttributes[0]).Browsable;
+                }
+
+                bool flag3 = flag5;
+
+                if (flag3)
+                {
+                    methodInfo.Invoke(base.Component, null);
+                    // Only the first matching browsable method runs.
+                    return;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,248 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using NORREFEN.SelraTor.ScreenDesigner.Controls;
+using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
+using NORREFEN.SelraTor.Data;
+using NORREFEN.SelraTor.Controls.ResourceManager;
+
+namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
+{
+	public partial class TemperatureEx
+	{
+		private void DrawAllSegments(HeaterTaskModes Mode)
+		{
+			// The previous cached bitmap is released before a new one is drawn in its place.
+			if (aep != null)
+				aep.Dispose();
+
+			aep = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
+
+			var gw = Graphics.FromImage(aep);
+			try
+			{
+				gw.SmoothingMode = DrawingMode;
+				gw.PixelOffsetMode = PixelOffsetMode.HighQuality;
+
+				// The bitmap holds a single segment, so it is drawn at offset 0.
+				DrawSegment(gw, Mode, 0);
+			}
+			finally
+			{
+				if (gw != null)
+					gw.Dispose();
+			}
+
+			// Greying is applied to the finished bitmap, so the disabled look covers the mode icon
+			// and label together. The result replaces the cached segment.
+			if (!Enabled)
+			{
+				aep = Drawing.GetImageDisabled(aep);
+			}
+		}
+
+		private void DrawTimeSwitchIcon(Graphics e, bool active)
+		{
+			if (e == null)
+				return;
+
+			e.SmoothingMode = DrawingMode;
+			e.PixelOffsetMode = PixelOffsetMode.HighQuality;
+			e.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+
+			#region Clock Image
+			// The clock image is a colour-substituted copy, tinted with the active or inactive
+			// colour. It is disposed right after drawing.
+			var clockImage = Drawing.GetColorSubstitution(DrawingSettings.GeneralImages.TimeSwitch_64x64, DrawingSettings.General.Replace,
+				active ? DrawingSettings.TemperatureEx.Active : DrawingSettings.TemperatureEx.Inactive);
+			try
+			{
+				e.DrawImage(clockImage, ClockLocation.X, ClockLocation.Y);
+			}
+			finally
+			{
+				if (clockImage != null)
+					clockImage.Dispose();
+			}
+			#endregion
+
+			#region Label
+			if (active)
+			{
+				var text = i.TemperatureExTimeSwitchOn;
+				var fSize = e.MeasureString(text, Font);
+
+				// The text box is anchored so its top sits one text height above y=122 and it is
+				// two text heights tall. For a 15 px font height the box is y=107, height 30.
+				Drawing.DrawStringOutline(e, text, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft,  new Rectangle(16, 122 - (int)fSize.Height, 164, (int)fSize.Height*2));
+			}
+			else
+			{
+				var text = i.TemperatureExTimeSwitchOff;
+				var fSize = e.MeasureString(text, Font);
+
+				Drawing.DrawStringOutline(e, text, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft, new Rectangle(16, 122 - (int)fSize.Height, 164, (int)fSize.Height * 2));
+			}
+			#endregion
+		}
+
+		private void DrawSegment(Graphics e, HeaterTaskModes Mode, int XOffset)
+		{
+			if (e == null)
+				return;
+
+			//Saving CurrentState
+			var drawingMode = e.SmoothingMode;
+
+			var modeImage = DefaultResources.GetHeaterImage(Mode, false, DrawingSettings.TemperatureEx.Active);
+			if (modeImage != null)
+			{
+				// The icon area leaves room for the down arrow plus a 25 px gap, so the icon never
+				// overlaps the arrow column.
+				Drawing.DrawImage(e, modeImage, new Rectangle(XOffset, 0, SegmentWidth - WebArrowDown.Width - 25, BracketHeight), ContentAlignment.MiddleCenter);
+			}
+
+			var modeText = DefaultResources.GetHeaterText(Mode);
+			if (string.IsNullOrEmpty(modeText) == false)
+			{
+				e.SmoothingMode = SmoothingMode.AntiAlias;
+				e.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+
+				var fSize = e.MeasureString(modeText, Font);
+
+				// The label sits at the same offset and baseline as the time-switch label, shifted
+				// by XOffset.
+				Drawing.DrawStringOutline(e, modeText, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft, new Rectangle(XOffset + 16, 122 - (int)fSize.Height, 164, (int)fSize.Height * 2));
+			}
+
+			e.SmoothingMode = drawingMode;
+		}
+
+		private void DrawHeaterMode()
+		{
+			if (aeo != null)
+				aeo.Dispose();
+
+			aeo = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
+
+			var g = Graphics.FromImage(aeo);
+			try
+			{
+				g.SmoothingMode = DrawingMode;
+				g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+				g.PixelOffsetMode = PixelOffsetMode.HighQuality;
+
+				// An empty rectangle means no bracket is laid out, so that bracket is skipped.
+				if (!afk.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExCurrent, Font, ForeColor, ForeColorOutline, afk, cLineColor, 81);
+
+				if (!afl.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExTarget, Font, ForeColor, ForeColorOutline, afl, cLineColor, 81);
+
+				if (!afm.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExMode, Font, ForeColor, ForeColorOutline, afm, cLineColor, 9);
+
+				// The time-switch bracket is drawn only while the time switch is shown.
+				if (mShowTimeSwitch && !afn.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExTimeSwitch, Font, ForeColor, ForeColorOutline, afn, cLineColor, 9);
+			}
+			finally
+			{
+				if (g != null)
+					g.Dispose();
+			}
+
+			if (!Enabled)
+			{
+				aeo = Drawing.GetImageDisabled(aeo);
+			}
+		}
+
+		private void DrawArrows()
+		{
+			if (aer != null)
+				aer.Dispose();
+
+			aer = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
+
+			var g = Graphics.FromImage(aer);
+			try
+			{
+				g.SmoothingMode = DrawingMode;
+				g.PixelOffsetMode = PixelOffsetMode.HighQuality;
+
+				if (afa)
+				{
+					using (var arrowImage = WebArrowUpActive)
+						g.DrawImage(arrowImage, WebArrowUpLocation);
+				}
+				else
+				{
+					using (var arrowImage = WebArrowUp)
+						g.DrawImage(WebArrowUp, WebArrowUpLocation);
+				}
+
+				if (afb)
+				{
+					using (var arrowImage = WebArrowDownActive)
+						g.DrawImage(WebArrowDownActive, WebArrowDownLocation);
+				}
+				else
+				{
+					var arrowImage = WebArrowDown;
+
+					try
+					{
+						g.DrawImage(WebArrowDown, WebArrowDownLocation);
+					}
+					finally
+					{
+						if (arrowImage != null)
+							arrowImage.Dispose();
+					}
+				}
+			}
+			finally
+			{
+				if (g != null)
+					g.Dispose();
+			}
+
+			if (!Enabled)
+			{
+				aer = Drawing.GetImageDisabled(aer);
+			}
+		}
+
+		#region ColorSchema Methods
+		/// <summary>
+		/// Heating takes precedence over cooling. When neither applies, or owner is null, the
+		/// active foreground default is used.
+		/// </summary>
+		internal static Color GetCurrentBackColor(TemperatureEx owner)
+		{
+			Color current = DrawingSettings.TemperatureEx.ForeColorActive;
+
+			if (owner != null && owner.IsHeating)
+				current = owner.WebColorHeating;
+			else if (owner != null && owner.IsCooling)
+				current = owner.WebColorCooling;
+
+			return current;
+		}
+
+		internal static Color GetCurrentForeColor(TemperatureEx owner, bool active)
+		{
+			// Without an owner, the DrawingSettings defaults are used whatever the active flag
+			// says.
+			return (owner != null) ? ((active) ? owner.WebColorActive : owner.ForeColor) : DrawingSettings.TemperatureEx.ForeColor;
+		}
+
+		internal static Color GetCurrentForeColorOutline(TemperatureEx owner, bool active)
+		{
+			return (owner != null) ? ((active) ? owner.WebColorOutlineActive : owner.ForeColorOutline) : DrawingSettings.TemperatureEx.ForeColorOutline;
+		}
+		#endregion
+	}
+}

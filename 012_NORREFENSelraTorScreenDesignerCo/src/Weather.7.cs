@@ -1,0 +1,205 @@
+using NORREFEN.SelraTor.ScreenDesigner.Controls;
+using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
+using NORREFEN.SelraTor.ScreenDesigner.Extenders;
+using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.CompilerServices;
+using System.Security.Authentication;
+using System.Security.Cryptography;
+using System.Threading;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.Windows.Forms.VisualStyles;
+using System.Xml;
+namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
+{
+    public partial class Weather : BaseSkinControl, IControlInterface, IDisposable
+    {
+        /// <summary>
+        /// Returns null for a blank name, or when neither the name nor the fallback entry is in the
+        /// chosen list. Style Metro uses the Metro skin list; every other style uses the normal
+        /// list.
+        /// </summary>
+        private static Image awr(w weather, WeatherIconStyle iconStyle, string iconName, bool small, bool useNightIcons)
+        {
+            if (string.IsNullOrWhiteSpace(iconName))
+                return (Image)null;
+
+            List<WeatherIcon> icons = iconStyle == WeatherIconStyle.Metro ? Weather.WeatherIconsMetroSkin : Weather.WeatherIconsNormal;
+            WeatherIcon icon = null;
+            foreach (WeatherIcon weatherIcon in icons)
+            {
+                // The first case-insensitive match wins, so a duplicate name later in the list is
+                // never used.
+                if (string.Compare(weatherIcon.Name, iconName, StringComparison.OrdinalIgnoreCase) == 0)
+                {
+                    icon = weatherIcon;
+                    break;
+                }
+            }
+
+            // An unknown name falls back to a fixed entry, and that fallback always gets the day
+            // image, never the night one.
+            if (icon == null)
+            {
+                foreach (WeatherIcon weatherIcon in icons)
+                {
+                    if (string.Compare(weatherIcon.Name, Module.ap<string>(2110568544U), StringComparison.OrdinalIgnoreCase) == 0)
+                        return small ? weatherIcon.Small : weatherIcon.Large;
+                }
+                return (Image)null;
+            }
+
+            if (useNightIcons)
+            {
+                // Defaults of 06:00 and 20:00 apply when there is no weather or either sun time is
+                // an unset DateTime (zero ticks).
+                int sunRiseHour = 6;
+                int sunSetHour = 20;
+                int sunRiseMinute = 0;
+                int sunSetMinute = 0;
+                // Only hour and minute are used; the date part of SunRise and SunSet is ignored.
+                bool hasSunTimes = weather != null && weather.SunRise.Ticks != 0L && weather.SunSet.Ticks != 0L;
+                if (hasSunTimes)
+                {
+                    sunRiseHour = weather.SunRise.Hour;
+                    sunRiseMinute = weather.SunRise.Minute;
+                    sunSetHour = weather.SunSet.Hour;
+                    sunSetMinute = weather.SunSet.Minute;
+                }
+                // The range runs from sunset to sunrise, so it crosses midnight. With 20:00 and
+                // 06:00, 23:30 and 05:59 count as night.
+                bool isNight = Functions.TimeBetween(DateTime.Now, new TimeSpan(sunSetHour, sunSetMinute, 0), new TimeSpan(sunRiseHour, sunRiseMinute, 0));
+                if (isNight)
+                    return small ? icon.SmallNight : icon.LargeNight;
+            }
+
+            return small ? icon.Small : icon.Large;
+        }
+
+        /// <summary>
+        /// Parses weather XML under the avk lock: the first matching element becomes avr and every
+        /// forecast element is added to avs. Any exception, including malformed XML, is swallowed.
+        /// </summary>
+        private void aws(string e)
+        {
+            try
+            {
+                object syncRoot = this.avk;
+                bool lockTaken = false;
+                try
+                {
+                    Monitor.Enter(syncRoot, ref lockTaken);
+                    // Blank input leaves avr and avs as they were, but the redraw and a new worker
+                    // thread below still run.
+                    if (!string.IsNullOrWhiteSpace(e))
+                    {
+                        XmlDocument document = new XmlDocument();
+                        document.LoadXml(e);
+                        XmlNodeList elementsByTagName1 = document.GetElementsByTagName(Module.ap<string>(782354450U));
+                        bool flag1 = elementsByTagName1 != null && elementsByTagName1.Count > 0;
+                        if (flag1)
+                        {
+                            this.avr = new w(awt(elementsByTagName1[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, awu(elementsByTagName1[0], Module.am<string>(3292739235U)), awu(elementsByTagName1[0], Module.ao<string>(1871913305U)), awu(elementsByTagName1[0], Module.aq<string>(654881782U)), awt(elementsByTagName1[0], Module.am<string>(596386340U)), awt(elementsByTagName1[0], Module.ap<string>(3117162608U)), awt(elementsByTagName1[0], Module.am<string>(1407910030U)), awt(elementsByTagName1[0], Module.ao<string>(196829117U)), awv(elementsByTagName1[0], Module.am<string>(310171536U)), awv(elementsByTagName1[0], Module.an<string>(301342331U)), awv(elementsByTagName1[0], Module.ap<string>(1505137995U)), awv(elementsByTagName1[0], Module.ap<string>(2420893558U)));
+                        }
+
+                        // avs is cleared only after LoadXml succeeds, so bad XML keeps the old
+                        // forecasts. A current-conditions element that is missing keeps the old
+                        // avr.
+                        this.avs.Clear();
+                        XmlNodeList elementsByTagName2 = document.GetElementsByTagName(Module.aq<string>(3607190344U));
+                        bool flag2 = elementsByTagName2 != null && elementsByTagName2.Count > 0;
+                        if (flag2)
+                        {
+                            foreach (XmlNode forecastNode in elementsByTagName2)
+                            {
+                                this.avs.Add(new w(string.Empty, awt(forecastNode, Module.ao<string>(2816712225U)), awt(forecastNode, Module.ao<string>(3937693995U)), awu(forecastNode, Module.ap<string>(1349975488U)), awu(forecastNode, Module.an<string>(3607334200U)), awu(forecastNode, Module.am<string>(3507400338U)), awt(forecastNode, Module.an<string>(84705718U)), awt(forecastNode, Module.ao<string>(1594862096U)), awt(forecastNode, Module.aq<string>(2981643370U)), awt(forecastNode, Module.ap<string>(2769028083U)), awv(forecastNode, Module.am<string>(310171536U)), awv(forecastNode, Module.aq<string>(234541531U)), awv(forecastNode, Module.aq<string>(439748254U)), awv(forecastNode, Module.ap<string>(2420893558U))));
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    // The lock is released before the UI work, so awi on the new thread can take
+                    // avk without waiting on this call.
+                    if (lockTaken)
+                        Monitor.Exit(syncRoot);
+                }
+                this.awo();
+                this.Invalidate();
+                this.awa();
+                // A new worker thread is started on every call; the earlier one is only replaced
+                // in avt, not joined here.
+                this.avt = new Thread(new ThreadStart(awi));
+                // The control's Name is added to the thread name so each control's worker can be
+                // told apart.
+                avt.Name = Module.aq<string>(583170606U) + this.Name;
+                avt.Start();
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
+        /// Returns the attribute value of child m, or empty when the node, the child or the
+        /// attribute is missing.
+        /// </summary>
+        private string awt(XmlNode e, string m)
+        {
+            if (e == null || string.IsNullOrWhiteSpace(m) || e[m] == null)
+                return string.Empty;
+            // The null check and the value read use different keys, so the read can still throw;
+            // aws catches it.
+            return e[m].Attributes[Module.ao<string>(1418679246U)] == null ? string.Empty : e[m].Attributes[Module.ap<string>(3556135634U)].Value.ToString();
+        }
+
+        private string awu(XmlNode e, string m)
+        {
+            // Reads attribute values from child m under a fixed wrapper child and gives empty when
+            // any part is missing.
+            if (e == null || e[Module.an<string>(1042278599U)] == null || string.IsNullOrWhiteSpace(m))
+                return string.Empty;
+
+            string s = string.Empty;
+            // The existence check and the read may use different wrapper keys, so the read sits in
+            // its own try and falls back to empty.
+            bool hasValue = e[Module.am<string>(907034123U)][m] != null && e[Module.an<string>(1042278599U)][m].Attributes[Module.ap<string>(3556135634U)] != null;
+            if (hasValue)
+            {
+                try
+                {
+                    s = e[Module.an<string>(1042278599U)][m].Attributes[Module.ap<string>(3556135634U)].Value.ToString();
+                }
+                catch
+                {
+                }
+            }
+            return s;
+        }
+
+        private string awv(XmlNode e, string m)
+        {
+            // Same pattern as awu, under another wrapper child; a failed read gives empty.
+            if (e == null || e[Module.aq<string>(3678901520U)] == null || string.IsNullOrWhiteSpace(m))
+                return string.Empty;
+
+            string str = string.Empty;
+            bool hasValue = e[Module.an<string>(3575931654U)][m] != null && e[Module.ap<string>(3208001109U)][m].Attributes[Module.ap<string>(3556135634U)] != null;
+            if (hasValue)
+            {
+                try
+                {
+                    str = e[Module.an<string>(3575931654U)][m].Attributes[Module.am<string>(3531833317U)].Value.ToString();
+                }
+                catch
+                {
+                }
+            }
+            return str;
+        }
+    }
+}

@@ -1,0 +1,319 @@
+using NORREFEN.Helper.GUI;
+using NORREFEN.SelraTor.Data.Elements;
+using NORREFEN.SelraTor.StructureEditor.Components;
+using NORREFEN.SelraTor.StructureEditor.Data;
+using NORREFEN.SelraTor.StructureEditor.Diagramming;
+using MindFusion.Diagramming;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using WIN = Infragistics.Win;
+using UTIL = Infragistics.Win.Misc;
+using WUT = Infragistics.Win.UltraWinTree;
+
+namespace NORREFEN.SelraTor.StructureEditor
+{
+    public partial class ConfigEditor : UserControl
+    {
+
+
+        private void OnLinkChanged(object e, LinkEventArgs s)
+        {
+
+            // e carries the sender diagram and s the link event data; only a DiagramEx is handled.
+            if (e is DiagramEx v)
+            {
+                bool changed = false;
+
+                try
+                {
+                    List<SelraTorVariable> variables = CreatePrimitives.GetLinks(new[] { s.Link }).ToList();
+
+                    if (variables.Count != 1)
+                    {
+                        return;
+                    }
+
+                    SelraTorVariable first = variables.First();
+
+                    if (first == null)
+                    {
+                        return;
+                    }
+
+                    // go is null when no connector re-attach is in progress. True means the origin
+                    // end was moved and false means the destination end was moved.
+                    if (!go.HasValue)
+                    {
+                        return;
+                    }
+
+                    SelraTorConnector Origin = null;
+
+                    if (s.Link.Origin is FlagNodeJumpLabelInput nlo)
+                    {
+                        Origin = nlo.Target;
+                    }
+
+                    else if (s.Link.Origin is DesignBlockNode originNode)
+                    {
+                        Origin = CreatePrimitives.GetConnector(originNode, s.Link.OriginIndex, false);
+                    }
+
+                    if (Origin == null)
+                    {
+                        return;
+                    }
+
+                    DesignBlockNode targetNode = s.Link.Destination as DesignBlockNode;
+
+                    if (targetNode == null)
+                    {
+                        return;
+                    }
+
+                    SelraTorConnector Target = CreatePrimitives.GetConnector(targetNode, s.Link.DestinationIndex, true);
+
+                    if (Target == null)
+                    {
+                        return;
+                    }
+
+                    // If both ends still match the stored variable, the link was only reshaped and
+                    // no definition changes.
+                    if (first.Source == Origin && first.Destination == Target)
+                    {
+                        return;
+                    }
+
+                    DiagramLinkCollection connectedLinks;
+
+                    // Other links are collected from the connector that was left behind: the old
+                    // source when the origin moved, the old destination otherwise.
+                    if (go.Value)
+                    {
+                        connectedLinks = CreatePrimitives.GetLinks(
+                            CreatePrimitives.FindParentNode(diagramView.ActiveContainer, (DesignBlock)first.Source.FunctionBlock),
+                            false,
+                            new[] { first.Source });
+                    }
+
+                    else
+                    {
+                        connectedLinks = CreatePrimitives.GetLinks(
+                            CreatePrimitives.FindParentNode(diagramView.ActiveContainer, (DesignBlock)first.Destination.FunctionBlock),
+                            true,
+                            new[] { first.Destination });
+                    }
+
+                    // The move-all question is only asked when that connector has other links.
+                    bool moveAll = connectedLinks.Count >= 1
+                        && CustomMessageBox.Show(WindowType.Question, HeaderImage.Question, UiResources.MessageMoveAllConnections) == DialogResult.Yes;
+
+                    if (moveAll)
+                    {
+                        variables.AddRange(CreatePrimitives.GetLinks(connectedLinks.ToArray()));
+                    }
+
+                    // The dragged link can also appear among the connected links, so duplicates
+                    // are removed before each one is rebuilt.
+                    variables = variables.Distinct().ToList();
+
+                    List<SelraTorVariable> Delvar = new List<SelraTorVariable>();
+                    List<VariableCreationInformation> Creation = new List<VariableCreationInformation>();
+
+                    foreach (var v1 in variables)
+                    {
+                        SelraTorConnector Source = v1.Source;
+                        SelraTorConnector Destination = v1.Destination;
+
+                        // A definition whose new ends would sit on the same function block is
+                        // refused and left unchanged. The message shows Origin in both cases.
+                        if (go == true)
+                        {
+                            if (Destination.FunctionBlock == Origin.FunctionBlock)
+                            {
+                                CustomMessageBox.Show(WindowType.Error, HeaderImage.Error, UiResources.MessageCannotConnect + Environment.NewLine + Environment.NewLine + Origin.ToString());
+                                continue;
+                            }
+                        }
+
+                        else if (go == false)
+                        {
+                            if (Source.FunctionBlock == Target.FunctionBlock)
+                            {
+                                CustomMessageBox.Show(WindowType.Error, HeaderImage.Error, UiResources.MessageCannotConnect + Environment.NewLine + Environment.NewLine + Origin.ToString());
+                                continue;
+                            }
+                        }
+
+                        SelraTorVariable variable = null;
+
+                        if (go == true)
+                        {
+                            // This looks for an existing definition with the same new ends. If
+                            // several match, the last one wins.
+                            foreach (var v2 in Origin.Variables)
+                            {
+                                if (v2.Destination == Destination && v2.Source == Origin)
+                                {
+                                    variable = v2;
+                                }
+                            }
+                        }
+
+                        else
+                        {
+                            foreach (var v2 in Target.Variables)
+                            {
+                                if (v2.Destination == Target && v2.Source == Source)
+                                {
+                                    variable = v2;
+                                }
+                            }
+                        }
+
+                        DiagramLink desLink = v1.Tag as DiagramLink;
+
+                        if (desLink != null)
+                        {
+                            // The drawn link is removed first. The variable is either drawn again
+                            // or deleted below, so no stale link is left behind.
+                            v.Links.Remove(desLink);
+                        }
+
+                        if (variable != null)
+                        {
+                            // Yes keeps the old definition and redraws its link. No deletes the
+                            // moved definition so the existing one stays as the only one.
+                            if (CustomMessageBox.Show(WindowType.Question, HeaderImage.Question, UiResources.MessageLinkDefinitionExist + Environment.NewLine + Environment.NewLine + variable.ToString()) == DialogResult.Yes)
+                            {
+                                CreatePrimitives.CreateLink(diagramView, v1);
+                            }
+
+                            else
+                            {
+                                elements.DeleteVariables(new[] { v1 });
+                            }
+
+                            continue;
+                        }
+
+                        Delvar.Add(v1);
+
+                        if (go == true)
+                        {
+                            Creation.Add(new VariableCreationInformation(Origin, Destination, v1.Hidden, v1));
+                        }
+
+                        else
+                        {
+                            Creation.Add(new VariableCreationInformation(Source, Target, v1.Hidden, v1));
+                        }
+                    }
+
+                    // Old definitions are deleted before the replacements are added, so each one
+                    // is replaced rather than duplicated.
+                    elements.DeleteVariables(Delvar.ToArray());
+                    elements.AddVariables(Creation.ToArray());
+                    changed = true;
+                }
+                finally
+                {
+                    // This runs in finally, so a reshaped link keeps its bends even when the
+                    // method returned early.
+                    if (s.Link.Parent != null && s.Link.ControlPoints != null && s.Link.ControlPoints.Count > 0)
+                    {
+                        CreatePrimitives.StorageControlPoints(new[] { s.Link });
+                    }
+
+                    // gs is only set after a guide drag. A handle index of -1 means the link body
+                    // was moved rather than a handle.
+                    if (gs != null && s.AdjustmentHandle > -1)
+                    {
+                        gs.EndPoint = s.MousePosition;
+                        DiagramLink movedLink = s.Link;
+
+                        foreach (DiagramLink link in gs.Links)
+                        {
+                            // The moved link is already placed. Links with two points or fewer
+                            // have no inner bends to realign.
+                            if (link == movedLink || link.ControlPoints.Count <= 2)
+                            {
+                                continue;
+                            }
+
+                            bool modified = false;
+
+                            for (int i = 0; i < link.ControlPoints.Count; i++)
+                            {
+                                if (gs.Orientation == Orientation.Horizontal)
+                                {
+                                    // The band is centred on the old guide X and spans one grid
+                                    // step plus 0.1 on each side. For example, with grid 5 and
+                                    // start X 100 it covers X 94.9 to 105.1. The extra 0.1 keeps
+                                    // points lying exactly one grid step away inside, because
+                                    // Contains excludes the right edge.
+                                    RectangleF area = new RectangleF(
+                                        gs.StartPoint.X - v.GridSizeX - 0.1f,
+                                        link.ControlPoints[i].Y - v.GridSizeY,
+                                        2f * v.GridSizeX + 0.2f,
+                                        2f * v.GridSizeY);
+
+                                    if (area.Contains(link.ControlPoints[i]))
+                                    {
+                                        // Only X follows the guide, so the vertical position of
+                                        // the bend is kept.
+                                        link.ControlPoints[i] = new PointF(gs.EndPoint.X, link.ControlPoints[i].Y);
+                                        modified = true;
+                                    }
+                                }
+
+                                else
+                                {
+                                    RectangleF area = new RectangleF(
+                                        link.ControlPoints[i].X - v.GridSizeX,
+                                        gs.StartPoint.Y - v.GridSizeY - 0.1f,
+                                        2f * v.GridSizeX,
+                                        2f * v.GridSizeY + 0.2f);
+
+                                    if (area.Contains(link.ControlPoints[i]))
+                                    {
+                                        link.ControlPoints[i] = new PointF(link.ControlPoints[i].X, gs.EndPoint.Y);
+                                        modified = true;
+                                    }
+                                }
+                            }
+
+                            if (modified)
+                            {
+                                CreatePrimitives.StorageControlPoints(new[] { link });
+                                changed = true;
+                            }
+                        }
+
+                        // The guide state is used once and then dropped, so a later link change
+                        // does not move bends again.
+                        gs = null;
+                    }
+
+                    diagramView.CreatingConnector = null;
+
+                    if (changed)
+                    {
+                        // One undo step covers both the definition changes and the realigned
+                        // bends, and it is recorded only when something was actually changed.
+                        RecordUndoState();
+                    }
+
+                    // Cleared on every exit, including the early returns, so the next link event
+                    // is not treated as a re-attach unless the flag is set again.
+                    go = null;
+                }
+            }
+        }
+        
+    }
+}
