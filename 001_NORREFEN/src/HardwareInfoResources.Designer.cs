@@ -161,4 +161,34 @@ internal class HardwareInfoResources {
             return ResourceManager.GetString(Module1.am<string>(4211238379u), resourceCulture);
         }
     }
+    
+    internal static string HardwareInfoRefreshThreadName {
+        get {
+            return ResourceManager.GetString("HardwareInfoRefreshThreadName", resourceCulture);
+        }
+    }
+    
+    internal static string Initializing {
+        get {
+            return ResourceManager.GetString("Initializing", resourceCulture);
+        }
+    }
+    
+    internal static string MemoryInfoInitError {
+        get {
+            return ResourceManager.GetString("MemoryInfoInitError", resourceCulture);
+        }
+    }
+    
+    internal static string NetworkInterfaceInfoIpAddressDetectionError {
+        get {
+            return ResourceManager.GetString("NetworkInterfaceInfoIpAddressDetectionError", resourceCulture);
+        }
+    }
+    
+    internal static string Unavailable {
+        get {
+            return ResourceManager.GetString("Unavailable", resourceCulture);
+        }
+    }
 }

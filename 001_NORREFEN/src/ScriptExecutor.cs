@@ -40,7 +40,7 @@ internal abstract class ScriptExecutor
 
         // A GUID in "N" form adds 32 hex digits, so names such as "probe-<guid>.sh" do not collide
         // between calls.
-        result = Path.Combine(Path.GetTempPath(), (scriptName + "-" + Guid.NewGuid().ToString("N") + extension));
+        result = Path.Combine(Path.GetTempPath(), (Path.GetFileName(scriptName) + "-" + Guid.NewGuid().ToString("N") + extension));
 
         return result;
     }

@@ -35,7 +35,7 @@ namespace NORREFEN.Common
 			return ret;
 		}
 
-		public static void GetFATDateTimeFromDateTime(DateTime source, out ushort fatTime, out ushort fatDate)
+		public static void GetFATDateTimeFromDateTime(this DateTime source, out ushort fatTime, out ushort fatDate)
 		{
 			if (source < MinDate)
 				throw new ArgumentOutOfRangeException(nameof(source));

@@ -110,7 +110,7 @@ namespace NORREFEN.Common.IO
         /// <param name="fullPath">The path of the file to get the result from.</param>
         /// <returns>The 8.3-noted file name of the file located in the <paramref name="fullPath"/>.</returns>
         /// <exception cref="FileNotFoundException"/>
-        public static string GetEightPointThreeFileName(string fullPath)
+        public static string GetEightPointThreeFileName(this string fullPath)
         {
             System.Text.StringBuilder z;
             int h;
@@ -129,7 +129,17 @@ namespace NORREFEN.Common.IO
 
             // A return of 0 means the call failed, and the method then returns null instead of
             // throwing.
-            h = NativeMethods.GetShortPathName(fullPath, z, z.Capacity);
+            try
+            {
+                h = NativeMethods.GetShortPathName(fullPath, z, z.Capacity);
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                // No kernel32 (Mono on Unix): such file systems keep no 8.3 aliases, and for a
+                // name without one GetShortPathName hands the path back unchanged.
+                z.Append(fullPath);
+                h = z.Length;
+            }
 
             t = h == 0;
             if (!t)

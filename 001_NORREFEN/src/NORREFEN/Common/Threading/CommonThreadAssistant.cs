@@ -8,7 +8,7 @@ namespace NORREFEN.Common.Threading
     /// </summary>
     public static class CommonThreadAssistant
     {
-        public static void WaitForStatus(Thread thread, ThreadState state)
+        public static void WaitForStatus(this Thread thread, ThreadState state)
         {
             if (thread == null)
             {

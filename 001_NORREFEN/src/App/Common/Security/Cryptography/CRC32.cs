@@ -1,4 +1,4 @@
-namespace App.Common.Security.Cryptography
+namespace NORREFEN.Common.Security.Cryptography
 {
     using System;
 
@@ -13,13 +13,13 @@ namespace App.Common.Security.Cryptography
             return Calculate(data: data, offset: offset, count: count, startValue: 0, exclude: Int32.MinValue, skip: 0);
         }
 
-        public static Int32 Calculate(Byte[] data, Int32 offset, Int32 count, Int64 startValue)
+        public static Int32 Calculate(Byte[] data, Int32 offset, Int32 length, Int64 initialValue)
         {
             return Calculate(
                 data: data,
                 offset: offset,
-                count: count,
-                startValue: startValue,
+                count: length,
+                startValue: initialValue,
                 exclude: Int32.MinValue,
                 skip: 0);
         }

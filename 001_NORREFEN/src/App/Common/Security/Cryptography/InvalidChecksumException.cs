@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 
-namespace App.Common.Security.Cryptography
+namespace NORREFEN.Common.Security.Cryptography
 {
 	[Serializable]
 	[ComVisible(true)]

@@ -94,7 +94,7 @@ namespace NORREFEN.Common.Runtime.InteropServices
         /// <param name="invertEndianness">ПРизнак инверсии обратного порядка байтов</param>
         /// <returns>Экземпляр структуры</returns>
         [SecurityPermission(SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.UnmanagedCode)]
-        public static T ToClass<T>(this byte[] buffer, bool invertEndianness)
+        public static T FromBytesTo<T>(this byte[] buffer, bool invertEndianness)
         {
             // 1. Копирование в выделенную память
             var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(buffer.Length);

@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using System.Linq;
+using NORREFEN.Common.Diagnostics;
+using Xunit;
+
+namespace NORREFEN.Tests.Common
+{
+    public class ProcessTests
+    {
+        [Fact]
+        public void ProcessAndScriptOutputIsCaptured()
+        {
+            Assert.Equal("hello world", CommonProcessAssistant.RunProcessAndGetResult("/bin/echo", "hello world"));
+
+            var scriptName = "h001probe" + Guid.NewGuid().ToString("N");
+            var output = CommonProcessAssistant.RunShellScriptAndGetResult(scriptName, "echo first\necho $((6 * 7))\n");
+            Assert.Equal("first\n42", output);
+            // The temporary script is removed again.
+            Assert.Empty(Directory.GetFiles(Path.GetTempPath(), scriptName + "*"));
+        }
+
+        [Fact]
+        public void ScriptNamedByAShellPathIsWrittenToTheTempFolder()
+        {
+            // The hardware probes pass the shell path as the script name.
+            Assert.Equal("ok", CommonProcessAssistant.RunShellScriptAndGetResult("/bin/sh", "echo ok"));
+        }
+
+        [Fact]
+        public void ProcessWithoutFileNameIsRejected()
+        {
+            Assert.Throws<ArgumentNullException>(() => CommonProcessAssistant.RunProcess("", "x"));
+            Assert.Throws<ArgumentNullException>(() => CommonProcessAssistant.RunProcessAndGetResult(null, "x"));
+        }
+    }
+}
