@@ -12,7 +12,7 @@ install_missing() {
   command -v mono >/dev/null || need+=(mono-complete)
   command -v Xvfb >/dev/null || need+=(xvfb xauth)
   ls /usr/lib/libgdiplus.so* >/dev/null 2>&1 || need+=(libgdiplus)
-  python3 -c 'import pyftpdlib' 2>/dev/null || need+=(python3-pyftpdlib)
+  /usr/bin/python3 -c 'import pyftpdlib' 2>/dev/null || need+=(python3-pyftpdlib)
   if [ ${#need[@]} -gt 0 ]; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}" >/dev/null

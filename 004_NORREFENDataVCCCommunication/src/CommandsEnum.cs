@@ -20,7 +20,9 @@ namespace NORREFEN.Data.VCCCommunication
         Embedded = 0x00,
         reserved = 0x01,
         PC = 0x02,
-        Server = 0x03
+        Server = 0x03,
+        // Name used by the Powerbox Manager's later forms for the PC application class.
+        PowerBoxApplication = PC
     }
 
     public enum DeviceTypes
@@ -28,7 +30,18 @@ namespace NORREFEN.Data.VCCCommunication
         Management = 0x00,
         Visualization = 0x01,
         Engine = 0x02,
-        EngineAndVizualization = 0x03
+        EngineAndVizualization = 0x03,
+        // Names used by the Powerbox Manager (010). The node id carries the type in two bits, so
+        // these name the four values above: the local management and visualization nodes, and the
+        // Powerbox engine that identifies itself and sends and takes the connector data.
+        ManagementClient = Management,
+        Server = Management,
+        VisualizationClient = Visualization,
+        Client = Visualization,
+        VisualizationSource = Engine,
+        EnginePowerbox = Engine,
+        AMP = Engine,
+        VciCore = Engine
     }
 
     /// <summary>

@@ -275,7 +275,7 @@ namespace NORREFEN.Data.VCCCommunication
 			// A null string makes GetBytes throw before the protocol check.
 			byte[] data = Encoding.UTF8.GetBytes( value );
 			if (protocolVersion == 0)
-				data = data.Reverse().ToArray();
+				data = Enumerable.Reverse( data ).ToArray();
 			ret = new ConnectorEntry( connectorId, data );
 			return ret;
 		}

@@ -17,7 +17,7 @@ namespace NORREFEN.Data.VCCCommunication
             this.ConnectorEntries = new List<ConnectorEntry>();
         }
 
-        internal override byte[] ToRawBytes(byte protocolVersion)
+        internal override byte[] ToBytes(byte protocolVersion)
         {
             // Header data
             int totalCount = (4 * this.ConnectorEntries.Count) + this.ConnectorEntries.Sum(cd => cd.DataLength);
@@ -32,7 +32,7 @@ namespace NORREFEN.Data.VCCCommunication
             {
                 // The buffer size assumes each entry serializes to exactly 4 + DataLength bytes; a
                 // longer entry would overrun the buffer.
-                byte[] itemData = listItem.ToRawDataFrame(protocolVersion);
+                byte[] itemData = listItem.GetRequestData(protocolVersion);
                 Buffer.BlockCopy(itemData, 0, data, position, itemData.Length);
                 position += itemData.Length;
             }
@@ -60,7 +60,7 @@ namespace NORREFEN.Data.VCCCommunication
             // Build payload
             while (offset + 4 < data.Length)
             {
-                ConnectorEntry cd = ConnectorEntry.FromRawDataFrame(data, offset, protocolVersion);
+                ConnectorEntry cd = ConnectorEntry.FromData(data, offset, protocolVersion);
                 // Stops at the first entry that cannot be read and keeps the entries parsed so
                 // far, so a damaged tail is dropped quietly.
                 if (cd == null || cd.Data == null)

@@ -56,16 +56,16 @@ namespace NORREFEN.Data.VCCCommunication
                 switch (command)
                 {
                     case Commands.HeartbeatOrIdentify when isDataExchange:
-                        return HeartbeatFrame.GetHeartbeatFrame(data, offset, header.ProtocolVersion);
+                        return HeartbeatFrame.FromRawDataFrame(data, offset, header.ProtocolVersion);
                     case Commands.HeartbeatOrIdentify when isManagement && replyDirection:
                         return IdentifyReplyFrame.Parse(data, offset, header.ProtocolVersion);
                     
                     case Commands.SynchronizationOrSetEngineState when isDataExchange && replyDirection:
                         return SynchronizationReplyFrame.Parse(data, offset, header.ProtocolVersion);
                     case Commands.DataTransferOrGetConfigs when isDataExchange:
-                        return SynchronizedDataTransferFrame.GetSynchronizedDataTransferFrame(data, offset, header.ProtocolVersion);
+                        return SynchronizedDataTransferFrame.FromRawDataFrame(data, offset, header.ProtocolVersion);
                     case Commands.SynchronizationOrSetEngineState when isManagement && replyDirection:
-                        return SetEngineStateFrame.GetSetEngineStateFrame(data, offset, header.ProtocolVersion);
+                        return SetEngineStateFrame.FromBytes(data, offset, header.ProtocolVersion);
                     
                     case Commands.DataTransferOrGetConfigs when replyDirection && isManagement:
                         return GetConfigsReplyFrame.GetGetConfigsReplyFrame(data, offset, header.ProtocolVersion);
@@ -75,7 +75,7 @@ namespace NORREFEN.Data.VCCCommunication
                     case Commands.DataRequestOrClearErrorLog when isManagement && replyDirection:
                         return ClearErrorLogFrame.GetClearErrorLogFrame(data, offset, header.ProtocolVersion);
                     case Commands.CommandMessageOrReadMILState when isManagement && replyDirection:
-                        return MILStateReplyFrame.GetMILStateReplyFrame(data, offset, header.ProtocolVersion);
+                        return MILStateReplyFrame.GetMILStatesReplyFrame(data, offset, header.ProtocolVersion);
                 }
 
             }

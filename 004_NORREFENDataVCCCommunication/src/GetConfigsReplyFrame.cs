@@ -41,7 +41,7 @@ namespace NORREFEN.Data.VCCCommunication {
 		/// Writes a 2-byte sequence number followed by each entry's bytes; the buffer size comes
 		/// from EntryDataLength, so each entry's GetBytes must return exactly that many bytes.
 		/// </summary>
-		internal override byte[] GetBytes(byte protocolVersion) {
+		internal override byte[] ToBytes(byte protocolVersion) {
 			// calc length
 			int length = ConfigEntries.Sum(ce => ce.EntryDataLength);
 			byte[] retVal = new byte[FrameHeaderLength + length];
@@ -59,7 +59,7 @@ namespace NORREFEN.Data.VCCCommunication {
 
 			int offset = FrameHeaderLength;
 			foreach (ConfigEntry ce in ConfigEntries) {
-				var data = ce.GetBytes(protocolVersion);
+				var data = ce.Serialize(protocolVersion);
 				Buffer.BlockCopy(data, 0, retVal, offset, data.Length);
 				offset += data.Length;
 			}
@@ -91,7 +91,7 @@ namespace NORREFEN.Data.VCCCommunication {
 				// An entry is only tried while more than 4 bytes remain after offset, so a tail of
 				// 4 bytes or fewer is ignored.
 				while ((offset + 4) < data.Length) {
-					var entry = ConfigEntry.GetConfigEntry(data, offset, protocolVersion);
+					var entry = ConfigEntry.Deserialize(data, offset, protocolVersion);
 
 					// The first unreadable entry, or one without a name, ends parsing; entries
 					// read so far are kept.

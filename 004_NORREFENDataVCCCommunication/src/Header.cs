@@ -94,10 +94,10 @@ namespace NORREFEN.Data.VCCCommunication
 			ba[1] |= (byte)(((byte)commandGroup & 1) << 6);
 			ba[1] |= (byte)((byte)command & 63);
 
-			byte[] b = ClusterNodeIdTarget.eo(ProtocolVersion);
+			byte[] b = ClusterNodeIdTarget.GetTransportId(ProtocolVersion);
 			Buffer.BlockCopy(b, 0, ba, 2, b.Length);
 
-			b = clusterNodeIdSource.eo(ProtocolVersion);
+			b = clusterNodeIdSource.GetTransportId(ProtocolVersion);
 			Buffer.BlockCopy(b, 0, ba, 4, b.Length);
 
 			// Version 0 writes big-endian; other versions use BitConverter, which follows the
@@ -139,8 +139,8 @@ namespace NORREFEN.Data.VCCCommunication
 			Direction = (Directions)(data[offset + 1] >> 7 & 1);
 			CommandGroup = (CommandGroups)(data[offset + 1] >> 6 & 1);
 			Command = (Commands)(data[offset + 1] & 63);
-			ClusterNodeIdTarget = ClusterNodeId.ep(data, offset + 2, ProtocolVersion, null);
-			ClusterNodeIdSource = ClusterNodeId.ep(data, offset + 4, ProtocolVersion, senderAddress);
+			ClusterNodeIdTarget = ClusterNodeId.FromTransport(data, offset + 2, ProtocolVersion, null);
+			ClusterNodeIdSource = ClusterNodeId.FromTransport(data, offset + 4, ProtocolVersion, senderAddress);
 
 			if (ProtocolVersion == 0) {
 				ClusterId = (ushort)((data[offset + 6] << 8) + data[offset + 7]);

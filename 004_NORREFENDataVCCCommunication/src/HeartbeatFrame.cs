@@ -18,7 +18,7 @@ namespace NORREFEN.Data.VCCCommunication
             set;
         }
 
-        internal override byte[] ToRawBytes(byte protocolVersion)
+        internal override byte[] ToBytes(byte protocolVersion)
         {
             byte[] data;
             if (protocolVersion == 0)

@@ -88,7 +88,7 @@ namespace NORREFEN.Data.VCCCommunication
 
             // The base fields are read from offset + 96. If the base parse fails, the whole reply
             // is rejected.
-            var baseFrame = SetEngineStateFrame.GetSetEngineStateFrame(data, offset, protocolVersion);
+            var baseFrame = SetEngineStateFrame.FromBytes(data, offset, protocolVersion);
             if (baseFrame != null)
             {
                 retVal.EngineState = baseFrame.EngineState;

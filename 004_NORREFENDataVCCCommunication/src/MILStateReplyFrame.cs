@@ -19,7 +19,7 @@ namespace NORREFEN.Data.VCCCommunication {
 		/// <summary>
 		/// Always a single byte, matching Length; protocolVersion does not change the layout.
 		/// </summary>
-		internal override byte[] GetBytes(byte protocolVersion) {
+		internal override byte[] ToBytes(byte protocolVersion) {
 
 			byte[] retVal = new byte[] {(byte)MILState};
 

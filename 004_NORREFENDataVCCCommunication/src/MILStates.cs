@@ -7,6 +7,10 @@ namespace NORREFEN.Data.VCCCommunication
     {
         Off = 0,
         On = 1,
-        Blinking = 1 << 1
+        Blinking = 1 << 1,
+        // Names used by the Powerbox Manager (010).
+        MILoff = Off,
+        MILon = On,
+        MILblinking = Blinking
     }
 }

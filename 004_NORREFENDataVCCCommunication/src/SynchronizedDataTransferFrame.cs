@@ -12,10 +12,10 @@ namespace NORREFEN.Data.VCCCommunication
             set;
         }
 
-        internal override byte[] ToRawBytes(byte protocolVersion)
+        internal override byte[] ToBytes(byte protocolVersion)
         {
             // Get raw data
-            byte[] rawData = base.ToRawBytes(protocolVersion);
+            byte[] rawData = base.ToBytes(protocolVersion);
 
             // Get data
             int count = 2 + rawData.Length;

@@ -30,7 +30,7 @@ namespace NORREFEN.Data.VCCCommunication
             byte[] frameBytes;
             if (this.Frame != null)
             {
-                frameBytes = this.Frame.ToRawBytes(this.Header.ProtocolVersion);
+                frameBytes = this.Frame.ToBytes(this.Header.ProtocolVersion);
             }
             else
             {
@@ -42,7 +42,7 @@ namespace NORREFEN.Data.VCCCommunication
             this.Header.FrameLength = (UInt16)frameBytes.Length;
 
             // Build payload (and return it)
-            byte[] headerBytes = this.Header.ToRawHeaderFrame();
+            byte[] headerBytes = this.Header.ToBytes();
             byte[] payload = headerBytes.Concat(frameBytes).ToArray();
             return payload;
         }
@@ -57,14 +57,14 @@ namespace NORREFEN.Data.VCCCommunication
             }
 
             telegram = new Telegram();
-            if (!telegram.Header.FromRawHeaderFrame(data, 0, senderAddress))
+            if (!telegram.Header.FromBytes(data, 0, senderAddress))
             {
                 return null;
             }
 
             // The frame type and its byte order are decided from the parsed header; the result may
             // be null while the telegram is still returned.
-            telegram.Frame = Frame.FromTelegram(telegram.Header, data, 12);
+            telegram.Frame = Frame.Decode(telegram.Header, data, 12);
             return telegram;
         }
     }

@@ -1,5 +1,3 @@
-using FBX.Core.Checkpoint;
-using FBX.Core.Common;
 using System;
 using System.Collections.Generic;
 
@@ -29,10 +27,10 @@ namespace NORREFEN.Data.VCCCommunication.FileManagement
         private static readonly int configTripleNameModificationTagLength = configTripleNameModificationTag.Length;
         private static readonly int configTripleNameLength = configTripleNameBaseLength + configTripleNameModificationTagLength;
         /// <summary>
-        /// Length of a stored container name: 5 for FBCFG, 3 for the tag, 3 for CFG and 3 for AFC,
-        /// giving 14.
+        /// Length of a stored container name (ContainerFile, as SaveMetaData writes it): 5 for FBCFG,
+        /// 3 for the tag and 3 for AFC, giving 11.
         /// </summary>
-        private static readonly int configTripleLength = configTripleNameLength + configExtension.Length + afcExtension.Length;
+        private static readonly int configTripleLength = configTripleNameLength + afcExtension.Length;
 
         /// <summary>
         /// The name of the triple minus extensions
@@ -105,7 +103,7 @@ namespace NORREFEN.Data.VCCCommunication.FileManagement
                 throw new ArgumentNullException("The configEntry object can't be null!");
             }
 
-            // ContainerName must be exactly 14 characters. Only the first 8 are kept as the triple
+            // ContainerName must be exactly 11 characters. Only the first 8 are kept as the triple
             // name, and the rest is discarded.
             if (configEntry.ContainerName.Length != configTripleLength)
             {
@@ -220,9 +218,9 @@ namespace NORREFEN.Data.VCCCommunication.FileManagement
                 while (nextIndex != tripleIndex);
             }
 
-            // The result is the tag followed by the index padded to three digits, so index 4 gives
-            // "000004". FBCFG is not part of the result.
-            return configTripleNameModificationTag + tripleIndex.ToString("D3");
+            // The result is FBCFG followed by the index padded to three digits as the tag, so
+            // index 4 gives "FBCFG004".
+            return configTripleNameBase + tripleIndex.ToString("D3");
         }
 
         /// <summary>
