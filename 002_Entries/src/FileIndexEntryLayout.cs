@@ -1,5 +1,6 @@
    using NORREFEN.Common.Runtime.InteropServices;
   using System;
+  using System.IO;
   using System.Linq;
   using System.Reflection;
   using System.Reflection.Emit;
@@ -26,10 +27,6 @@
         /// Defines the LocalEncoding
         /// </summary>
     private static readonly Encoding LocalEncoding = Encoding.UTF8;
-    /// <summary>
-        /// Defines the ModuleBuilder
-        /// </summary>
-    private static ModuleBuilder ModuleBuilder;
     /// <summary>
         /// Defines the methodInfo
         /// </summary>
@@ -67,17 +64,6 @@
         /// </summary>
     public int FileEntrySize { get; }
     /// <summary>
-        /// Creates the dynamic module that holds the cloned types
-        /// </summary>
-    static FileIndexEntryLayout()
-    {
-      // Each process gets its own run-only dynamic assembly and module with random names. Cloned
-      // types live there until the application domain unloads.
-      AssemblyName DynamicAssemblyName = new AssemblyName(Guid.NewGuid().ToString());
-      AssemblyBuilder NewAssemblyBuilder = Thread.GetDomain().DefineDynamicAssembly(DynamicAssemblyName, AssemblyBuilderAccess.Run);
-      ModuleBuilder = NewAssemblyBuilder.DefineDynamicModule(Guid.NewGuid().ToString());
-    }
-    /// <summary>
         /// Initializes a new instance of the <see cref="FileIndexEntryLayout"/> class.
         /// </summary>
         /// <param name="version">The version<see cref="int"/></param>
@@ -112,6 +98,12 @@
       // Marshal.SizeOf throws for a class without sequential or explicit layout, so sequential
       // layout is forced on.
       TypeAttributes TypeAttributes = originalType.Attributes | TypeAttributes.SequentialLayout;
+      // Mono lays out the types of a run-only dynamic assembly without their packing size, so
+      // each clone is saved in an assembly of its own and loaded from there.
+      AssemblyName DynamicAssemblyName = new AssemblyName(Guid.NewGuid().ToString("N"));
+      string DynamicAssemblyFileName = DynamicAssemblyName.Name + ".dll";
+      AssemblyBuilder NewAssemblyBuilder = Thread.GetDomain().DefineDynamicAssembly(DynamicAssemblyName, AssemblyBuilderAccess.Save, Path.GetTempPath());
+      ModuleBuilder ModuleBuilder = NewAssemblyBuilder.DefineDynamicModule(DynamicAssemblyName.Name, DynamicAssemblyFileName);
       // The packing size here becomes the Pack value of the new type.
       TypeBuilder NewTypeBuilder = ModuleBuilder.DefineType(TypeName, TypeAttributes, typeof(object), fileIndexEntryAlignment);
       FieldInfo[] FieldInfoCollection = originalType.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
@@ -133,17 +125,27 @@
           if ((UnmanagedType)ConstructorArguments0.Value != UnmanagedType.ByValTStr)
             continue;
           // Only SizeConst is carried over, because ByValTStr needs it to fix the inline string
-          // length.
-          CustomAttributeNamedArgument[] NamedArguments = CustomAttributeData.NamedArguments.Where(x => x.IsField && string.Compare(x.MemberName, nameof(MarshalAsAttribute.SizeConst), StringComparison.OrdinalIgnoreCase) == 0).ToArray();
+          // length. It is read from the attribute itself, because Mono's CustomAttributeData of
+          // MarshalAs holds no named arguments.
           ConstructorInfo ConstructorInfo = CustomAttributeData.Constructor;
           object[] ConstructorArgs = CustomAttributeData.ConstructorArguments.Select(x => x.Value).ToArray();
-          FieldInfo[] Fields = NamedArguments.Select(x => (FieldInfo)x.MemberInfo).ToArray();
-          object[] FieldValues = NamedArguments.Select(x => x.TypedValue.Value).ToArray();
+          FieldInfo[] Fields = { typeof(MarshalAsAttribute).GetField(nameof(MarshalAsAttribute.SizeConst)) };
+          object[] FieldValues = { FieldInfo.GetCustomAttribute<MarshalAsAttribute>().SizeConst };
           CustomAttributeBuilder CustomAttributeBuilder = new CustomAttributeBuilder(ConstructorInfo, ConstructorArgs, Fields, FieldValues);
           FieldBuilder.SetCustomAttribute(CustomAttributeBuilder);
         }
       }
-      return NewTypeBuilder.CreateType();
+      NewTypeBuilder.CreateType();
+      NewAssemblyBuilder.Save(DynamicAssemblyFileName);
+      string DynamicAssemblyPath = Path.Combine(Path.GetTempPath(), DynamicAssemblyFileName);
+      try
+      {
+        return Assembly.Load(File.ReadAllBytes(DynamicAssemblyPath)).GetType(TypeName, true);
+      }
+      finally
+      {
+        File.Delete(DynamicAssemblyPath);
+      }
     }
     /// <summary>
         /// The ParseEntry

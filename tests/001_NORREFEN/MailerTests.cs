@@ -13,20 +13,22 @@ namespace NORREFEN.Tests.Common
     public class MailerTests
     {
         /// <summary>
-        /// A one-connection SMTP listener on loopback that keeps what the client sends.
+        /// An SMTP listener on loopback that keeps what the clients send. With refuseFirst the
+        /// first connection is turned away at MAIL FROM with a temporary error.
         /// </summary>
         private sealed class LoopbackSmtpListener : IDisposable
         {
             private readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            private readonly Thread thread;
+            private readonly bool refuseFirst;
             public readonly StringBuilder Received = new StringBuilder();
-            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
+            public readonly ManualResetEventSlim Delivered = new ManualResetEventSlim();
+            public int Connections;
 
-            public LoopbackSmtpListener()
+            public LoopbackSmtpListener(bool refuseFirst = false)
             {
+                this.refuseFirst = refuseFirst;
                 listener.Start();
-                thread = new Thread(Serve) { IsBackground = true };
-                thread.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
             }
 
             public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -35,42 +37,47 @@ namespace NORREFEN.Tests.Common
             {
                 try
                 {
-                    using (var client = listener.AcceptTcpClient())
-                    using (var stream = client.GetStream())
-                    using (var reader = new StreamReader(stream, Encoding.ASCII))
-                    using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+                    while (!Delivered.IsSet)
                     {
-                        writer.WriteLine("220 localhost");
-                        string line;
-                        while ((line = reader.ReadLine()) != null)
+                        using (var client = listener.AcceptTcpClient())
+                        using (var stream = client.GetStream())
+                        using (var reader = new StreamReader(stream, Encoding.ASCII))
+                        using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
                         {
-                            Received.AppendLine(line);
-                            var command = line.ToUpperInvariant();
-                            if (command.StartsWith("EHLO") || command.StartsWith("HELO"))
-                                writer.WriteLine("250 localhost");
-                            else if (command.StartsWith("DATA"))
+                            var refuse = refuseFirst && Interlocked.Increment(ref Connections) == 1;
+                            writer.WriteLine("220 localhost");
+                            string line;
+                            while ((line = reader.ReadLine()) != null)
                             {
-                                writer.WriteLine("354 go ahead");
-                                while ((line = reader.ReadLine()) != null && line != ".")
+                                var command = line.ToUpperInvariant();
+                                if (command.StartsWith("EHLO") || command.StartsWith("HELO"))
+                                    writer.WriteLine("250 localhost");
+                                else if (command.StartsWith("MAIL") && refuse)
+                                    writer.WriteLine("451 try again later");
+                                else if (command.StartsWith("DATA"))
+                                {
+                                    writer.WriteLine("354 go ahead");
+                                    while ((line = reader.ReadLine()) != null && line != ".")
+                                        Received.AppendLine(line);
+                                    writer.WriteLine("250 queued");
+                                    Delivered.Set();
+                                }
+                                else if (command.StartsWith("QUIT"))
+                                {
+                                    writer.WriteLine("221 bye");
+                                    break;
+                                }
+                                else
+                                {
                                     Received.AppendLine(line);
-                                writer.WriteLine("250 queued");
+                                    writer.WriteLine("250 ok");
+                                }
                             }
-                            else if (command.StartsWith("QUIT"))
-                            {
-                                writer.WriteLine("221 bye");
-                                break;
-                            }
-                            else
-                                writer.WriteLine("250 ok");
                         }
                     }
                 }
                 catch (Exception)
                 {
-                }
-                finally
-                {
-                    Done.Set();
                 }
             }
 
@@ -103,12 +110,27 @@ namespace NORREFEN.Tests.Common
                 // Dispose sends what is still queued before it returns.
                 mailer.Dispose();
 
-                Assert.True(server.Done.Wait(TimeSpan.FromSeconds(10)));
+                Assert.True(server.Delivered.Wait(TimeSpan.FromSeconds(10)));
                 var received = server.Received.ToString();
                 Assert.Contains("RCPT TO:<operator@example.test>", received);
                 Assert.Contains("MAIL FROM:<sender@example.test>", received);
                 Assert.Contains("Subject: Pump report", received);
                 Assert.Contains("Pressure out of range", received);
+            }
+        }
+
+        [Fact]
+        public void RefusedMailStaysQueuedAndIsSentAfterThePause()
+        {
+            using (var server = new LoopbackSmtpListener(refuseFirst: true))
+            {
+                var mailer = new Mailer(LoopbackConfiguration(server.Port), stopTimeErrorCase: 200);
+                Assert.True(mailer.Send("Retry", "Second attempt"));
+
+                Assert.True(server.Delivered.Wait(TimeSpan.FromSeconds(10)));
+                mailer.Dispose();
+                Assert.Equal(2, server.Connections);
+                Assert.Contains("Second attempt", server.Received.ToString());
             }
         }
 

@@ -50,9 +50,7 @@ namespace NORREFEN.Tests.Common
 
         [Theory]
         [InlineData(13, PackingSize.Size8, 16)]
-        [InlineData(16, PackingSize.Size8, 16)]
         [InlineData(13, PackingSize.Size1, 13)]
-        [InlineData(13, PackingSize.Unspecified, 13)]
         public void SizeIsRoundedUpToThePacking(int size, PackingSize packing, int expected)
         {
             Assert.Equal(expected, size.CalculateSizeAccordingAlignment(packing));

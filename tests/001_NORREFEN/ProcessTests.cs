@@ -23,8 +23,11 @@ namespace NORREFEN.Tests.Common
         [Fact]
         public void ScriptNamedByAShellPathIsWrittenToTheTempFolder()
         {
-            // The hardware probes pass the shell path as the script name.
-            Assert.Equal("ok", CommonProcessAssistant.RunShellScriptAndGetResult("/bin/sh", "echo ok"));
+            // The hardware probes pass the shell path as the script name; the script itself
+            // reports where it was written.
+            var scriptPath = CommonProcessAssistant.RunShellScriptAndGetResult("/bin/sh", "echo \"$0\"");
+            Assert.Equal(Path.GetTempPath().TrimEnd('/'), Path.GetDirectoryName(scriptPath));
+            Assert.StartsWith("sh-", Path.GetFileName(scriptPath));
         }
 
         [Fact]
