@@ -3,6 +3,7 @@
 # then runs what is asked:
 #   ./build.sh test     all tests under Mono (Xvfb when there is no display)
 #   ./build.sh build    the build alone
+#   ./build.sh host     starts examples/ModeOneHost, which loads the plug-ins built beside it
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -49,5 +50,6 @@ build
 case "${1:-test}" in
   build) ;;
   test) run_tests ;;
-  *) echo "usage: ./build.sh [test|build]" >&2; exit 2 ;;
+  host) cd bin/Debug && with_display mono ModeOneHost.exe ;;
+  *) echo "usage: ./build.sh [test|build|host]" >&2; exit 2 ;;
 esac

@@ -327,6 +327,44 @@ namespace NORREFEN.Helper
             return DecryptFileToStream(fileName, key, GetKey());
         }
 
+        /// <summary>
+        /// Simple file based decryption to a decryted byte stream
+        /// </summary>
+        /// <param name="fileName">input file name which contains encrypted data</param>
+        /// <param name="key">the encryption/decryption key</param>
+        /// <param name="initVector">the initlaization vector (salt) as any string; exactly 8 or 16 characters</param>
+        /// <returns>the decrypted stream</returns>
+        public static MemoryStream DecryptFileToStream(String fileName, String key, String initVector)
+        {
+            if (String.IsNullOrEmpty(fileName))
+                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+            if (!File.Exists(fileName))
+                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileName));
+            if (String.IsNullOrEmpty(key))
+                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+            if (!IsValidKey(key))
+                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+            if (String.IsNullOrEmpty(initVector))
+                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+            if (!IsValidInitVector(initVector))
+                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+
+            byte[] fileContent;
+            using (FileStream fStream = new FileStream(fileName, FileMode.Open))
+            {
+                fileContent = new Byte[fStream.Length];
+                fStream.Read(fileContent, 0, fileContent.Length);
+            }
+            if (fileContent.Length == 0)
+                throw new InvalidDataException(d.InvalidDataExceptionFileEmpty);
+            fileContent = Decrypt(fileContent, key, initVector);
+
+            MemoryStream mStream = new MemoryStream();
+            mStream.Write(fileContent, 0, fileContent.Length);
+            mStream.Position = 0;
+            return mStream;
+        }
+
         #endregion Decrypt... More file base methods
         #region Decrypt... Base64 methods
 
@@ -1223,7 +1261,7 @@ namespace NORREFEN.Helper
             if (_key == null)
             {
                 _key = new SecureString();
-                string stringToReplace = "B,S*%f-p=BX:(A^A)B%";
+                string stringToReplace = "B,S*%f-p=BX:(A^A";
                 foreach (var c in stringToReplace)
                 {
                     _key.AppendChar(c);

@@ -226,7 +226,7 @@ namespace NORREFEN.ModeOne.Data.RightsManagement
 				{
 					CryptTripleDES.DecryptToString(value, CryptKey);
 					this.mPassword = value;
-				} catch (CryptographicException)
+				} catch (Exception Ex) when (Ex is CryptographicException || Ex is ArgumentException) // Mono reports a cipher text of a wrong length as ArgumentException
 				{
 					this.mPassword = CryptTripleDES.EncryptToString(value + '\x01' + value, CryptKey);
 				}

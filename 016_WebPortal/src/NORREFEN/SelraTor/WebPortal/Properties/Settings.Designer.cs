@@ -11,5 +11,23 @@ namespace NORREFEN.SelraTor.WebPortal.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8016/portal.html")]
+        public string UrlPortal {
+            get {
+                return ((string)(this["UrlPortal"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8016/index.html")]
+        public string UrlHomepage {
+            get {
+                return ((string)(this["UrlHomepage"]));
+            }
+        }
     }
 }
