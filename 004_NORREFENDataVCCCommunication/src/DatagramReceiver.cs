@@ -66,6 +66,15 @@ namespace NORREFEN.Data.VCCCommunication
             }
         }
 
+        /// <summary>
+        /// Sends a datagram from the receiving socket, so replies sent back to the source address
+        /// arrive on the communication port.
+        /// </summary>
+        internal void Send(byte[] data, IPEndPoint remoteEndPoint)
+        {
+            client.Send(data, data.Length, remoteEndPoint);
+        }
+
         public void Dispose()
         {
             var udpClient = client;
