@@ -7,5 +7,8 @@ namespace NORREFEN.SelraTor.Data
         /// </summary>
         NoneOrUnknown = 0,
         GZip = 1,
+
+        // Name the loader uses for an uncompressed file (same value).
+        None = NoneOrUnknown,
     }
 }

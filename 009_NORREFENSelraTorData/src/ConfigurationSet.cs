@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using NORREFEN.Common;
 using NORREFEN.SelraTor.Data.Elements;
-using MBS.iSecure.System;
 
 #endregion
 

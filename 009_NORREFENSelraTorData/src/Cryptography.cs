@@ -470,7 +470,7 @@ namespace NORREFEN.SelraTor.Data
 					cryptoKeyCleartext = new SecureString();
 					for (int i = 0; i < 24; i++)
 					{
-						cryptoKeyCleartext.AppendChar(Convert.ToChar(clearTextBytes[i]));
+						cryptoKeyCleartext.AppendChar(System.Convert.ToChar(clearTextBytes[i]));
 					}
 
 					cryptoKeyCleartext.MakeReadOnly();
@@ -495,7 +495,7 @@ namespace NORREFEN.SelraTor.Data
 					cryptoVectorCleartext = new SecureString();
 					for (int i = 0; i < 16; i++)
 					{
-						cryptoVectorCleartext.AppendChar(Convert.ToChar(clearTextBytes[i]));
+						cryptoVectorCleartext.AppendChar(System.Convert.ToChar(clearTextBytes[i]));
 					}
 
 					cryptoVectorCleartext.MakeReadOnly();
@@ -1512,7 +1512,7 @@ namespace NORREFEN.SelraTor.Data
 
 				if (isBase64)
 				{
-					base64Bytes = Convert.FromBase64String(value);
+					base64Bytes = System.Convert.FromBase64String(value);
 				}
 				else
 				{
@@ -1834,7 +1834,7 @@ namespace NORREFEN.SelraTor.Data
 
 				if (makeBase64)
 				{
-					plainText = Convert.ToBase64String(base64Bytes);
+					plainText = System.Convert.ToBase64String(base64Bytes);
 				}
 				else
 				{
@@ -1906,7 +1906,7 @@ namespace NORREFEN.SelraTor.Data
 
 				if (makeBase64)
 				{
-					value = Convert.ToBase64String(base64Bytes);
+					value = System.Convert.ToBase64String(base64Bytes);
 				}
 				else
 				{
@@ -2046,7 +2046,7 @@ namespace NORREFEN.SelraTor.Data
 				{
 					try
 					{
-						charToBytes[0] = Convert.ToByte(Convert.ToChar(str.Substring(i, 1), CultureInfo.InvariantCulture));
+						charToBytes[0] = System.Convert.ToByte(System.Convert.ToChar(str.Substring(i, 1), CultureInfo.InvariantCulture));
 						plainText[i] = charToBytes[0];
 					}
 					finally
@@ -2137,7 +2137,7 @@ namespace NORREFEN.SelraTor.Data
 				// Load encrypted config
 				for (int i = 0; i < plainTextArray.Length; i++)
 				{
-					plainText.AppendChar(Convert.ToChar(plainTextArray[i]));
+					plainText.AppendChar(System.Convert.ToChar(plainTextArray[i]));
 				}
 
 				plainText.MakeReadOnly();
@@ -2532,7 +2532,7 @@ namespace NORREFEN.SelraTor.Data
 
 				if (isBase64)
 				{
-					base64Bytes = Convert.FromBase64String(value);
+					base64Bytes = System.Convert.FromBase64String(value);
 				}
 				else
 				{
@@ -2795,7 +2795,7 @@ namespace NORREFEN.SelraTor.Data
 
 				if (makeBase64)
 				{
-					plainText = Convert.ToBase64String(base64Bytes);
+					plainText = System.Convert.ToBase64String(base64Bytes);
 				}
 				else
 				{
@@ -2867,7 +2867,7 @@ namespace NORREFEN.SelraTor.Data
 
 				if (makeBase64)
 				{
-					value = Convert.ToBase64String(base64Bytes);
+					value = System.Convert.ToBase64String(base64Bytes);
 				}
 				else
 				{

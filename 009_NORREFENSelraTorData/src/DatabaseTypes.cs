@@ -7,5 +7,9 @@ namespace NORREFEN.SelraTor.Data
         /// </summary>
         SQL = 0,
         Vector = 1,
+
+        // Names the database functions and the editor use for SQL Server (same value).
+        SqlServer = SQL,
+        MSSQL = SQL,
     }
 }

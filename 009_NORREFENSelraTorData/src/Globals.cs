@@ -531,7 +531,7 @@ namespace NORREFEN.SelraTor.Data
               writer.Flush();
               crypto.FlushFinalBlock();
               writer.Flush();
-              crypted = Convert.ToBase64String(memory.GetBuffer(), 0, (int)memory.Length);
+              crypted = System.Convert.ToBase64String(memory.GetBuffer(), 0, (int)memory.Length);
             }
           }
         }
@@ -549,7 +549,7 @@ namespace NORREFEN.SelraTor.Data
 
       using (DESCryptoServiceProvider provider = new DESCryptoServiceProvider())
       {
-        using (MemoryStream memory = new MemoryStream(Convert.FromBase64String(crypted)))
+        using (MemoryStream memory = new MemoryStream(System.Convert.FromBase64String(crypted)))
         {
           using (CryptoStream crypto = new CryptoStream(memory, provider.CreateDecryptor(IV, IV), CryptoStreamMode.Read))
           {

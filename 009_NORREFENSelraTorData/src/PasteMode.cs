@@ -9,5 +9,10 @@ namespace NORREFEN.SelraTor.Data
         DesignItemsInternalLinks = 1,
         DesignItemsExternalLinks = 2,
         DesignItemsInternalExternalLinks = 3,
+
+        // Names the editors use (same values): a plain paste, and a paste that keeps the links
+        // between the pasted blocks.
+        Default = DesignItems,
+        Insert = DesignItemsInternalLinks,
     }
 }

@@ -1,3 +1,4 @@
+using n = global::SelraTor.Data.Interface.v1._0.Resources;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -116,9 +117,9 @@ namespace NORREFEN.SelraTor.Data
 			switch (dataType)
 			{
 				case SelraTorDataType.Boolean : return PoolingBool.PoolValue(connector);
-				case SelraTorDataType.Double  : return PoolingDouble.PoolValue(connector);
-				case SelraTorDataType.Long    : return PoolingLong.PoolValue(connector);
-				case SelraTorDataType.String  : return PoolingString.PoolValue(connector);
+				case SelraTorDataType.Double  : return PoolingDouble.Pushexternal(connector);
+				case SelraTorDataType.Long    : return PoolingLong.PoolConnectorLong(connector);
+				case SelraTorDataType.String  : return PoolingString.QueueSingle(connector);
 				case SelraTorDataType.Object  : return PoolingObject.PoolValue(connector);
 				default:
 					Trace.TraceError(

@@ -58,7 +58,7 @@ namespace NORREFEN.SelraTor.Data
                 // Internal is absent from PoolingModes, yet it is still dispatched here, so that
                 // list does not bound what this switch handles.
                 case SelraTorPoolingMode.Internal:
-                    r = Pooling.SetValuefrominternalsever(connector);
+                    r = Pooling.PoolConnector(connector);
                     break;
                 case SelraTorPoolingMode.Max:
                     r = Maximum(connector);

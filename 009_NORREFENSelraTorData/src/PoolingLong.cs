@@ -1,3 +1,4 @@
+using ErrorMessages = global::SelraTor.Data.Interface.v1._0.Resources;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -79,7 +80,7 @@ namespace NORREFEN.SelraTor.Data
 
                 case SelraTorPoolingMode.Internal:
                     {
-                        isChanged = Pooling.PoolingInternal(connector);
+                        isChanged = Pooling.PoolConnector(connector);
                         break;
                     }
 

@@ -1,3 +1,4 @@
+using Properties = global::SelraTor.Data.Interface.v1._0;
 namespace NORREFEN.SelraTor.Data
 {
     using System;
@@ -55,7 +56,7 @@ namespace NORREFEN.SelraTor.Data
                     break;
 
                 case SelraTorPoolingMode.Internal:
-                    result = Pooling.PoolInternal(connector);
+                    result = Pooling.PoolConnector(connector);
                     break;
 
                 // An unknown mode is only traced, and the connector's Value is left as it was.

@@ -14,5 +14,7 @@ namespace NORREFEN.SelraTor.Data
         KeepAlive = 3,
         Command = 4,
         Setup = 5,
+        Value = 6,
+        STRING_TYPE = 7,
     }
 }

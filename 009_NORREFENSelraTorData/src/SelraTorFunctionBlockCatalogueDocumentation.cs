@@ -70,14 +70,14 @@ namespace NORREFEN.SelraTor.Data
             // A readonly field cannot be assigned outside a constructor, so the empty list is set
             // through reflection.
             typeof(SelraTorFunctionBlockCatalogueDocumentation).GetField(
-               NORREFEN.SelraTor.Data.Module1.bq<string>(2412146210u), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, new Collection<Language>());
+               Module1.bq<string>(2412146210u), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, new Collection<Language>());
          }
 
          bool isNull = null == this.supports;
          if (isNull)
          {
             typeof(SelraTorFunctionBlockCatalogueDocumentation).GetField(
-               NORREFEN.SelraTor.Data.Module1.br<string>(1660550899u), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, new Collection<Language>());
+               Module1.br<string>(1660550899u), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(this, new Collection<Language>());
          }
 
          // Nothing to migrate when the data has no legacy list or was already migrated.

@@ -19,5 +19,8 @@ namespace NORREFEN.SelraTor.Data
         Sequence = 11,
         Not = 12,
         Internal = 13,
+
+        // Name the mapping generator uses for "no pooling" (same value).
+        Invalid = None,
     }
 }

@@ -9,5 +9,8 @@ namespace NORREFEN.SelraTor.Data
         Always = 1,
         Cycle = 2,
         Change = 3,
+
+        // Name the structure editor uses for Cycle (same value).
+        Cyclic = Cycle,
     }
 }

@@ -83,7 +83,7 @@ namespace NORREFEN.SelraTor.Data
             {
                 try
                 {
-                    sb_Decoded.Append(Encoding.UTF8.GetString(Convert.FromBase64String(s_Encoded)));
+                    sb_Decoded.Append(Encoding.UTF8.GetString(System.Convert.FromBase64String(s_Encoded)));
                 }
                 catch
                 {

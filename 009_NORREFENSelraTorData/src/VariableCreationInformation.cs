@@ -1,4 +1,5 @@
 using System;
+using NORREFEN.SelraTor.Data.Elements;
 
 namespace NORREFEN.SelraTor.Data;
 

@@ -1,3 +1,4 @@
+using SqlStatements = global::SelraTor.Data.Interface.v1._0.Resources;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -193,6 +193,21 @@ namespace NORREFEN.SelraTor.Data.Definitions
             }
         }
 
+        /// <summary>
+        /// Returns a copy of the definition in which every connector relation and every setting
+        /// relation occurs once.
+        /// </summary>
+        internal static ReplaceDefinition CheckAndCorrectDuplicateRelationItems(ReplaceDefinition definition)
+        {
+            var rd = new ReplaceDefinition(definition.Name, definition.Description, definition.FunctionBlockCatalogue1, definition.FunctionBlockCatalogue2);
+            foreach (var connectorCatalogue in definition.mConnectorCatalogues)
+                if (!rd.mConnectorCatalogues.Exists(x => x.Item1 == connectorCatalogue.Item1 && x.Item2 == connectorCatalogue.Item2))
+                    rd.AddRead(connectorCatalogue.Item1, connectorCatalogue.Item2);
+            foreach (var setting in definition.mSettings)
+                if (!rd.mSettings.Exists(x => System.Linq.Enumerable.SequenceEqual(x.Item1, setting.Item1) && System.Linq.Enumerable.SequenceEqual(x.Item2, setting.Item2)))
+                    rd.AddSetting(setting.Item1, setting.Item2);
+            return rd;
+        }
         internal static ReplaceDefinition Invert(ReplaceDefinition definition)
         {
             var rd = new ReplaceDefinition(definition.Name, definition.Description, definition.FunctionBlockCatalogue2, definition.FunctionBlockCatalogue1);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.IO;
 using NORREFEN.SelraTor.Data.Elements.Events;
 
 namespace NORREFEN.SelraTor.Data.Elements
@@ -221,7 +222,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
                 // The layer side is updated even when this block already listed the layer, so the
                 // back-reference is kept in step. Passing a null entry throws here.
-                layer.AddDesignBlocks(sendEvent, this);
+                layer.InternalAddDesignBlocks(sendEvent, this);
             }
             // One event is raised per call, not one per layer, and only when at least one layer
             // was newly added and sendEvent is set.
@@ -852,7 +853,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                     label = new JumpLabelInput(connector, target, this);
 
                     if (settings != null)
-                        label.Settings.UseSettings(settings, true);
+                        label.Settings.CopyFrom(settings, true);
 
                     jumpLabelInputs[connector].Add(label as JumpLabelInput);
                 }
@@ -869,7 +870,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                     label = new JumpLabelOutput(connector, target, this);
 
                     if (settings != null)
-                        label.Settings.UseSettings(settings, true);
+                        label.Settings.CopyFrom(settings, true);
 
                     jumpLabelOutputs[connector].Add(label as JumpLabelOutput);
                 }

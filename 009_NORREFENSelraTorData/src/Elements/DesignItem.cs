@@ -140,7 +140,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
         }
       }
       if (parent != null) {
-        parent.AddItems(false, false, new DesignItem[]
+        parent.AddDesignItems(false, false, new DesignItem[]
         {
                 designItem
         });

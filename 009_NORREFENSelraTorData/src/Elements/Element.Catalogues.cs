@@ -65,7 +65,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			{
 				// The redesign runs in finally, so clients are told to redraw even when removal
 				// stops partway.
-				InvokeVendorRedesign(catalogue, result);
+				RaiseFunctionBlockDeleted(catalogue, result);
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			finally
 			{
 				// In finally, so catalogues imported before a failure are still redrawn.
-				FlushVendorRedesign();
+				RaiseConfigurationChanged();
 			}
 		}
 
@@ -193,7 +193,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 					finally
 					{
 						// Here the actual redesing happens, redesign everything
-						InvokeVendorRedesign(catalogue, (driver == null), designflush);
+						RaiseFunctionBlockAdded(catalogue, driver == null && catalogue.IsDriver, designflush);
 					}
 				}
 				else
@@ -255,9 +255,9 @@ namespace NORREFEN.SelraTor.Data.Elements
 				}
 			}
 
-			InvokeVendorRedesign(webRedesigned, argv);
+			if (webRedesigned) OnConnectorsDeleted(argv);
 			// Distinct makes sure a variable shared by several connectors is signalled only once.
-			InvokeVendorSignalDelete(webRedesigned, lvl.Distinct().ToArray());
+			RemoveVariables(webRedesigned, lvl.Distinct().ToArray());
 		}
 
 		#endregion
@@ -328,7 +328,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 		{
 			// The async redesign tasks are not awaited, so this returns once every call has
 			// started, not when the clients finish redrawing.
-			System.Threading.Tasks.Parallel.ForEach(mElementClients, item => item.VendorProxy.RedesignAllAsync());
+			System.Threading.Tasks.Parallel.ForEach(mElementClients, item => RaiseClientModified(item));
 		}
 
 		#endregion

@@ -100,7 +100,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// <param name="resetLocation">Whether JumpLabel location should be reset.</param>
         public virtual void Clone(JumpLabelBase original, Boolean resetLocation)
         {
-            this.mSettings.Clone(original.Settings, resetLocation);
+            this.mSettings.CopyFrom(original.Settings, resetLocation);
         }
 
         /// <summary>

@@ -552,7 +552,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                     this.mAddCatalogue(fb.Catalogue);
 
                     // Download driver
-                    fb.mApplyDriver(Globals.DefaultSettingsFolder);
+                    fb.ApplyDriver(Globals.DefaultSettingsFolder);
 
                     // Add connectors
                     foreach (var con in fb.ConnectorInputs.Concat(fb.ConnectorOutputs))
@@ -624,7 +624,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                     return;
 
                 // -- Reset value
-                connector.mResetValue();
+                connector.InitializeValues();
 
                 // -- Add it to list
                 mConnectors.Add(connector);

@@ -532,7 +532,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 // Empty and whitespace formats are stored without validation.
                 if (!string.IsNullOrWhiteSpace(value))
                 {
-                    SelraTorConnectorCatalogue.IsValidFormat(value);
+                    SelraTorConnectorCatalogue.ValidateFormat(value);
                 }
 
                 mFormat = value;
@@ -699,7 +699,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             // the original is not.
             if (original.Published)
             {
-                Elements.AddPublishedConnectors(false, this);
+                Elements.AddPublishedConnectorsCore(false, this);
             }
 
             // Description, logging, event flag, label and change flag are always copied. Values,
@@ -985,7 +985,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 var tmpDestination = Elements.GetFunctionBlockByName(tmpVariable.Destination.FunctionBlock.Name);
                 if (tmpSource != null && tmpDestination != null)
                 {
-                    tmpVariable.SetConnectorCatalogueAndFunctionBlock(tmpSource[tmpVariable.Source.Catalogue.Name, false], tmpDestination[tmpVariable.Destination.Catalogue.Name, true]);
+                    tmpVariable.Link(tmpSource[tmpVariable.Source.Catalogue.Name, false], tmpDestination[tmpVariable.Destination.Catalogue.Name, true]);
                 }
                 else
                 {
@@ -1023,7 +1023,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 }
                 else
                 {
-                    tmpResult = Convert.ToString(a.Value, CultureInfo.InvariantCulture);
+                    tmpResult = System.Convert.ToString(a.Value, CultureInfo.InvariantCulture);
                 }
             }
 

@@ -220,7 +220,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             if (!original.DesignItems.Any())
                 return pasteResult;
 
-            pasteResult = Elements.Paste(original.DesignItems, this, PasteMode.DesignItemsInternalLinks, cloneLayers);
+            pasteResult = Elements.PasteInternal(original.DesignItems, this, PasteMode.DesignItemsInternalLinks, cloneLayers);
 
             // The original flags refer to the original blocks. Each is mapped through the paste
             // relation to the pasted block's connector with the same catalogue name and direction.
@@ -560,11 +560,11 @@ namespace NORREFEN.SelraTor.Data.Elements
                     mConnectorInputs.Add(connector);
 
                     if (connector.Published)
-                        PublishConnector(connector);
+                        AddPublishedConnector(connector);
 
                     foreach (var variable in connector.GetVariables(false, true))
                     {
-                        ApplyJumpLabelSettings(variable, GetDesignBlock(variable.Destination)?.GetJumpLabel(variable.Destination, variable.Source)?.Settings);
+                        AddJumpLabels(variable, GetDesignBlock(variable.Destination)?.GetJumpLabel(variable.Destination, variable.Source)?.Settings);
                     }
                 }
                 else
@@ -575,11 +575,11 @@ namespace NORREFEN.SelraTor.Data.Elements
                     mConnectorOutputs.Add(connector);
 
                     if (connector.Published)
-                        PublishConnector(connector);
+                        AddPublishedConnector(connector);
 
                     foreach (var variable in connector.GetVariables(false, true))
                     {
-                        ApplyJumpLabelSettings(variable, GetDesignBlock(variable.Source)?.GetJumpLabel(variable.Source, variable.Destination)?.Settings);
+                        AddJumpLabels(variable, GetDesignBlock(variable.Source)?.GetJumpLabel(variable.Source, variable.Destination)?.Settings);
                     }
                 }
 
@@ -711,7 +711,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             if (!value || keepVariables)
                 return value;
 
-            SetConnectorSettings(connector, null);
+            RemoveJumpLabels(connector, null);
 
             var functionBlocks = GetFunctionBlocks(false);
 

@@ -1,3 +1,4 @@
+using ErrorMessage = global::SelraTor.Data.Interface.v1._0.Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -200,7 +201,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             return new BinaryFormatter
             {
                 Binder = ElementSerializationBinder.Instance,
-                SurrogateSelector = SelraTorSurrogateSelector.Instance
+                SurrogateSelector = ISerializationSurrogateProxySelector.Instance
             };
         }
 
@@ -241,7 +242,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             {
                 elements.PrepareForSerialization();
                 elements.FileVersion = ActualFileVersion;
-                elements.Information.UpdateProjectTimestamp();
+                elements.Information.AddUserInformation();
                 fileStream1 = new FileStream(fileName, FileMode.Create);
                 using (fileStream = fileStream1)
                 {

@@ -184,7 +184,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 		/// <returns>A client or null</returns>
 		public SelraTorClient GetClient(int clientId)
 		{
-			return mElementClients.FirstOrDefault(x => x.ClientId == clientId);
+			return mElementClients.FirstOrDefault(x => x.Id == clientId);
 		}
 
 		/// <summary>
@@ -195,7 +195,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 		/// <returns>A client or null</returns>
 		public SelraTorClient GetClient(int clientId, ClientTypes clientType)
 		{
-			return mElementClients.FirstOrDefault(x => x.ClientId == clientId && x.ClientType == clientType);
+			return mElementClients.FirstOrDefault(x => x.Id == clientId && x.ClientType == clientType);
 		}
 
 		#endregion
@@ -224,7 +224,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 				throw new ArgumentException("No client found with id " + Globals.ConvertClusterId(clientId) + " in SelraTor Elements");
 			}
 
-			xClient.BuildData(useSettingFiles);
+			xClient.Activate(useSettingFiles);
 
 			if (!xClient.FunctionBlocks.Any())
 			{

@@ -132,7 +132,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
         }
 
-        internal void OnRunModeChanged(NORREFEN.SelraTor.Data.Elements.Events.ValueChangedEventArgs<NORREFEN.SelraTor.Data.Elements.SelraTorFunctionBlock, NORREFEN.SelraTor.Data.Elements.SelraTorRunMode> e)
+        internal void OnRunModeChanged(NORREFEN.SelraTor.Data.Elements.Events.ValueChangedEventArgs<NORREFEN.SelraTor.Data.Elements.SelraTorFunctionBlock, NORREFEN.SelraTor.Data.SelraTorRunMode> e)
         {
             if (SuppressEvents) return;
 

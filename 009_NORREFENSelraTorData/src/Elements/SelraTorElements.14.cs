@@ -3,7 +3,6 @@ namespace NORREFEN.SelraTor.Data.Elements {
     using System.Runtime.CompilerServices;
     using NORREFEN.SelraTor.Data.Elements.Events;
     using MBS.iSecure;
-    using Object = NORREFEN.Common.Object;
 
     public sealed partial class SelraTorElements {
 

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.ServiceModel.Configuration;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using MBS.iSecure.System;
-using MBS.iSecure.System.Configuration;
 
-using static MBS.iSecure.Globals.G_Global;
 
 using System.ComponentModel;
 

@@ -72,7 +72,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 mElementTextLabels.Add(textlabel);
 
             // We have processed all hosted designs, let's try to add the new item to the parent container
-            parent.AddChildElements(false, false, designItem);
+            parent.AddDesignItems(false, false, designItem);
         }
 
         #endregion
@@ -99,7 +99,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
             try
             {
-                OnPasting(eventArgs);
+                OnPasteStarted(eventArgs);
                 if (!eventArgs.Cancel)
                 {
                     // Events are muted only around the paste itself; the finally block always
@@ -117,8 +117,8 @@ namespace NORREFEN.SelraTor.Data.Elements
                     // OnPasted and CloneLayerData run whenever the paste was not cancelled,
                     // including after an exception, so handlers may receive the empty PasteResult
                     // built before the try block.
-                    OnPasted(result);
-                    CloneLayerData(result.DesignItems);
+                    OnPasteCompleted(result);
+                    AddDesignBlocksToLayer(result.DesignItems);
                 }
             }
 
@@ -141,7 +141,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
             try
             {
-                OnPasting(eventArgs);
+                OnPasteStarted(eventArgs);
                 if (!eventArgs.Cancel)
                 {
                     SuppressEvents = !sendEvents;
@@ -153,11 +153,11 @@ namespace NORREFEN.SelraTor.Data.Elements
                 SuppressEvents = false;
                 if (!eventArgs.Cancel)
                 {
-                    OnPasted(result);
+                    OnPasteCompleted(result);
                     // The mode-based PasteInternal returns null for a null or empty item list, so
                     // CloneLayerData is skipped then; OnPasted still receives the null result.
                     if (result != null)
-                        CloneLayerData(result.DesignItems);
+                        AddDesignBlocksToLayer(result.DesignItems);
                 }
             }
 

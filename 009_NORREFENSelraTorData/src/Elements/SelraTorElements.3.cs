@@ -1,3 +1,4 @@
+using n = global::SelraTor.Data.Interface.v1._0.Resources;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -14,7 +15,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 		/// Returns null for a null or empty selection and throws ArgumentException when any item
 		/// uses a catalogue version that differs from this diagram's.
 		/// </summary>
-		internal PasteResult PasteDesignItems(IEnumerable<DesignItem> designItems, IEnumerable<SelraTorVariable> variables, SelraTorContainer parent, bool cloneLayers = false)
+		internal PasteResult PasteInternal(IEnumerable<DesignItem> designItems, IEnumerable<SelraTorVariable> variables, SelraTorContainer parent, bool cloneLayers = false)
 		{
 			if (designItems == null || !designItems.Any())
 			{
@@ -36,8 +37,8 @@ namespace NORREFEN.SelraTor.Data.Elements
 			Dictionary<string, SelraTorFunctionBlock> dictionary = new Dictionary<string, SelraTorFunctionBlock>();
 			List<DesignItem> orderedItems = new List<DesignItem>();
 			// An item matching both filters is pasted twice, and one matching neither is dropped.
-			orderedItems.AddRange(designItems.Where(ac.ze.zo));
-			orderedItems.AddRange(designItems.Where(ac.ze.zp));
+			orderedItems.AddRange(designItems.Where(designItem => !(designItem is SelraTorContainer)));
+			orderedItems.AddRange(designItems.Where(designItem => designItem is SelraTorContainer));
 			// The target is resolved by name within this instance. A missing or unknown container
 			// falls back to the root.
 			if (parent != null)
@@ -57,7 +58,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 				if (selraTorFunctionBlock != null)
 				{
 					// Layers are carried over only when cloneLayers is set.
-					SelraTorFunctionBlock selraTorFunctionBlock2 = vz(selraTorFunctionBlock.Catalogue, selraTorFunctionBlock.Name, parent, selraTorFunctionBlock.Client, selraTorFunctionBlock.Location, false, cloneLayers ? selraTorFunctionBlock.Layers.ToArray() : null);
+					SelraTorFunctionBlock selraTorFunctionBlock2 = CreateFunctionBlock(selraTorFunctionBlock.Catalogue, selraTorFunctionBlock.Name, parent, selraTorFunctionBlock.Client, selraTorFunctionBlock.Location, false, cloneLayers ? selraTorFunctionBlock.Layers.ToArray() : null);
 					selraTorFunctionBlock2.Clone(selraTorFunctionBlock, false);
 					dictionary[selraTorFunctionBlock.Name] = selraTorFunctionBlock2;
 					relationItem = new RelationItem<DesignItem>(selraTorFunctionBlock, selraTorFunctionBlock2);
@@ -67,7 +68,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 					SelraTorTextLabel selraTorTextLabel = designItem as SelraTorTextLabel;
 					if (selraTorTextLabel != null)
 					{
-						SelraTorTextLabel selraTorTextLabel2 = wf(string.Empty, System.Drawing.Rectangle.Empty, parent, false);
+						SelraTorTextLabel selraTorTextLabel2 = AddTextLabelCore(string.Empty, System.Drawing.RectangleF.Empty, parent, false);
 						selraTorTextLabel2.Clone(selraTorTextLabel);
 						relationItem = new RelationItem<DesignItem>(selraTorTextLabel, selraTorTextLabel2);
 					}
@@ -146,7 +147,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 					bool skip = !mElementFunctionBlocks.Contains(selraTorConnector.FunctionBlock) || !mElementFunctionBlocks.Contains(selraTorConnector2.FunctionBlock) || ValidateVariableExist(selraTorConnector, selraTorConnector2);
 					if (!skip)
 					{
-						list2.Add(wl(selraTorConnector, selraTorConnector2, variable.Hidden, variable, false));
+						list2.Add(CreateVariable(selraTorConnector, selraTorConnector2, variable.Hidden, variable, false));
 					}
 				}
 			}
@@ -162,7 +163,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 				DesignBlock designBlock2 = item2.Item2 as DesignBlock;
 				if (designBlock2 != null)
 				{
-					designBlock2.pc(designBlock);
+					designBlock2.CloneJumpLabels(designBlock);
 				}
 			}
 			orderedItems = null;

@@ -147,11 +147,11 @@ namespace NORREFEN.SelraTor.Data.Elements {
 				// Input links are gathered in this loop and output links in the next, so a link
 				// between two moved blocks can be collected twice; the existence check below stops
 				// it from being added twice.
-				layerLinks.AddRange(Enumerable.SelectMany<SelraTorConnector, SelraTorVariable>(fb.ConnectorInputs, onc => onc.Links));
+				layerLinks.AddRange(Enumerable.SelectMany<SelraTorConnector, SelraTorVariable>(fb.ConnectorInputs, onc => onc.Variables));
 			}
 
 			foreach (var fb in fbs) {
-				layerLinks.AddRange(Enumerable.SelectMany<SelraTorConnector, SelraTorVariable>(fb.ConnectorOutputs, onc => onc.Links));
+				layerLinks.AddRange(Enumerable.SelectMany<SelraTorConnector, SelraTorVariable>(fb.ConnectorOutputs, onc => onc.Variables));
 			}
 
 			// Links, layers, container flags and jump labels are all captured above before this
@@ -182,7 +182,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			// finally block turns them back on and runs layout even if a step throws partway.
 			try {
 				SuppressEvents = true;
-				definition.SetValueToCatalogue(catalogue, catalogue2);
+				definition.RestrictBlockCatalogues(catalogue, catalogue2);
 
 				var setting1 = SelraTorFunctionBlockConfiguration.GetSettingDataTable(catalogue);
 				var setting2 = SelraTorFunctionBlockConfiguration.GetSettingDataTable(catalogue2);
@@ -252,7 +252,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
 						}
 					}
 
-					ConvertSetting(definition, fb, newFb, setting1, setting2);
+					ApplyReplaceDefinition(definition, fb, newFb, setting1, setting2);
 
 					newFbs.Add(newFb);
 				}
@@ -286,7 +286,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
 						continue;
 					}
 
-					SelraTorVariable var = AddLink(source, target, layerLink.Hidden, layerLink, false);
+					SelraTorVariable var = CreateVariable(source, target, layerLink.Hidden, layerLink, false);
 
 					var.ControlPoints = layerLink.ControlPoints;
 

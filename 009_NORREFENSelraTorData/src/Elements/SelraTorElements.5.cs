@@ -135,7 +135,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			for (index = 0; index < connectors.Length; index++)
 			{
 				var connector = connectors[index];
-				if ((connector != null) && connector.FunctionBlock.oy(connector))
+				if ((connector != null) && connector.FunctionBlock.AddPublishedConnector(connector))
 					added.Add(connector);
 			}
 			// The event is raised only when at least one connector was actually added, so a call
@@ -172,7 +172,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 				// a null destination.
 				if (!connector.IsInput)
 				{
-					connector.FunctionBlock.pb(connector, null);
+					connector.FunctionBlock.RemoveJumpLabels(connector, null);
 					removedVariables.AddRange(variables);
 					wo(false, variables);
 					continue;
@@ -182,13 +182,13 @@ namespace NORREFEN.SelraTor.Data.Elements
 				// no variables falls back to a single call with null.
 				if (variables.Length == 0)
 				{
-					connector.FunctionBlock.pb(connector, null);
+					connector.FunctionBlock.RemoveJumpLabels(connector, null);
 					continue;
 				}
 				for (var variableIndex = 0; variableIndex < variables.Length; variableIndex++)
 				{
 					var variable = variables[variableIndex];
-					connector.FunctionBlock.pb(connector, variable.Destination);
+					connector.FunctionBlock.RemoveJumpLabels(connector, variable.Destination);
 				}
 			}
 			// Distinct is used because the same variable can come from more than one removed
@@ -311,7 +311,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 				{
 					// The zoom factor is set to -1 before the children are moved in.
 					container.Settings.ZoomFactor = -1;
-					container.rv(false, false, childs);
+					container.AddDesignItems(false, false, childs);
 				}
 				return container;
 			}
@@ -329,7 +329,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 				// A container with no layers is handed to vr when vr is set. This happens even
 				// when events are suppressed, and it still runs if adding the children throws.
 				if (!container.Layers.Any())
-					vr?.ahr(sendEvents, container);
+					vr?.InternalAddDesignBlocks(sendEvents, container);
 			}
 
 		}//AddContainer

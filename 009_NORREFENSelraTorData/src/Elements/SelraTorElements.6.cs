@@ -32,7 +32,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 				if (designBlocks != null)
 				{
-					layer.ahr(sendEvent, designBlocks);
+					layer.InternalAddDesignBlocks(sendEvent, designBlocks);
 				}
 
 				newLayer = layer;
@@ -104,7 +104,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			// Loop to verify
 			foreach (var c in relations)
 			{
-				SelraTorVariable.rr(c.Source, c.Destination);
+				SelraTorVariable.Initialize(c.Source, c.Destination);
 			}
 
 			// Create
@@ -171,8 +171,8 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 					if (isInterLink)
 					{
-						source.FunctionBlock.Parent.rw(new[] { source });
-						destination.FunctionBlock.Parent.rw(new[] { destination });
+						source.FunctionBlock.Parent.PasteExternalConnectors(new[] { source });
+						destination.FunctionBlock.Parent.PasteExternalConnectors(new[] { destination });
 					}
 
 					// When a template moves to a different parent on either end, its control
@@ -187,7 +187,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 					}
 				}
 
-				destination.FunctionBlock.oz(variable, null);
+				destination.FunctionBlock.AddJumpLabels(variable, null);
 
 				mElementVariables.Add(variable);
 			}
@@ -228,7 +228,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			var yTmpLayer = vr;
 
 			// Add design blocks to temp layer
-			yTmpLayer.ahr(false, cNotAssignedDesignBlocks.Where(designBlock => designBlock.FindLayers(true).Any()).ToArray());
+			yTmpLayer.InternalAddDesignBlocks(false, cNotAssignedDesignBlocks.Where(designBlock => !designBlock.Layers.Any()).ToArray());
 
 			xv(yTmpLayer);
 
@@ -362,7 +362,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 		public SelraTorFunctionBlock GetFunctionBlockByID(int id)
 		{
-			return mElementFunctionBlocks.FirstOrDefault(functionBlock => functionBlock.Id == id);
+			return mElementFunctionBlocks.FirstOrDefault(functionBlock => functionBlock.IDSimple == id);
 		}
 
 		public SelraTorConnector GetConnectorByName(string functionBlockName, string connectorName, bool isInput)
@@ -374,7 +374,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 		public SelraTorConnector GetConnectorById(int id)
 		{
-			return mElementConnectors.FirstOrDefault(connector => connector.Id == id);
+			return mElementConnectors.FirstOrDefault(connector => connector.IDSimple == id);
 		}
 	}
 }

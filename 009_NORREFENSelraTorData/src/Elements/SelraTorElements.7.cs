@@ -325,7 +325,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             // as existing. A null block name would throw in the comparison below.
             var designBlocks = mElementContainers.OfType<DesignBlock>().Concat(mElementFunctionBlocks);
 
-            var exist = designBlocks.Any(c => c.Name.ToLowerInvariant() == name);
+            var exist = designBlocks.Any(c => c.Name != null && c.Name.ToLowerInvariant() == name);
 
             return exist;
         }

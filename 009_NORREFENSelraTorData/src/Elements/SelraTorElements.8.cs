@@ -122,7 +122,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// </summary>
         /// <param name="designItems">The design items.</param>
         public void DeleteDesignItems(params DesignItem[] designItems)
-           => DeleteDesignItems(true, designItems);
+           => RemoveDesignItems(true, designItems);
 
         #endregion
     }

@@ -62,11 +62,11 @@ namespace NORREFEN.SelraTor.Data.Elements
                         // after that call the connectors no longer lead back to them. Without
                         // events the list is not needed.
                         if (sendEvents)
-                            variables.AddRange(connectors.SelectMany(c => c.VariableConnections));
+                            variables.AddRange(connectors.SelectMany(c => c.Variables));
 
                         // Connectors and the client are passed false so they raise no events of
                         // their own. This call reports everything together afterwards.
-                        RemoveConnectors(false, connectors.ToArray());
+                        DeleteConnectors(false, connectors.ToArray());
 
                         var cl = fb.Client;
                         cl?.RemoveFunctionBlocks(false, new[] { fb });
@@ -115,7 +115,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                             cache[vr].Add(designBlock);
                         }
 
-                        RemoveDesignBlock(designBlock);
+                        DisposeLayer(designBlock);
                     }
 
                     // The item is also detached from its parent, again without events. A null
@@ -211,8 +211,8 @@ namespace NORREFEN.SelraTor.Data.Elements
                 variable.Source.mVariables.Remove(variable);
                 variable.Destination.mVariables.Remove(variable);
 
-                variable.Destination.FunctionBlock.RemoveConnection(variable.Destination, variable.Source);
-                variable.Source.FunctionBlock.RemoveConnection(variable.Source, variable.Destination);
+                variable.Destination.FunctionBlock.RemoveJumpLabels(variable.Destination, variable.Source);
+                variable.Source.FunctionBlock.RemoveJumpLabels(variable.Source, variable.Destination);
 
                 if (removed.Contains(variable))
                     continue;
@@ -249,7 +249,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
             finally
             {
-                layer.ReleaseDesignBlocks(false, designBlocks);
+                vr?.InternalAddDesignBlocks(false, designBlocks.Where(designBlock => !designBlock.Layers.Any()).ToArray());
 
                 OnLayerDeleted(layer);
             }

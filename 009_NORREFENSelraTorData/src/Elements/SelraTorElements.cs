@@ -208,7 +208,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             {
                 // Only blocks for which agl reports a change are passed on to zd and have their
                 // parent handled.
-                if (block.agl(client, false, false))
+                if (block.AssignClient(client, false))
                 {
                     changedBlocks.Add(block);
                 }

@@ -216,7 +216,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                     && !mList.Contains(designBlock))
                     mList.Add(designBlock);
 
-                designBlock.InternalAddLayers(sendEvent, new[] { this });
+                designBlock.AddLayers(sendEvent, new[] { this });
             }
 
             bool bList = entryList.Count > 0;

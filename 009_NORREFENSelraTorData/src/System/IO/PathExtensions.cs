@@ -6,7 +6,7 @@ namespace System.IO {
         /// <summary>
         /// A null name throws on the first Replace.
         /// </summary>
-        public static String CleanFileName(String fileName) {
+        public static String CleanFileName(this String fileName) {
 
             char[] invalids = default(char[]);
 

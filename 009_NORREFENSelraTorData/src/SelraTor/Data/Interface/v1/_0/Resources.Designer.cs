@@ -342,5 +342,52 @@ namespace SelraTor.Data.Interface.v1._0
                 return ResourceManager.GetString("PoolingUnknownModeQueue", resourceCulture);
             }
         }
+            internal static string FunctionBlockTitle
+        {
+            get
+            {
+                return ResourceManager.GetString("FunctionBlockTitle", resourceCulture);
+            }
+        }
+
+        internal static string MessageDataTypesIncompatible
+        {
+            get
+            {
+                return ResourceManager.GetString("MessageDataTypesIncompatible", resourceCulture);
+            }
+        }
+
+        internal static string MessageEmptyFileName
+        {
+            get
+            {
+                return ResourceManager.GetString("MessageEmptyFileName", resourceCulture);
+            }
+        }
+
+        internal static string MessageEmptyInput
+        {
+            get
+            {
+                return ResourceManager.GetString("MessageEmptyInput", resourceCulture);
+            }
+        }
+
+        internal static string MessageFbDllIncompatible
+        {
+            get
+            {
+                return ResourceManager.GetString("MessageFbDllIncompatible", resourceCulture);
+            }
+        }
+
+        internal static string MessageFbNotCompatibleWithTargetType
+        {
+            get
+            {
+                return ResourceManager.GetString("MessageFbNotCompatibleWithTargetType", resourceCulture);
+            }
+        }
     }
 }

@@ -1,0 +1,16 @@
+using System;
+
+namespace NORREFEN.SelraTor.Data.Elements
+{
+    /// <summary>
+    /// A file object that carries a project together with generated code; loading such a file
+    /// (<see cref="SelraTorElements.LoadFile"/>) gives its project.
+    /// </summary>
+    [Serializable]
+    public sealed class SelraTorFunctionBlockCodeObject
+    {
+        public SelraTorElements Elements { get; set; }
+
+        public string Code { get; set; }
+    }
+}

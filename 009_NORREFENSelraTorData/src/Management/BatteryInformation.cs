@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace NORREFEN.SelraTor.Data.Management
+{
+    /// <summary>
+    /// The battery of a managed machine.
+    /// </summary>
+    [Serializable, DataContract]
+    public class BatteryInformation
+    {
+        [DataMember] public int ChargePercent { get; set; }
+
+        [DataMember] public bool IsCharging { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace NORREFEN.SelraTor.Data.Management
+{
+    /// <summary>
+    /// A hard disk of a managed machine.
+    /// </summary>
+    [Serializable, DataContract]
+    public class HDDInformation
+    {
+        [DataMember] public string Model { get; set; }
+
+        [DataMember] public string SerialNumber { get; set; }
+
+        [DataMember] public ulong Size { get; set; }
+    }
+}
