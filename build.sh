@@ -50,6 +50,10 @@ build
 case "${1:-test}" in
   build) ;;
   test) run_tests ;;
-  host) cd bin/Debug && with_display mono ModeOneHost.exe ;;
+  host)
+    # The Web Portal's URLs (016_WebPortal/app.config) point at these pages on this machine.
+    /usr/bin/python3 -m http.server 8016 --bind 127.0.0.1 -d 016_WebPortal/www >/dev/null 2>&1 &
+    trap 'kill $! 2>/dev/null' EXIT
+    cd bin/Debug && with_display mono ModeOneHost.exe ;;
   *) echo "usage: ./build.sh [test|build|host]" >&2; exit 2 ;;
 esac
