@@ -121,7 +121,73 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         /// <summary>
         /// A developer
         /// </summary>
-        Developer = 3
+        Developer = 3,
+
+        // The other names the controls use for these four levels (one meaning each, so the property
+        // tabs filter them like the level they stand for).
+
+        Simple = Beginner,
+        Basic = Beginner,
+        Default = Beginner,
+        Standard = Beginner,
+        Normal = Beginner,
+        ModeNormal = Beginner,
+        Visible = Beginner,
+        All = Beginner,
+        AllUsers = Beginner,
+        User = Beginner,
+        UserMode = Beginner,
+        General = Beginner,
+        Member = Beginner,
+        Operation = Beginner,
+        Both = Beginner,
+        Independent = Beginner,
+        Attached = Beginner,
+        ReadWriteProperty = Beginner,
+        ReadAndWriteEvent = Beginner,
+        RunMode = Beginner,
+        Runtime = Beginner,
+        RuntimeOnly = Beginner,
+        RuntimeAndDesignTime = Beginner,
+        ReadMode = Beginner,
+        Enabled = Beginner,
+        Dynamic = Beginner,
+        PublicWebSite = Beginner,
+        Customizable = Beginner,
+        Action = Beginner,
+        Create = Beginner,
+        Background = Beginner,
+        StaticPreview = Beginner,
+        NoDataMode = Beginner,
+
+        Extended = Intermediate,
+        Advanced = Intermediate,
+        Graphics = Intermediate,
+        Resource = Intermediate,
+
+        Design = Expert,
+        DesignMode = Expert,
+        DesignVisualMode = Expert,
+        Designer = Expert,
+        ScreenDesigner = Expert,
+        AsDesigner = Expert,
+        DesignAndUser = Expert,
+        DesignAndSupervisor = Expert,
+        DesignerAndTestMode = Expert,
+        Test = Expert,
+        Admin = Expert,
+        Administration = Expert,
+        ModeEngineer = Expert,
+        DesignIntelligenceMode = Expert,
+        ModeSetupRunning = Expert,
+
+        ControlDeveloper = Developer,
+        DesignOnly = Developer,
+        DesignTimeOnly = Developer,
+        NotVisible = Developer,
+        Hide = Developer,
+        NotAvailable = Developer,
+        None = Developer
 
 
     }
@@ -133,6 +199,27 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
     /// </summary>
     public enum SerializationMode
     {
-        Ignore = 0x00
+        Ignore = 0x00,
+
+        // The names the controls use on their Web* properties, which are worked out from the others
+        // and so are not stored with the screen: all stand for Ignore.
+        No = Ignore,
+        NoSerialization = Ignore,
+        Never = Ignore,
+        Off = Ignore,
+        NotAllowed = Ignore,
+        ReadOnly = Ignore,
+        Web = Ignore,
+        Manually = Ignore,
+        Export = Ignore,
+        ForDesignAndRunMode = Ignore,
+        NoTestMode = Ignore,
+        ModeIncludeAlways = Ignore,
+        Default = Ignore,
+        Design = Ignore,
+        CustomFormatter = Ignore,
+        SkinNet = Ignore,
+        Visible = Ignore,
+        Regular = Ignore
     }
 }

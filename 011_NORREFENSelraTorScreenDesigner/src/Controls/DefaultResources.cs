@@ -190,22 +190,22 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         // Value20 map to the 25, 50, 75 and 100 percent icons. Any other value, including Value31,
         // has no icon and returns null. The finally block still runs on that early return, with
         // image still null.
-        if (dbValue == Data.PercentTaskValues.Value00)
+        if (dbValue == Data.PercentTaskValues.Percent0)
         {
           image = Resources.Icon_Light_0;
-        } else if (dbValue == Data.PercentTaskValues.Value05)
+        } else if (dbValue == Data.PercentTaskValues.Percent25)
         {
           image = Resources.Icon_Light_25;
-        } else if (dbValue == Data.PercentTaskValues.Value10)
+        } else if (dbValue == Data.PercentTaskValues.Percent50)
         {
           image = Resources.Icon_Light_50;
-        } else if (dbValue == Data.PercentTaskValues.Value15)
+        } else if (dbValue == Data.PercentTaskValues.Percent75)
         {
           image = Resources.Icon_Light_75;
-        } else if (dbValue == Data.PercentTaskValues.Value20)
+        } else if (dbValue == Data.PercentTaskValues.Percent100)
         {
           image = Resources.Icon_Light_100;
-        } else if (dbValue == Data.PercentTaskValues.Value31)
+        } else if (dbValue == Data.PercentTaskValues.Auto)
         {
           // Value31 has a text in GetLightText but no icon here.
           return null;
@@ -266,7 +266,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
       } else if (dbValue == Data.BooleanTaskStates.On)
       {
         text = Language.PowerSocketOn;
-      } else if (dbValue == Data.BooleanTaskStates.Value31)
+      } else if (dbValue == Data.BooleanTaskStates.Auto)
       {
         text = Language.PowerSocketAuto;
       }
@@ -303,7 +303,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         } else if (dbValue == Data.BooleanTaskStates.On)
         {
           image = Resources.Icon_PowerSocket;
-        } else if (dbValue == Data.BooleanTaskStates.Value31)
+        } else if (dbValue == Data.BooleanTaskStates.Auto)
         {
           return null;
         } else
@@ -369,27 +369,27 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         switch (dbValue)
         {
           
-          case Data.SunBlindTaskAngles.Value0: 
+          case Data.SunBlindTaskAngles.Degrees0: 
 
             image = Resources.SunBlind_0_Degrees;
             break;
 
-          case Data.SunBlindTaskAngles.Value45:
+          case Data.SunBlindTaskAngles.Degrees45:
 
             image = Resources.SunBlind_45_Degrees;
             break;
 
-          case Data.SunBlindTaskAngles.Value90:
+          case Data.SunBlindTaskAngles.Degrees90:
 
             image = Resources.SunBlind_90_Degrees;
             break;
 
-          case Data.SunBlindTaskAngles.Value135:
+          case Data.SunBlindTaskAngles.Degrees135:
 
             image = Resources.SunBlind_135_Degrees;
             break;
 
-          case Data.SunBlindTaskAngles.Automatic:
+          case Data.SunBlindTaskAngles.Auto:
 
             image = Resources.SunBlind_Auto;
 
@@ -492,22 +492,22 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 
       // These steps must stay in line with GetLightImage. The same enum value selects the matching
       // icon there.
-      if (dbValue == Data.PercentTaskValues.Value00)
+      if (dbValue == Data.PercentTaskValues.Percent0)
       {
         text = Language.Light0Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value05)
+      } else if (dbValue == Data.PercentTaskValues.Percent25)
       {
         text = Language.Light25Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value10)
+      } else if (dbValue == Data.PercentTaskValues.Percent50)
       {
         text = Language.Light50Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value15)
+      } else if (dbValue == Data.PercentTaskValues.Percent75)
       {
         text = Language.Light75Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value20)
+      } else if (dbValue == Data.PercentTaskValues.Percent100)
       {
         text = Language.Light100Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value31)
+      } else if (dbValue == Data.PercentTaskValues.Auto)
       {
         text = Language.LightAuto;
       }
@@ -527,27 +527,27 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
       switch (dbValue)
       {
         
-        case Data.SunBlindTaskAngles.Value0: 
+        case Data.SunBlindTaskAngles.Degrees0: 
 
           text = Language.SunBlind0Degrees;
           break;
 
-        case Data.SunBlindTaskAngles.Value45:
+        case Data.SunBlindTaskAngles.Degrees45:
 
           text = Language.SunBlind45Degrees;
           break;
 
-        case Data.SunBlindTaskAngles.Value90:
+        case Data.SunBlindTaskAngles.Degrees90:
 
           text = Language.SunBlind90Degrees;
           break;
 
-        case Data.SunBlindTaskAngles.Value135:
+        case Data.SunBlindTaskAngles.Degrees135:
 
           text = Language.SunBlind135Degrees;
           break;
 
-        case Data.SunBlindTaskAngles.Automatic:
+        case Data.SunBlindTaskAngles.Auto:
 
           text = Language.SunBlindAutoDegrees;
           break;
@@ -572,27 +572,27 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
       switch (dbValue)
       {
         
-        case Data.SunBlindTaskPositions.Value00Percent: 
+        case Data.SunBlindTaskPositions.Percent0: 
 
           text = Language.SunBlind0Percent;
           break;
 
-        case Data.SunBlindTaskPositions.Value25Percent:
+        case Data.SunBlindTaskPositions.Percent25:
 
           text = Language.SunBlind25Percent;
           break;
 
-        case Data.SunBlindTaskPositions.Value50Percent:
+        case Data.SunBlindTaskPositions.Percent50:
 
           text = Language.SunBlind50Percent;
           break;
 
-        case Data.SunBlindTaskPositions.Value75Percent:
+        case Data.SunBlindTaskPositions.Percent75:
 
           text = Language.SunBlind75Percent;
           break;
 
-        case Data.SunBlindTaskPositions.Value100Percent:
+        case Data.SunBlindTaskPositions.Percent100:
 
           text = Language.SunBlind100Percent;
           break;
@@ -617,25 +617,25 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 
       dbValue = type;
 
-      if (dbValue == Data.PercentTaskValues.Value00)
+      if (dbValue == Data.PercentTaskValues.Percent0)
       {
         text = Language.Ventilator0Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value04)
+      } else if (dbValue == Data.PercentTaskValues.Percent20)
       {
         text = Language.Ventilator20Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value08)
+      } else if (dbValue == Data.PercentTaskValues.Percent40)
       {
         text = Language.Ventilator40Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value12)
+      } else if (dbValue == Data.PercentTaskValues.Percent60)
       {
         text = Language.Ventilator60Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value16)
+      } else if (dbValue == Data.PercentTaskValues.Percent80)
       {
         text = Language.Ventilator80Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value20)
+      } else if (dbValue == Data.PercentTaskValues.Percent100)
       {
         text = Language.Ventilator100Percent;
-      } else if (dbValue == Data.PercentTaskValues.Value31)
+      } else if (dbValue == Data.PercentTaskValues.Auto)
       {
         // Value31 is the auto state for both ventilator and light.
         text = Language.VentilatorAuto;

@@ -5,20 +5,9 @@ using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 {
-	public static class Drawing
+	public static partial class Drawing
 	{
-		/// <summary>
-		/// Luminance weights: each output channel gets 0.299 R + 0.587 G + 0.114 B, so pure red
-		/// becomes grey 0.299 while alpha passes through unchanged.
-		/// </summary>
-		public static ColorMatrix ColorMatrixMonochrome { get; } = new ColorMatrix(new[]
-		{
-			new[] { 0.299f, 0.299f, 0.299f, 0f, 0f },
-			new[] { 0.587f, 0.587f, 0.587f, 0f, 0f },
-			new[] { 0.114f, 0.114f, 0.114f, 0f, 0f },
-			new[] { 0f, 0f, 0f, 1f, 0f },
-			new[] { 0f, 0f, 0f, 0f, 1f }
-		});
+		// ColorMatrixMonochrome is the one in Drawing.cs (one set of members for the partial class).
 
 		public static void DrawImageMonochrome(this Graphics graph, Image original, Point location)
 		{

@@ -11,34 +11,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
    {
       #region Field(s)
 
-      public const Int32            StringOffsetLeft   = 16;
+      // StringOffsetLeft, StringOffset, NumberRectangle, ThermometerSize, ThermometerBar and
+      // ThermometerBarFixed are set once, in Functions.cs (the values the controls draw with).
       public const Int32            StringOffsetTop    = 4;
-
-      /// <summary>
-      /// The left and top offsets as one Point, for callers that shift text by both at once.
-      /// </summary>
-      public static readonly Point  StringOffset       = new Point (Drawing.StringOffsetLeft,
-                                                                    Drawing.StringOffsetTop);
-      /// <summary>
-      /// Starts at −6, −6, so the 22-pixel square reaches outside the origin it is placed at.
-      /// </summary>
-      public static readonly Rectangle
-                                    NumberRectangle    = new Rectangle (-6,
-                                                                        -6,
-                                                                        22,
-                                                                        22);
-      public static readonly Size   ThermometerSize    = new Size (9,
-                                                                   109);
-      public static readonly Rectangle
-                                    ThermometerBar     = new Rectangle (0,
-                                                                        0,
-                                                                        4,
-                                                                        1);
-      public static readonly Rectangle
-                                    ThermometerBarFixed= new Rectangle (0,
-                                                                        0,
-                                                                        19,
-                                                                        1);
 
       /// <summary>
       /// Rows are the input channels red, green, blue, alpha and the translation, so each output
@@ -472,7 +447,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
          return ColorHelper.GetContrastColor (color);
       }
       public static System.Drawing.Color
-                                    GetInvertColor (   System.Drawing.Color   color )
+                                    GetInvertColor (   this System.Drawing.Color   color )
       {
          return ColorHelper.GetInvertColor (color);
       }

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 {
-   public static class Drawing
+   public static partial class Drawing
    {
       public const int StringOffsetLeft = 16;
 

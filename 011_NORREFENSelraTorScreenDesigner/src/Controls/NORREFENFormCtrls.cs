@@ -269,6 +269,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
     {
         public SerializationMode SerializationMode {get;} = SerializationMode.Ignore;
         
+        public SerializationAttribute()
+        {
+        }
+
         public SerializationAttribute(SerializationMode serializationMode)
         {
             this.SerializationMode = serializationMode;

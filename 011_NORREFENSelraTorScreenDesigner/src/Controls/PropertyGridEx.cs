@@ -336,10 +336,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 				if (toolStrip.Items.Count > 0)
 				{
 					//Use a custom image given project resource
-					toolStrip.Items[0].Image = Properties.Resources.Categories;
+					toolStrip.Items[0].Image = global::SelraTor.ScreenDesigner.ControlsInterface.ControlWizard.WizardResources.Categories;
 					if (toolStrip.Items.Count > 1)
 					{
-						toolStrip.Items[1].Image = Properties.Resources.Alphabetical;
+						toolStrip.Items[1].Image = global::SelraTor.ScreenDesigner.ControlsInterface.ControlWizard.WizardResources.Alphabetical;
 					}
 				}
 			}

@@ -28,7 +28,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         }
 
         /// <inheritdoc />
-        public override Bitmap Bitmap => Properties.Resources.Beginner;
+        public override Bitmap Bitmap => global::SelraTor.ScreenDesigner.ControlsInterface.ControlWizard.WizardResources.Beginner;
 
         /// <inheritdoc />
         public override string TabName => "Beginner";

@@ -27,7 +27,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         }
 
         /// <inheritdoc />
-        public override Bitmap Bitmap => Properties.Resources.Developer;
+        public override Bitmap Bitmap => global::SelraTor.ScreenDesigner.ControlsInterface.ControlWizard.WizardResources.Developer;
 
         /// <inheritdoc />
         public override string TabName => "Developer";

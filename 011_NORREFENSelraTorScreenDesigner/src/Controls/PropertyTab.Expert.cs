@@ -27,7 +27,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         }
 
         /// <inheritdoc />
-        public override Bitmap Bitmap => Properties.Resources.Expert;
+        public override Bitmap Bitmap => global::SelraTor.ScreenDesigner.ControlsInterface.ControlWizard.WizardResources.Expert;
 
         /// <inheritdoc />
         public override string TabName => "Expert";

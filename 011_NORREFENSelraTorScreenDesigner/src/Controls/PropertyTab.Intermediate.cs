@@ -28,7 +28,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         }
 
         /// <inheritdoc />
-        public override Bitmap Bitmap => Properties.Resources.Intermediate;
+        public override Bitmap Bitmap => global::SelraTor.ScreenDesigner.ControlsInterface.ControlWizard.WizardResources.Intermediate;
 
         /// <inheritdoc />
         public override string TabName => "Intermediate";

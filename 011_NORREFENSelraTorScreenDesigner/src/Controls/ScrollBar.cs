@@ -6,7 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using NORREFEN.SelraTor.Controls.ResourceManager;
-using NORREFEN.SelraTor.Controls.CodeSerializers;
+// (no type of NORREFEN.SelraTor.Controls.CodeSerializers is used here)
 
 namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 {

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.ComponentModel.Design;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;

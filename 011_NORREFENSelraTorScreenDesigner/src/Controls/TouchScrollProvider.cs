@@ -97,7 +97,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                 if (!_isDragging)
                 {
                     _isDragging = true;
-                    _scrollableControl.SetScrollingPosition();
+                    _scrollableControl.BeginScroll();
                 }
 
                 // Dragging right by 30 from a start scroll of (100,0) gives target (70,0): content
@@ -118,7 +118,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             // are ignored.
             if (!_mouseDown.IsEmpty)
             {
-                _scrollableControl.FinishScrollPosition();
+                _scrollableControl.EndScroll();
                 _mouseDown = Point.Empty;
                 _scrollPosition = Point.Empty;
                 _lastMousePosition = Point.Empty;

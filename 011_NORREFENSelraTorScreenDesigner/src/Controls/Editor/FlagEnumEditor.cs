@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
 
-using NORREFEN.SelraTor.Data.Elements.Editor;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.Controls.Editor
 {

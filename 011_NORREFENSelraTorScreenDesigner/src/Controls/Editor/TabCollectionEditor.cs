@@ -1,4 +1,3 @@
-using NORREFEN.SelraTor.Data.Elements.Editor;
 using System;
 using System.ComponentModel.Design;
 using System.Reflection;
