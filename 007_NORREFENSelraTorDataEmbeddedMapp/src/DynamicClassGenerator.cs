@@ -40,6 +40,14 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
     private static readonly Dictionary<Int32, CustomAttributeBuilder>
       stringMetaData = new Dictionary<Int32, CustomAttributeBuilder>();
 
+    /// <summary>
+    /// Mono's marshaller ignores MarshalAs on the fields of types that exist only in memory
+    /// (strings become pointers, booleans four bytes). Under Mono each type is therefore built in
+    /// an assembly of its own, saved and loaded again, so the marshaller reads the field
+    /// marshalling from its metadata.
+    /// </summary>
+    private static readonly bool loadTypesFromSavedAssembly = Type.GetType("Mono.Runtime") != null;
+
     #endregion
 
     #region Public Properties
@@ -160,7 +168,8 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
     /// of that specified type.</returns>
     private static Type CreateTypeByReflection(List<ClassFieldDetails> fields, PackingSize packingSize, String className)
     {
-      TypeBuilder tb = CreateTypeBuilder(packingSize, className);
+      AssemblyBuilder savedAssemblyBuilder = null;
+      TypeBuilder tb = CreateTypeBuilder(packingSize, className, ref savedAssemblyBuilder);
 
       // Activator.CreateInstance needs a public parameterless constructor, so one is defined
       // explicitly.
@@ -185,7 +194,16 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
         CreateField(tb, fd.Name, fd.Type, fd.Value, fd.SizeConst);
       }
 
-      return tb.CreateType();
+      Type type = tb.CreateType();
+      if (savedAssemblyBuilder != null)
+      {
+        string fileName = savedAssemblyBuilder.GetName().Name + ".dll";
+        string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), fileName);
+        savedAssemblyBuilder.Save(fileName);
+        type = Assembly.Load(System.IO.File.ReadAllBytes(path)).GetType(type.FullName, true);
+        System.IO.File.Delete(path);
+      }
+      return type;
     }
 
     /// <summary>
@@ -195,7 +213,7 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
     /// <param name="className">Name of the class that will be created, or null for a generated class.</param>
     /// <returns>A type builder instance that encapsulates a packing size, is made to be Public,
     /// specific about field layout (vis. <see cref="TypeAttributes.SequentialLayout"/>.</returns>
-    private static TypeBuilder CreateTypeBuilder(PackingSize packingSize, string className)
+    private static TypeBuilder CreateTypeBuilder(PackingSize packingSize, string className, ref AssemblyBuilder savedAssemblyBuilder)
     {
       // A generated name gets a GUID suffix so repeated calls do not collide within the shared
       // module.
@@ -220,6 +238,13 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
       if (moduleBuilder == null)
       {
         moduleBuilder = CreateModuleBuilder();
+      }
+
+      if (loadTypesFromSavedAssembly)
+      {
+        string assemblyName = @"TempAssembly" + Guid.NewGuid().ToString("N");
+        savedAssemblyBuilder = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(assemblyName), AssemblyBuilderAccess.RunAndSave, System.IO.Path.GetTempPath());
+        return savedAssemblyBuilder.DefineDynamicModule(assemblyName, assemblyName + ".dll").DefineType(typeName, typeAttributes, null, packingSize);
       }
 
       TypeBuilder tb = moduleBuilder.DefineType(typeName, typeAttributes, null, packingSize);

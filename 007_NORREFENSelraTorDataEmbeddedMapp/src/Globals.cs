@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NORREFEN.SelraTor.Data.Dictionary;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.Data.EmbeddedMappingGenerator.EmbeddedEnums;
 
@@ -136,10 +135,10 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
 					// search for correct parameters to use
 					foreach (System.Data.DataRow row in fbSettings.Rows)
 					{
-						if (String.Compare((string)row["ParameterName"], SelraTorFunctionBlockConfiguration.CatalogIdParameterName, StringComparison.OrdinalIgnoreCase) == 0)
+						if (String.Compare((string)row[SelraTorFunctionBlockConfiguration.ColumnName], SelraTorFunctionBlockConfiguration.CatalogIdParameterName, StringComparison.OrdinalIgnoreCase) == 0)
 						{
 							// found relevant parameter
-							catalogId = (ushort)(long)row["DefaultValue"];
+							catalogId = (ushort)(long)row[SelraTorFunctionBlockConfiguration.ColumnValue];
 							catalogueToId[catalog] = catalogId;
 							foundIDParameter = true;
 							// The loop leaves only after both parameters have been seen, whichever
@@ -147,10 +146,10 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
 							if (foundIDParameter && foundMemorySizeParameter)
 								break;
 						}
-						if (String.Compare((string)row["ParameterName"], SelraTorFunctionBlockConfiguration.FBConfigLengthParameterName, StringComparison.OrdinalIgnoreCase) == 0)
+						if (String.Compare((string)row[SelraTorFunctionBlockConfiguration.ColumnName], SelraTorFunctionBlockConfiguration.FBConfigLengthParameterName, StringComparison.OrdinalIgnoreCase) == 0)
 						{
 							// found relevant parameter
-							memorySize = (uint)(long)row["DefaultValue"];
+							memorySize = (uint)(long)row[SelraTorFunctionBlockConfiguration.ColumnValue];
 							catalogueToMemorySize[catalog] = memorySize;
 							foundMemorySizeParameter = true;
 							if (foundIDParameter && foundMemorySizeParameter)

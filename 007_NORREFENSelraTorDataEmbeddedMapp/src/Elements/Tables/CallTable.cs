@@ -89,7 +89,7 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator.Elements.Tables
         {
             string retVal = String.Empty;
             // The header row comes first, and then one line per entry in list order.
-            retVal = retVal + CallTableEntry.Header + Environment.NewLine;
+            retVal = retVal + CallTableEntry.CsvHeader + Environment.NewLine;
             foreach(var entry in _parameters)
             {
                 retVal = retVal + entry.Entry.GetCsv() + Environment.NewLine;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using NORREFEN.Common.Runtime.InteropServices;
 using NORREFEN.Common.Security.Cryptography;
-using NORREFEN.Common.Text;
 using NORREFEN.SelraTor.Data.EmbeddedMappingGenerator.EmbeddedEnums;
 
 namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator.Elements.Tables.Entries
