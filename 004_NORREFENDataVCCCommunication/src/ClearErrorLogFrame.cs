@@ -15,11 +15,6 @@ namespace NORREFEN.Data.VCCCommunication
             return new byte[] { Success ? (byte)1 : (byte)0 };
         }
 
-        internal static ClearErrorLogFrame GetClearErrorLogFrame(byte[] data, byte protocolVersion)
-        {
-            return GetClearErrorLogFrame(data, 0, protocolVersion);
-        }
-
         internal static ClearErrorLogFrame GetClearErrorLogFrame(byte[] data, int offset, byte protocolVersion)
         {
             if (data == null || data.Length - offset < Length)

@@ -28,11 +28,6 @@ namespace NORREFEN.Data.VCCCommunication
             return data;
         }
 
-        internal static ReadErrorLogReplyFrame GetReadErrorLogReplyFrame(byte[] data, byte protocolVersion)
-        {
-            return GetReadErrorLogReplyFrame(data, 0, protocolVersion);
-        }
-
         /// <summary>
         /// Returns null when the bytes after offset are not a whole number of entries.
         /// </summary>

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using NORREFEN.Common.Net;
 
 public class FtpLibrary
 {
@@ -147,49 +148,19 @@ public class FtpLibrary
 
     private List<string> List(bool directories)
     {
+        // The listing is read by NORREFEN.Common's parser (Unix and MS-DOS styles, lines ended
+        // by CR LF).
+        var listing = string.Join("\r\n", ReadLines(CreateRequest(DirectoryUri(currentDirectory), WebRequestMethods.Ftp.ListDirectoryDetails))) + "\r\n";
         var names = new List<string>();
-        foreach (var line in ReadLines(CreateRequest(DirectoryUri(currentDirectory), WebRequestMethods.Ftp.ListDirectoryDetails)))
+        foreach (var style in new[] { FtpDirectoryListingStyle.Unix, FtpDirectoryListingStyle.Windows })
         {
-            string name;
-            bool isDirectory;
-            if (!ParseListLine(line, out name, out isDirectory) || name == "." || name == "..")
-                continue;
-            if (isDirectory == directories)
-                names.Add(name);
+            foreach (var entry in FtpDirectoryListing.Parse(listing, style))
+            {
+                if (entry.IsDirectory == directories && entry.Name != "." && entry.Name != "..")
+                    names.Add(entry.Name);
+            }
         }
         return names;
-    }
-
-    // A LIST line in Unix style ("drwxr-xr-x 2 user group 4096 Jan 01 12:00 name") or MS-DOS style
-    // ("01-01-24  12:00PM  <DIR>  name" or "01-01-24  12:00PM  1234  name").
-    private static bool ParseListLine(string line, out string name, out bool isDirectory)
-    {
-        name = null;
-        isDirectory = false;
-        if (string.IsNullOrWhiteSpace(line) || line.StartsWith("total "))
-            return false;
-
-        var whitespace = new[] { ' ', '\t' };
-        if (char.IsDigit(line[0]))
-        {
-            var parts = line.Split(whitespace, 4, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length < 4)
-                return false;
-            isDirectory = parts[2].Equals("<DIR>", StringComparison.OrdinalIgnoreCase);
-            name = parts[3];
-        }
-        else
-        {
-            var parts = line.Split(whitespace, 9, StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length < 9)
-                return false;
-            isDirectory = line[0] == 'd';
-            name = parts[8];
-            // A link lists as "name -> target".
-            if (line[0] == 'l' && name.Contains(" -> "))
-                name = name.Substring(0, name.IndexOf(" -> ", StringComparison.Ordinal));
-        }
-        return true;
     }
 
     private Uri DirectoryUri(List<string> folders)

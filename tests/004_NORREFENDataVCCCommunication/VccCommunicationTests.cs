@@ -135,46 +135,17 @@ namespace NORREFEN.Tests.VccCommunication
         }
 
         [Fact]
-        public void AGetConfigsReplySentInSeveralPartsIsReassembled()
+        public void AGetConfigsReplyWithPartsOutOfOrderIsDropped()
         {
+            // The reassembly of parts in order is CommunicatorTests' multi-part case.
             using (var node = new IdentifiedClusterNode(new ClusterNodeId(DeviceTypes.Engine, DeviceClasses.Embedded, 7)))
             {
                 List<ConfigEntry> entries;
-                node.ReceivedGetConfigsTelegrams.Add(ConfigsPart(0, new ConfigEntry(7, "FBCFG001AFC", "a.cfg"), new ConfigEntry(7, "FBCFG002AFC", "b.cfg")));
-                node.ReceivedGetConfigsTelegrams.Add(ConfigsPart(1, new ConfigEntry(7, "FBCFG003AFC", "c.cfg")));
-                // Not complete before the empty closing part.
-                Assert.False(node.ProcessReceivedSynchronizationTelegrams(out entries));
-
-                node.ReceivedGetConfigsTelegrams.Add(ConfigsPart(2));
-                Assert.True(node.ProcessReceivedSynchronizationTelegrams(out entries));
-                Assert.Equal(new[] { "a.cfg", "b.cfg", "c.cfg" }, entries.Select(x => x.ConfigName));
-                Assert.Empty(node.ReceivedGetConfigsTelegrams);
-
-                // Parts out of order are dropped.
                 node.ReceivedGetConfigsTelegrams.Add(ConfigsPart(0, new ConfigEntry(7, "FBCFG001AFC", "a.cfg")));
                 node.ReceivedGetConfigsTelegrams.Add(ConfigsPart(2, new ConfigEntry(7, "FBCFG003AFC", "c.cfg")));
                 node.ReceivedGetConfigsTelegrams.Add(ConfigsPart(1));
                 Assert.False(node.ProcessReceivedSynchronizationTelegrams(out entries));
                 Assert.Empty(node.ReceivedGetConfigsTelegrams);
-            }
-        }
-
-        [Fact]
-        public void AConfigEntrySavedToAFileLoadsWithTheSameValues()
-        {
-            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".vcm");
-            try
-            {
-                new ConfigEntry(0x0102, "FBCFG004AFC", "Prüfstand.cfg").Save(file);
-                var loaded = ConfigEntry.Load(file);
-
-                Assert.Equal(0x0102, loaded.ClusterNodeId);
-                Assert.Equal("FBCFG004AFC", loaded.ContainerName);
-                Assert.Equal("Prüfstand.cfg", loaded.ConfigName);
-            }
-            finally
-            {
-                File.Delete(file);
             }
         }
 
@@ -188,21 +159,22 @@ namespace NORREFEN.Tests.VccCommunication
                 new ConfigEntry(2, "FBCFG004AFC", "d.cfg"),
             };
 
-            var name = ConfigTriple.GetNextFreeConfigTripleName(entries, "new.cfg", 1);
+            var name = ConfigTriple.GetNextFreeConfigTripleName(entries, "Prüfstand.cfg", 1);
             Assert.Equal("FBCFG003", name);
-            var triple = new ConfigTriple(name, "new.cfg", 1);
+            var triple = new ConfigTriple(name, "Prüfstand.cfg", 1);
             Assert.Equal(("FBCFG003CFG", "FBCFG003AFC", "FBCFG003VCM"), (triple.ConfigFile, triple.ContainerFile, triple.MetaFile));
 
             // A config already on the node keeps its slot (names compare without case).
             Assert.Equal("FBCFG002", ConfigTriple.GetNextFreeConfigTripleName(entries, "B.CFG", 1));
 
-            // The meta file written for the new triple names it again when read back.
+            // The meta file written for the new triple (a name with a non-ASCII character) names it
+            // again when read back.
             var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             try
             {
                 triple.SaveMetaData(file);
                 var again = new ConfigTriple(ConfigEntry.Load(file));
-                Assert.Equal(("FBCFG003", "new.cfg", (ushort)1), (again.TripleName, again.RealConfigFileName, again.ClusterNodeId));
+                Assert.Equal(("FBCFG003", "Prüfstand.cfg", (ushort)1), (again.TripleName, again.RealConfigFileName, again.ClusterNodeId));
             }
             finally
             {

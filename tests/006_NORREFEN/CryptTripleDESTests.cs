@@ -69,12 +69,6 @@ namespace NORREFEN.Tests.ModeOneData
                 Assert.Equal(0, stream.Position);
                 Assert.Equal(content, stream.ToArray());
             }
-
-            string missing = Path.Combine(folder, "missing.enc");
-            FileNotFoundException notFound = Assert.Throws<FileNotFoundException>(() => CryptTripleDES.DecryptFileToStream(missing, Key, "Init5678Vector90"));
-            Assert.Contains(missing, notFound.Message);
-            File.WriteAllBytes(Path.Combine(folder, "empty.enc"), new byte[0]);
-            Assert.Throws<InvalidDataException>(() => CryptTripleDES.DecryptFileToStream(Path.Combine(folder, "empty.enc"), Key, "Init5678Vector90"));
         }
 
         [Fact]

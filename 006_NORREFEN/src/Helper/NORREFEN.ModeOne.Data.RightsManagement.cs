@@ -340,29 +340,10 @@ namespace NORREFEN.Helper
                 throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
             if (!File.Exists(fileName))
                 throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileName));
-            if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
-            if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
-            if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
-            if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
 
-            byte[] fileContent;
+            // Decrypt(Stream, ...) checks the content, the key and the init vector.
             using (FileStream fStream = new FileStream(fileName, FileMode.Open))
-            {
-                fileContent = new Byte[fStream.Length];
-                fStream.Read(fileContent, 0, fileContent.Length);
-            }
-            if (fileContent.Length == 0)
-                throw new InvalidDataException(d.InvalidDataExceptionFileEmpty);
-            fileContent = Decrypt(fileContent, key, initVector);
-
-            MemoryStream mStream = new MemoryStream();
-            mStream.Write(fileContent, 0, fileContent.Length);
-            mStream.Position = 0;
-            return mStream;
+                return new MemoryStream(Decrypt(fStream, key, initVector));
         }
 
         #endregion Decrypt... More file base methods
