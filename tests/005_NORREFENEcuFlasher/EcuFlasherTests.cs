@@ -172,5 +172,48 @@ namespace NORREFEN.Tests.EcuFlasher
             }
             throw new TimeoutException("the FTP server did not start");
         }
+
+        [Fact]
+        public void TelnetSendsACommandAndReadsTheReply()
+        {
+            const string Prompt = "PBX90-Shell:\\>";
+            string received = null;
+            // Telnet always talks to port 23.
+            var listener = new TcpListener(IPAddress.Loopback, 23);
+            listener.Start();
+            var shell = new Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                {
+                    var greeting = Encoding.ASCII.GetBytes("Powerbox shell\r\n" + Prompt);
+                    stream.Write(greeting, 0, greeting.Length);
+                    var line = new StringBuilder();
+                    int value;
+                    while ((value = stream.ReadByte()) >= 0 && value != '\n')
+                        line.Append((char)value);
+                    received = line.ToString().TrimEnd('\r');
+                    var reply = Encoding.ASCII.GetBytes(received + "\r\nno crash dump\r\n" + Prompt);
+                    stream.Write(reply, 0, reply.Length);
+                    stream.ReadByte();
+                }
+            });
+            shell.Start();
+            try
+            {
+                using (var telnet = new Telnet("127.0.0.1"))
+                {
+                    Assert.Equal("Powerbox shell\r\n" + Prompt, telnet.Read());
+                    telnet.Send("crashdump");
+                    Assert.Equal("crashdump\r\nno crash dump\r\n" + Prompt, telnet.Read());
+                }
+                Assert.True(shell.Join(5000));
+                Assert.Equal("crashdump", received);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
