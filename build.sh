@@ -3,6 +3,7 @@
 # then runs what is asked:
 #   ./build.sh test     all tests under Mono (Xvfb when there is no display)
 #   ./build.sh build    the build alone
+#   ./build.sh example [--run]  starts examples/ScreenDesigner (the 011/012 controls)
 #   ./build.sh host     starts examples/ModeOneHost, which loads the plug-ins built beside it
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -50,10 +51,11 @@ build
 case "${1:-test}" in
   build) ;;
   test) run_tests ;;
+  example) shift; cd bin/Debug && with_display mono ScreenDesignerExample.exe "$@" ;;
   host)
     # The Web Portal's URLs (016_WebPortal/app.config) point at these pages on this machine.
     /usr/bin/python3 -m http.server 8016 --bind 127.0.0.1 -d 016_WebPortal/www >/dev/null 2>&1 &
     trap 'kill $! 2>/dev/null' EXIT
     cd bin/Debug && with_display mono ModeOneHost.exe ;;
-  *) echo "usage: ./build.sh [test|build|host]" >&2; exit 2 ;;
+  *) echo "usage: ./build.sh [test|build|example|host]" >&2; exit 2 ;;
 esac

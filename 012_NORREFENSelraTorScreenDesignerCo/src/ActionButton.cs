@@ -114,8 +114,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         private bool mUseNineSlice = true;
 
-        private Image mImageFrame = Resources.ActionButtonFrame;
-        private Image mImageSurface = Resources.ActionButtonSurface;
+        private Image mImageFrame = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ActionButtonFrame;
+        private Image mImageSurface = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ActionButtonSurface;
         private Image mImageFramePressed;
 
         private Image mImageSurfacePressed;
@@ -1180,14 +1180,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         protected virtual void ResetImageFrame()
         {
-            ImageFrame = Resources.ActionButtonFrame;
+            ImageFrame = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ActionButtonFrame;
         }
 
         protected virtual bool ShouldSerializeImageFrame()
         {
             // Compares by reference to the built-in resource image, so only a replaced image is
             // serialized.
-            return ImageFrame != Resources.ActionButtonFrame;
+            return ImageFrame != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ActionButtonFrame;
         }
 
         [Category("Appearance")]
@@ -1243,12 +1243,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         protected virtual void ResetImageSurface()
         {
-            ImageSurface = Resources.ActionButtonSurface;
+            ImageSurface = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ActionButtonSurface;
         }
 
         protected virtual bool ShouldSerializeImageSurface()
         {
-            return ImageSurface != Resources.ActionButtonSurface;
+            return ImageSurface != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ActionButtonSurface;
         }
 
         [Category("Appearance")]

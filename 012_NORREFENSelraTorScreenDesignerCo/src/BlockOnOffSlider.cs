@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using NORREFEN.SelraTor.Controls.ResourceManager;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.Designers;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.Geometry;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {

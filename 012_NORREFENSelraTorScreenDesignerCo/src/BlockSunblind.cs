@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
-using NORREFEN.SelraTor.Controls.Resources;
 using NORREFEN.SelraTor.Controls.ResourceManager;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
-using NORREFEN.SelraTor.Controls.Resources;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using NORREFEN.SelraTor.Controls.ResourceManager;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
@@ -41,8 +39,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			// Both icons share the same round frame, merged into one image before the buttons
 			// exist.
-			Image up = Drawing.GetMergedImage(Resources.Icon_Up_35x35, Resources.Icon_Radial_Frame_35x35, true);
-			Image down = Drawing.GetMergedImage(Resources.Icon_Down_35x35, Resources.Icon_Radial_Frame_35x35, true);
+			Image up = Drawing.GetMergedImage(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Up_35x35, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Radial_Frame_35x35, true);
+			Image down = Drawing.GetMergedImage(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Down_35x35, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Radial_Frame_35x35, true);
 
 			// Build must run before the images are assigned, because it creates the button
 			// instances.

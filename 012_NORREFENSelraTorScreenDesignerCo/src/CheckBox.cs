@@ -19,7 +19,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     {
         protected override void ResetImageOn()
         {
-            ImageOn = Resources.CheckBox_Active;
+            ImageOn = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBox_Active;
         }
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         protected override bool ShouldSerializeImageOn()
         {
-            return ImageOn != Resources.CheckBox_Active;
+            return ImageOn != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBox_Active;
         }
 
         protected override void ResetImageOff()
@@ -43,12 +43,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         protected override void ResetImageBackground()
         {
-            ImageBackground = Resources.CheckBox_Frame;
+            ImageBackground = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBox_Frame;
         }
 
         protected override bool ShouldSerializeImageBackground()
         {
-            return ImageBackground != Resources.CheckBox_Frame;
+            return ImageBackground != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBox_Frame;
         }
 
 
@@ -72,12 +72,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // Defaults here must match the Reset methods and ShouldSerialize checks, or a fresh
             // control would serialize its images as changes.
-            Caption = Resources.CheckBoxDefault;
+            Caption = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBoxDefault;
             TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             DrawImageLeft = true;
-            ImageOn = Resources.CheckBox_Active;
+            ImageOn = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBox_Active;
             ImageOff = null;
-            ImageBackground = Resources.CheckBox_Frame;
+            ImageBackground = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBox_Frame;
             // Height follows the check image so it is never clipped; width 180 leaves room for the
             // caption.
             MinimumSize = new System.Drawing.Size(180, ImageOn.Height);
@@ -90,7 +90,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             this.SuspendLayout();
             // CheckBox
-            this.Name = Resources.CheckBox;
+            this.Name = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CheckBox;
             this.ResumeLayout(false);
         }
     }

@@ -7,9 +7,6 @@ using System.ComponentModel;
 
 using NORREFEN.SelraTor.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Interfaces;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Collections;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Validation;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Properties;
 using DrawingSettings = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings;
 
@@ -44,7 +41,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// Every slot is as tall as the frame resource. That height drives the row pitch,
         /// FrameSourceHeight + GapVertical, used in drawing and in hit testing.
         /// </summary>
-        private int FrameSourceHeight = Resources.RGBControllerFrame.Height;
+        private int FrameSourceHeight = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RGBControllerFrame.Height;
         private Image m_imageFrame;
         private Image m_imageFrameActive;
         [NonSerialized]
@@ -302,7 +299,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 m_imageFrame = null;
             }
 
-            m_imageFrame = Drawing.GetColorSubstitution(Resources.RGBControllerFrame, DrawingSettings.General.Replace, FrameUserColor, true);
+            m_imageFrame = Drawing.GetColorSubstitution(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RGBControllerFrame, DrawingSettings.General.Replace, FrameUserColor, true);
 
             if (m_imageFrameActive != null)
             {
@@ -310,7 +307,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 m_imageFrameActive = null;
             }
 
-            m_imageFrameActive = Drawing.GetColorSubstitution(Resources.RGBControllerFrame, DrawingSettings.General.Replace, ActiveUserColor, true);
+            m_imageFrameActive = Drawing.GetColorSubstitution(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RGBControllerFrame, DrawingSettings.General.Replace, ActiveUserColor, true);
             m_emittedFrame = true;
             m_isSizeChanged = true;
             Invalidate();

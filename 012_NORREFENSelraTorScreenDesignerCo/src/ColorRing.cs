@@ -2,7 +2,6 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
     using NORREFEN.SelraTor.Controls.ResourceManager;
     using NORREFEN.SelraTor.ScreenDesigner.Controls;
     using NORREFEN.SelraTor.ScreenDesigner.Controls.Properties;
-    using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface;
     using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
     using System;
     using System.ComponentModel;
@@ -56,7 +55,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
         private double mTrackerAngle;
         private float mMinimum;
         private bool mActiveMode;
-        private static Image rgbTracker = Resources.Icon_Tracker;
+        private static Image rgbTracker = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Tracker;
 
         // Events
         public event EventHandler<bool> PressedStateChanged;
@@ -370,7 +369,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
             this.mTrackerChanged = true;
             // The size is pinned to the ring artwork, so any resize, including from the designer,
             // snaps back to it.
-            this.Size = new Size(Resources.RGBControllerRGBW.Width, Resources.RGBControllerRGBW.Height);
+            this.Size = new Size(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RGBControllerRGBW.Width, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RGBControllerRGBW.Height);
             base.OnResize(e);
         }
 

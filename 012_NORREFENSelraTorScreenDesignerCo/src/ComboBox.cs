@@ -1,3 +1,4 @@
+using Convert = System.Convert;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -14,7 +15,6 @@ using NORREFEN.SelraTor.Controls.ResourceManager;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Properties;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.ResourceSettings.Localization;
 using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 using Drawing = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing;
@@ -397,7 +397,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 		Description("Gets the web arrow down location."), Serialization(SerializationMode.Web)]
 		public Point WebArrowDownLocation {
 			// The down arrow sits 2 pixels below the bottom of the up arrow, whose top is at 30.
-			get { return new Point(88 + iWidthText - 70, 32 + (Resources.Icon_ArrowUp.Height)); }
+			get { return new Point(88 + iWidthText - 70, 32 + (NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Height)); }
 		}
 		#endregion
 
@@ -566,7 +566,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 			if(e.Button != MouseButtons.Left || isMouseDown) return;
 			var iUp = WebArrowUpLocation;
 			var rectUp = new Rectangle(iUp.X, iUp.Y,
-			Resources.Icon_ArrowUp.Width, Resources.Icon_ArrowUp.Height);
+			NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Width, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Height);
 			if(rectUp.Contains(e.Location)) {
 				isMouseDown = true;
 				changedValue = true;
@@ -584,7 +584,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 			} else {
 				var iMiddle = WebArrowDownLocation;
 				var rectDown = new Rectangle(iMiddle.X, iMiddle.Y,
-				Resources.Icon_ArrowDown.Width, Resources.Icon_ArrowDown.Height);
+				NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Width, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Height);
 				if(rectDown.Contains(e.Location)) {
 					isMouseDown = true;
 					changedValue = true;

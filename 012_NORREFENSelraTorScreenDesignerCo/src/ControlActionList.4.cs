@@ -2,17 +2,10 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Drawing.Design;
-using NORREFEN.SelraTor.Core.Helper;
-using NORREFEN.SelraTor.Core.Model.Interface;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.CreationHelpers;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Form;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.TypeEditor;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Interfaces.ViewItem;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.ViewItems;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.ViewItems.MultiSelect;
 using Button = System.Windows.Forms.Button;
 using GroupBoxBase = System.Windows.Forms.GroupBox;
 using IWin32Window = System.Windows.Forms.IWin32Window;
@@ -32,8 +25,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public string Country
     {
-      get => (string) GetProperty(nameof(Country));
-      set => SetProperty(value);
+      get => (string) GetPropertyValue(nameof(Country));
+      set => SetPropertyValue(value);
     }
 
     #endregion Button
@@ -46,8 +39,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public DimensionModes DimensionMode
     {
-      get => (DimensionModes) GetProperty(nameof(DimensionMode));
-      set => SetProperty(value);
+      get => (DimensionModes) GetPropertyValue(nameof(DimensionMode));
+      set => SetPropertyValue(value);
     }
 
     /// <summary>
@@ -56,8 +49,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public byte DecimalPlaces
     {
-      get => (byte) GetProperty(nameof(DecimalPlaces));
-      set => SetProperty(value);
+      get => (byte) GetPropertyValue(nameof(DecimalPlaces));
+      set => SetPropertyValue(value);
     }
 
     #endregion CurrencyTextBox
@@ -66,8 +59,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public DateTimeTypes DisplayModeDateTimeFlip
     {
-      get => (DateTimeTypes) GetProperty(nameof(DisplayModeDateTimeFlip));
-      set => SetProperty(value);
+      get => (DateTimeTypes) GetPropertyValue(nameof(DisplayModeDateTimeFlip));
+      set => SetPropertyValue(value);
     }
 
     #endregion DateTimePicker
@@ -76,8 +69,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public FPSs FramesPerSeconds
     {
-      get => (FPSs) GetProperty(nameof(FramesPerSeconds));
-      set => SetProperty(value);
+      get => (FPSs) GetPropertyValue(nameof(FramesPerSeconds));
+      set => SetPropertyValue(value);
     }
 
     /// <summary>
@@ -89,21 +82,21 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     {
       // Reference-type casts accept null, so an unset image reads back as null instead of
       // throwing.
-      get => (Image) GetProperty(nameof(Frame));
-      set => SetProperty(value);
+      get => (Image) GetPropertyValue(nameof(Frame));
+      set => SetPropertyValue(value);
     }
 
     [DefaultValue(null)]
     public Image FrameValue
     {
-      get => (Image) GetProperty(nameof(FrameValue));
-      set => SetProperty(value);
+      get => (Image) GetPropertyValue(nameof(FrameValue));
+      set => SetPropertyValue(value);
     }
 
     public bool FullScreenOnDoubleClick
     {
-      get => (bool) GetProperty(nameof(FullScreenOnDoubleClick));
-      set => SetProperty(value);
+      get => (bool) GetPropertyValue(nameof(FullScreenOnDoubleClick));
+      set => SetPropertyValue(value);
     }
 
     /// <summary>
@@ -112,40 +105,40 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public Color HeaderColor
     {
-      get => (Color) GetProperty(nameof(HeaderColor));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(HeaderColor));
+      set => SetPropertyValue(value);
     }
 
     public bool HeaderCaptionVisible
     {
-      get => (bool) GetProperty(nameof(HeaderCaptionVisible));
-      set => SetProperty(value);
+      get => (bool) GetPropertyValue(nameof(HeaderCaptionVisible));
+      set => SetPropertyValue(value);
     }
 
     public bool HeaderDateTimeVisible
     {
-      get => (bool) GetProperty(nameof(HeaderDateTimeVisible));
-      set => SetProperty(value);
+      get => (bool) GetPropertyValue(nameof(HeaderDateTimeVisible));
+      set => SetPropertyValue(value);
     }
 
     public VideoViewHeaderVisibility HeaderVisibility
     {
-      get => (VideoViewHeaderVisibility) GetProperty(nameof(HeaderVisibility));
-      set => SetProperty(value);
+      get => (VideoViewHeaderVisibility) GetPropertyValue(nameof(HeaderVisibility));
+      set => SetPropertyValue(value);
     }
 
     [DefaultValue(null)]
     public Image ImageFrame
     {
-      get => (Image) GetProperty(nameof(ImageFrame));
-      set => SetProperty(value);
+      get => (Image) GetPropertyValue(nameof(ImageFrame));
+      set => SetPropertyValue(value);
     }
 
     [DefaultValue(null)]
     public Image ImageSurface
     {
-      get => (Image) GetProperty(nameof(ImageSurface));
-      set => SetProperty(value);
+      get => (Image) GetPropertyValue(nameof(ImageSurface));
+      set => SetPropertyValue(value);
     }
 
     #endregion VideoView
@@ -155,15 +148,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [DefaultValue(null)]
     public Image ImageOn
     {
-      get => (Image) GetProperty(nameof(ImageOn));
-      set => SetProperty(value);
+      get => (Image) GetPropertyValue(nameof(ImageOn));
+      set => SetPropertyValue(value);
     }
 
     [DefaultValue(null)]
     public Image ImageOff
     {
-      get => (Image) GetProperty(nameof(ImageOff));
-      set => SetProperty(value);
+      get => (Image) GetPropertyValue(nameof(ImageOff));
+      set => SetPropertyValue(value);
     }
 
     #endregion ButtonGroupBaseImage
@@ -176,8 +169,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public float Increment
     {
-      get => (float) GetProperty(nameof(Increment));
-      set => SetProperty(value);
+      get => (float) GetPropertyValue(nameof(Increment));
+      set => SetPropertyValue(value);
     }
 
     #endregion RoundValueBar, VerticalRoundValueBar
@@ -186,8 +179,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public Color FillColor
     {
-      get => (Color) GetProperty(nameof(FillColor));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(FillColor));
+      set => SetPropertyValue(value);
     }
 
     /// <summary>
@@ -197,8 +190,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(ValueTrackBarAlphaEditor), typeof(UITypeEditor))]
     public byte FillColorAlpha
     {
-      get => (byte) GetProperty(nameof(FillColorAlpha));
-      set => SetProperty(value);
+      get => (byte) GetPropertyValue(nameof(FillColorAlpha));
+      set => SetPropertyValue(value);
     }
 
     #endregion RoundValueBar, VerticalRoundValueBar, CircularValueBar
@@ -207,32 +200,32 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public Color FillColor1
     {
-      get => (Color) GetProperty(nameof(FillColor1));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(FillColor1));
+      set => SetPropertyValue(value);
     }
 
     public Color FillColor2
     {
-      get => (Color) GetProperty(nameof(FillColor2));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(FillColor2));
+      set => SetPropertyValue(value);
     }
 
     public Color FillColorOn
     {
-      get => (Color) GetProperty(nameof(FillColorOn));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(FillColorOn));
+      set => SetPropertyValue(value);
     }
 
     public Color FillColorOff
     {
-      get => (Color) GetProperty(nameof(FillColorOff));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(FillColorOff));
+      set => SetPropertyValue(value);
     }
 
     public Color FillColorDominant
     {
-      get => (Color) GetProperty(nameof(FillColorDominant));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(FillColorDominant));
+      set => SetPropertyValue(value);
     }
 
     /// <summary>
@@ -242,14 +235,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(ValueTrackBarRotationEditor), typeof(UITypeEditor))]
     public int FillColorGradientAngle
     {
-      get => (int) GetProperty(nameof(FillColorGradientAngle));
-      set => SetProperty(value);
+      get => (int) GetPropertyValue(nameof(FillColorGradientAngle));
+      set => SetPropertyValue(value);
     }
 
     public bool FillOnValueOff
     {
-      get => (bool) GetProperty(nameof(FillOnValueOff));
-      set => SetProperty(value);
+      get => (bool) GetPropertyValue(nameof(FillOnValueOff));
+      set => SetPropertyValue(value);
     }
 
     /// <summary>
@@ -259,8 +252,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(DescriptiveCollectionEditor), typeof(UITypeEditor))]
     public LayerCollection MultiViewItems
     {
-      get => (LayerCollection) GetProperty(nameof(MultiViewItems));
-      set => SetProperty(value);
+      get => (LayerCollection) GetPropertyValue(nameof(MultiViewItems));
+      set => SetPropertyValue(value);
     }
 
     #endregion CircularValueBar
@@ -273,8 +266,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(DescriptiveCollectionEditor), typeof(UITypeEditor))]
     public NotificationBarItemCollection NotificationBarItems
     {
-      get => (NotificationBarItemCollection) GetProperty(nameof(NotificationBarItems));
-      set => SetProperty(value);
+      get => (NotificationBarItemCollection) GetPropertyValue(nameof(NotificationBarItems));
+      set => SetPropertyValue(value);
     }
 
     #endregion NotificationBar
@@ -283,15 +276,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public Color ListBackColor
     {
-      get => (Color) GetProperty(nameof(ListBackColor));
-      set => SetProperty(value);
+      get => (Color) GetPropertyValue(nameof(ListBackColor));
+      set => SetPropertyValue(value);
     }
 
     [DefaultValue(null)]
     public Image ListBackgroundImage
     {
-      get => (Image) GetProperty(nameof(ListBackgroundImage));
-      set => SetProperty(value);
+      get => (Image) GetPropertyValue(nameof(ListBackgroundImage));
+      set => SetPropertyValue(value);
     }
 
     #endregion SplitList
@@ -303,8 +296,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public float Maximum
     {
-      get => (float) GetProperty(nameof(Maximum));
-      set => SetProperty(value);
+      get => (float) GetPropertyValue(nameof(Maximum));
+      set => SetPropertyValue(value);
     }
 
     #endregion ValueBar

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.TypeEditor;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Converter;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
@@ -231,7 +230,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         private void SaveBackgroundImage()
         {
-            var control = ef.Control;
+            var control = _designer.Control;
 
             if (control == null || control.BackgroundImage == null)
                 return;
@@ -274,7 +273,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             finally
             {
                 // Runs on every exit path, including cancel and error.
-                eg?.HideUI(control);
+                _designerActionSvc?.HideUI(control);
             }
         }
     }

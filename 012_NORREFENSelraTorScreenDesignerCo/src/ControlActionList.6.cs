@@ -14,7 +14,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         private void en()
         {
-            var onOff = ef.Control as OnOff;
+            var onOff = _designer.Control as OnOff;
             if (onOff == null)
             {
                 return;
@@ -27,9 +27,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 imageOff = onOff.ImageOff.Clone() as Image;
             }
-            ek(onOff.ImageOn, Module.ai("144f"));
-            ek(imageOff, Module.ai("148f"));
-            var uiService = eg;
+            SetPropertyValue(onOff.ImageOn, Module.ai("144f"));
+            SetPropertyValue(imageOff, Module.ai("148f"));
+            var uiService = _designerActionSvc;
             uiService?.Refresh(onOff);
         }
 
@@ -38,13 +38,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // HideUI still runs for the control when RefreshData throws.
             try
             {
-                var weather = ef.Control as Weather;
+                var weather = _designer.Control as Weather;
                 weather?.RefreshData();
             }
             finally
             {
-                var uiService = eg;
-                uiService?.HideUI(ef.Control);
+                var uiService = _designerActionSvc;
+                uiService?.HideUI(_designer.Control);
             }
         }
 

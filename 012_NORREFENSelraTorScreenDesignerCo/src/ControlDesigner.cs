@@ -1,7 +1,6 @@
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     using NORREFEN.SelraTor.ScreenDesigner.Controls;
-    using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.Interfaces;
     using System;
     using System.ComponentModel.Design;
     using System.Drawing;
@@ -71,7 +70,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 var menuList = Control as MenuList;
 
-                rectangle = menuList.DisplayRectangle();
+                rectangle = menuList.DisplayRectangle;
                 // Links and enables menu pages at every nesting level before the hit is decided.
                 FindDesignerControlls(menuList.Items);
                 return rectangle.Contains(point1);
@@ -91,7 +90,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     }
                 }
 
-                rectangle = menuListEx.DisplayRectangle();
+                rectangle = menuListEx.DisplayRectangle;
                 flag = rectangle.Contains(point1);
                 return flag;
             }
@@ -112,7 +111,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     }
 
-                    rectangle = tabControl.DisplayRectangle();
+                    rectangle = tabControl.DisplayRectangle;
                     flag = rectangle.Contains(point1);
                     return flag;
                 }

@@ -1,3 +1,4 @@
+using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -274,7 +274,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     private void OnVisibilityChanged(object source, RealControlVisibilityEventArgs e)
     {
       // Only a fully clipped control stops refreshing; partially visible controls keep updating.
-      var isHidden = e.ClipType == ClipTypes.FullClip;
+      var isHidden = e.ClipType == ClipTypes.NullRegion;
       if (isHidden)
       {
         StopRefreshThread();

@@ -286,7 +286,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 						ElementSize = new Size(64, 72);
 
 						// Load needed static images.
-						CompleteDateTimeFlip = Controls.Properties.Resources.DateTimeFlip;
+						CompleteDateTimeFlip = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.DateTimeFlip;
 
 						// Add the numbers in the right order.
 						NumbersTopAll = _getMinuteImageListTop();

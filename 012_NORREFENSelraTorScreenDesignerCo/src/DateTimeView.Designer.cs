@@ -14,7 +14,7 @@ using Skin2 = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
-	[Designer(typeof(NORREFEN.SelraTor.ScreenDesigner.Controls.ControlDesigner))]
+	[Designer(typeof(NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.ControlDesigner))]
 	[ToolboxBitmap(typeof(DateTimeView), "DateTimeView.ico")]
 	[Category("Data")]
 	[Serializable()]

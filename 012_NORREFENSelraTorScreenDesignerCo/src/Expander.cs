@@ -1,13 +1,9 @@
 using NORREFEN.SelraTor.Controls.ResourceManager;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.Attributes;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.CollectionEditors;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.Designers;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Properties;
 using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface.WizardPages;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 using System;
 using System.ComponentModel;
@@ -72,11 +68,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             HeaderStateColors1 = new Color[] { Color.Empty, Color.FromArgb(181, 227, 26), Color.FromArgb(255, 179, 79), Color.FromArgb(255, 29, 86) };
             HeaderStateColors2 = new Color[] { Color.Empty, Color.FromArgb(194, 219, 13), Color.FromArgb(246, 143, 15), Color.FromArgb(246, 15, 99) };
             HeaderStateColorsShine = new Color[] { Color.Empty, Color.FromArgb(205, 227, 134), Color.FromArgb(255, 221, 150), Color.FromArgb(255, 150, 175) };
-            ResourceFrame = Resources.Icon_Radial_Frame_35x35;
-            ResourceCollapse = Resources.Icon_Collapse_35x35;
-            ResourceExpand = Resources.Icon_Expand_35x35;
-            ResourceReduce = Resources.Icon_Collapse_35x35;
-            ResourceExtend = Resources.Icon_Expand_35x35;
+            ResourceFrame = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Radial_Frame_35x35;
+            ResourceCollapse = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Collapse_35x35;
+            ResourceExpand = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Expand_35x35;
+            ResourceReduce = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Collapse_35x35;
+            ResourceExtend = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Expand_35x35;
         }
 
         public Expander()
@@ -554,6 +550,18 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         #region Events
 
+        /// <summary>Takes the fonts, colours and button images again from the current skin.</summary>
+        private void ReAssignStyles()
+        {
+            this.Font = DrawingSettings.General.FontRegular;
+            this.ForeColor = DrawingSettings.General.ForeColor;
+            this.ForeColorOutline = DrawingSettings.General.ForeColorOutline;
+            ResetCollapseImage();
+            ResetExpandImage();
+            ResetReduceImage();
+            ResetExtendImage();
+        }
+
         protected override void OnSkinChangeFinished(object sender, EventArgs e)
         {
             // Styles are reassigned before the base handler runs, so the base sees the new skin's
@@ -650,7 +658,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // The header text is rendered to an image as wide as the header and drawn at the
             // control's origin. When the control is disabled, it is drawn in the disabled style
             // instead.
-            using (Image img = Headline.mb(Caption, this.ForeColor, this.ForeColorOutline, LineStyle.Header1, false, R.Width))
+            using (Image img = Headline.CreateImage(Caption, this.ForeColor, this.ForeColorOutline, LineStyle.Header1, false, R.Width))
             {
                 if (img != null)
                 {

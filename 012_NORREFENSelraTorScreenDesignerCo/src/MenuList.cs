@@ -17,6 +17,7 @@ using DualBrush = System.Drawing.SolidBrush;
 using TextureBrush = System.Drawing.TextureBrush;
 using NORREFEN.SelraTor.Controls;
 
+using ResourceManager = NORREFEN.SelraTor.Controls.ResourceManager;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
   /// <summary>

@@ -346,7 +346,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                 // over it. Only the day number is compared here, not the month.
                                 if (isToday && this.selectedDate.Day != day)
                                 {
-                                    using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(Resources.Circle, DrawingSettings.General.Replace, Color.DodgerBlue, false))
+                                    using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Circle, DrawingSettings.General.Replace, Color.DodgerBlue, false))
                                     {
                                         graphics.DrawImage(image, (bounds.Left + (bounds.Width / 2f)) - image.Width / 2, (bounds.Top + (bounds.Height / 2f)) - image.Height / 2);
                                     }
@@ -359,7 +359,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                     && (this.calendarType != CalendarType.Calendar || this.selectedDate.Year == this.displayedDate.Year);
                                 if (isSelected)
                                 {
-                                    using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(Resources.Circle, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
+                                    using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Circle, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
                                     {
                                         graphics.DrawImage(image, (bounds.Left + (bounds.Width / 2f)) - image.Width / 2, (bounds.Top + (bounds.Height / 2f)) - image.Height / 2);
                                     }
@@ -395,7 +395,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                 string monthName = CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedMonthName(month);
                                 if (this.displayedDate.Month == month)
                                 {
-                                    using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(Resources.CalendarMonth, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
+                                    using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CalendarMonth, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
                                     {
                                         graphics.DrawImage(image, (bounds.Left + (bounds.Width / 2f)) - image.Width / 2, (bounds.Top + (bounds.Height / 2f)) - image.Height / 2);
                                     }
@@ -433,7 +433,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                     bounds = new RectangleF(column * this.yearWidth, (row * this.yearHeight) + this.headerHeight, this.yearWidth, this.yearHeight);
                                     if (this.displayedDate.Year == year)
                                     {
-                                        using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(Resources.CalendarYear, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
+                                        using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CalendarYear, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
                                         {
                                             graphics.DrawImage(image, (bounds.Left + (bounds.Width / 2f)) - image.Width / 2, (bounds.Top + (bounds.Height / 2f)) - image.Height / 2);
                                         }
@@ -477,7 +477,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                     bool isCurrent = this.displayedDate.Year >= decadeStart && this.displayedDate.Year <= decadeStart + 9;
                                     if (isCurrent)
                                     {
-                                        using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(Resources.CalendarCentury, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
+                                        using (Image image = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.GetColorSubstitution(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CalendarCentury, DrawingSettings.General.Replace, DrawingSettings.General.Active1, false))
                                         {
                                             graphics.DrawImage(image, (bounds.Left + (bounds.Width / 2f)) - image.Width / 2, (bounds.Top + (bounds.Height / 2f)) - image.Height / 2);
                                         }
@@ -859,8 +859,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             this.previousButton.BackgroundImageLayout = ImageLayout.None;
             this.previousButton.Caption = string.Empty;
             this.previousButton.IgnoreDestinationScreen = true;
-            this.previousButton.ImageFrame = Resources.Icon_Radial_Frame_35x35;
-            this.previousButton.ImageSurface = Resources.Icon_Back_35x35;
+            this.previousButton.ImageFrame = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Radial_Frame_35x35;
+            this.previousButton.ImageSurface = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Back_35x35;
             this.previousButton.Location = new Point(1, 7);
             this.previousButton.Name = "previousButton";
             this.previousButton.PlayAlwaysClickSound = true;
@@ -874,8 +874,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             this.nextButton.BackgroundImageLayout = ImageLayout.None;
             this.nextButton.Caption = string.Empty;
             this.nextButton.IgnoreDestinationScreen = true;
-            this.nextButton.ImageFrame = Resources.Icon_Radial_Frame_35x35;
-            this.nextButton.ImageSurface = Resources.Icon_Next_35x35;
+            this.nextButton.ImageFrame = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Radial_Frame_35x35;
+            this.nextButton.ImageSurface = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Next_35x35;
             this.nextButton.Location = new Point(244, 7);
             this.nextButton.Name = "nextButton";
             this.nextButton.PlayAlwaysClickSound = true;

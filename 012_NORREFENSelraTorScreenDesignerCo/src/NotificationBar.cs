@@ -1,3 +1,4 @@
+using Convert = System.Convert;
 using System;
 using System.Globalization;
 using System.Collections.Specialized;
@@ -12,7 +13,6 @@ using System.Windows.Forms.Design;
 
 using NORREFEN.SelraTor.Controls;
 using NORREFEN.SelraTor.Controls.ResourceManager;
-using NORREFEN.SelraTor.Controls.ResourceManager.Extension;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
@@ -682,7 +682,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // The selection image is built once for the whole type from the skin colors current at
             // load time.
             ImageItemSelection = CreateImageSelectedItem();
-            ImageUnknowIndex = Resources.Icon_IndexNotFound;
+            ImageUnknowIndex = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_IndexNotFound;
         }
 
         private void Items_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

@@ -1,3 +1,4 @@
+using Convert = System.Convert;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -13,6 +14,7 @@ using NORREFEN.SelraTor.ScreenDesigner.Controls.Properties;
 using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 
+using ResourceManager = NORREFEN.SelraTor.Controls.ResourceManager;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     /// <summary>
@@ -637,7 +639,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         [Browsable(false)]
         [Serialization(SerializationMode.NoSerialization)]
-        public Point WebArrowDownLocation => new Point(110, 32 + Resources.Icon_ArrowUp.Height);
+        public Point WebArrowDownLocation => new Point(110, 32 + NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Height);
 
         /// <summary>
         /// Gets the color of the web color.
@@ -891,7 +893,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             // The hit area uses the same positions as the drawn arrows. Moving WebArrowUpLocation
             // or WebArrowDownLocation moves both together.
-            var rect = new Rectangle(WebArrowUpLocation.X, WebArrowUpLocation.Y, Resources.Icon_ArrowUp.Width, Resources.Icon_ArrowUp.Height);
+            var rect = new Rectangle(WebArrowUpLocation.X, WebArrowUpLocation.Y, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Width, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Height);
 
             // plus
             if (rect.Contains(e.Location))
@@ -920,7 +922,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             }
             else
             {
-                rect = new Rectangle(WebArrowDownLocation.X, WebArrowDownLocation.Y, Resources.Icon_ArrowDown.Width, Resources.Icon_ArrowDown.Height);
+                rect = new Rectangle(WebArrowDownLocation.X, WebArrowDownLocation.Y, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Width, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Height);
 
                 // minus
                 if (rect.Contains(e.Location))

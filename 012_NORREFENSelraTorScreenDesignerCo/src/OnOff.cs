@@ -293,14 +293,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 		/// </summary>
 		protected virtual void ResetImageOn()
 		{
-			ImageOn = Resources.ButtonOn;
+			ImageOn = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ButtonOn;
 		}
 
 		protected virtual Boolean ShouldSerializeImageOn()
 		{
 			// This compares references, so only the exact shared resource instance counts as the
 			// default.
-			return (ImageOn != Resources.ButtonOn);
+			return (ImageOn != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ButtonOn);
 		}
 
 		[DefaultValue(typeof(Boolean), "False")]
@@ -367,12 +367,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 		protected virtual void ResetImageOff()
 		{
-			ImageOff = Resources.ButtonOff;
+			ImageOff = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ButtonOff;
 		}
 
 		protected virtual Boolean ShouldSerializeImageOff()
 		{
-			return (ImageOff != Resources.ButtonOff);
+			return (ImageOff != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ButtonOff);
 		}
 
 		[XmlIgnore]
@@ -1096,7 +1096,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					{
 						property.ControlElement =
-							GetType().Name + Resources.COMMON_CONTROLELEMENT_VALUE;
+							GetType().Name + NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.COMMON_CONTROLELEMENT_VALUE;
 					}
 
 					{
@@ -1104,7 +1104,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					}
 
 					{
-						property.Description = Resources.COMMON_DESCRIPTION_VALUE;
+						property.Description = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.COMMON_DESCRIPTION_VALUE;
 					}
 
 					{
@@ -1124,7 +1124,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					{
 						property.ControlElement =
-							GetType().Name + Resources.COMMON_CONTROLELEMENT_CAPTION;
+							GetType().Name + NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.COMMON_CONTROLELEMENT_CAPTION;
 					}
 
 					{
@@ -1135,7 +1135,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					}
 
 					{
-						property.Description = Resources.COMMON_DESCRIPTION_CAPTION;
+						property.Description = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.COMMON_DESCRIPTION_CAPTION;
 					}
 
 					{
@@ -1154,7 +1154,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				{
 					property.ControlElement = GetType().Name +
-											  Resources.BACKGROUNDCOLOR_CONTROLELEMENT;
+											  NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.BACKGROUNDCOLOR_CONTROLELEMENT;
 				}
 
 				{
@@ -1162,7 +1162,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				}
 
 				{
-					property.Description = Resources.BACKGROUNDCOLOR_DESCRIPTION;
+					property.Description = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.BACKGROUNDCOLOR_DESCRIPTION;
 				}
 
 				{
@@ -1180,7 +1180,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				{
 					property.ControlElement = GetType().Name +
-											  Resources.FORECOLOR_CONTROLELEMENT;
+											  NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.FORECOLOR_CONTROLELEMENT;
 				}
 
 				{
@@ -1188,7 +1188,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				}
 
 				{
-					property.Description = Resources.FORECOLOR_DESCRIPTION;
+					property.Description = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.FORECOLOR_DESCRIPTION;
 				}
 
 				{
@@ -1254,9 +1254,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 		/// The shared resource images are the defaults. Note that Dispose disposes whatever images
 		/// are assigned, including these.
 		/// </summary>
-		private Image mImageOn = Resources.ButtonOn;
+		private Image mImageOn = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ButtonOn;
 		private Boolean mUseNineSliceOn = false;
-		private Image mImageOff = Resources.ButtonOff;
+		private Image mImageOff = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ButtonOff;
 		private Boolean mUseNineSliceOff = false;
 		private Image mImageBackground = null;
 		private Boolean mUseNineSliceBackground = false;

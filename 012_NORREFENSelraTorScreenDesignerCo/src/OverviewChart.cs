@@ -12,15 +12,12 @@ using System.Drawing.Text;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using NORREFEN.SelraTor.Controls.Resources.Properties;
 using NORREFEN.SelraTor.Controls.Skins;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Design;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
 using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
-using NORREFEN.SelraTor.ScreenDesigner.Properties;
 using DrawingSettings = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings;
 using DrawingHelper = NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing;
 using DataConvert = NORREFEN.SelraTor.Data.Convert;
@@ -690,7 +687,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // mRectangleGraph, even if that is still empty.
                 if ((mImageGrid == null) && mShowGrid)
                 {
-                    mImageGrid = SensorBarEx.CreateChartGrid(Width, Height, cGridColor, mRectangleGraph,
+                    mImageGrid = SensorBarEx.CreateGridImage(Width, Height, cGridColor, mRectangleGraph,
                                                              ChartRows, ChartColumns);
                 }
 
@@ -988,7 +985,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         public void ClearConnections()
         {
             foreach (var series in mSeries)
-                series.RemoveConnection();
+                series.ResetConnection();
 
             if (mConnectionProperties != null)
                 mConnectionProperties.ClearConnections();
@@ -1036,7 +1033,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // this control.
             foreach (OverviewChartSeries series in mSeries)
             {
-                series.SetOwner(this);
+                series.AttachToControl(this);
             }
 
             // The connection list and the layout must follow the series count and order after
@@ -1379,7 +1376,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             if (mImageGrid != null)
                 mImageGrid.Dispose();
 
-            mImageGrid = SensorBarEx.CreateChartGrid(Width, Height, cGridColor, mRectangleGraph, ChartRows, ChartColumns);
+            mImageGrid = SensorBarEx.CreateGridImage(Width, Height, cGridColor, mRectangleGraph, ChartRows, ChartColumns);
         }
 
         /// <summary>

@@ -269,7 +269,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         private void NotifyChanged()
         {
             // Does nothing until the series is attached to a chart.
-            mChart?.pl();
+            mChart?.RefreshDesignerSelectionFrame();
         }
         /// <summary>
         /// Restores the connection defaults without notifying the chart.

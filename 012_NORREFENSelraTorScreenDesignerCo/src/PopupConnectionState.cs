@@ -1,3 +1,4 @@
+using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 using System;
 using System.Drawing;
 using System.Threading;
@@ -53,7 +54,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     _thr = null;
                 }
 
-                HeaderImage = Drawing.GetMergedImage(Resources.Icon_Popup_Server, _connected ? Resources.Icon_Popup_Connection_Reconnect : Resources.Icon_Popup_Connection_Lost, DrawingSettings.General.Replace, DrawingSettings.Popup.InactiveIcon, _connected ? DrawingSettings.Popup.InformationIconColor : DrawingSettings.Popup.WarningIconColor, Point.Empty, true);
+                HeaderImage = Drawing.GetMergedImage(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Popup_Server, _connected ? NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Popup_Connection_Reconnect : NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Popup_Connection_Lost, DrawingSettings.General.Replace, DrawingSettings.Popup.InactiveIcon, _connected ? DrawingSettings.Popup.InformationIconColor : DrawingSettings.Popup.WarningIconColor, Point.Empty, true);
 
                 UpdateMessage();
 

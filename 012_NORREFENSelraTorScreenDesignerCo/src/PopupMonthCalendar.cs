@@ -8,7 +8,6 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     using NORREFEN.SelraTor.Controls;
     using NORREFEN.SelraTor.ScreenDesigner.Controls;
-    using NORREFEN.SelraTor.ScreenDesigner.Controls.Design;
 
     public partial class PopupMonthCalendar
         : PopupForm

@@ -1,3 +1,4 @@
+using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     public class PopupPassword : NORREFEN.SelraTor.ScreenDesigner.Controls.PopupForm
@@ -26,7 +27,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 foreach (System.Windows.Forms.Control control in this.Controls) {
                     ActionButton button = control as ActionButton;
                     if (button != null) {
-                        button.cg = representPressedState;
+                        button.UseAnimation = representPressedState;
                     }
                 }
                 if (onOffPressedState != null) {
@@ -214,7 +215,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonOne.BackColor = System.Drawing.Color.Transparent;
             buttonOne.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonOne.Caption = global::Module.aq<string>(549101368u);
-            buttonOne.cg = true;
+            buttonOne.UseAnimation = true;
             buttonOne.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonOne.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonOne.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -239,7 +240,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonTwo.BackColor = System.Drawing.Color.Transparent;
             buttonTwo.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonTwo.Caption = global::Module.ao<string>(1236455027u);
-            buttonTwo.cg = true;
+            buttonTwo.UseAnimation = true;
             buttonTwo.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonTwo.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonTwo.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -264,7 +265,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonThree.BackColor = System.Drawing.Color.Transparent;
             buttonThree.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonThree.Caption = global::Module.an<string>(3661414753u);
-            buttonThree.cg = true;
+            buttonThree.UseAnimation = true;
             buttonThree.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonThree.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonThree.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -288,7 +289,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonFour.BackColor = System.Drawing.Color.Transparent;
             buttonFour.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonFour.Caption = global::Module.am<string>(1516113362u);
-            buttonFour.cg = true;
+            buttonFour.UseAnimation = true;
             buttonFour.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonFour.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonFour.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -313,7 +314,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonFive.BackColor = System.Drawing.Color.Transparent;
             buttonFive.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonFive.Caption = global::Module.am<string>(1301452259u);
-            buttonFive.cg = true;
+            buttonFive.UseAnimation = true;
             buttonFive.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonFive.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonFive.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -338,7 +339,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonSix.BackColor = System.Drawing.Color.Transparent;
             buttonSix.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonSix.Caption = global::Module.an<string>(3589066034u);
-            buttonSix.cg = true;
+            buttonSix.UseAnimation = true;
             buttonSix.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonSix.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonSix.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -363,7 +364,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonSeven.BackColor = System.Drawing.Color.Transparent;
             buttonSeven.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonSeven.Caption = global::Module.an<string>(283074165u);
-            buttonSeven.cg = true;
+            buttonSeven.UseAnimation = true;
             buttonSeven.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonSeven.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonSeven.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -388,7 +389,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonEight.BackColor = System.Drawing.Color.Transparent;
             buttonEight.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonEight.Caption = global::Module.am<string>(856423254u);
-            buttonEight.cg = true;
+            buttonEight.UseAnimation = true;
             buttonEight.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonEight.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonEight.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -413,7 +414,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonNine.BackColor = System.Drawing.Color.Transparent;
             buttonNine.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonNine.Caption = global::Module.ao<string>(2320453108u);
-            buttonNine.cg = true;
+            buttonNine.UseAnimation = true;
             buttonNine.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonNine.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonNine.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -438,7 +439,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonZero.BackColor = System.Drawing.Color.Transparent;
             buttonZero.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonZero.Caption = global::Module.aq<string>(1640175536u);
-            buttonZero.cg = true;
+            buttonZero.UseAnimation = true;
             buttonZero.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonZero.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonZero.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -463,7 +464,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             buttonDelete.BackColor = System.Drawing.Color.Transparent;
             buttonDelete.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
             buttonDelete.Caption = string.Empty;
-            buttonDelete.cg = true;
+            buttonDelete.UseAnimation = true;
             buttonDelete.Font = NORREFEN.SelraTor.ScreenDesigner.Controls.Functions.Clone(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.Font, 28f);
             buttonDelete.ForeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColor;
             buttonDelete.ForeColorActive = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.Popup.ForeColorActive;
@@ -516,8 +517,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             this.Controls.Add(buttonZero);
             this.Controls.Add(buttonDelete);
             this.Controls.Add(onOffPressedState);
-            Headline1 = global::i.PopupPasswordHeadline1;
-            Headline2 = global::i.PopupPasswordHeadline2;
+            Headline1 = i.PopupPasswordHeadline1;
+            Headline2 = i.PopupPasswordHeadline2;
             this.Name = global::Module.ap<string>(2953672802u);
             this.Controls.SetChildIndex(labelPassword, 0);
             this.Controls.SetChildIndex(buttonOne, 0);

@@ -1,3 +1,4 @@
+using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     using System;
@@ -162,7 +163,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             if (!notSelected)
             {
-                HeaderImage = Drawing.GetMergedImage(Resources.Icon_Popup_Skin_Background, Resources.Icon_Popup_Skin_Color, DrawingSettings.General.Replace, DrawingSettings.Popup.InactiveIcon, skin.ActiveColor, Point.Empty, false);
+                HeaderImage = Drawing.GetMergedImage(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Popup_Skin_Background, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Popup_Skin_Color, DrawingSettings.General.Replace, DrawingSettings.Popup.InactiveIcon, skin.ActiveColor, Point.Empty, false);
             }
         }
 
@@ -249,7 +250,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 
                 // Draw color circle
-                var imgNormal = active ? Resources.CircleGlow : Resources.CircleNormal;
+                var imgNormal = active ? NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CircleGlow : NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.CircleNormal;
                 var img_ = Drawing.GetColorSubstitution(imgNormal, DrawingSettings.General.Replace, skin.ActiveColor, false);
                 Drawing.DrawImage(graphics, img_, textRect, ContentAlignment.TopCenter);
                 #endregion

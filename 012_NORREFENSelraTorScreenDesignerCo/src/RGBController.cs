@@ -1,8 +1,5 @@
 using NORREFEN.SelraTor.Data;
-using NORREFEN.SelraTor.Data.Extensions;
-using NORREFEN.SelraTor.ScreenDesigner.Calculator.Common;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Extensions;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Properties;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Events;
@@ -800,30 +797,30 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             if (mColorRing != null)
             {
-                mColorRing.RefreshSkin();
+                mColorRing.ResetImages();
             }
 
             if (mBrightnessRing != null)
             {
-                mBrightnessRing.RefreshSkin();
+                mBrightnessRing.ResetImages();
             }
 
             if (mColorPresets != null)
             {
                 // The skin colours are copied into the presets and bands before their RefreshSkin
                 // call, which lets the refresh see the new values.
-                mColorPresets.SkinActiveColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.Active;
-                mColorPresets.SkinBorderColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.BorderColor;
+                mColorPresets.ActiveUserColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.Active;
+                mColorPresets.FrameUserColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.BorderColor;
 
-                mColorPresets.RefreshSkin();
+                mColorPresets.ReinitializeFrame();
             }
 
             if (mColorBands != null)
             {
-                mColorBands.SkinActiveColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.Active;
-                mColorBands.SkinBorderColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.BorderColor;
+                mColorBands._activeColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.Active;
+                mColorBands._borderColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.RGBController.BorderColor;
 
-                mColorBands.RefreshSkin();
+                mColorBands.ResetBackground();
             }
 
             // The base call comes last, after the child controls already carry the new skin.
@@ -954,7 +951,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     // SetValueSilent is used so that a value arriving from the data point is not
                     // sent straight back out through ValueChanged.
                     mHue = Int32.Parse(e.Value.ToString(), CultureInfo.CurrentCulture);
-                    mColorRing.SetValueSilent(mHue);
+                    mColorRing.SetValue(mHue);
                 }
 
                 // The mode colour is rebuilt from the stored hue and brightness, even when the
@@ -974,7 +971,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (!mValueSending && (e.Value is Byte || e.Value is Int16 || e.Value is Int32 || e.Value is Int64 || e.Value is Double))
                 {
                     mBrightness = Double.Parse(e.Value.ToString(), CultureInfo.CurrentCulture);
-                    mBrightnessRing.SetValueSilent(mBrightness);
+                    mBrightnessRing.SetValue(mBrightness);
                 }
 
                 // The hue is taken from the ring, because the ring may have been moved locally

@@ -21,7 +21,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     {
         protected override void ResetImageOn()
         {
-            ImageOn = Resources.RadioButton_Active;
+            ImageOn = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RadioButton_Active;
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         protected override bool ShouldSerializeImageOn()
         {
-            return ImageOn != Resources.RadioButton_Active;
+            return ImageOn != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RadioButton_Active;
         }
 
         protected override void ResetImageOff()
@@ -49,12 +49,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         protected override void ResetImageBackground()
         {
-            ImageBackground = Resources.RadioButton_Frame;
+            ImageBackground = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RadioButton_Frame;
         }
 
         protected override bool ShouldSerializeImageBackground()
         {
-            return ImageBackground != Resources.RadioButton_Frame;
+            return ImageBackground != NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RadioButton_Frame;
         }
 
         /// <summary>
@@ -89,8 +89,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             this.TextAlign = ContentAlignment.MiddleLeft;
 
-            this.ImageBackground = Resources.RadioButton_Frame;
-            this.ImageOn = Resources.RadioButton_Active;
+            this.ImageBackground = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RadioButton_Frame;
+            this.ImageOn = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.RadioButton_Active;
             this.ImageOff = null;
 
             // The image goes on the left, so the caption sits to its right and is aligned

@@ -104,29 +104,29 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         static Raffstore()
         {
-            Raffstore10 = Resources.Raffstore_10;
-            Raffstore20 = Resources.Raffstore_20;
-            Raffstore30 = Resources.Raffstore_30;
-            Raffstore40 = Resources.Raffstore_40;
-            Raffstore50 = Resources.Raffstore_50;
-            Raffstore60 = Resources.Raffstore_60;
-            Raffstore70 = Resources.Raffstore_70;
-            Raffstore80 = Resources.Raffstore_80;
-            Raffstore90 = Resources.Raffstore_90;
-            Raffstore100 = Resources.Raffstore_100;
+            Raffstore10 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_10;
+            Raffstore20 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_20;
+            Raffstore30 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_30;
+            Raffstore40 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_40;
+            Raffstore50 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_50;
+            Raffstore60 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_60;
+            Raffstore70 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_70;
+            Raffstore80 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_80;
+            Raffstore90 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_90;
+            Raffstore100 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_100;
 
             // There is no Raffstore0 foreground image; position 0 uses only this background.
-            RaffstoreBackground0 = Resources.Raffstore_0_Background;
+            RaffstoreBackground0 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_0_Background;
 
-            RaffstoreBackground10 = Resources.Raffstore_10_Background;
-            RaffstoreBackground20 = Resources.Raffstore_20_Background;
-            RaffstoreBackground30 = Resources.Raffstore_30_Background;
-            RaffstoreBackground40 = Resources.Raffstore_40_Background;
-            RaffstoreBackground50 = Resources.Raffstore_50_Background;
-            RaffstoreBackground60 = Resources.Raffstore_60_Background;
-            RaffstoreBackground70 = Resources.Raffstore_70_Background;
-            RaffstoreBackground80 = Resources.Raffstore_80_Background;
-            RaffstoreBackground90 = Resources.Raffstore_90_Background;
+            RaffstoreBackground10 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_10_Background;
+            RaffstoreBackground20 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_20_Background;
+            RaffstoreBackground30 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_30_Background;
+            RaffstoreBackground40 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_40_Background;
+            RaffstoreBackground50 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_50_Background;
+            RaffstoreBackground60 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_60_Background;
+            RaffstoreBackground70 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_70_Background;
+            RaffstoreBackground80 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_80_Background;
+            RaffstoreBackground90 = NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Raffstore_90_Background;
         }
     }
 }

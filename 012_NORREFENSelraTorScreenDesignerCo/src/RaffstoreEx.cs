@@ -1,4 +1,5 @@
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
+    using Convert = System.Convert;
     using System;
     using System.ComponentModel;
     using System.ComponentModel.Design;
@@ -13,7 +14,6 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 
     using NORREFEN.SelraTor.Controls.ResourceManager;
     using NORREFEN.SelraTor.Data;
-    using NORREFEN.SelraTor.ScreenDesigner.Collections;
     using NORREFEN.SelraTor.ScreenDesigner.Controls;
     using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
     using NORREFEN.SelraTor.ScreenDesigner.Controls.TypeEditor;
@@ -691,14 +691,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
         /// and sends nothing.
         /// </summary>
         private void OnValueChanging(Object sender, Double e) {
-            raffstore.Spin(e, true);
+            raffstore.ShowValue(e, true);
         }
 
         /// <summary>
         /// Called when the move ends. It sets the final slat angle and then sends the value.
         /// </summary>
         private void OnValueChanged(Object sender, Double e) {
-            raffstore.Spin(e, false);
+            raffstore.ShowValue(e, false);
             SendValueChanged(e);
         }
 

@@ -1,3 +1,5 @@
+using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
+using Convert = System.Convert;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;

@@ -348,7 +348,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                         // Every sensor type draws the same bracket area (the top 148 pixels); only
                         // the resource icon and the background image differ.
-                        Drawing.DrawBracket(graphics, Properties.Resources.SensorBarExAirQuality, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
+                        Drawing.DrawBracket(graphics, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.SensorBarExAirQuality, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
 
                         using (Image bmbackground = DrawingSettings.GeneralImages.SensorAirQuality)
                         {
@@ -369,7 +369,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         break;
                     case SensorBarTypes.Brightness:
 
-                        Drawing.DrawBracket(graphics, Properties.Resources.SensorBarExBrightness, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
+                        Drawing.DrawBracket(graphics, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.SensorBarExBrightness, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
 
                         using (Image bmbackground = DrawingSettings.GeneralImages.SensorBrightness)
                         {
@@ -388,7 +388,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     case SensorBarTypes.DewPoint:
 
-                        Drawing.DrawBracket(graphics, Properties.Resources.SensorBarExDewPoint, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
+                        Drawing.DrawBracket(graphics, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.SensorBarExDewPoint, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
 
                         using (Image bmbackground = DrawingSettings.GeneralImages.SensorDewPoint)
                         {
@@ -407,7 +407,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     case SensorBarTypes.Humidity:
 
-                        Drawing.DrawBracket(graphics, Properties.Resources.SensorBarExHumidity, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
+                        Drawing.DrawBracket(graphics, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.SensorBarExHumidity, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
 
                         using (Image bmbackground = DrawingSettings.GeneralImages.SensorHumidity)
                         {
@@ -426,7 +426,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     case SensorBarTypes.Movement:
 
-                        Drawing.DrawBracket(graphics, Properties.Resources.SensorBarExMovement, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
+                        Drawing.DrawBracket(graphics, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.SensorBarExMovement, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
 
                         using (Image bmbackground = DrawingSettings.GeneralImages.SensorMovement)
                         {
@@ -445,13 +445,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     case SensorBarTypes.Pressure:
 
-                        Drawing.DrawBracket(graphics, Properties.Resources.SensorBarExPressure, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
+                        Drawing.DrawBracket(graphics, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.SensorBarExPressure, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
 
                         break;
 
                     case SensorBarTypes.Temperature:
 
-                        Drawing.DrawBracket(graphics, Properties.Resources.SensorBarExTemperature, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
+                        Drawing.DrawBracket(graphics, NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.SensorBarExTemperature, this.Font, this.ForeColor, this.ForeColorOutline, new Rectangle(0, 0, SegmentWidth, 148), cLineColor, 9, false);
 
                         // Static sample thermometer at 22 on a 0 to 50 scale, so the designer
                         // shows it without live data.
@@ -617,7 +617,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         private String FindResource(string resId)
         {
-            return Properties.Resources.ResourceManager.GetObject("SensorBarEx" + this.mSensorType.ToString() + resId) as String;
+            return NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.ResourceManager.GetObject("SensorBarEx" + this.mSensorType.ToString() + resId) as String;
         }
 
         private static float GetMinimum(SensorBarTypes sensorType)

@@ -87,7 +87,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [Category("Appearance")]
         [Description("Get or sets drawing mode.")]
         [DefaultValueEx(typeof(SmoothingMode), "General.DrawingMode")]
-        [ControlUserMode(Controls.ControlUserModes.All)]
+        [ControlUserMode(NORREFEN.SelraTor.ScreenDesigner.Controls.ControlUserModes.All)]
         public override SmoothingMode DrawingMode
         {
             get
@@ -116,7 +116,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// Gets or sets a value indicating whether the event is raised on mouse up.
         /// </summary>
         [Category("Behavior")]
-        [ControlUserMode(Controls.ControlUserModes.All)]
+        [ControlUserMode(NORREFEN.SelraTor.ScreenDesigner.Controls.ControlUserModes.All)]
         [DefaultValue(true)]
         [Description("Get or sets a value indicating whether the event is raised on mouse up.")]
         public bool ResendEventOnMouseUp
@@ -140,7 +140,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         [Editor(typeof(ValueTrackBarRotationEditor), typeof(System.Drawing.Design.UITypeEditor))]
         [Category("Appearance")]
-        [ControlUserMode(Controls.ControlUserModes.All)]
+        [ControlUserMode(NORREFEN.SelraTor.ScreenDesigner.Controls.ControlUserModes.All)]
         [DefaultValue(0)]
         [Description("Get or sets the rotation of the images.")]
         public int RotationAngle
@@ -181,7 +181,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         /// <seealso cref="StateElementTypes"/>
         [Category("Appearance")]
-        [ControlUserMode(Controls.ControlUserModes.All)]
+        [ControlUserMode(NORREFEN.SelraTor.ScreenDesigner.Controls.ControlUserModes.All)]
         [DefaultValue(typeof(StateElementTypes), "Window")]
         [Description("Get or sets the control state element type.")]
         public StateElementTypes StateElementType
@@ -215,7 +215,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// Gets or sets a value indicating whether the fill colors are inverted.
         /// </summary>
         [Category("Appearance")]
-        [ControlUserMode(Controls.ControlUserModes.ReadMode)]
+        [ControlUserMode(NORREFEN.SelraTor.ScreenDesigner.Controls.ControlUserModes.ReadMode)]
         [DefaultValue(typeof(bool), "False")]
         [Description("Get or sets the state of inverted fill color.")]
         public bool FillColorInvert
@@ -249,7 +249,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// Gets or sets the fixed element size.
         /// </summary>
         [Category("Appearance")]
-        [ControlUserMode(Controls.ControlUserModes.All)]
+        [ControlUserMode(NORREFEN.SelraTor.ScreenDesigner.Controls.ControlUserModes.All)]
         [DefaultValue(typeof(bool), "False")]
         [Description("Get or sets the fixed element size.")]
         public bool FixedElementSize

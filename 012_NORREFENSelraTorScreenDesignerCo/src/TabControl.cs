@@ -1,5 +1,6 @@
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
+    using Convert = System.Convert;
     using NORREFEN.SelraTor.Controls.ResourceManager;
     using NORREFEN.SelraTor.Data;
     using NORREFEN.SelraTor.ScreenDesigner.Controls;
@@ -980,26 +981,26 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 // merge surface and frame
                 toScreenImage = Drawing.GetMergedImage(
-                    backgroundImage: NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlSurface, 
-                    foregroundImage: NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlFrame, 
-                    compositingMode: DrawingSettings.General.Replace, 
-                    backgroundColor: DrawingSettings.TabControl.Surface, 
-                    foregroundColor: DrawingSettings.TabControl.Frame, 
-                    origin: Point.Empty, 
-                    drawNotation: false);
+                    NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlSurface, 
+                    NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlFrame, 
+                    DrawingSettings.General.Replace, 
+                    DrawingSettings.TabControl.Surface, 
+                    DrawingSettings.TabControl.Frame, 
+                    Point.Empty, 
+                    false);
             }
 
             if (toScreenImageSelected == null)
             {
                 // merge surface and frame
                 toScreenImageSelected = Drawing.GetMergedImage(
-                    backgroundImage: NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlSurface, 
-                    foregroundImage: NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlFrame, 
-                    compositingMode: DrawingSettings.General.Replace, 
-                    backgroundColor: DrawingSettings.TabControl.SurfaceSelected, 
-                    foregroundColor: DrawingSettings.TabControl.FrameSelected, 
-                    origin: Point.Empty, 
-                    drawNotation: false);
+                    NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlSurface, 
+                    NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.TabControlFrame, 
+                    DrawingSettings.General.Replace, 
+                    DrawingSettings.TabControl.SurfaceSelected, 
+                    DrawingSettings.TabControl.FrameSelected, 
+                    Point.Empty, 
+                    false);
             }
         }
 
@@ -1226,14 +1227,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     // Text is drawn only when the tab is wider than 36 pixels. Its box is inset 18
                     // pixels on each side and centred vertically on 27.5, half the header height.
                     Drawing.DrawStringOutline(
-                        graphics: graphics, 
-                        text: tab.Caption, 
-                        font: this.Font, 
-                        foreColor: itemSelected ? this.cForeColorActive : this.ForeColor, 
-                        foreColorOutline: itemSelected ? this.cForeColorOutlineActive : this.ForeColorOutline, 
-                        point: this.mTextAlign, 
-                        rectangle: new RectangleF(FontPadding, ((27.5f - (this.Font.Height / 2f))), size.Width - (FontPadding * 2), this.Font.Height), 
-                        showGlow: this.ShowGlow);
+                        graphics, 
+                        tab.Caption, 
+                        this.Font, 
+                        itemSelected ? this.cForeColorActive : this.ForeColor, 
+                        itemSelected ? this.cForeColorOutlineActive : this.ForeColorOutline, 
+                        this.mTextAlign, 
+                        new RectangleF(FontPadding, ((27.5f - (this.Font.Height / 2f))), size.Width - (FontPadding * 2), this.Font.Height), 
+                        this.ShowGlow);
                 }
 
                 graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.Default;

@@ -1,11 +1,12 @@
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
+    using Convert = System.Convert;
+    using ResourceManager = NORREFEN.SelraTor.Controls.ResourceManager;
     #region used Assemblies
 
     using NORREFEN.SelraTor.Controls.ResourceManager;
     using NORREFEN.SelraTor.Data;
     using NORREFEN.SelraTor.ScreenDesigner.Controls;
-    using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Properties;
     using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
     using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
     using System;
@@ -1253,7 +1254,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // Maximum and Minimum in either order.
                 if (value <= this.mMinimum && base.InitializeFinished)
                 {
-                    throw new ArgumentException(Resources.MaximumExceptionText_1);
+                    throw new ArgumentException(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.MaximumExceptionText_1);
                 }
 
                 mMaximum = value;
@@ -1289,7 +1290,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // initialization has finished.
                 if (this.mMaximum <= value && base.InitializeFinished)
                 {
-                    throw new ArgumentException(Resources.MinimumExceptionText_1);
+                    throw new ArgumentException(NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.MinimumExceptionText_1);
                 }
 
                 mMinimum = value;

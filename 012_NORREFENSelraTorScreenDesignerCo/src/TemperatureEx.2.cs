@@ -12,6 +12,7 @@ using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 
 
+using ResourceManager = NORREFEN.SelraTor.Controls.ResourceManager;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     public partial class TemperatureEx : BaseSkinControl, IControlInterface
@@ -273,7 +274,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 }
                 if (this.aeo == null)
                 {
-                    this.CreateWebImage();
+                    this.DrawHeaterMode();
                 }
                 return this.aeo;
             }
@@ -335,7 +336,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     // run contiguously from 0; the x offset places each mode in its own cell.
                     for (int num = 0; num < Enum.GetNames(typeof(HeaterTaskModes)).Length; num++)
                     {
-                        this.DrawMode(graphics, (HeaterTaskModes)num, num * this.WebHeaterModeSize.Width);
+                        this.DrawSegment(graphics, (HeaterTaskModes)num, num * this.WebHeaterModeSize.Width);
                     }
                 }
                 return image;

@@ -38,7 +38,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // The graphics object is disposed before the bitmap is returned, so all drawing is
                 // finished by the time the caller sees the image. Passing false renders the
                 // inactive state.
-                using (var g = Graphics.FromImage(webClock)) RenderTimerAnalog(g, false);
+                using (var g = Graphics.FromImage(webClock)) DrawTimeSwitchIcon(g, false);
                 return webClock;
             }
         }
@@ -58,7 +58,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // This is the same as WebClock except that the active state is rendered. The
                 // caller owns and must dispose the returned bitmap.
                 var webClock = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
-                using (var g = Graphics.FromImage(webClock)) RenderTimerAnalog(g, true);
+                using (var g = Graphics.FromImage(webClock)) DrawTimeSwitchIcon(g, true);
                 return webClock;
             }
         }
@@ -158,7 +158,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [Browsable(false)]
         [EditorBrowsable(EditorBrowsableState.Never)]
         [Serialization(SerializationMode.Export)]
-        public Point WebArrowDownLocation => new Point (110, 32 + Controls.Properties.Resources.Icon_ArrowUp.Height);
+        public Point WebArrowDownLocation => new Point (110, 32 + NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Height);
         
         /// <summary>
         /// Gets the web color of active mode.

@@ -1,3 +1,4 @@
+using Convert = System.Convert;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;

@@ -89,8 +89,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				var arrowUp = new Rectangle(
 					afm.Left + WebArrowUpLocation.X,
 					afm.Top + WebArrowUpLocation.Y,
-					Resources.Icon_ArrowUp.Width,
-					Resources.Icon_ArrowUp.Height);
+					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Width,
+					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Height);
 
 				var hasUp = arrowUp.Contains(e.Location);
 				if (hasUp)
@@ -106,7 +106,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					// The mode is stepped first and then passed through afv, which returns the
 					// value actually stored.
-					afg = afv(++afg);
+					afg = WrapHeaterMode(++afg);
 					aff = true;
 					afa = true;
 					afb = false;
@@ -116,7 +116,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					Invalidate();
 
-					aga();
+					StartUpdateEngine();
 
 					var playAudioOnClick2 = base.PlayAudioOnClick;
 					if (playAudioOnClick2)
@@ -128,8 +128,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				var arrowDown = new Rectangle(
 					afm.Left + WebArrowDownLocation.X,
 					afm.Top + WebArrowDownLocation.Y,
-					Resources.Icon_ArrowDown.Width,
-					Resources.Icon_ArrowDown.Height);
+					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Width,
+					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Height);
 
 				var hasDown = arrowDown.Contains(e.Location);
 				if (hasDown)
@@ -141,7 +141,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 						afe = null;
 					}
 
-					afg = afv(--afg);
+					afg = WrapHeaterMode(--afg);
 					aff = true;
 					afa = false;
 					afb = true;
@@ -151,7 +151,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					Invalidate();
 
-					aga();
+					StartUpdateEngine();
 
 					var playAudioOnClick2 = base.PlayAudioOnClick;
 					if (playAudioOnClick2)
@@ -168,8 +168,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				var clock = new Rectangle(
 					afn.Left + ClockLocation.X,
 					afn.Top + ClockLocation.Y,
-					Resources.Icon_Clock_64x64.Width,
-					Resources.Icon_Clock_64x64.Height);
+					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Clock_64x64.Width,
+					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Clock_64x64.Height);
 
 				if (clock.Contains(e.Location))
 				{
@@ -193,7 +193,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				// A new named thread starts on each left-button release that follows a latched
 				// press; OnMouseDown aborts it on the next arrow press.
-				afe = new Thread(agd)
+				afe = new Thread(ResetUpdateState)
 				{
 					Name = "Temperature_HoverTimer_" + Name
 				};

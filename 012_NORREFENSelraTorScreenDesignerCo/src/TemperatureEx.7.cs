@@ -4,9 +4,7 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using NORREFEN.SelraTor.Controls.ResourceManager;
 using NORREFEN.SelraTor.Data;
-using NORREFEN.SelraTor.Data.Helpers;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
-using NORREFEN.SelraTor.ScreenDesigner.Controls.Types;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Drawing.Text;
@@ -55,7 +53,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 						grfx1.DrawImage(mImage, ClientRectangle);
 
 						// Draw Color
-						using (var brush = new SolidBrush(Color.FromArgb(byColorAlpha, agh(afq ? aex : mMinimum))))
+						using (var brush = new SolidBrush(Color.FromArgb(byColorAlpha, GetColorForValue(afq ? aex : mMinimum))))
 						{
 							grfx1.FillRectangle(brush, ClientRectangle);
 						}
@@ -109,7 +107,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				// stored bitmap is reused on each paint.
 				if (aeo == null || aes)
 				{
-					agn();
+					DrawHeaterMode();
 				}
 
 				if (aeo != null)
@@ -126,11 +124,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				{
 					if (aff)
 					{
-						agk((HeaterTaskModes)afg);
+						DrawAllSegments((HeaterTaskModes)afg);
 					}
 					else
 					{
-						agk((HeaterTaskModes)afh);
+						DrawAllSegments((HeaterTaskModes)afh);
 					}
 				}
 
@@ -141,7 +139,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				if (aer == null || aeu)
 				{
-					ago();
+					DrawArrows();
 				}
 
 				if (aer != null)
@@ -167,7 +165,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					using (var grfx1 = Graphics.FromImage(aeq))
 					{
-						agl(grfx1, aez);
+						DrawTimeSwitchIcon(grfx1, aez);
 					}
 
 					// Check Disable Mode
@@ -251,9 +249,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				grfx1.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
 				var isActive = (IsHeating || IsCooling);
-				var color1 = agp(this, isActive);
-				var color2 = agq(this, isActive);
-				var color4 = agh(this);
+				var color1 = GetCurrentForeColor(this, isActive);
+				var color2 = GetCurrentForeColorOutline(this, isActive);
+				var color4 = GetCurrentBackColor(this);
 
 				Drawing.DrawNumberWithSubscriptDecimalPlaces(grfx1, aex, 1, WebTemperatureUnit, WebFontTemperature, color1, color2, WebRectangleTemperatureCurrent, ShowGlow);
 
@@ -264,7 +262,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				#region Draw Temperature Target
 
 				var color5 = aff ? WebColorActive : ForeColor;
-				var color6 = agq(this, aff);
+				var color6 = GetCurrentForeColorOutline(this, aff);
 				var color7 = (afi && IsCooling) ? WebColorCooling : WebColorActive;
 				var dTarget = aey;
 
@@ -276,9 +274,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					Double d;
 
-					if (age(aem, afg, out d))
+					if (TryGetTemperatureOfMode(aem, afg, out d))
 					{
-						dTarget = afw(mMinimum, mMaximum, d);
+						dTarget = LimitToRange(mMinimum, mMaximum, d);
 					}
 
 					#endregion

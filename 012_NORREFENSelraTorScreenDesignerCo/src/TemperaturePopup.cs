@@ -333,9 +333,9 @@ internal class TemperaturePopup : PopupForm
         // targetColor switches to the active colour only when age yields a value for the chosen
         // mode. The paint handler compares it with the inactive colour to pick the outline colour
         // of the target number.
-        if (TemperatureEx.age(this.heaterModesTemperature, this.modeMenu.SelectedItemIndex, out var newValue))
+        if (TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, this.modeMenu.SelectedItemIndex, out var newValue))
         {
-            this.targetColor = TemperatureEx.agp(this.Owner, true);
+            this.targetColor = TemperatureEx.GetCurrentForeColor(this.Owner, true);
         }
 
         // Keep the settings row on the chosen mode, so add, remove and reset act on it and
@@ -361,7 +361,7 @@ internal class TemperaturePopup : PopupForm
         {
             drawing.SmoothingMode = ResourceManager.DrawingSettings.General.DrawingMode;
 
-            Drawing.DrawThermometer(drawing, value, 0f, 50f, TemperatureEx.agh(this.Owner),
+            Drawing.DrawThermometer(drawing, value, 0f, 50f, TemperatureEx.GetCurrentBackColor(this.Owner),
                 ResourceManager.DrawingSettings.Popup.InactiveIcon, Point.Empty);
         }
 
@@ -441,7 +441,7 @@ internal class TemperaturePopup : PopupForm
 
             // A row shows a value only when age returns true. Otherwise only the icon and the name
             // are drawn.
-            var drawNumber = TemperatureEx.age(this.heaterModesTemperature, index, out var number);
+            var drawNumber = TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, index, out var number);
 
             if (drawNumber)
             {
@@ -501,7 +501,7 @@ internal class TemperaturePopup : PopupForm
         drawing.TextRenderingHint = TextRenderingHint.AntiAlias;
         drawing.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-        var inactiveColor = TemperatureEx.agp(this.Owner, false);
+        var inactiveColor = TemperatureEx.GetCurrentForeColor(this.Owner, false);
 
         // Color.Empty marks a colour not yet chosen. The first paint with an Owner fills in the
         // inactive colour.
@@ -512,12 +512,12 @@ internal class TemperaturePopup : PopupForm
 
         Drawing.DrawNumberWithSubscriptDecimalPlaces(drawing, this.currentValue, 1u, "°C",
             this.WebFontTemperature,
-            TemperatureEx.agp(this.Owner, this.isCooling || this.isHeating),
-            TemperatureEx.agq(this.Owner, this.isCooling || this.isHeating), this.WebRectangleTemperatureCurrent, false);
+            TemperatureEx.GetCurrentForeColor(this.Owner, this.isCooling || this.isHeating),
+            TemperatureEx.GetCurrentForeColorOutline(this.Owner, this.isCooling || this.isHeating), this.WebRectangleTemperatureCurrent, false);
 
-        TemperatureEx.age(this.heaterModesTemperature, this.modeMenu.SelectedItemIndex, out var number);
+        TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, this.modeMenu.SelectedItemIndex, out var number);
 
-        var color = TemperatureEx.agq(this.Owner, this.targetColor != inactiveColor);
+        var color = TemperatureEx.GetCurrentForeColorOutline(this.Owner, this.targetColor != inactiveColor);
 
         Drawing.DrawNumberWithSubscriptDecimalPlaces(drawing, number, 1u, "°C",
             this.WebFontTemperature, this.targetColor,
@@ -525,7 +525,7 @@ internal class TemperaturePopup : PopupForm
 
         // Unlike the header image, this thermometer is scaled to Minimum and Maximum.
         Drawing.DrawThermometer(drawing, this.currentValue, number, this.Minimum, this.Maximum,
-            TemperatureEx.agh(this.Owner), TemperatureEx.agp(this.Owner, false),
+            TemperatureEx.GetCurrentBackColor(this.Owner), TemperatureEx.GetCurrentForeColor(this.Owner, false),
             ResourceManager.DrawingSettings.General.Inactive, this.WebTemperatureFrame.Location);
     }
 
@@ -561,7 +561,7 @@ internal class TemperaturePopup : PopupForm
             this.savedModesTemperature = this.heaterModesTemperature;
         }
 
-        if (!TemperatureEx.age(this.heaterModesTemperature, this.settingsList.SelectedItemIndex, out var result))
+        if (!TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, this.settingsList.SelectedItemIndex, out var result))
         {
             // When age returns false, its out value is stored as it is, without the step or the
             // rounding.
@@ -592,7 +592,7 @@ internal class TemperaturePopup : PopupForm
             this.savedModesTemperature = this.heaterModesTemperature;
         }
 
-        if (!TemperatureEx.age(this.heaterModesTemperature, this.settingsList.SelectedItemIndex, out var result))
+        if (!TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, this.settingsList.SelectedItemIndex, out var result))
         {
             this.SetSelectedModeTemperature(result);
 
@@ -611,8 +611,8 @@ internal class TemperaturePopup : PopupForm
     {
         // The value goes through afw with Minimum and Maximum before agf writes it into the mode
         // string at the selected index.
-        this.heaterModesTemperature = TemperatureEx.agf(this.heaterModesTemperature, this.settingsList.SelectedItemIndex,
-            TemperatureEx.afw(this.Minimum, this.Maximum, value));
+        this.heaterModesTemperature = TemperatureEx.SetTemperatureOfMode(this.heaterModesTemperature, this.settingsList.SelectedItemIndex,
+            TemperatureEx.LimitToRange(this.Minimum, this.Maximum, value));
 
         // Each row has its value drawn into a bitmap, so a changed value needs a new item, not
         // just a repaint.
@@ -670,7 +670,7 @@ internal class TemperaturePopup : PopupForm
             this.settingsList.SelectedItemIndex = value;
             // Setting the mode from code resets targetColor to the inactive colour. The target
             // number is drawn active again only after the user picks a mode in the menu.
-            this.targetColor = TemperatureEx.agp(this.Owner, false);
+            this.targetColor = TemperatureEx.GetCurrentForeColor(this.Owner, false);
         }
     }
 

@@ -776,7 +776,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
         /// </summary>
         private void OnControlVisibilityStatusChanged(object sender, RealControlVisibilityEventArgs e) {
             // Leaving full screen first restores the control to its old parent while it is hidden.
-            if (e.ClipType == ClipTypes.InvisibleFull) {
+            if (e.ClipType == ClipTypes.NullRegion) {
                 StopAnimateTimer();
                 ReleaseVideo();
                 SwitchToDefault();
@@ -1151,7 +1151,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
         /// </summary>
         public void Reset() {
             if (mMotionDetector != null)
-                mMotionDetector.Reset();
+                mMotionDetector.ResetMotionState();
             // Ten seconds back is beyond the five second timeout, so the standby picture shows at
             // once.
             mLastFrameOn = DateTime.Now.AddMilliseconds(-10000);
@@ -1211,7 +1211,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 return false;
 
             // The static member holds the section instance whose private field is changed below.
-            var webRequestInitLock = webRequestInitData.InvokeMember("webRequestInitLock", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.GetProperty, null, null, new object[0], CultureInfo.InvariantCulture);
+            var webRequestInitLock = webRequestInitData.GetProperty("webRequestInitLock", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null, null);
             if (webRequestInitLock == null)
                 return false;
 
@@ -1245,7 +1245,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
             switch (mCameraType) {
                 case CameraTypes.Unknown:
                     switch (mStreamType) {
-                        case StreamTypes.RJpeg:
+                        case StreamTypes.Jpeg:
                             mSourceVideo = new JPEGSource();
                             // A custom url replaces the default path completely; no rate is
                             // appended for this camera type.
@@ -1267,7 +1267,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 
                 case CameraTypes.Axis:
                     switch (mStreamType) {
-                        case StreamTypes.RJpeg:
+                        case StreamTypes.Jpeg:
                             mSourceVideo = new JPEGSource();
                             if (!string.IsNullOrWhiteSpace(mCameraUrl)) {
                                 // The rate is appended with "&" when the url already has a query
@@ -1296,7 +1296,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 
                 case CameraTypes.AxisM7001VideoEncoder:
                     switch (mStreamType) {
-                        case StreamTypes.RJpeg:
+                        case StreamTypes.Jpeg:
                             mSourceVideo = new JPEGSource();
                             if (!string.IsNullOrWhiteSpace(mCameraUrl))
                                 mSourceVideo.VideoSource = "http://" + mServer + mCameraUrl;
@@ -1319,7 +1319,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                     // type.
                     mSourceVideo = new JPEGSource();
                     switch (mStreamType) {
-                        case StreamTypes.RJpeg:
+                        case StreamTypes.Jpeg:
                             if (!string.IsNullOrWhiteSpace(mCameraUrl)) {
                                 if (mCameraUrl.IndexOf("?", StringComparison.OrdinalIgnoreCase) > -1)
                                     mSourceVideo.VideoSource = "http://" + mServer + mCameraUrl + "&Resolution=640x480&Quality=Standard";
@@ -1343,7 +1343,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 
                 case CameraTypes.DLink:
                     switch (mStreamType) {
-                        case StreamTypes.RJpeg:
+                        case StreamTypes.Jpeg:
                             mSourceVideo = new JPEGSource();
                             if (!string.IsNullOrWhiteSpace(mCameraUrl))
                                 mSourceVideo.VideoSource = "http://" + mServer + mCameraUrl;
@@ -1399,7 +1399,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
             }
 
             if (mMotionDetector != null)
-                mMotionDetector.Reset();
+                mMotionDetector.ResetMotionState();
 
             // Moving the time back by the timeout makes the view count as offline; MinValue is
             // left alone as it cannot move further back.
@@ -1441,7 +1441,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
             if (mMotionDetector != null) {
                 mMotionDetector.MotionDetectionFillColor = cMotionDetectionFillColor;
                 // The frame is passed by reference and may come back as the marked picture.
-                mMotionDetector.ProcessImage(ref lImage);
+                mMotionDetector.ProcessFrame(ref lImage);
 
                 mMotionDetector.AlarmColor = cMotionAlertColor;
                 mMotionDetector.MotionAlarmLevel = mMotionAlertLevel;
@@ -1475,7 +1475,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 StopAnimateTimer();
 
                 if (mMotionDetector != null) {
-                    mMotionDetector.Reset();
+                    mMotionDetector.ResetMotionState();
                     mMotionDetector = null;
                 }
 

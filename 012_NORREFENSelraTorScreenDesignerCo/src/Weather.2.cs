@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using NORREFEN.SelraTor.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 
+using ResourceManager = NORREFEN.SelraTor.Controls.ResourceManager;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     public partial class Weather : BaseSkinControl
@@ -86,8 +87,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             WeatherIconsMetroSkin = new List<WeatherIcon>();
             WeatherIconsCreated = false;
             CreateWeatherIconsNormal();
-            CreateWeatherIconsMetro();
-            CreateWeatherIconsMetroSkin();
+            CreateIconList();
+            CreateIconListSkin();
         }
 
         public Weather()
@@ -260,7 +261,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             forceLayout = true;
             // Only the skin-dependent Metro set is rebuilt here; the Normal and plain Metro sets
             // are built once by the static constructor and do not follow the skin.
-            CreateWeatherIconsMetroSkin();
+            CreateIconListSkin();
             base.OnSkinChangeFinished(sender, e);
         }
 
@@ -436,7 +437,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // Created lazily and cached until a skin change clears it.
                 if (avx == null)
                 {
-                    reinitializeForecast();
+                    DrawBackground();
                 }
 
                 return this.avx;

@@ -1,3 +1,4 @@
+using WeatherData = global::SelraTor.ScreenDesigner.ControlsStandard.WeatherData;
 using System;
 using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;
@@ -7,10 +8,8 @@ using System.Drawing.Drawing2D;
 using System.Threading;
 using System.Windows.Forms;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
-using NORREFEN.SelraTor.ScreenDesigner.EnumsInterface;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 using NORREFEN.SelraTor.Controls.ResourceManager;
 
@@ -65,7 +64,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         private void objWeatherService_DataChanged(object sender, string e)
         {
-            RefreshData(e);
+            aws(e);
         }
 
         private void service_OnDataInvalid(object sender, EventArgs e)
@@ -80,7 +79,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 }
             }
 
-            RefreshData(string.Empty);
+            aws(string.Empty);
         }
 
         private void AnimatePointer()
@@ -135,12 +134,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 }
 
                 avn = true;
-                RefreshDisplay();
+                PerformUpdate();
                 Thread.Sleep(15);
             }
 
             avn = true;
-            RefreshDisplay();
+            PerformUpdate();
             // Leaves the pointer on the target even if the loop never ran because the values were
             // already equal.
             avu = avr.WindDegrees;
@@ -160,7 +159,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 }
 
                 var currentTime = DateTime.Now;
-                var isConnected = NativeMethods.IsConnectedToInternet();
+                var isConnected = NORREFEN.SelraTor.ScreenDesigner.Controls.NativeMethods.IsConnectedToInternet();
 
                 // A refresh is forced only on the change from offline to online, not on every tick
                 // while connected.
@@ -198,14 +197,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         if (avs != null && avs.Count >= 4)
                         {
                             avs.RemoveAt(0);
-                            var forecast = new ForecastObject();
+                            var forecast = new WeatherData();
                             avs.Add(forecast);
                             avr.Icon = avs[0].Icon;
                         }
                     }
 
                     avo = currentTime;
-                    RefreshData(string.Empty);
+                    aws(string.Empty);
                 }
             }
             catch

@@ -1,3 +1,4 @@
+using Convert = System.Convert;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.DragDrop;

@@ -1,13 +1,11 @@
 using System.Windows.Forms;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
-using NORREFEN.SelraTor.ScreenDesigner.Enums;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 using System.Drawing;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
-using NORREFEN.SelraTor.ScreenDesigner.Prototypes;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
@@ -41,7 +39,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     // picture is only built once and is not rebuilt by the avm flag.
                     if (avm || (avv == null))
                     {
-                        awo();
+                        DrawForeground();
                     }
                     if ((avv != null))
                     {
@@ -49,7 +47,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     }
                     if (mShowForecast && (avx == null))
                     {
-                        awp();
+                        DrawBackground();
                     }
                     if ((avx != null))
                     {

@@ -9,6 +9,7 @@ using NORREFEN.SelraTor.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 
+using ResourceManager = NORREFEN.SelraTor.Controls.ResourceManager;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     public partial class Weather : BaseSkinControl, IControlInterface
@@ -22,7 +23,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // asynchronously through awx and this call returns without drawing.
             if (InvokeRequired)
             {
-                BeginInvoke(new Action(awx));
+                BeginInvoke(new Action(DrawForeground));
                 return;
             }
             

@@ -1,6 +1,6 @@
+using WeatherData = global::SelraTor.ScreenDesigner.ControlsStandard.WeatherData;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
-using NORREFEN.SelraTor.ScreenDesigner.Extenders;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -23,7 +23,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// chosen list. Style Metro uses the Metro skin list; every other style uses the normal
         /// list.
         /// </summary>
-        private static Image awr(w weather, WeatherIconStyle iconStyle, string iconName, bool small, bool useNightIcons)
+        private static Image awr(WeatherData weather, WeatherIconStyle iconStyle, string iconName, bool small, bool useNightIcons)
         {
             if (string.IsNullOrWhiteSpace(iconName))
                 return (Image)null;
@@ -103,7 +103,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         bool flag1 = elementsByTagName1 != null && elementsByTagName1.Count > 0;
                         if (flag1)
                         {
-                            this.avr = new w(awt(elementsByTagName1[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, awu(elementsByTagName1[0], Module.am<string>(3292739235U)), awu(elementsByTagName1[0], Module.ao<string>(1871913305U)), awu(elementsByTagName1[0], Module.aq<string>(654881782U)), awt(elementsByTagName1[0], Module.am<string>(596386340U)), awt(elementsByTagName1[0], Module.ap<string>(3117162608U)), awt(elementsByTagName1[0], Module.am<string>(1407910030U)), awt(elementsByTagName1[0], Module.ao<string>(196829117U)), awv(elementsByTagName1[0], Module.am<string>(310171536U)), awv(elementsByTagName1[0], Module.an<string>(301342331U)), awv(elementsByTagName1[0], Module.ap<string>(1505137995U)), awv(elementsByTagName1[0], Module.ap<string>(2420893558U)));
+                            this.avr = new WeatherData(awt(elementsByTagName1[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, awu(elementsByTagName1[0], Module.am<string>(3292739235U)), awu(elementsByTagName1[0], Module.ao<string>(1871913305U)), awu(elementsByTagName1[0], Module.aq<string>(654881782U)), awt(elementsByTagName1[0], Module.am<string>(596386340U)), awt(elementsByTagName1[0], Module.ap<string>(3117162608U)), awt(elementsByTagName1[0], Module.am<string>(1407910030U)), awt(elementsByTagName1[0], Module.ao<string>(196829117U)), awv(elementsByTagName1[0], Module.am<string>(310171536U)), awv(elementsByTagName1[0], Module.an<string>(301342331U)), awv(elementsByTagName1[0], Module.ap<string>(1505137995U)), awv(elementsByTagName1[0], Module.ap<string>(2420893558U)));
                         }
 
                         // avs is cleared only after LoadXml succeeds, so bad XML keeps the old
@@ -116,7 +116,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         {
                             foreach (XmlNode forecastNode in elementsByTagName2)
                             {
-                                this.avs.Add(new w(string.Empty, awt(forecastNode, Module.ao<string>(2816712225U)), awt(forecastNode, Module.ao<string>(3937693995U)), awu(forecastNode, Module.ap<string>(1349975488U)), awu(forecastNode, Module.an<string>(3607334200U)), awu(forecastNode, Module.am<string>(3507400338U)), awt(forecastNode, Module.an<string>(84705718U)), awt(forecastNode, Module.ao<string>(1594862096U)), awt(forecastNode, Module.aq<string>(2981643370U)), awt(forecastNode, Module.ap<string>(2769028083U)), awv(forecastNode, Module.am<string>(310171536U)), awv(forecastNode, Module.aq<string>(234541531U)), awv(forecastNode, Module.aq<string>(439748254U)), awv(forecastNode, Module.ap<string>(2420893558U))));
+                                this.avs.Add(new WeatherData(string.Empty, awt(forecastNode, Module.ao<string>(2816712225U)), awt(forecastNode, Module.ao<string>(3937693995U)), awu(forecastNode, Module.ap<string>(1349975488U)), awu(forecastNode, Module.an<string>(3607334200U)), awu(forecastNode, Module.am<string>(3507400338U)), awt(forecastNode, Module.an<string>(84705718U)), awt(forecastNode, Module.ao<string>(1594862096U)), awt(forecastNode, Module.aq<string>(2981643370U)), awt(forecastNode, Module.ap<string>(2769028083U)), awv(forecastNode, Module.am<string>(310171536U)), awv(forecastNode, Module.aq<string>(234541531U)), awv(forecastNode, Module.aq<string>(439748254U)), awv(forecastNode, Module.ap<string>(2420893558U))));
                             }
                         }
                     }
@@ -128,12 +128,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     if (lockTaken)
                         Monitor.Exit(syncRoot);
                 }
-                this.awo();
+                this.DrawForeground();
                 this.Invalidate();
-                this.awa();
+                this.InvokeWeatherDataChanged();
                 // A new worker thread is started on every call; the earlier one is only replaced
                 // in avt, not joined here.
-                this.avt = new Thread(new ThreadStart(awi));
+                this.avt = new Thread(new ThreadStart(AnimatePointer));
                 // The control's Name is added to the thread name so each control's worker can be
                 // told apart.
                 avt.Name = Module.aq<string>(583170606U) + this.Name;

@@ -1,3 +1,4 @@
+using WeatherData = global::SelraTor.ScreenDesigner.ControlsStandard.WeatherData;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -22,7 +23,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         #region Public Methods
         public Image GetStandbyWeather(bool isVertical)
         {
-            RefreshWeatherUpdates();
+            RefreshData();
 
             // The lock is held through drawing so the forecast list cannot change between sizing
             // the bitmap and enumerating it.
@@ -49,10 +50,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     graph.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
                     int index = 0;
-                    foreach (UpdateWeather weatherUpdate in avs)
+                    foreach (WeatherData weatherUpdate in avs)
                     {
                         if (index > 5) break;
-                        DrawWeatherStandby(graph, weatherUpdate, index, isVertical);
+                        DrawStandbyForecast(graph, weatherUpdate, index, isVertical);
 
                         index++;
                     }
@@ -97,8 +98,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     avt = null;
                 }
 
-                StopWeatherUpdates();
-                ReleaseResources();
+                DestroyTimer();
+                RemoveObjects();
             }
             // Runs on every path so the base control always releases its own resources.
             base.Dispose(disposing);
@@ -127,7 +128,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         private void LoadingThreadStart()
         {
-            LoadWeather();
+            InitializeObjects();
         }
         #endregion
     }//Weather

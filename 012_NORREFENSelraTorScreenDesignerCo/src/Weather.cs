@@ -11,11 +11,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     using Controls;
     using Controls.Editor;
-    using Base;
     using DragDrop;
     using Enums;
     using Interfaces;
-    using Logging;
     using Data;
 
     [ToolboxBitmap(typeof(Weather), "Weather.ico")]

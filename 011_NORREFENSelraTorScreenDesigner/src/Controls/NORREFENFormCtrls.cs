@@ -48,6 +48,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                                                                         "Parent",
                                                                         "Font",
                                                                         "ContextMenu",
+                                                                        // Mono cannot serialize the stock cursors (Cursor.GetObjectData throws).
+                                                                        "Cursor",
                                                                         "IsAccessible",
                                                                         "BindingContext",
                                                                         "CausesValidation",

@@ -27,13 +27,54 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         [return: MarshalAs(UnmanagedType.Bool)]
         internal static extern bool PrintWindow(HandleRef hWnd, IntPtr hdcBlt, uint nFlags);
 
-        [DllImport("winmm.dll", SetLastError = true)]
+        [DllImport("winmm.dll", EntryPoint = "PlaySound", SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
-        internal static extern bool PlaySound(byte[] pszSound, IntPtr hmod, uint fdwSound);
+        private static extern bool PlaySoundNative(byte[] pszSound, IntPtr hmod, uint fdwSound);
 
-        [DllImport("user32.dll")]
+        private static System.Media.SoundPlayer soundPlayer;
+
+        /// <summary>
+        /// Plays wav bytes from memory (winmm; where winmm is missing, as under Mono, the framework's
+        /// SoundPlayer plays them asynchronously, and null stops it).
+        /// </summary>
+        internal static bool PlaySound(byte[] pszSound, IntPtr hmod, uint fdwSound)
+        {
+            try
+            {
+                return PlaySoundNative(pszSound, hmod, fdwSound);
+            }
+            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException)
+            {
+                soundPlayer?.Stop();
+                soundPlayer = null;
+                if (pszSound == null)
+                    return true;
+                soundPlayer = new System.Media.SoundPlayer(new System.IO.MemoryStream(pszSound));
+                soundPlayer.Play();
+                return true;
+            }
+        }
+
+        [DllImport("user32.dll", EntryPoint = "SetForegroundWindow")]
         [return: MarshalAs(UnmanagedType.Bool)]
-        internal static extern bool SetForegroundWindow(IntPtr hWnd);
+        private static extern bool SetForegroundWindowNative(IntPtr hWnd);
+
+        /// <summary>Brings the window to the front (user32; where user32 lacks it, as under Mono, the form of that handle is activated).</summary>
+        internal static bool SetForegroundWindow(IntPtr hWnd)
+        {
+            try
+            {
+                return SetForegroundWindowNative(hWnd);
+            }
+            catch (Exception ex) when (ex is EntryPointNotFoundException || ex is DllNotFoundException)
+            {
+                var form = System.Windows.Forms.Control.FromHandle(hWnd) as System.Windows.Forms.Form;
+                if (form == null)
+                    return false;
+                form.Activate();
+                return true;
+            }
+        }
 
         [DllImport("wininet.dll")]
         [return: MarshalAs(UnmanagedType.Bool)]

@@ -44,7 +44,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 				BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
 				// Reads the grid's private "viewTabButtons" field by name, so the index given here
 				// counts tab buttons, not entries of PropertyTabs.
-				ToolStripButton[] tabButtons = type.GetField("viewTabButtons", flags).GetValue(this) as ToolStripButton[];
+				ToolStripButton[] tabButtons = type.GetField("viewTabButtons", flags)?.GetValue(this) as ToolStripButton[];
 				if (tabButtons is null) return;
 
 				// If there are no buttons the activeTab wont be set by the ShowTab even if we provide the index. 
@@ -96,8 +96,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             miReset.Click += new EventHandler(MenuItemReset_Click);
 
             //Little trick in order to make correct graphics and color on the PropertyGrid toolstrip
-            _toolStripControl = (ToolStrip)this.GetType().BaseType.InvokeMember("toolStrip",
-                 BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetField, null, this, null, CultureInfo.InvariantCulture);
+            // The field is looked up as such, so a grid without it (Mono's names it otherwise) gives null, which the callers allow.
+            _toolStripControl = typeof(PropertyGrid).GetField("toolStrip", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(this) as ToolStrip;
             SetPropertyGridToolStripMode(_toolStripControl);
         }
 

@@ -314,6 +314,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     screen.AppendChild(_singleInstanceControlsElement);
                 }
 
+                AddAttribute(resultDocument);
+
                 return resultDocument;
             }
             finally

@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.Xml.Serialization;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
 {

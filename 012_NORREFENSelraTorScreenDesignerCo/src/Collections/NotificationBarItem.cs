@@ -95,7 +95,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
                         if (item != null && item.Image != null)
                         {
                             // The last argument is false only for the first slot.
-                            NotificationBar.DrawTemplateImage(g, item.Image, new Point(NotificationBar.ItemWidth*i, 0),
+                            NotificationBar.DrawIndexImage(g, item.Image, new Point(NotificationBar.ItemWidth*i, 0),
                                 UseActiveSkinColor, i > 0);
                         }
 

@@ -3,6 +3,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections {
     using System.ComponentModel;
     using System.Windows.Forms;
     using NORREFEN.SelraTor.ScreenDesigner.Controls;
+    using TabControl = NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.TabControl;
 
     /// <summary>
     /// Edits to this page are written into generated code via TabControlItemTypeConverter, which
@@ -12,7 +13,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections {
     [DesignTimeVisible(true)]
     [TypeConverter("TabControlItemTypeConverter")]
     [ToolboxVisible(false)]
-    public class TabControlItem : Panel {
+    public class TabControlItem : NORREFEN.SelraTor.ScreenDesigner.Controls.Panel {
         private String mCaption = "TabPage";
         /// <summary>
         /// Stored flag only; nothing in this class hides the tab when this is false.

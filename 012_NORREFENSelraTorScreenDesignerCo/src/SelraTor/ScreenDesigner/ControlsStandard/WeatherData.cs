@@ -2,7 +2,7 @@ using System;
 
 namespace SelraTor.ScreenDesigner.ControlsStandard
 {
-	internal class WeatherData
+	internal class WeatherData : NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.IWeatherInformation
 	{
 		public static readonly WeatherData Empty = new WeatherData();
 

@@ -1,5 +1,4 @@
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
-using NORREFEN.SelraTor.ScreenDesigner.ControlsInterface;
 using System;
 using System.Windows.Forms;
 

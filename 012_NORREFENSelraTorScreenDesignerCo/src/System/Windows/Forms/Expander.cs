@@ -1,3 +1,4 @@
+using ControlsResources = NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Resources;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
+{
+    [Serializable]
+    public class MenuListExItemCollection : ObservableCollection<MenuListExItem>
+    {
+    }
+}

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using NORREFEN.Examples.ScreenDesigner;
+using NORREFEN.SelraTor.Data;
+using NORREFEN.SelraTor.ScreenDesigner.Controls;
+using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard;
+using Xunit;
+
+namespace NORREFEN.Tests.ScreenDesigner
+{
+    public class ScreenTests
+    {
+        [Fact]
+        public void ScreenIsSavedLoadedBackEqualAndExportedToXml()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "h012b-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var screen = ScreenExample.BuildScreen();
+                ScreenExample.Connect(screen);
+                string file = Path.Combine(folder, "Demo.usd");
+
+                var saved = ScreenExample.Save(screen, file);
+                var loaded = ScreenExample.Load(file);
+
+                var savedItems = saved.Items.OrderBy(i => i.GetName()).ToList();
+                var loadedItems = loaded.Items.OrderBy(i => i.GetName()).ToList();
+                Assert.Equal(9, loadedItems.Count);
+                Assert.Equal(savedItems.Select(i => i.GetName()), loadedItems.Select(i => i.GetName()));
+                Assert.Equal(savedItems.Select(i => i.AssemblyQualifiedName), loadedItems.Select(i => i.AssemblyQualifiedName));
+                foreach (var pair in savedItems.Zip(loadedItems, (a, b) => new { a, b }))
+                {
+                    Assert.Equal(pair.a.PropertyList.Count, pair.b.PropertyList.Count);
+                    foreach (var key in pair.a.PropertyList.Keys)
+                        if (pair.a.PropertyList[key] is string || pair.a.PropertyList[key] is ValueType)
+                            Assert.Equal(pair.a.PropertyList[key], pair.b.PropertyList[key]);
+                }
+
+                var xml = ScreenExample.Export(screen);
+                Assert.Equal("Screen", xml.DocumentElement.Name);
+                Assert.Equal("Demo", xml.DocumentElement.GetAttribute("ScreenID"));
+                var elements = xml.DocumentElement["Elements"].ChildNodes.Cast<System.Xml.XmlNode>().Select(n => n.Name).ToList();
+                Assert.Contains("ActionButton", elements);
+                Assert.Contains("TemperatureEx", elements);
+                Assert.Contains("TabControlItem", elements);
+                Assert.NotNull(xml.DocumentElement["APPEARANCE"]?["TemperatureEx"]);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void AnUncompressedScreenFileLoadsToo()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                var screen = ScreenExample.BuildScreen();
+                var saved = new NORREFENFormCtrls(NORREFENFormCtrls.CreateControlsList(screen, false));
+                using (var stream = File.Create(file))
+                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, saved);
+
+                var loaded = NORREFENFormCtrls.Deserialize(file);
+
+                Assert.Equal(saved.Items.Select(i => i.GetName()).OrderBy(n => n), loaded.Items.Select(i => i.GetName()).OrderBy(n => n));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SetValueChangesWhatTheControlShows()
+        {
+            var screen = ScreenExample.BuildScreen();
+            var stateButton = new StateButton { Name = "StateButton1", Location = new Point(12, 300) };
+            screen.Controls.Add(stateButton);
+            ScreenExample.Connect(screen);
+            using (var form = Ui.Show(screen))
+            {
+                // OnOff and StateButton show their state as one of two images (blank art here), so their
+                // state is read; TemperatureEx and SensorBar draw the value, so their picture is compared.
+                var onOff = (OnOff)screen.Controls["OnOff1"];
+                var drawn = new Control[] { screen.Controls["TemperatureEx1"], screen.Controls["SensorBar1"] };
+                var before = drawn.Select(Ui.Render).ToList();
+                Assert.False(onOff.Value);
+                Assert.False(stateButton.Value);
+
+                ScreenExample.SetDemoValues(screen);
+                ScreenExample.SetValue(screen, "StateButton1.0", true);
+
+                Assert.True(onOff.Value);
+                Assert.True(stateButton.Value);
+                for (int i = 0; i < drawn.Length; i++)
+                    Assert.False(Ui.Same(before[i], Ui.Render(drawn[i])), drawn[i].Name + " shows no change");
+            }
+        }
+
+        [Fact]
+        public void ClickRaisesControlValueChangedWithTheNewValue()
+        {
+            var screen = ScreenExample.BuildScreen();
+            ScreenExample.Connect(screen);
+            using (var form = Ui.Show(screen))
+            {
+                var sent = new List<SelraTorEventArgs>();
+                var actionButton = (ActionButton)screen.Controls["ActionButton1"];
+                var onOff = (OnOff)screen.Controls["OnOff1"];
+                actionButton.ControlValueChanged += (s, e) => sent.Add(e);
+                onOff.ControlValueChanged += (s, e) => sent.Add(e);
+
+                Ui.Click(actionButton, new Point(actionButton.Width / 2, actionButton.Height / 2));
+                Assert.Contains(sent, e => e.ConnectionString.StartsWith("ActionButton1.") && Equals(e.Value, true));
+                Assert.Contains(sent, e => e.ConnectionString.StartsWith("ActionButton1.") && Equals(e.Value, false));
+
+                sent.Clear();
+                Ui.Click(onOff, new Point(onOff.Width / 2, onOff.Height / 2));
+                Assert.Contains(sent, e => e.ConnectionString.StartsWith("OnOff1.") && Equals(e.Value, true));
+            }
+        }
+    }
+}

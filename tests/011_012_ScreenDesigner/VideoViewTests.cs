@@ -1,0 +1,124 @@
+using System;
+using System.Drawing;
+using System.Net;
+using System.Net.Sockets;
+using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard;
+using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
+using NORREFEN.StandIns.Camera;
+using Xunit;
+
+namespace NORREFEN.Tests.ScreenDesigner
+{
+    public class VideoViewTests
+    {
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static Color Center(VideoView view, Rectangle sceneRectangle)
+        {
+            using (var picture = Ui.Render(view))
+            {
+                // The view stretches the 320 x 240 scene over its picture; the centre of the
+                // rectangle is looked up in the same proportion.
+                int x = (sceneRectangle.Left + sceneRectangle.Width / 2) * picture.Width / 320;
+                int y = (sceneRectangle.Top + sceneRectangle.Height / 2) * picture.Height / 240;
+                return picture.GetPixel(x, y);
+            }
+        }
+
+        private static VideoView StartView(CameraServer camera, StreamTypes streamType, bool motionDetection)
+        {
+            var view = new VideoView
+            {
+                Size = new Size(320, 240),
+                Server = camera.Server,
+                Username = camera.Username,
+                Password = camera.Password,
+                CameraType = CameraTypes.Unknown,
+                StreamType = streamType,
+                FramesPerSeconds = FPSs.FPS10,
+                MotionDetectionEnabled = motionDetection,
+            };
+            return view;
+        }
+
+        [Fact]
+        public void VideoViewShowsTheFramesOfTheCamera()
+        {
+            using (var camera = new CameraServer(FreePort(), "viewer", "secret"))
+            {
+                var green = new Rectangle(100, 80, 120, 80);
+                using (var scene = CameraServer.CreateScene(Color.Gray, green, Color.FromArgb(0, 200, 0)))
+                    camera.Scene = scene;
+
+                var view = StartView(camera, StreamTypes.MJpeg, false);
+                using (var form = Ui.Show(view))
+                {
+                    view.SetDesignAndTestMode(false);
+                    Assert.True(Ui.WaitFor(() => Center(view, green).G > 150 && Center(view, green).R < 80, 15000), "no camera frame shown");
+                    Assert.True(camera.FramesSent > 0);
+                    view.Reset();
+                }
+            }
+        }
+
+        [Fact]
+        public void MotionDetectorFlagsAChangedFrame()
+        {
+            using (var camera = new CameraServer(FreePort()))
+            {
+                var square = new Rectangle(100, 60, 120, 100);
+                var view = StartView(camera, StreamTypes.Jpeg, true);
+                using (var form = Ui.Show(view))
+                {
+                    view.SetDesignAndTestMode(false);
+                    // Still scene: the frame is shown as it is (grey), nothing is marked.
+                    Assert.True(Ui.WaitFor(() => { var c = Center(view, square); return Math.Abs(c.R - 128) < 12 && Math.Abs(c.B - 128) < 12; }, 15000), "no still frame shown");
+
+                    using (var scene = CameraServer.CreateScene(Color.Gray, square, Color.White))
+                        camera.Scene = scene;
+
+                    // The changed area is filled with the detection colour (blue over white).
+                    Assert.True(Ui.WaitFor(() => { var c = Center(view, square); return c.B > 230 && c.B - c.R > 50; }, 15000), "change not marked");
+                    view.Reset();
+                }
+            }
+        }
+
+        [Fact]
+        public void MotionAlarmFillsTheFrameOnlyWhenTheChangedAreaReachesTheLevel()
+        {
+            using (var camera = new CameraServer(FreePort()))
+            {
+                var small = new Rectangle(20, 20, 60, 60);      // 3600 px, under a fifth of 320 x 240
+                var large = new Rectangle(40, 20, 240, 200);    // 48000 px, over a fifth
+                var outside = new Rectangle(300, 225, 10, 10);
+                var view = StartView(camera, StreamTypes.Jpeg, true);
+                view.MotionAlertEnabled = true;
+                view.MotionAlertLevel = 5;
+                view.MotionAlertColor = Color.Red;
+                using (var form = Ui.Show(view))
+                {
+                    view.SetDesignAndTestMode(false);
+                    Assert.True(Ui.WaitFor(() => Math.Abs(Center(view, outside).R - 128) < 12, 15000), "no still frame shown");
+
+                    using (var scene = CameraServer.CreateScene(Color.Gray, small, Color.White))
+                        camera.Scene = scene;
+                    Assert.True(Ui.WaitFor(() => Center(view, small).B - Center(view, small).R > 50, 15000), "small change not marked");
+                    Assert.True(Math.Abs(Center(view, outside).R - 128) < 12, "alarm for a small change");
+
+                    using (var scene = CameraServer.CreateScene(Color.Gray, large, Color.White))
+                        camera.Scene = scene;
+                    Assert.True(Ui.WaitFor(() => { var c = Center(view, outside); return c.R > 200 && c.G < 60; }, 15000), "no alarm for a large change");
+                    view.Reset();
+                }
+            }
+        }
+    }
+}
