@@ -4,8 +4,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using NORREFEN.Helper.GUI;
+using UiResources = NORREFEN.SelraTor.PowerboxManager.Properties.Resources;
 
-internal partial class ConnectorViewForm
+namespace NORREFEN.SelraTor.PowerboxManager;
+
+internal partial class FrmLiveDataViewer
 {
     #region [Form-Variables]
 
@@ -36,7 +39,7 @@ internal partial class ConnectorViewForm
     private Infragistics.Win.UltraWinForm.UltraFormDockArea ultraFormDockAreaRight;
     private Infragistics.Win.UltraWinForm.UltraFormDockArea ultraFormDockAreaLeft;
     private Infragistics.Win.UltraWinForm.UltraFormManager ultraFormManager1;
-    private OverlayMessageControl noDataAvailable;
+    private Controls.Overlay noDataAvailable;
 
     #endregion
 
@@ -76,7 +79,7 @@ internal partial class ConnectorViewForm
         Infragistics.Win.Appearance appearance5 = new Infragistics.Win.Appearance();
         Infragistics.Win.Appearance appearance6 = new Infragistics.Win.Appearance();
         Infragistics.Win.Appearance appearance7 = new Infragistics.Win.Appearance();
-        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConnectorViewForm));
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmLiveDataViewer));
         this.ultraWinGrid = new Infragistics.Win.UltraWinGrid.UltraGrid();
         this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
         this.cellMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
@@ -98,7 +101,7 @@ internal partial class ConnectorViewForm
         this.ultraFormDockAreaRight = new Infragistics.Win.UltraWinForm.UltraFormDockArea();
         this.ultraFormDockAreaTop = new Infragistics.Win.UltraWinForm.UltraFormDockArea();
         this.ultraFormDockAreaBottom = new Infragistics.Win.UltraWinForm.UltraFormDockArea();
-        this.noDataAvailable = new OverlayMessageControl();
+        this.noDataAvailable = new Controls.Overlay();
         ((System.ComponentModel.ISupportInitialize)(this.ultraWinGrid)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.enableEventsCheckBox)).BeginInit();
         this.cellMenu.SuspendLayout();
@@ -383,7 +386,7 @@ internal partial class ConnectorViewForm
         this.noDataAvailable.TabIndex = 50;
         this.noDataAvailable.Visible = false;
         // 
-        // ConnectorViewForm
+        // FrmLiveDataViewer
         // 
         this.CancelButton = this.closeUltraButton;
         this.ClientSize = new System.Drawing.Size(900, 700);

@@ -18,7 +18,9 @@ using NORREFEN.SelraTor.Data.Elements.Events;
 using NORREFEN.Data.VCCCommunication.FileManagement;
 using NORREFEN.Data.PowerboxManagement.Ftp;
 
-internal partial class ConnectorViewForm : BusyForm
+namespace NORREFEN.SelraTor.PowerboxManager;
+
+internal partial class FrmLiveDataViewer : FrmWorker
 {
     #region [Column-Keys]
 
@@ -49,8 +51,8 @@ internal partial class ConnectorViewForm : BusyForm
     private SelraTorElements elementFile;
     private Communicator communication;
     private Communicator managementCommunication;
-    private Dictionary<Int32, ConnectionSettings> connectors;
-    private Dictionary<String, ConnectionSettings> connectorsByFullName;
+    private Dictionary<Int32, ConnectorInformation> connectors;
+    private Dictionary<String, ConnectorInformation> connectorsByFullName;
     private IdentifiedClusterNode node;
     private bool internalChecking;
     private Dictionary<string, Collection<DataRow>> receivedConnectionStrings;
@@ -61,7 +63,7 @@ internal partial class ConnectorViewForm : BusyForm
 
     #region [Constructor]
 
-    public ConnectorViewForm(Communicator managementCommunication, Communicator visualizationCommunication, IdentifiedClusterNode node, ConfigEntry currentConfigEntry)
+    public FrmLiveDataViewer(Communicator managementCommunication, Communicator visualizationCommunication, IdentifiedClusterNode node, ConfigEntry currentConfigEntry)
     {
         // Both lookups ignore case. The typed one maps a row key to the grid rows that show it.
         // The public one maps a connection string to the last value received for it.
@@ -630,15 +632,15 @@ internal partial class ConnectorViewForm : BusyForm
 
     #endregion
 
-    #region [ApplyRunningState()]
+    #region [SetGuiElementsRunningState()]
 
-    protected override void ApplyRunningState(bool started)
+    protected override void SetGuiElementsRunningState(bool started)
     {
         if (this.InvokeRequired)
         {
             // This uses a synchronous Invoke, so the caller continues only after the indicator and
             // grid state have changed.
-            this.Invoke(new Action(() => this.ApplyRunningState(started)));
+            this.Invoke(new Action(() => this.SetGuiElementsRunningState(started)));
             return;
         }
 
@@ -680,7 +682,7 @@ internal partial class ConnectorViewForm : BusyForm
     private bool SynchronizeFile(String host, String sourceFile, String destinationFile)
     {
         // This always returns true, because the outcome is known only later in DownloadAndLoad.
-        this.RunInBackground(() => this.DownloadAndLoad(host, sourceFile, destinationFile));
+        this.StartAction(() => this.DownloadAndLoad(host, sourceFile, destinationFile));
         return true;
     }
 
@@ -693,9 +695,9 @@ internal partial class ConnectorViewForm : BusyForm
         String error = null;
         String stackTrace = null;
 
-        // BeginAction and EndAction bracket only the download. The busy state ends before any
+        // SetActionStarted and SetActionFinished bracket only the download. The busy state ends before any
         // error dialog or grid reload.
-        this.BeginAction();
+        this.SetActionStarted();
 
         try
         {
@@ -712,7 +714,7 @@ internal partial class ConnectorViewForm : BusyForm
             stackTrace = ex.ToString();
         }
 
-        this.EndAction();
+        this.SetActionFinished();
 
         if (error != null)
         {
@@ -751,7 +753,7 @@ internal partial class ConnectorViewForm : BusyForm
         this.elementFile = SelraTorElements.Deserialize(this.destinationFile);
 
         // Setup header caption
-        this.headerPanel.Caption = "Advanced Configuration for " + ConfigurationHelper.FindPbxNameByAddress(this.node.ClusterNodeId.Address) + " " + this.configName;
+        this.headerPanel.Caption = "Advanced Configuration for " + DisplayHelper.GetDisplayMachineName(this.node.ClusterNodeId.Address) + " " + this.configName;
 
         // The layer view toggle is usable only when the file defines at least one layer.
         this.enableEventsCheckBox.Enabled = (this.elementFile.ElementLayers.Count() != 0 ? true : false);
@@ -791,8 +793,8 @@ internal partial class ConnectorViewForm : BusyForm
 
             // The caches and the row map are rebuilt on every load, so a toggle of the layer view
             // starts from empty lookups.
-            this.connectors = new Dictionary<Int32, ConnectionSettings>();
-            this.connectorsByFullName = new Dictionary<String, ConnectionSettings>(StringComparer.OrdinalIgnoreCase);
+            this.connectors = new Dictionary<Int32, ConnectorInformation>();
+            this.connectorsByFullName = new Dictionary<String, ConnectorInformation>(StringComparer.OrdinalIgnoreCase);
             this.receivedConnectionStrings.Clear();
 
             // In the flat view there is one row per connector. In the layer view a connector gets
@@ -835,7 +837,7 @@ internal partial class ConnectorViewForm : BusyForm
                     // row still decode live values and can still be sent to.
                     this.AddConnectorCacheEntry(connector);
 
-                    if (connector.FunctionBlock.EventMode != SelraTorEventMode.Automatic && connector.FunctionBlock.EventMode != SelraTorEventMode.Manual)
+                    if (connector.FunctionBlock.EventMode != SelraTorEventMode.All && connector.FunctionBlock.EventMode != SelraTorEventMode.Selected)
                         continue;
 
                     row = this.dt.NewRow();
@@ -907,7 +909,7 @@ internal partial class ConnectorViewForm : BusyForm
 
                             this.AddConnectorCacheEntry(connector);
 
-                            if (connector.FunctionBlock.EventMode != SelraTorEventMode.Automatic && connector.FunctionBlock.EventMode != SelraTorEventMode.Manual)
+                            if (connector.FunctionBlock.EventMode != SelraTorEventMode.All && connector.FunctionBlock.EventMode != SelraTorEventMode.Selected)
                                 continue;
 
                             foreach (SelraTorLayer layer in ((DesignBlock)functionBlock).Layers)
@@ -959,7 +961,7 @@ internal partial class ConnectorViewForm : BusyForm
 
                             this.AddConnectorCacheEntry(connector);
 
-                            if (connector.FunctionBlock.EventMode != SelraTorEventMode.Automatic && connector.FunctionBlock.EventMode != SelraTorEventMode.Manual)
+                            if (connector.FunctionBlock.EventMode != SelraTorEventMode.All && connector.FunctionBlock.EventMode != SelraTorEventMode.Selected)
                                 continue;
 
                             foreach (SelraTorLayer layer in ((DesignBlock)functionBlock).Layers)
@@ -1060,7 +1062,7 @@ internal partial class ConnectorViewForm : BusyForm
             return;
         }
 
-        ConnectionSettings connectorCacheEntry = new ConnectionSettings()
+        ConnectorInformation connectorCacheEntry = new ConnectorInformation()
                                 {
                                     ConnectorId = connector.IDSimple,
                                     DataType = connector.Catalogue.DataType,
@@ -1101,7 +1103,7 @@ internal partial class ConnectorViewForm : BusyForm
             if (this.connectors.ContainsKey(connectorEntry.ConnectorId) == false)
                 continue;
 
-            ConnectionSettings settings = this.connectors[connectorEntry.ConnectorId];
+            ConnectorInformation settings = this.connectors[connectorEntry.ConnectorId];
             Object value;
 
             try
@@ -1200,7 +1202,7 @@ internal partial class ConnectorViewForm : BusyForm
             {
                 StringBuilder builder = new StringBuilder();
                 for (int i = 0; i < bytes.Length; i++)
-                    builder.Append(Convert.ToString(bytes[i], 16) + " ");
+                    builder.Append(System.Convert.ToString(bytes[i], 16) + " ");
 
                 // This removes the trailing space. It is safe because the array has at least one
                 // byte here.
@@ -1237,7 +1239,7 @@ internal partial class ConnectorViewForm : BusyForm
         if (this.connectorsByFullName.ContainsKey(e.ConnectionString + "-Out") == false)
             return;
 
-        ConnectionSettings settings = this.connectorsByFullName[e.ConnectionString + "-Out"];
+        ConnectorInformation settings = this.connectorsByFullName[e.ConnectionString + "-Out"];
 
         try
         {

@@ -5,12 +5,14 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using NORREFEN.Data.VCCCommunication;
+using NORREFEN.SelraTor.PowerboxManager.Properties;
 
-class DeviceDiscovery : IDisposable
+namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery;
+
+class Discover : IDisposable
 {
 	#region Constants
 
-	private const int DEV_DIS_RECV_PORT = 9840;
 	private const int DEV_DIS_SEND_INTERVAL = 500;
 	private const int DEV_DIS_DURATION = 1000;	//!Miliseconds! 1 second max.
 	private const int SEND_START_DELAY = 10;	//!Miliseconds! Wait time between sends on the various client objects
@@ -21,9 +23,10 @@ class DeviceDiscovery : IDisposable
 	
 	#region Fields
 
-	private static readonly IPAddress DISCOVERYGROUP = IPAddress.Parse("230.1.2.3");
+	// Group and port come from the settings (defaults 230.1.2.3 and 9840).
+	private static readonly IPAddress DISCOVERYGROUP = IPAddress.Parse(Settings.Default.DiscoveryGroup);
 
-	private IPEndPoint deviceDetectionServer = new IPEndPoint(DISCOVERYGROUP, DEV_DIS_RECV_PORT);
+	private IPEndPoint deviceDetectionServer = new IPEndPoint(DISCOVERYGROUP, Settings.Default.DiscoveryPort);
 
 	private Thread discoveryThread;
 	private Thread setLocationThread;
@@ -91,32 +94,32 @@ class DeviceDiscovery : IDisposable
 		}
 	}
 	
-	private EventHandler<DeviceEventArgs> _SetLocationFinished;
+	private EventHandler<SetLocationFinishedEventArgs> _SetLocationFinished;
 	
-	public event EventHandler<DeviceEventArgs> SetLocationFinished
+	public event EventHandler<SetLocationFinishedEventArgs> SetLocationFinished
 	{
 		add
 		{
-			EventHandler<DeviceEventArgs> oldHandler;
-			EventHandler<DeviceEventArgs> assumedHandler = this._SetLocationFinished;
+			EventHandler<SetLocationFinishedEventArgs> oldHandler;
+			EventHandler<SetLocationFinishedEventArgs> assumedHandler = this._SetLocationFinished;
 
 			do
 			{
 				oldHandler = assumedHandler;
-				EventHandler<DeviceEventArgs> newHandler = (EventHandler<DeviceEventArgs>)Delegate.Combine(oldHandler, value);
+				EventHandler<SetLocationFinishedEventArgs> newHandler = (EventHandler<SetLocationFinishedEventArgs>)Delegate.Combine(oldHandler, value);
 				assumedHandler = Interlocked.CompareExchange(ref this._SetLocationFinished, newHandler, oldHandler);
 
 			} while (assumedHandler != oldHandler);
 		}
 		remove
 		{
-			EventHandler<DeviceEventArgs> oldHandler;
-			EventHandler<DeviceEventArgs> assumedHandler = this._SetLocationFinished;
+			EventHandler<SetLocationFinishedEventArgs> oldHandler;
+			EventHandler<SetLocationFinishedEventArgs> assumedHandler = this._SetLocationFinished;
 
 			do
 			{
 				oldHandler = assumedHandler;
-				EventHandler<DeviceEventArgs> newHandler = (EventHandler<DeviceEventArgs>)Delegate.Remove(oldHandler, value);
+				EventHandler<SetLocationFinishedEventArgs> newHandler = (EventHandler<SetLocationFinishedEventArgs>)Delegate.Remove(oldHandler, value);
 				assumedHandler = Interlocked.CompareExchange(ref this._SetLocationFinished, newHandler, oldHandler);
 
 			} while (assumedHandler != oldHandler);
@@ -127,7 +130,7 @@ class DeviceDiscovery : IDisposable
 	{
 		if (_SetLocationFinished != null)
 		{
-			_SetLocationFinished(this, new DeviceEventArgs(device, success));
+			_SetLocationFinished(this, new SetLocationFinishedEventArgs(device, success));
 		}
 	}
 
@@ -179,7 +182,7 @@ class DeviceDiscovery : IDisposable
 		
 	}
 
-	public void StopDiscovery()
+	public void AbortDiscovery()
 	{
 		if (!_discovering)
 			return;
@@ -202,12 +205,12 @@ class DeviceDiscovery : IDisposable
 		//Create telegram
 		byte[] telegramData;
 		{
-			Packet telegram = new Packet();
+			Telegram telegram = new Telegram();
 
-			telegram.Header.Command = DisplayTier.Discover_Request;
-			telegram.Header.DeviceType = ChannelSlot.All;
+			telegram.Header.Command = Commands.Get;
+			telegram.Header.DeviceType = DeviceTypes.All;
 
-			telegramData = telegram.ToBytes();
+			telegramData = telegram.GetBytes();
 		}
 
 		List<DiscoveredDevice> discoveredDevices = new List<DiscoveredDevice>();
@@ -244,10 +247,10 @@ class DeviceDiscovery : IDisposable
 				while (true)
 				{
 					IPEndPoint remote = null;
-					Packet currentTelegram = Packet.Parse(client.Receive(ref remote));
+					Telegram currentTelegram = Telegram.Parse(client.Receive(ref remote));
 
 					if ((currentTelegram != null) &&
-						(currentTelegram.Header.Command == DisplayTier.Discover_Response))
+						(currentTelegram.Header.Command == Commands.GetReply))
 					{
 						DiscoveredDevice device = new DiscoveredDevice(currentTelegram);
 
@@ -329,8 +332,8 @@ class DeviceDiscovery : IDisposable
 			{
 				SocketError socketError = SocketError.SocketError;
 				
-				//Try to join the discovery address
-				for (int nTry = 0; nTry <= 5; nTry++)
+				//Try to join the discovery address (a group; a plain address set in the settings is not joined)
+				for (int nTry = 0; nTry <= 5 && (DISCOVERYGROUP.GetAddressBytes()[0] & 0xF0) == 0xE0; nTry++)
 				{
 					//Wait before retry
 					Thread.Sleep(nTry*1000);
@@ -369,7 +372,7 @@ class DeviceDiscovery : IDisposable
 		}
 	}
 
-	public void SetLocation(DiscoveredDevice device)
+	public void StartSetLocation(DiscoveredDevice device)
 	{
 		if (device == null)
 			throw new ArgumentNullException("device");
@@ -383,7 +386,7 @@ class DeviceDiscovery : IDisposable
 		// Stopping aborts the discovery thread, so its clients are not closed and
 		// DiscoveryFinished is not raised for that run.
 		if (_discovering)
-			StopDiscovery();
+			AbortDiscovery();
 
 		setLocationThread = new Thread(() => HandleLocationSet(device));
 		setLocationThread.Name = "SetLocationThread";
@@ -405,16 +408,16 @@ class DeviceDiscovery : IDisposable
 		List<UdpClient> clients;
 		InitializeSendClients(out clients);
 
-		Packet telegram = new Packet();
-		telegram.Header.Command = DisplayTier.SetLocation_Request;
-		telegram.Header.DeviceType = ChannelSlot.All;
+		Telegram telegram = new Telegram();
+		telegram.Header.Command = Commands.Set;
+		telegram.Header.DeviceType = DeviceTypes.All;
 		telegram.Header.PID = device.PID;
 		telegram.Header.IP = device.IP;
-		telegram.Payload = new DeviceIdentity();
+		telegram.Payload = new Payload();
 		telegram.Payload.FNumber = device.FNumber;
 		telegram.Payload.SerialNumber = device.SerialNumber;
 		
-		byte[] telegramData = telegram.ToBytes();
+		byte[] telegramData = telegram.GetBytes();
 
 		foreach (UdpClient client in clients)
 		{
@@ -444,12 +447,12 @@ class DeviceDiscovery : IDisposable
 				while (true)
 				{
 					IPEndPoint remote = null;
-					Packet currentTelegram = Packet.Parse(client.Receive(ref remote));
+					Telegram currentTelegram = Telegram.Parse(client.Receive(ref remote));
 
 					// A reply counts only when the command, IP, PID, device type, serial number
 					// and FNumber all match the chosen device.
 					if ((currentTelegram != null) &&
-						(currentTelegram.Header.Command == DisplayTier.SetLocation_Response) &&
+						(currentTelegram.Header.Command == Commands.SetReply) &&
 						(currentTelegram.Header.IP.Equals(device.IP)) &&
 						(currentTelegram.Header.PID == device.PID) &&
 						(currentTelegram.Header.DeviceType == device.DeviceType) &&

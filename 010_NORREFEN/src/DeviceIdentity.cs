@@ -2,10 +2,12 @@ using System;
 using System.Linq.Expressions;
 using System.Text;
 
+namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery;
+
 /// <summary>
 /// Two fixed 16-byte fields, part number then serial number, zero-padded on the wire.
 /// </summary>
-internal class DeviceIdentity {
+internal class Payload {
 	protected const int RecordSize = 16 + 16;
 	private const int FNumberLength = 16;
 	private const int SerialNumberLength = 16;
@@ -40,7 +42,7 @@ internal class DeviceIdentity {
 	/// <summary>
 	/// Unused bytes stay zero, and Parse strips them with TrimEnd.
 	/// </summary>
-	internal virtual byte[] Serialize() {
+	internal virtual byte[] GetBytes() {
 		byte[] buffer = new byte[RecordSize];
 
 		byte[] fnumberBytes = Encoding.UTF8.GetBytes( this.f_number );
@@ -56,7 +58,7 @@ internal class DeviceIdentity {
 	/// Returns null on a null or short buffer. Trailing zero bytes are removed, so a value that
 	/// itself ends in '\0' does not round-trip.
 	/// </summary>
-	internal static DeviceIdentity Parse( byte[] buffer, int position ) {
+	internal static Payload Parse( byte[] buffer, int position ) {
 		if( buffer == null ) {
 			return null;
 		}
@@ -64,7 +66,7 @@ internal class DeviceIdentity {
 			return null;
 		}
 
-		DeviceIdentity result = new DeviceIdentity();
+		Payload result = new Payload();
 
 		result.f_number = Encoding.UTF8.GetString( buffer, position, 16 ).TrimEnd( '\x00' );
 		position += 16;

@@ -3,7 +3,9 @@ using NORREFEN.SelraTor.Data.PBXCommon.Helpers;
 using NORREFEN.SelraTor.Data.PBXCommon.PST;
 using System.Collections.Generic;
 
-internal class FaultMemoryLookup
+namespace NORREFEN.SelraTor.PowerboxManager.ErrorLog;
+
+internal class FaultMemoryManager
 {
   private const string cFaultMemoryFilename = "FaultMemory.xml";
   private const string cFaultID_NoLocation = "No error location info available -> ID is: ";
@@ -71,7 +73,7 @@ internal class FaultMemoryLookup
     }
   }
 
-  public void Load(SelraTorClient client)
+  public void Initialize(SelraTorClient client)
   {
     _FaultMemoryXML = SaveLoadHelper.ReadPropertyFromClient<FaultMemory>(Module.cw<string>(3155134411U), client);
     // Lookups are rebuilt only when a file arrives. A failed reload keeps the lookups from the
@@ -107,7 +109,7 @@ internal class FaultMemoryLookup
   /// inclusive) contains the location, and returns that group's ErrorText. Groups are searched in
   /// file order, so when ranges overlap the earlier group wins.
   /// </summary>
-  public string GetErrorText(ushort type, ushort location)
+  public string GetInformationText(ushort type, ushort location)
   {
     if (_Information == null)
       return Module.cz<string>(2410337249U);

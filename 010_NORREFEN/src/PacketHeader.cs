@@ -4,31 +4,34 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 
+namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery;
+
 /// <summary>
 /// Header codec: signature, command byte, device-type byte, big-endian process number, then the
 /// IPv4 address bytes.
 /// </summary>
-internal class PacketHeader {
-	public const int HeaderSize = 16;
+internal class Header {
 	public static readonly byte[] Signature = Encoding.UTF8.GetBytes( "Ldf.LDFReader" );
+	// The signature, then command, device type, PID (2) and IPv4 address (4).
+	public static readonly int HeaderSize = Signature.Length + 8;
 
 	/// <summary>
-	/// Only named DisplayTier values are accepted, so any value written to the wire is one that
+	/// Only named Commands values are accepted, so any value written to the wire is one that
 	/// TryParse will also accept.
 	/// </summary>
-	public DisplayTier Command {
+	public Commands Command {
 		get { return this.m_Command; }
 		set {
-			if( !Enum.IsDefined( typeof( DisplayTier ), value ) ) {
+			if( !Enum.IsDefined( typeof( Commands ), value ) ) {
 				throw new ArgumentOutOfRangeException( "Command" );
 			}
 			this.m_Command = value;
 		}
 	}
-	public ChannelSlot DeviceType {
+	public DeviceTypes DeviceType {
 		get { return this.m_DeviceType; }
 		set {
-			if( !Enum.IsDefined( typeof( ChannelSlot ), value ) ) {
+			if( !Enum.IsDefined( typeof( DeviceTypes ), value ) ) {
 				throw new ArgumentOutOfRangeException( "DeviceType" );
 			}
 			this.m_DeviceType = value;
@@ -55,7 +58,7 @@ internal class PacketHeader {
 		}
 	}
 
-	internal byte[] ToBytes() {
+	internal byte[] GetBytes() {
 		byte[] buffer = new byte[HeaderSize];
 
 		int position = 0;
@@ -81,7 +84,7 @@ internal class PacketHeader {
 	/// mismatch or an undefined enum byte. Fields set before the failing check keep their new
 	/// values.
 	/// </summary>
-	internal Boolean TryParse( byte[] buffer, int position ) {
+	internal Boolean Parse( byte[] buffer, int position ) {
 		if( buffer == null ) {
 			return false;
 		}
@@ -95,13 +98,13 @@ internal class PacketHeader {
 		}
 		position += Signature.Length;
 
-		this.m_Command = (DisplayTier) buffer[position++];
-		if( !Enum.IsDefined( typeof( DisplayTier ), this.m_Command ) ) {
+		this.m_Command = (Commands) buffer[position++];
+		if( !Enum.IsDefined( typeof( Commands ), this.m_Command ) ) {
 			return false;
 		}
 
-		this.m_DeviceType = (ChannelSlot) buffer[position++];
-		if( !Enum.IsDefined( typeof( ChannelSlot ), this.m_DeviceType ) ) {
+		this.m_DeviceType = (DeviceTypes) buffer[position++];
+		if( !Enum.IsDefined( typeof( DeviceTypes ), this.m_DeviceType ) ) {
 			return false;
 		}
 
@@ -113,8 +116,8 @@ internal class PacketHeader {
 		return true;
 	}
 
-	private DisplayTier m_Command;
-	private ChannelSlot m_DeviceType;
+	private Commands m_Command;
+	private DeviceTypes m_DeviceType;
 	private UInt16 m_PID;
 	private IPAddress m_IP = IPAddress.Parse( "0.0.0.0" );
 }

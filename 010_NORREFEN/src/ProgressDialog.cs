@@ -5,11 +5,13 @@ using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinProgressBar;
 
+namespace NORREFEN.SelraTor.PowerboxManager;
+
 /// <summary>
 /// Borderless progress window whose layout depends on CanCancel and ShowState at load time; set
 /// both before showing.
 /// </summary>
-internal class ProgressDialog : BusyForm
+internal class FrmProgress : FrmWorker
 {
 	public enum ProgressStyles
 	{
@@ -95,7 +97,7 @@ internal class ProgressDialog : BusyForm
 		}
 	}
 
-	public ProgressDialog()
+	public FrmProgress()
 	{
         this.InitializeComponent();
 	}
@@ -103,7 +105,7 @@ internal class ProgressDialog : BusyForm
 	protected override void OnLoad(EventArgs e)
 	{
 	    base.OnLoad(e);
-	    if (!this.cancellable)
+	    if (!this.mCanCancel)
 	    {
 	        this.cancelButton.Visible = false;
 	        // Hiding the cancel button hands its width to the bars: both are stretched to end
@@ -123,15 +125,15 @@ internal class ProgressDialog : BusyForm
 	    }
 	}
 
-	protected override void ApplyRunningState(bool started)
+	protected override void SetGuiElementsRunningState(bool started)
 	{
-	    // Background work calls this through BeginAction/EndAction, so the call is marshalled onto
+	    // Background work calls this through SetActionStarted/SetActionFinished, so the call is marshalled onto
 	    // the UI thread and waits there before any control is touched.
 	    if (InvokeRequired)
 	    {
 	        Invoke((Action) delegate
 	        {
-	            this.ApplyRunningState(started);
+	            this.SetGuiElementsRunningState(started);
 	        });
 	        return;
 	    }
@@ -151,7 +153,7 @@ internal class ProgressDialog : BusyForm
 
 	private void OnCancelButtonClick(object sender, EventArgs e)
 	{
-		// Closing routes through BusyForm.OnFormClosing, which asks for confirmation and aborts
+		// Closing routes through FrmWorker.OnFormClosing, which asks for confirmation and aborts
 		// the worker.
 		this.Close();
 	}

@@ -5,16 +5,18 @@
 // class via a tool like ResGen or Visual Studio.
 // To add or remove a member, edit your .ResX file then rerun ResGen
 // with the /str option, or rebuild your VS project.
+namespace NORREFEN.SelraTor.PowerboxManager.Properties;
+
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-internal class UiResources {
+internal class Resources {
     
     private static global::System.Resources.ResourceManager resourceMan;
     
     private static global::System.Globalization.CultureInfo resourceCulture;
     
     [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-    internal UiResources() {
+    internal Resources() {
     }
     
     /// <summary>
@@ -24,7 +26,7 @@ internal class UiResources {
     internal static global::System.Resources.ResourceManager ResourceManager {
         get {
             if (object.ReferenceEquals(resourceMan, null)) {
-                global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SelraTor.PowerboxManager.Resources", typeof(UiResources).Assembly);
+                global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("SelraTor.PowerboxManager.Resources", typeof(Resources).Assembly);
                 resourceMan = temp;
             }
             return resourceMan;

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 
+namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery;
+
 class DiscoveredDevice : IEquatable<DiscoveredDevice>
 {
-	private ChannelSlot _deviceType;
+	private DeviceTypes _deviceType;
 	private ushort _pid;
 	private IPAddress _ip;
 
@@ -14,7 +16,7 @@ class DiscoveredDevice : IEquatable<DiscoveredDevice>
 	private string _version;
 	private string _epk;
 
-	public ChannelSlot DeviceType
+	public DeviceTypes DeviceType
 	{
 		get { return _deviceType; }
 	}
@@ -60,12 +62,12 @@ class DiscoveredDevice : IEquatable<DiscoveredDevice>
 	}
 	
 	//Create device from telegram
-	internal DiscoveredDevice(Packet telegram)
+	internal DiscoveredDevice(Telegram telegram)
 	{
 		if (telegram == null)
 			throw new ArgumentNullException("telegram");
 
-		if (telegram.Header.Command != DisplayTier.Discover_Response)
+		if (telegram.Header.Command != Commands.GetReply)
 			throw new ArgumentException("Useless telegram command type", "telegram");
 
 		_deviceType = telegram.Header.DeviceType;
@@ -73,8 +75,8 @@ class DiscoveredDevice : IEquatable<DiscoveredDevice>
 		_ip = telegram.Header.IP;
 		_fNumber = telegram.Payload.FNumber;
 		_serial = telegram.Payload.SerialNumber;
-		_version = ((ExtendedIdentity)telegram.Payload).Version;
-		_epk = ((ExtendedIdentity)telegram.Payload).EPK;
+		_version = ((PayloadGetReply)telegram.Payload).Version;
+		_epk = ((PayloadGetReply)telegram.Payload).EPK;
 	}
 
 	//Comparison tag extensions

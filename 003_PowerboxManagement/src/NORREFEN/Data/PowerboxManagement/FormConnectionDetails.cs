@@ -22,7 +22,6 @@ namespace NORREFEN.Data.PowerboxManagement
 
             ultraComboEditor1.DataSource = PBXInformation.Infos;
             ultraComboEditor1.DisplayMember = "DisplayFormat";
-            ultraComboEditor1.ValueMember = "IP";
             // Value takes the whole PBXInformation object and is null when no previous device is
             // listed; the first entry is then chosen instead.
             ultraComboEditor1.Value = pbx;

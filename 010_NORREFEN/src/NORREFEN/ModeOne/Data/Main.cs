@@ -7,6 +7,8 @@ namespace NORREFEN.ModeOne.Data
    using System.Collections.Generic;
    using System.Threading;
    using System.Windows.Forms;
+   using NORREFEN.SelraTor.PowerboxManager;
+   using UiResources = NORREFEN.SelraTor.PowerboxManager.Properties.Resources;
 
    /// <summary>
    /// Host module that gates the power box management window behind the license parameters and
@@ -24,7 +26,7 @@ namespace NORREFEN.ModeOne.Data
       /// <summary>
       /// The plugin's main form
       /// </summary>
-      private MainForm mainForm;
+      private FrmClusterManager mainForm;
 
       /// <summary>
       /// The MODEone main
@@ -274,18 +276,18 @@ namespace NORREFEN.ModeOne.Data
             // it.
             if (!bool.TryParse(parameters[SR.FeatUsage].ToString(), out usage) || !usage)
             {
-               MainForm.LicenseToUsePlugin = false;
+               FrmClusterManager.LicenseToUsePlugin = false;
                return false;
             }
 
-            MainForm.LicenseToUsePlugin = true;
+            FrmClusterManager.LicenseToUsePlugin = true;
             // A missing or non-byte level (outside 0-255) leaves the previous security level
             // untouched.
             if (parameters.ContainsKey(SR.FeatSecurityLevel))
             {
                if (byte.TryParse(parameters[SR.FeatSecurityLevel].ToString(), out securityLevel))
                {
-                  MainForm.LicenseSecurityLevel = securityLevel;
+                  FrmClusterManager.LicenseSecurityLevel = securityLevel;
                }
             }
 
@@ -341,7 +343,7 @@ namespace NORREFEN.ModeOne.Data
          if (this.mainForm == null || this.mainForm.IsDisposed)
          {
             // A closed form is disposed, so a new one is created instead of reusing it.
-            this.mainForm = new MainForm();
+            this.mainForm = new FrmClusterManager();
             // The host main object must be a Form for the MDI parent cast to succeed.
             this.mainForm.MdiParent = (Form)this.FrmMain;
             this.mainForm.StartPosition = FormStartPosition.CenterParent;

@@ -9,7 +9,6 @@ using NORREFEN.Data.VCCCommunication.FileManagement;
 using NORREFEN.SelraTor.Data;
 using System.Linq;
 using Path = System.IO.Path;
-using NORREFEN.SelraTor.Data.Interface;
 using System.IO.Compression;
 using NORREFEN.SelraTor.PowerboxManager.Properties;
 using NORREFEN.Data.PowerboxManagement.Ftp;
@@ -1198,6 +1197,20 @@ namespace NORREFEN.SelraTor.PowerboxManager
             Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool5 = new Infragistics.Win.UltraWinToolbars.PopupMenuTool("PopupMenuToolErrorLog");
             Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool13 = new Infragistics.Win.UltraWinToolbars.ButtonTool("ClearErrorLog");
             Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool14 = new Infragistics.Win.UltraWinToolbars.ButtonTool("UploadStartConfig");
+            // The tools whose handlers ultraToolbarsManager_ToolClick has and the menu lacked.
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonToolStop = new Infragistics.Win.UltraWinToolbars.ButtonTool("StopEngine");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonToolUpload = new Infragistics.Win.UltraWinToolbars.ButtonTool("UploadConfig");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonToolDelete = new Infragistics.Win.UltraWinToolbars.ButtonTool("DeleteConfig");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonToolReadErrorLog = new Infragistics.Win.UltraWinToolbars.ButtonTool("ReadErrorLog");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonToolSyslog = new Infragistics.Win.UltraWinToolbars.ButtonTool("DownloadSyslog");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonToolLiveData = new Infragistics.Win.UltraWinToolbars.ButtonTool("ViewLiveData");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool15 = new Infragistics.Win.UltraWinToolbars.ButtonTool("UploadConfig");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool16 = new Infragistics.Win.UltraWinToolbars.ButtonTool("StopEngine");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool17 = new Infragistics.Win.UltraWinToolbars.ButtonTool("DeleteConfig");
+            Infragistics.Win.UltraWinToolbars.PopupMenuTool popupMenuTool6 = new Infragistics.Win.UltraWinToolbars.PopupMenuTool("PopupMenuToolErrorLog");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool18 = new Infragistics.Win.UltraWinToolbars.ButtonTool("ReadErrorLog");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool19 = new Infragistics.Win.UltraWinToolbars.ButtonTool("DownloadSyslog");
+            Infragistics.Win.UltraWinToolbars.ButtonTool buttonTool20 = new Infragistics.Win.UltraWinToolbars.ButtonTool("ViewLiveData");
             this.pTop = new System.Windows.Forms.Panel();
             this.ultraLabelMachineNameValue = new Infragistics.Win.Misc.UltraLabel();
             this.ultraLabelMachineName = new Infragistics.Win.Misc.UltraLabel();
@@ -1501,11 +1514,18 @@ namespace NORREFEN.SelraTor.PowerboxManager
             buttonTool6.InstanceProps.IsFirstInGroup = true;
             buttonTool8.InstanceProps.IsFirstInGroup = true;
             buttonTool10.InstanceProps.IsFirstInGroup = true;
+            buttonTool17.InstanceProps.IsFirstInGroup = true;
             popupMenuTool1.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
             buttonTool6,
+            buttonTool15,
             buttonTool7,
             buttonTool8,
             buttonTool9,
+            buttonTool16,
+            buttonTool17,
+            popupMenuTool6,
+            buttonTool19,
+            buttonTool20,
             buttonTool10});
             popupMenuTool2.SharedPropsInternal.Caption = "Send to PBX";
             popupMenuTool2.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
@@ -1516,7 +1536,14 @@ namespace NORREFEN.SelraTor.PowerboxManager
             popupMenuTool4.SharedPropsInternal.Caption = "Delete";
             popupMenuTool5.SharedPropsInternal.Caption = "Error Log";
             popupMenuTool5.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
+            buttonTool18,
             buttonTool13});
+            buttonToolStop.SharedPropsInternal.Caption = "Stop";
+            buttonToolUpload.SharedPropsInternal.Caption = "Send Config";
+            buttonToolDelete.SharedPropsInternal.Caption = "Delete Config";
+            buttonToolReadErrorLog.SharedPropsInternal.Caption = "View";
+            buttonToolSyslog.SharedPropsInternal.Caption = "Get Syslog";
+            buttonToolLiveData.SharedPropsInternal.Caption = "Live Data";
             buttonTool14.SharedPropsInternal.Caption = "Send Config and Start";
             this.ultraToolbarsManager.Tools.AddRange(new Infragistics.Win.UltraWinToolbars.ToolBase[] {
             buttonTool1,
@@ -1529,7 +1556,13 @@ namespace NORREFEN.SelraTor.PowerboxManager
             popupMenuTool3,
             popupMenuTool4,
             popupMenuTool5,
-            buttonTool14});
+            buttonTool14,
+            buttonToolStop,
+            buttonToolUpload,
+            buttonToolDelete,
+            buttonToolReadErrorLog,
+            buttonToolSyslog,
+            buttonToolLiveData});
             this.ultraToolbarsManager.ToolClick += new Infragistics.Win.UltraWinToolbars.ToolClickEventHandler(this.ultraToolbarsManager_ToolClick);
             // 
             // _ClientInformationControl_Toolbars_Dock_Area_Right

@@ -500,6 +500,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
             {
                 // Management and visualization communication should use the same cluster id
                 mManagementCommunication = new Communicator(ClusterId, LocalClusterNodeId_Management);
+                ApplyCommunicationSettings(mManagementCommunication);
                 mManagementCommunication.ClusterNodeIdentified += new EventHandler<ClusterNodeIdentifiedEventArgs>(Communication_ClusterNodeIdentified);
                 mManagementCommunication.ConnectionsChanged += new EventHandler(Communication_ConnectionsChanged);
                 mManagementCommunication.EngineStateReceived += new EventHandler<EngineStateReceivedEventArgs>(Communication_EngineStateReceived);
@@ -509,12 +510,22 @@ namespace NORREFEN.SelraTor.PowerboxManager
                 mManagementCommunication.SendIdentifyRequest(DeviceTypes.VisualizationSource);
 
                 mVisualizationCommunication = new Communicator(ClusterId, LocalClusterNodeId_Visualization);
+                ApplyCommunicationSettings(mVisualizationCommunication);
                 mVisualizationCommunication.Start();
             }
             catch (Exception ex)
             {
                 CustomMessageBox.Show(WindowType.Ok, HeaderImage.Error, "An error occurred while creating communication.", ex.ToString(), false, true);
             }
+        }
+
+        /// <summary>
+        /// The cluster's UDP port and broadcast address come from the settings.
+        /// </summary>
+        private static void ApplyCommunicationSettings(Communicator communicator)
+        {
+            communicator.CommunicationPort = Properties.Settings.Default.VccPort;
+            communicator.BroadcastAddress = System.Net.IPAddress.Parse(Properties.Settings.Default.BroadcastAddress);
         }
 
         private void StopCommunication()

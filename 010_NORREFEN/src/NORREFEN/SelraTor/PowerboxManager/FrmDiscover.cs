@@ -96,7 +96,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
             }
             
             e.Layout.Bands[0].Columns["Location"].ValueList = MountingPositionValueList;
-            e.Layout.Bands[0].Columns["Location"].Style = ColumnStyle.DropDownList;
+            e.Layout.Bands[0].Columns["Location"].Style = Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList;
             e.Layout.Bands[0].Columns["Location"].CellActivation = Activation.AllowEdit;
             e.Layout.Bands[0].Columns["Location"].Header.Caption = "Allocation";
         }

@@ -237,7 +237,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
             // 
             this._FrmStartEngine_UltraFormManager_Dock_Area_Left.AccessibleRole = AccessibleRole.Grouping;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Left.BackColor = Color.FromArgb(191, 219, 255);
-            this._FrmStartEngine_UltraFormManager_Dock_Area_Left.DockedPosition = DockedPosition.Left;
+            this._FrmStartEngine_UltraFormManager_Dock_Area_Left.DockedPosition = Infragistics.Win.UltraWinForm.DockedPosition.Left;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Left.ForeColor = SystemColors.ControlText;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Left.FormManager = this.ultraFormManager;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Left.InitialResizeAreaExtent = 8;
@@ -249,7 +249,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
             // 
             this._FrmStartEngine_UltraFormManager_Dock_Area_Right.AccessibleRole = AccessibleRole.Grouping;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Right.BackColor = Color.FromArgb(191, 219, 255);
-            this._FrmStartEngine_UltraFormManager_Dock_Area_Right.DockedPosition = DockedPosition.Right;
+            this._FrmStartEngine_UltraFormManager_Dock_Area_Right.DockedPosition = Infragistics.Win.UltraWinForm.DockedPosition.Right;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Right.ForeColor = SystemColors.ControlText;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Right.FormManager = this.ultraFormManager;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Right.InitialResizeAreaExtent = 8;
@@ -261,7 +261,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
             // 
             this._FrmStartEngine_UltraFormManager_Dock_Area_Top.AccessibleRole = AccessibleRole.Grouping;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Top.BackColor = Color.FromArgb(191, 219, 255);
-            this._FrmStartEngine_UltraFormManager_Dock_Area_Top.DockedPosition = DockedPosition.Top;
+            this._FrmStartEngine_UltraFormManager_Dock_Area_Top.DockedPosition = Infragistics.Win.UltraWinForm.DockedPosition.Top;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Top.ForeColor = SystemColors.ControlText;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Top.FormManager = this.ultraFormManager;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Top.Location = new Point(0, 0);
@@ -272,7 +272,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
             // 
             this._FrmStartEngine_UltraFormManager_Dock_Area_Bottom.AccessibleRole = AccessibleRole.Grouping;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Bottom.BackColor = Color.FromArgb(191, 219, 255);
-            this._FrmStartEngine_UltraFormManager_Dock_Area_Bottom.DockedPosition = DockedPosition.Bottom;
+            this._FrmStartEngine_UltraFormManager_Dock_Area_Bottom.DockedPosition = Infragistics.Win.UltraWinForm.DockedPosition.Bottom;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Bottom.ForeColor = SystemColors.ControlText;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Bottom.FormManager = this.ultraFormManager;
             this._FrmStartEngine_UltraFormManager_Dock_Area_Bottom.InitialResizeAreaExtent = 8;

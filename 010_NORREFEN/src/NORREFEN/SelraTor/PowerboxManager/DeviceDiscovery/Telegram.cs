@@ -4,7 +4,7 @@ using System.Text;
 namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery
 {
     /// <summary>
-    /// A discovery message: a 16-byte header followed by an optional payload whose type depends on
+    /// A discovery message: a header (signature and 8 bytes) followed by an optional payload whose type depends on
     /// the header command.
     /// </summary>
     internal class Telegram
@@ -40,7 +40,7 @@ namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery
                 payloadBytes = new byte[0];
             }
 
-            return Enumerable.Concat(headerBytes, payloadBytes).ToArray();
+            return System.Linq.Enumerable.Concat(headerBytes, payloadBytes).ToArray();
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery
                 return null;
 
             // At least the header should be there
-            if (data.Length < 16)
+            if (data.Length < Header.HeaderSize)
                 return null;
 
             // > Create and parse telegram
@@ -67,9 +67,9 @@ namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery
 
             // Parse payload
             if (result.mHeader.Command == Commands.GetReply)
-                result.mPayload = PayloadGetReply.Parse(data, 16);
+                result.mPayload = PayloadGetReply.Parse(data, Header.HeaderSize);
             else
-                result.mPayload = Payload.Parse(data, 16);
+                result.mPayload = Payload.Parse(data, Header.HeaderSize);
 
             // Any command other than Get requires a valid payload; a malformed one rejects the
             // whole telegram.

@@ -45,5 +45,67 @@ namespace NORREFEN.SelraTor.PowerboxManager.Properties
         this[Module.cw<string>(1619806246U)] = (object) value;
       }
     }
+    // Where the cluster and the discovery are reached. The defaults keep what the code names (the
+    // discovery group and port of DeviceDiscovery.Discover; the VCC port and broadcast address
+    // that the Communicator uses when none is set); tries and tests point them at this machine.
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("9841")]
+    public int VccPort
+    {
+      get
+      {
+        return (int) this[nameof(VccPort)];
+      }
+      set
+      {
+        this[nameof(VccPort)] = (object) value;
+      }
+    }
+
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("255.255.255.255")]
+    public string BroadcastAddress
+    {
+      get
+      {
+        return (string) this[nameof(BroadcastAddress)];
+      }
+      set
+      {
+        this[nameof(BroadcastAddress)] = (object) value;
+      }
+    }
+
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("230.1.2.3")]
+    public string DiscoveryGroup
+    {
+      get
+      {
+        return (string) this[nameof(DiscoveryGroup)];
+      }
+      set
+      {
+        this[nameof(DiscoveryGroup)] = (object) value;
+      }
+    }
+
+    [UserScopedSetting]
+    [DebuggerNonUserCode]
+    [DefaultSettingValue("9840")]
+    public int DiscoveryPort
+    {
+      get
+      {
+        return (int) this[nameof(DiscoveryPort)];
+      }
+      set
+      {
+        this[nameof(DiscoveryPort)] = (object) value;
+      }
+    }
   }
 }
