@@ -10,12 +10,5 @@ namespace NORREFEN.SelraTor.Data
     [Serializable, DataContract]
     public class SelraTorEventHeader
     {
-        [DataMember] public string CommunicationGroup { get; set; }
-
-        [DataMember] public int SourceClientId { get; set; }
-
-        [DataMember] public int DestinationClientId { get; set; }
-
-        [DataMember] public DateTime Timestamp { get; set; } = DateTime.Now;
     }
 }

@@ -7,12 +7,6 @@ internal static class Module
     internal static T ai<T>(uint id) => Placeholder<T>("ai", id);
     internal static T aj<T>(uint id) => Placeholder<T>("aj", id);
     internal static T ak<T>(uint id) => Placeholder<T>("ak", id);
-    internal static T al<T>(uint id) => Placeholder<T>("al", id);
-    internal static T am<T>(uint id) => Placeholder<T>("am", id);
-    internal static T an<T>(uint id) => Placeholder<T>("an", id);
-    internal static T ao<T>(uint id) => Placeholder<T>("ao", id);
-    internal static T ap<T>(uint id) => Placeholder<T>("ap", id);
-    internal static T aq<T>(uint id) => Placeholder<T>("aq", id);
 
     private static T Placeholder<T>(string name, uint id) => (T)(object)(name + id);
 }

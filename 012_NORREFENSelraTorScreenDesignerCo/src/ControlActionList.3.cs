@@ -21,14 +21,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // Value-type getters like this one unbox the result of GetProperty, so a null or a
             // differently typed value throws instead of yielding a default.
-            get { return (LineStyle)GetPropertyValue(Const.PropertyCaption.LineStyle); }
-            set { SetPropertyValue(value, Const.PropertyCaption.LineStyle); }
+            get { return (LineStyle)GetProperty(Const.PropertyCaption.LineStyle); }
+            set { SetProperty(value, Const.PropertyCaption.LineStyle); }
         }
 
         public SmoothingMode DrawingMode
         {
-            get { return (SmoothingMode)GetPropertyValue(Const.PropertyCaption.DrawingMode); }
-            set { SetPropertyValue(value, Const.PropertyCaption.DrawingMode); }
+            get { return (SmoothingMode)GetProperty(Const.PropertyCaption.DrawingMode); }
+            set { SetProperty(value, Const.PropertyCaption.DrawingMode); }
         }
 
         #endregion
@@ -40,8 +40,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // Each entry forwards to the selected control's property of the same caption. The
             // getter assumes the control stores an int under this name.
-            get { return (int)GetPropertyValue(Const.PropertyCaption.FixedTabWidth); }
-            set { SetPropertyValue(value, Const.PropertyCaption.FixedTabWidth); }
+            get { return (int)GetProperty(Const.PropertyCaption.FixedTabWidth); }
+            set { SetProperty(value, Const.PropertyCaption.FixedTabWidth); }
         }
 
         /// <summary>
@@ -49,8 +49,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public Font Font
         {
-            get { return (Font)GetPropertyValue(Const.PropertyCaption.Font); }
-            set { SetPropertyValue(value, Const.PropertyCaption.Font); }
+            get { return (Font)GetProperty(Const.PropertyCaption.Font); }
+            set { SetProperty(value, Const.PropertyCaption.Font); }
         }
 
         /// <summary>
@@ -58,8 +58,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public Color ForeColor
         {
-            get { return (Color)GetPropertyValue(Const.PropertyCaption.ForeColor); }
-            set { SetPropertyValue(value, Const.PropertyCaption.ForeColor); }
+            get { return (Color)GetProperty(Const.PropertyCaption.ForeColor); }
+            set { SetProperty(value, Const.PropertyCaption.ForeColor); }
         }
 
         /// <summary>
@@ -67,8 +67,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public Color ForeColorOutline
         {
-            get { return (Color)GetPropertyValue(Const.PropertyCaption.ForeColorOutline); }
-            set { SetPropertyValue(value, Const.PropertyCaption.ForeColorOutline); }
+            get { return (Color)GetProperty(Const.PropertyCaption.ForeColorOutline); }
+            set { SetProperty(value, Const.PropertyCaption.ForeColorOutline); }
         }
 
         /// <summary>
@@ -76,8 +76,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public Color ForeColorActive
         {
-            get { return (Color)GetPropertyValue(Const.PropertyCaption.ForeColorActive); }
-            set { SetPropertyValue(value, Const.PropertyCaption.ForeColorActive); }
+            get { return (Color)GetProperty(Const.PropertyCaption.ForeColorActive); }
+            set { SetProperty(value, Const.PropertyCaption.ForeColorActive); }
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         public Color ForeColorOutlineActive
         {
             // The setter comes before the getter here. Accessor order has no effect on behavior.
-            set { SetPropertyValue(value, Const.PropertyCaption.ForeColorOutlineActive); }
-            get { return (Color)GetPropertyValue(Const.PropertyCaption.ForeColorOutlineActive); }
+            set { SetProperty(value, Const.PropertyCaption.ForeColorOutlineActive); }
+            get { return (Color)GetProperty(Const.PropertyCaption.ForeColorOutlineActive); }
         }
 
         /// <summary>
@@ -98,8 +98,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // Reference-type getters return whatever GetProperty yields, including null, and the
             // cast fails only if a different type is stored.
-            get { return (MenuListItemCollection)GetPropertyValue(Const.PropertyCaption.MenuListItems); }
-            set { SetPropertyValue(value, Const.PropertyCaption.MenuListItems); }
+            get { return (MenuListItemCollection)GetProperty(Const.PropertyCaption.MenuListItems); }
+            set { SetProperty(value, Const.PropertyCaption.MenuListItems); }
         }
 
         /// <summary>
@@ -113,8 +113,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // ComboBoxItems reads and writes the same MenuListItems caption as MenuListItems and
             // MenuListExItems, so all three panel entries edit one property of the control. The
             // cast here assumes that property holds a Collection<string>.
-            get { return (Collection<string>)GetPropertyValue(Const.PropertyCaption.MenuListItems); }
-            set { SetPropertyValue(value, Const.PropertyCaption.MenuListItems); }
+            get { return (Collection<string>)GetProperty(Const.PropertyCaption.MenuListItems); }
+            set { SetProperty(value, Const.PropertyCaption.MenuListItems); }
         }
 
         /// <summary>
@@ -126,8 +126,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // This shares the MenuListItems caption with MenuListItems and ComboBoxItems. The cast
             // only holds when the selected control stores a MenuListExItemCollection under that
             // name.
-            get { return (MenuListExItemCollection)GetPropertyValue(Const.PropertyCaption.MenuListItems); }
-            set { SetPropertyValue(value, Const.PropertyCaption.MenuListItems); }
+            get { return (MenuListExItemCollection)GetProperty(Const.PropertyCaption.MenuListItems); }
+            set { SetProperty(value, Const.PropertyCaption.MenuListItems); }
         }
 
 
@@ -137,8 +137,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [Editor(typeof(TabCollectionEditor), typeof(UITypeEditor)), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public TabControlItemCollection TabPages
         {
-            get { return (TabControlItemCollection)GetPropertyValue(Const.PropertyCaption.TabPages); }
-            set { SetPropertyValue(value, Const.PropertyCaption.TabPages); }
+            get { return (TabControlItemCollection)GetProperty(Const.PropertyCaption.TabPages); }
+            set { SetProperty(value, Const.PropertyCaption.TabPages); }
         }
 
         /// <summary>
@@ -146,28 +146,28 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public bool PlayAudioOnClick
         {
-            get { return (bool)GetPropertyValue(Const.PropertyCaption.PlayAudioOnClick); }
-            set { SetPropertyValue(value, Const.PropertyCaption.PlayAudioOnClick); }
+            get { return (bool)GetProperty(Const.PropertyCaption.PlayAudioOnClick); }
+            set { SetProperty(value, Const.PropertyCaption.PlayAudioOnClick); }
         }
 
         public TabSizeMode TabSizeMode
         {
-            get { return (TabSizeMode)GetPropertyValue(Const.PropertyCaption.TabSizeMode); }
-            set { SetPropertyValue(value, Const.PropertyCaption.TabSizeMode); }
+            get { return (TabSizeMode)GetProperty(Const.PropertyCaption.TabSizeMode); }
+            set { SetProperty(value, Const.PropertyCaption.TabSizeMode); }
         }
 
         public WeatherIconStyle WeatherIconStyle
         {
-            get { return (WeatherIconStyle)GetPropertyValue(Const.PropertyCaption.WeatherIconStyle); }
-            set { SetPropertyValue(value, Const.PropertyCaption.WeatherIconStyle); }
+            get { return (WeatherIconStyle)GetProperty(Const.PropertyCaption.WeatherIconStyle); }
+            set { SetProperty(value, Const.PropertyCaption.WeatherIconStyle); }
         }
 
         public bool EnabledPopup
         {
             // The comparison with true adds nothing beyond the unboxing cast. A null result still
             // throws before it is evaluated.
-            get { return (bool)GetPropertyValue(Const.PropertyCaption.EnabledPopup) == true; }
-            set { SetPropertyValue(value, Const.PropertyCaption.EnabledPopup); }
+            get { return (bool)GetProperty(Const.PropertyCaption.EnabledPopup) == true; }
+            set { SetProperty(value, Const.PropertyCaption.EnabledPopup); }
         }
 
         /// <summary>
@@ -188,14 +188,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         public SensorBarTypes SensorType
         {
-            get { return (SensorBarTypes)GetPropertyValue(Const.PropertyCaption.SensorType); }
-            set { SetPropertyValue(value, Const.PropertyCaption.SensorType); }
+            get { return (SensorBarTypes)GetProperty(Const.PropertyCaption.SensorType); }
+            set { SetProperty(value, Const.PropertyCaption.SensorType); }
         }
 
         public String Url
         {
-            get { return (String)GetPropertyValue(Const.PropertyCaption.Url); }
-            set { SetPropertyValue(value, Const.PropertyCaption.Url); }
+            get { return (String)GetProperty(Const.PropertyCaption.Url); }
+            set { SetProperty(value, Const.PropertyCaption.Url); }
         }
 
         /// <summary>
@@ -204,8 +204,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         public AnchorStyles Anchor
         {
             // AnchorStyles is a flags enum, so the stored value may combine several edges.
-            get { return (AnchorStyles)GetPropertyValue(Const.PropertyCaption.Anchor); }
-            set { SetPropertyValue(value, Const.PropertyCaption.Anchor); }
+            get { return (AnchorStyles)GetProperty(Const.PropertyCaption.Anchor); }
+            set { SetProperty(value, Const.PropertyCaption.Anchor); }
         }
 
         /// <summary>
@@ -213,8 +213,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public bool AutoSize
         {
-            get { return (bool)GetPropertyValue(Const.PropertyCaption.AutoSize); }
-            set { SetPropertyValue(value, Const.PropertyCaption.AutoSize); }
+            get { return (bool)GetProperty(Const.PropertyCaption.AutoSize); }
+            set { SetProperty(value, Const.PropertyCaption.AutoSize); }
         }
 
         /// <summary>
@@ -224,8 +224,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [System.ComponentModel.DefaultValue(null)]
         public Image BackgroundImage
         {
-            get { return (Image)GetPropertyValue(Const.PropertyCaption.BackgroundImage); }
-            set { SetPropertyValue(value, Const.PropertyCaption.BackgroundImage); }
+            get { return (Image)GetProperty(Const.PropertyCaption.BackgroundImage); }
+            set { SetProperty(value, Const.PropertyCaption.BackgroundImage); }
         }
 
         /// <summary>
@@ -235,14 +235,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [System.ComponentModel.DefaultValue(null)]
         public Image BackgroundEffect
         {
-            get { return (Image)GetPropertyValue(Const.PropertyCaption.BackgroundEffect); }
-            set { SetPropertyValue(value, Const.PropertyCaption.BackgroundEffect); }
+            get { return (Image)GetProperty(Const.PropertyCaption.BackgroundEffect); }
+            set { SetProperty(value, Const.PropertyCaption.BackgroundEffect); }
         }
 
         public ImageLayout BackgroundImageLayout
         {
-            get { return (ImageLayout)GetPropertyValue(Const.PropertyCaption.BackgroundImageLayout); }
-            set { SetPropertyValue(value, Const.PropertyCaption.BackgroundImageLayout); }
+            get { return (ImageLayout)GetProperty(Const.PropertyCaption.BackgroundImageLayout); }
+            set { SetProperty(value, Const.PropertyCaption.BackgroundImageLayout); }
         }
 
         /// <summary>
@@ -250,8 +250,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public Color BackColor
         {
-            get { return (Color)GetPropertyValue(Const.PropertyCaption.BackColor); }
-            set { SetPropertyValue(value, Const.PropertyCaption.BackColor); }
+            get { return (Color)GetProperty(Const.PropertyCaption.BackColor); }
+            set { SetProperty(value, Const.PropertyCaption.BackColor); }
         }
 
         /// <summary>
@@ -261,8 +261,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // BorderColor is routed to the LineColor caption, so this entry edits the control's
             // LineColor property.
-            get { return (Color)GetPropertyValue(Const.PropertyCaption.LineColor); }
-            set { SetPropertyValue(value, Const.PropertyCaption.LineColor); }
+            get { return (Color)GetProperty(Const.PropertyCaption.LineColor); }
+            set { SetProperty(value, Const.PropertyCaption.LineColor); }
         }
         
         /// <summary>
@@ -270,34 +270,34 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public CameraTypes CameraType
         {
-            get { return (CameraTypes)GetPropertyValue(Const.PropertyCaption.CameraType); }
-            set { SetPropertyValue(value, Const.PropertyCaption.CameraType); }
+            get { return (CameraTypes)GetProperty(Const.PropertyCaption.CameraType); }
+            set { SetProperty(value, Const.PropertyCaption.CameraType); }
         }
 
         public string Caption
         {
-            get { return (string)GetPropertyValue(Const.PropertyCaption.Caption); }
-            set { SetPropertyValue(value, Const.PropertyCaption.Caption); }
+            get { return (string)GetProperty(Const.PropertyCaption.Caption); }
+            set { SetProperty(value, Const.PropertyCaption.Caption); }
         }
 
         public string PopupCaption
         {
-            get { return (string)GetPropertyValue(Const.PropertyCaption.PopupCaption); }
+            get { return (string)GetProperty(Const.PropertyCaption.PopupCaption); }
             // The explicit this makes no difference. The call goes to the same SetProperty helper
             // as the other setters.
-            set { this.SetPropertyValue(value, Const.PropertyCaption.PopupCaption); }
+            set { this.SetProperty(value, Const.PropertyCaption.PopupCaption); }
         }
 
         public string City
         {
-            get { return (string)GetPropertyValue(Const.PropertyCaption.City); }
-            set { SetPropertyValue(value, Const.PropertyCaption.City); }
+            get { return (string)GetProperty(Const.PropertyCaption.City); }
+            set { SetProperty(value, Const.PropertyCaption.City); }
         }
 
         public string ZipCode
         {
-            get { return (string)GetPropertyValue(Const.PropertyCaption.ZipCode); }
-            set { SetPropertyValue(value, Const.PropertyCaption.ZipCode); }
+            get { return (string)GetProperty(Const.PropertyCaption.ZipCode); }
+            set { SetProperty(value, Const.PropertyCaption.ZipCode); }
         }
     }
 }

@@ -25,8 +25,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public string Country
     {
-      get => (string) GetPropertyValue(nameof(Country));
-      set => SetPropertyValue(value);
+      get => (string) GetProperty(nameof(Country));
+      set => SetProperty(value);
     }
 
     #endregion Button
@@ -39,8 +39,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public DimensionModes DimensionMode
     {
-      get => (DimensionModes) GetPropertyValue(nameof(DimensionMode));
-      set => SetPropertyValue(value);
+      get => (DimensionModes) GetProperty(nameof(DimensionMode));
+      set => SetProperty(value);
     }
 
     /// <summary>
@@ -49,8 +49,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public byte DecimalPlaces
     {
-      get => (byte) GetPropertyValue(nameof(DecimalPlaces));
-      set => SetPropertyValue(value);
+      get => (byte) GetProperty(nameof(DecimalPlaces));
+      set => SetProperty(value);
     }
 
     #endregion CurrencyTextBox
@@ -59,8 +59,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public DateTimeTypes DisplayModeDateTimeFlip
     {
-      get => (DateTimeTypes) GetPropertyValue(nameof(DisplayModeDateTimeFlip));
-      set => SetPropertyValue(value);
+      get => (DateTimeTypes) GetProperty(nameof(DisplayModeDateTimeFlip));
+      set => SetProperty(value);
     }
 
     #endregion DateTimePicker
@@ -69,8 +69,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public FPSs FramesPerSeconds
     {
-      get => (FPSs) GetPropertyValue(nameof(FramesPerSeconds));
-      set => SetPropertyValue(value);
+      get => (FPSs) GetProperty(nameof(FramesPerSeconds));
+      set => SetProperty(value);
     }
 
     /// <summary>
@@ -82,21 +82,21 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     {
       // Reference-type casts accept null, so an unset image reads back as null instead of
       // throwing.
-      get => (Image) GetPropertyValue(nameof(Frame));
-      set => SetPropertyValue(value);
+      get => (Image) GetProperty(nameof(Frame));
+      set => SetProperty(value);
     }
 
     [DefaultValue(null)]
     public Image FrameValue
     {
-      get => (Image) GetPropertyValue(nameof(FrameValue));
-      set => SetPropertyValue(value);
+      get => (Image) GetProperty(nameof(FrameValue));
+      set => SetProperty(value);
     }
 
     public bool FullScreenOnDoubleClick
     {
-      get => (bool) GetPropertyValue(nameof(FullScreenOnDoubleClick));
-      set => SetPropertyValue(value);
+      get => (bool) GetProperty(nameof(FullScreenOnDoubleClick));
+      set => SetProperty(value);
     }
 
     /// <summary>
@@ -105,40 +105,40 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public Color HeaderColor
     {
-      get => (Color) GetPropertyValue(nameof(HeaderColor));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(HeaderColor));
+      set => SetProperty(value);
     }
 
     public bool HeaderCaptionVisible
     {
-      get => (bool) GetPropertyValue(nameof(HeaderCaptionVisible));
-      set => SetPropertyValue(value);
+      get => (bool) GetProperty(nameof(HeaderCaptionVisible));
+      set => SetProperty(value);
     }
 
     public bool HeaderDateTimeVisible
     {
-      get => (bool) GetPropertyValue(nameof(HeaderDateTimeVisible));
-      set => SetPropertyValue(value);
+      get => (bool) GetProperty(nameof(HeaderDateTimeVisible));
+      set => SetProperty(value);
     }
 
     public VideoViewHeaderVisibility HeaderVisibility
     {
-      get => (VideoViewHeaderVisibility) GetPropertyValue(nameof(HeaderVisibility));
-      set => SetPropertyValue(value);
+      get => (VideoViewHeaderVisibility) GetProperty(nameof(HeaderVisibility));
+      set => SetProperty(value);
     }
 
     [DefaultValue(null)]
     public Image ImageFrame
     {
-      get => (Image) GetPropertyValue(nameof(ImageFrame));
-      set => SetPropertyValue(value);
+      get => (Image) GetProperty(nameof(ImageFrame));
+      set => SetProperty(value);
     }
 
     [DefaultValue(null)]
     public Image ImageSurface
     {
-      get => (Image) GetPropertyValue(nameof(ImageSurface));
-      set => SetPropertyValue(value);
+      get => (Image) GetProperty(nameof(ImageSurface));
+      set => SetProperty(value);
     }
 
     #endregion VideoView
@@ -148,15 +148,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [DefaultValue(null)]
     public Image ImageOn
     {
-      get => (Image) GetPropertyValue(nameof(ImageOn));
-      set => SetPropertyValue(value);
+      get => (Image) GetProperty(nameof(ImageOn));
+      set => SetProperty(value);
     }
 
     [DefaultValue(null)]
     public Image ImageOff
     {
-      get => (Image) GetPropertyValue(nameof(ImageOff));
-      set => SetPropertyValue(value);
+      get => (Image) GetProperty(nameof(ImageOff));
+      set => SetProperty(value);
     }
 
     #endregion ButtonGroupBaseImage
@@ -169,8 +169,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public float Increment
     {
-      get => (float) GetPropertyValue(nameof(Increment));
-      set => SetPropertyValue(value);
+      get => (float) GetProperty(nameof(Increment));
+      set => SetProperty(value);
     }
 
     #endregion RoundValueBar, VerticalRoundValueBar
@@ -179,8 +179,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public Color FillColor
     {
-      get => (Color) GetPropertyValue(nameof(FillColor));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(FillColor));
+      set => SetProperty(value);
     }
 
     /// <summary>
@@ -190,8 +190,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(ValueTrackBarAlphaEditor), typeof(UITypeEditor))]
     public byte FillColorAlpha
     {
-      get => (byte) GetPropertyValue(nameof(FillColorAlpha));
-      set => SetPropertyValue(value);
+      get => (byte) GetProperty(nameof(FillColorAlpha));
+      set => SetProperty(value);
     }
 
     #endregion RoundValueBar, VerticalRoundValueBar, CircularValueBar
@@ -200,32 +200,32 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public Color FillColor1
     {
-      get => (Color) GetPropertyValue(nameof(FillColor1));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(FillColor1));
+      set => SetProperty(value);
     }
 
     public Color FillColor2
     {
-      get => (Color) GetPropertyValue(nameof(FillColor2));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(FillColor2));
+      set => SetProperty(value);
     }
 
     public Color FillColorOn
     {
-      get => (Color) GetPropertyValue(nameof(FillColorOn));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(FillColorOn));
+      set => SetProperty(value);
     }
 
     public Color FillColorOff
     {
-      get => (Color) GetPropertyValue(nameof(FillColorOff));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(FillColorOff));
+      set => SetProperty(value);
     }
 
     public Color FillColorDominant
     {
-      get => (Color) GetPropertyValue(nameof(FillColorDominant));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(FillColorDominant));
+      set => SetProperty(value);
     }
 
     /// <summary>
@@ -235,14 +235,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(ValueTrackBarRotationEditor), typeof(UITypeEditor))]
     public int FillColorGradientAngle
     {
-      get => (int) GetPropertyValue(nameof(FillColorGradientAngle));
-      set => SetPropertyValue(value);
+      get => (int) GetProperty(nameof(FillColorGradientAngle));
+      set => SetProperty(value);
     }
 
     public bool FillOnValueOff
     {
-      get => (bool) GetPropertyValue(nameof(FillOnValueOff));
-      set => SetPropertyValue(value);
+      get => (bool) GetProperty(nameof(FillOnValueOff));
+      set => SetProperty(value);
     }
 
     /// <summary>
@@ -252,8 +252,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(DescriptiveCollectionEditor), typeof(UITypeEditor))]
     public LayerCollection MultiViewItems
     {
-      get => (LayerCollection) GetPropertyValue(nameof(MultiViewItems));
-      set => SetPropertyValue(value);
+      get => (LayerCollection) GetProperty(nameof(MultiViewItems));
+      set => SetProperty(value);
     }
 
     #endregion CircularValueBar
@@ -266,8 +266,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [Editor(typeof(DescriptiveCollectionEditor), typeof(UITypeEditor))]
     public NotificationBarItemCollection NotificationBarItems
     {
-      get => (NotificationBarItemCollection) GetPropertyValue(nameof(NotificationBarItems));
-      set => SetPropertyValue(value);
+      get => (NotificationBarItemCollection) GetProperty(nameof(NotificationBarItems));
+      set => SetProperty(value);
     }
 
     #endregion NotificationBar
@@ -276,15 +276,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     public Color ListBackColor
     {
-      get => (Color) GetPropertyValue(nameof(ListBackColor));
-      set => SetPropertyValue(value);
+      get => (Color) GetProperty(nameof(ListBackColor));
+      set => SetProperty(value);
     }
 
     [DefaultValue(null)]
     public Image ListBackgroundImage
     {
-      get => (Image) GetPropertyValue(nameof(ListBackgroundImage));
-      set => SetPropertyValue(value);
+      get => (Image) GetProperty(nameof(ListBackgroundImage));
+      set => SetProperty(value);
     }
 
     #endregion SplitList
@@ -296,8 +296,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public float Maximum
     {
-      get => (float) GetPropertyValue(nameof(Maximum));
-      set => SetPropertyValue(value);
+      get => (float) GetProperty(nameof(Maximum));
+      set => SetProperty(value);
     }
 
     #endregion ValueBar

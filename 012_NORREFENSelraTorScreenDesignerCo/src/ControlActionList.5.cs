@@ -20,120 +20,120 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // The getters unbox directly, so a null value from the control throws here for value
             // types.
-            get => (float) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (float) GetProperty();
+            set => SetProperty(value);
         }
 
         [Editor(typeof(DescriptiveCollectionEditor), typeof(UITypeEditor))]
         public MenuTileItemCollection MenuTileItems
         {
-            get => (MenuTileItemCollection) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (MenuTileItemCollection) GetProperty();
+            set => SetProperty(value);
         }
 
         public Orientation Orientation
         {
-            get => (Orientation) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (Orientation) GetProperty();
+            set => SetProperty(value);
         }
 
         [TypeConverter(typeof(PasswordConverter))]
         public string Password
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         public string PreText
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         public string ProxyDomain
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         [TypeConverter(typeof(PasswordConverter))]
         public string ProxyPassword
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         public uint ProxyPort
         {
-            get => (uint) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (uint) GetProperty();
+            set => SetProperty(value);
         }
 
         public string ProxyServer
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         public string ProxyUsername
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         public string PostText
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         [Editor(typeof(ValueTrackBarRotationEditor), typeof(UITypeEditor))]
         public int RotationAngle
         {
-            get => (int) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (int) GetProperty();
+            set => SetProperty(value);
         }
 
         public string Server
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         public bool ShowArrows
         {
-            get => (bool) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (bool) GetProperty();
+            set => SetProperty(value);
         }
 
         public bool ShowFullWeekday
         {
-            get => (bool) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (bool) GetProperty();
+            set => SetProperty(value);
         }
 
         public bool ShowForecast
         {
-            get => (bool) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (bool) GetProperty();
+            set => SetProperty(value);
         }
 
         public bool ShowValue
         {
-            get => (bool) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (bool) GetProperty();
+            set => SetProperty(value);
         }
 
         public StreamTypes StreamType
         {
-            get => (StreamTypes) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (StreamTypes) GetProperty();
+            set => SetProperty(value);
         }
 
         public ContentAlignment TextAlign
         {
-            get => (ContentAlignment) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (ContentAlignment) GetProperty();
+            set => SetProperty(value);
         }
 
         /// <summary>
@@ -142,21 +142,21 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [DefaultValue(null)]
         public Image Tracker
         {
-            get => (Image) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (Image) GetProperty();
+            set => SetProperty(value);
         }
 
 
         public Color TransparencyKey
         {
-            get => (Color) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (Color) GetProperty();
+            set => SetProperty(value);
         }
 
         public string Username
         {
-            get => (string) GetPropertyValue();
-            set => SetPropertyValue(value);
+            get => (string) GetProperty();
+            set => SetProperty(value);
         }
 
         /// <summary>
@@ -164,7 +164,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// selected controls and throws when the property is missing. The getters then cast the
         /// result, so a property of a different type also throws there.
         /// </summary>
-        private object GetPropertyValue([CallerMemberName] string propertyName = null)
+        private object GetProperty([CallerMemberName] string propertyName = null)
         {
             // CallerMemberName supplies the calling property's name, so each wrapper property must
             // match the control's property name exactly.
@@ -180,7 +180,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// when it lacks one is the value written to every other selected control that has the
         /// property. If no service is found or nothing matches, the value is dropped without error.
         /// </summary>
-        private void SetPropertyValue(object value, [CallerMemberName] string propertyName = null)
+        private void SetProperty(object value, [CallerMemberName] string propertyName = null)
         {
             var property = TypeDescriptor.GetProperties(Component)[propertyName];
 
@@ -230,7 +230,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         private void SaveBackgroundImage()
         {
-            var control = _designer.Control;
+            var control = designer.Control;
 
             if (control == null || control.BackgroundImage == null)
                 return;

@@ -14,7 +14,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         private void en()
         {
-            var onOff = _designer.Control as OnOff;
+            var onOff = designer.Control as OnOff;
             if (onOff == null)
             {
                 return;
@@ -27,8 +27,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 imageOff = onOff.ImageOff.Clone() as Image;
             }
-            SetPropertyValue(onOff.ImageOn, Module.ai("144f"));
-            SetPropertyValue(imageOff, Module.ai("148f"));
+            SetProperty(onOff.ImageOn, Module.ai("144f"));
+            SetProperty(imageOff, Module.ai("148f"));
             var uiService = _designerActionSvc;
             uiService?.Refresh(onOff);
         }
@@ -38,13 +38,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // HideUI still runs for the control when RefreshData throws.
             try
             {
-                var weather = _designer.Control as Weather;
+                var weather = designer.Control as Weather;
                 weather?.RefreshData();
             }
             finally
             {
                 var uiService = _designerActionSvc;
-                uiService?.HideUI(_designer.Control);
+                uiService?.HideUI(designer.Control);
             }
         }
 

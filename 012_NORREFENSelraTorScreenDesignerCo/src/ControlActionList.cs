@@ -5,10 +5,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     public partial class ControlActionList : DesignerActionList
     {
-        private readonly ControlDesigner                  _designer;
+        private readonly ControlDesigner                  designer;
         private readonly DesignerActionUIService          _designerActionSvc;
-        private readonly PropertyGridEx                   _propGrid;
-        private readonly DesignerActionItemCollection     _items;
+        private readonly PropertyGridEx                   property_tabs;
+        private readonly DesignerActionItemCollection     items;
 
 
         /// <summary>
@@ -17,12 +17,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         public ControlActionList( ControlDesigner designer ) : base( designer.Component )
         {
-            _designer          = designer;
+            this.designer      = designer;
             // With "as", either field stays null when the site offers no such service, so later
             // uses must allow for null.
             _designerActionSvc = GetService( typeof( DesignerActionUIService ) ) as DesignerActionUIService;
-            _propGrid          = GetService( typeof( PropertyGridEx ) )          as PropertyGridEx;
-            _items             = new DesignerActionItemCollection();
+            property_tabs      = GetService( typeof( PropertyGridEx ) )          as PropertyGridEx;
+            items              = new DesignerActionItemCollection();
         }
     }
 }

@@ -4,10 +4,6 @@
 /// </summary>
 internal static class Module
 {
-    internal static T ai<T>(uint id) => Placeholder<T>("ai", id);
-    internal static T aj<T>(uint id) => Placeholder<T>("aj", id);
-    internal static T ak<T>(uint id) => Placeholder<T>("ak", id);
-    internal static T al<T>(uint id) => Placeholder<T>("al", id);
     internal static T am<T>(uint id) => Placeholder<T>("am", id);
     internal static T an<T>(uint id) => Placeholder<T>("an", id);
     internal static T ao<T>(uint id) => Placeholder<T>("ao", id);

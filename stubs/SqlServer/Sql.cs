@@ -160,7 +160,6 @@ namespace SqlServer
         public int Length;   // characters; -1 for MAX
 
         public bool IsText => Name.EndsWith("CHAR", StringComparison.Ordinal);
-        public bool IsUnicode => Name.StartsWith("N", StringComparison.Ordinal);
         public override string ToString() => IsText ? Name + "(" + (Length < 0 ? "MAX" : Length.ToString()) + ")" : Name;
 
         public static readonly SqlType BigInt = new SqlType { Name = "BIGINT" };

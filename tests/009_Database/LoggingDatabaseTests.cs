@@ -53,17 +53,11 @@ namespace NORREFEN.Tests.Database
         private static string[] Values(DataTable table) => table.Rows.Cast<DataRow>().Select(r => (string)r["Value"]).ToArray();
 
         [Fact]
-        public void ChecksServerAndDatabaseAndCreatesTheDatabase()
+        public void CreatesTheDatabaseAndTheProceduresAndReadsLoggedRowsBack()
         {
             Functions.ValidateDatasource(Information);
             Functions.CreateDatabase(Information);
             Functions.ValidateDatabase(Information);
-        }
-
-        [Fact]
-        public void CreatesTheProceduresAndReadsLoggedRowsBack()
-        {
-            Functions.CreateDatabase(Information);
             var temperature = block["Temperature"];
             var heat = block["Heat", false];
 

@@ -603,6 +603,12 @@ namespace NORREFEN.SelraTor.Data.Elements
         [Description(@"Flag, whether Connector is an input.")]
         public bool IsInput => mCatalogue != null && mCatalogue.IsInput;
 
+        /// <summary>
+        /// The FbConfig connector, whose links chain blocks of one catalogue (see
+        /// SelraTorConnectorCatalogue.CompatibilityOfFbConfig); it stays with its block.
+        /// </summary>
+        public bool IsChainConnector => mCatalogue != null && mCatalogue.IsFbConfig;
+
         [Description(@"Flag, whether Connector is system Connector.")]
         [Category(CategoryData)]
         public bool IsSystem => mCatalogue != null && mCatalogue.IsSystem;

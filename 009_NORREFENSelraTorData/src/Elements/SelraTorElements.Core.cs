@@ -41,7 +41,6 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         [NonSerialized] private string mConfigFileName;
         [NonSerialized] private bool mSuppressEvents;
-        [NonSerialized] private bool mIsModified;
         [NonSerialized] private SelraTorLayer mActiveLayer;
 
         /// <summary>
@@ -61,6 +60,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         {
             mRootContainer = SelraTorContainer.Create(this);
             mElementContainers.Add(mRootContainer);
+            mFileVersion = ActualFileVersion;
         }
 
         #endregion
@@ -70,7 +70,6 @@ namespace NORREFEN.SelraTor.Data.Elements
         [Browsable(false)] public IEnumerable<SelraTorClient> ElementClients => mElementClients;
         [Browsable(false)] public IEnumerable<SelraTorFunctionBlock> ElementFunctionBlocks => mElementFunctionBlocks;
         [Browsable(false)] public IEnumerable<SelraTorFunctionBlockCatalogue> ElementFunctionBlockCatalogues => mElementFunctionBlockCatalogues;
-        [Browsable(false)] public IEnumerable<SelraTorConnectorCatalogue> ElementConnectorCatalogues => mElementConnectorCatalogues;
         [Browsable(false)] public IEnumerable<SelraTorConnector> ElementConnectors => mElementConnectors;
         [Browsable(false)] public IEnumerable<SelraTorConnector> ElementPublishedConnectors => mElementPublishedConnectors;
         [Browsable(false)] public IEnumerable<SelraTorContainer> ElementContainers => mElementContainers;
@@ -78,7 +77,6 @@ namespace NORREFEN.SelraTor.Data.Elements
         [Browsable(false)] public IEnumerable<SelraTorLayer> ElementLayers => mElementLayers;
         [Browsable(false)] public IEnumerable<SelraTorVariable> ElementVariables => mElementVariables;
         [Browsable(false)] public IEnumerable<SelraTorDriver> ElementDrivers => mElementDrivers;
-        [Browsable(false)] public IEnumerable<string> ElementCategories => mElementCategories;
         [Browsable(false)] public IReadOnlyDictionary<string, object> WizardProperties => mWizardProperties;
 
         /// <summary>
@@ -111,11 +109,6 @@ namespace NORREFEN.SelraTor.Data.Elements
             get => mSuppressEvents;
             set => mSuppressEvents = value;
         }
-
-        /// <summary>
-        /// True after a change, until the project is saved or loaded.
-        /// </summary>
-        [Browsable(false)] public bool IsModified => mIsModified;
 
         /// <summary>
         /// The file format version the project was last saved with (null for files older than
@@ -226,7 +219,6 @@ namespace NORREFEN.SelraTor.Data.Elements
         [field: NonSerialized] public event EventHandler<IEnumerable<SelraTorConnector>> PublishedConnectorsAdded;
         [field: NonSerialized] public event EventHandler<IEnumerable<SelraTorConnector>> PublishedConnectorsRemoved;
         [field: NonSerialized] public event EventHandler<SelraTorConnector[]> ConnectorsDeleted;
-        [field: NonSerialized] public event EventHandler<ValueChangedEventArgs<SelraTorConnector, string>> ConnectorValueChanged;
         [field: NonSerialized] public event EventHandler<SelraTorConnector[]> DesignConnectorsChanged;
         [field: NonSerialized] public event EventHandler<SelraTorConnector[]> DesignConnectorsValuesChanged;
 
@@ -301,12 +293,10 @@ namespace NORREFEN.SelraTor.Data.Elements
         #region Raisers: project
 
         /// <summary>
-        /// Marks the project modified and raises <see cref="DesignChanged"/>.
+        /// Raises <see cref="DesignChanged"/>.
         /// </summary>
         internal void OnDesignChanged()
         {
-            mIsModified = true;
-
             if (SuppressEvents)
                 return;
 
@@ -315,7 +305,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         /// <summary>
         /// Reports a changed property of any element (client, block, label, variable or a list of
-        /// them) and marks the project modified.
+        /// them) and raises <see cref="DesignChanged"/>.
         /// </summary>
         internal void NotifyPropertyChanged(object element, string propertyName = null)
         {
@@ -367,7 +357,6 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         internal void OnFileSaved(EventArgs e)
         {
-            mIsModified = false;
             FileSaved?.Invoke(this, e);
         }
 
@@ -377,7 +366,6 @@ namespace NORREFEN.SelraTor.Data.Elements
         internal void OnLoaded()
         {
             Initialize();
-            mIsModified = false;
             Loaded?.Invoke(this, EventArgs.Empty);
         }
 

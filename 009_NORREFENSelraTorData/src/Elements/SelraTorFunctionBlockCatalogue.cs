@@ -190,6 +190,21 @@ namespace NORREFEN.SelraTor.Data.Elements
         public string ToStringWithNamespace() => mNamespace + "." + mName;
 
         /// <summary>
+        /// The catalogue's documentation text (plain or RTF) in the current UI language: an exact
+        /// culture match first, then the same language, then the first text; without any, the
+        /// catalogue's description.
+        /// </summary>
+        public static string GetDescription(SelraTorFunctionBlockCatalogue catalogue)
+        {
+            var texts = catalogue.Documentation.Descriptions;
+            var ui = System.Globalization.CultureInfo.CurrentUICulture;
+            var text = texts.FirstOrDefault(l => string.Equals(l.Culture, ui.Name, StringComparison.OrdinalIgnoreCase))
+                       ?? texts.FirstOrDefault(l => l.Culture != null && l.Culture.StartsWith(ui.TwoLetterISOLanguageName, StringComparison.OrdinalIgnoreCase))
+                       ?? texts.FirstOrDefault();
+            return text?.Text ?? catalogue.Description;
+        }
+
+        /// <summary>
         /// Two catalogues are the same when they have the same namespaced name (ignoring case),
         /// the same configuration, driver name and client type, and the same connector catalogues
         /// in the same order.

@@ -3,14 +3,12 @@ using System;
 namespace NORREFEN.SelraTor.Data.Elements
 {
     /// <summary>
-    /// A file object that carries a project together with generated code; loading such a file
+    /// A file object that carries a project; loading such a file
     /// (<see cref="SelraTorElements.LoadFile"/>) gives its project.
     /// </summary>
     [Serializable]
     public sealed class SelraTorFunctionBlockCodeObject
     {
         public SelraTorElements Elements { get; set; }
-
-        public string Code { get; set; }
     }
 }

@@ -105,6 +105,15 @@ namespace NORREFEN.SelraTor.Data.Elements
 			private readonly Boolean mHidden;
 
 			/// <summary>
+			///     Fault action and safety integrity level (absent from older files).
+			/// </summary>
+			[OptionalField]
+			private Int32 mFaultActionID;
+
+			[OptionalField]
+			private Int32 mSIL;
+
+			/// <summary>
 			///     The default font.
 			/// </summary>
 			private Font mFont = (DefaultFont.Clone() as Font);
@@ -471,6 +480,26 @@ namespace NORREFEN.SelraTor.Data.Elements
 			public Boolean Hidden
 			{
 				get	{ return mHidden;	}
+			}
+
+			/// <summary>
+			///     Gets or sets the fault action of the Variable (0: none) and its safety integrity
+			///     level. The editor propagates a connector across containers only along Variables
+			///     with no fault action at SIL 4.
+			/// </summary>
+			[Category(CategoryData)]
+			public Int32 FaultActionID
+			{
+				get	{ return mFaultActionID; }
+				set	{ mFaultActionID = value; }
+			}
+
+			/// <inheritdoc cref="FaultActionID"/>
+			[Category(CategoryData)]
+			public Int32 SIL
+			{
+				get	{ return mSIL; }
+				set	{ mSIL = value; }
 			}
 		
 			#endregion

@@ -9,8 +9,5 @@ namespace NORREFEN.SelraTor.Data.Management
     [Serializable, DataContract]
     public class BatteryInformation
     {
-        [DataMember] public int ChargePercent { get; set; }
-
-        [DataMember] public bool IsCharging { get; set; }
     }
 }

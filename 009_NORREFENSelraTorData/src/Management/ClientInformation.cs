@@ -9,12 +9,5 @@ namespace NORREFEN.SelraTor.Data.Management
     [Serializable, DataContract]
     public class ClientInformation
     {
-        [DataMember] public string Name { get; set; }
-
-        [DataMember] public int ClientId { get; set; }
-
-        [DataMember] public string Version { get; set; }
-
-        [DataMember] public ManagementTypes ManagementType { get; set; }
     }
 }

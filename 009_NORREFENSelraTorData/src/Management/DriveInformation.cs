@@ -9,12 +9,5 @@ namespace NORREFEN.SelraTor.Data.Management
     [Serializable, DataContract]
     public class DriveInformation
     {
-        [DataMember] public string Name { get; set; }
-
-        [DataMember] public string DriveType { get; set; }
-
-        [DataMember] public long TotalSize { get; set; }
-
-        [DataMember] public long FreeSpace { get; set; }
     }
 }

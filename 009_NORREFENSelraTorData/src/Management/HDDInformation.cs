@@ -9,10 +9,5 @@ namespace NORREFEN.SelraTor.Data.Management
     [Serializable, DataContract]
     public class HDDInformation
     {
-        [DataMember] public string Model { get; set; }
-
-        [DataMember] public string SerialNumber { get; set; }
-
-        [DataMember] public ulong Size { get; set; }
     }
 }

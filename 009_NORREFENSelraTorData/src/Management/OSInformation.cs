@@ -16,7 +16,5 @@ namespace NORREFEN.SelraTor.Data.Management
         [DataMember] public int OSMinor { get; set; }
 
         [DataMember] public string OSServicePack { get; set; }
-
-        [DataMember] public string MachineName { get; set; }
     }
 }

@@ -9,14 +9,5 @@ namespace NORREFEN.SelraTor.Data.Management
     [Serializable, DataContract]
     public class ProcessInformation
     {
-        [DataMember] public string ProcessName { get; set; }
-
-        [DataMember] public DateTime StartTime { get; set; }
-
-        [DataMember] public long WorkingSet { get; set; }
-
-        [DataMember] public uint GdiObjects { get; set; }
-
-        [DataMember] public uint UserObjects { get; set; }
     }
 }
