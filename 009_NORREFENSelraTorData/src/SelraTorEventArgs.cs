@@ -16,7 +16,7 @@ namespace NORREFEN.SelraTor.Data
 
         [DataMember] public object Value { get; set; }
 
-        public SelraTorEventArgs(string connectionString, object value) : this(SelraTorEventArgsTypes.Input, connectionString, value)
+        public SelraTorEventArgs(string connectionString, object value) : this(SelraTorEventArgsTypes.Value, connectionString, value)
         {
         }
 

@@ -703,7 +703,7 @@ internal partial class FrmLiveDataViewer : FrmWorker
         {
             // The device is reached over FTP with an anonymous login. A false result and an
             // exception both produce the same message.
-            if (FtpFileManagement.DownloadFile(host, "anonymous", sourceFile, destinationFile) != true)
+            if (FtpFileManagement.DownloadFile(host, "cfg:", sourceFile, destinationFile) != true)
             {
                 error = "Failed to Synchronize Device Last Log!";
             }

@@ -593,6 +593,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
                 BeginInvoke(new Action(() =>
                 {
                     newFrmProgress.ShowDialog(this);
+                    newFrmProgress.Dispose();
                 }));
 
                 bool OperationSucceeded = true;
@@ -648,8 +649,6 @@ namespace NORREFEN.SelraTor.PowerboxManager
                 BeginInvoke(new Action(() =>
                 {
                     newFrmProgress.Hide();
-                    newFrmProgress.Dispose();
-                    newFrmProgress = null;
                 }));
 
                 if (!OperationSucceeded)
