@@ -35,12 +35,20 @@ run_tests() {
   packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
   runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
   local status=0
-  with_display mono "$runner" bin/Debug/NORREFEN.Tests.dll -parallel none -noappdomain -xml bin/test-results.xml || status=$?
-  python3 - bin/test-results.xml <<'PY'
+  # The Structure Editor's tests run in a process of their own: under Mono, once another part's
+  # reflection has touched a type with WPF fields (the editor's notes box), that type no longer
+  # loads in the same process.
+  with_display mono "$runner" bin/Debug/NORREFEN.Tests.dll -parallel none -noappdomain \
+    -nonamespace NORREFEN.Tests.StructureEditor -xml bin/test-results.xml || status=$?
+  with_display mono "$runner" bin/Debug/NORREFEN.Tests.dll -parallel none -noappdomain \
+    -namespace NORREFEN.Tests.StructureEditor -xml bin/test-results-editor.xml || status=$?
+  python3 - bin/test-results.xml bin/test-results-editor.xml <<'PY'
 import sys, xml.etree.ElementTree as ET
-a = ET.parse(sys.argv[1]).getroot().find("assembly")
-total, failed, skipped = (int(a.get(k, "0")) for k in ("total", "failed", "skipped"))
-errors = int(a.get("errors", "0"))
+total = failed = skipped = errors = 0
+for f in sys.argv[1:]:
+    a = ET.parse(f).getroot().find("assembly")
+    total += int(a.get("total", "0")); failed += int(a.get("failed", "0"))
+    skipped += int(a.get("skipped", "0")); errors += int(a.get("errors", "0"))
 print(f"{total - failed - skipped} passed, {failed + errors} failed" + (f", {skipped} skipped" if skipped else ""))
 PY
   return $status

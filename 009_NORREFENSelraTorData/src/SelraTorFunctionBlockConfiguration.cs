@@ -136,6 +136,20 @@ namespace NORREFEN.SelraTor.Data
         }
 
         /// <summary>
+        /// Writes a settings table to a function block; with <paramref name="verify"/> the pipe
+        /// string is first checked against the block's catalogue settings.
+        /// </summary>
+        public static void SetSettingPipeString(SelraTorFunctionBlock functionBlock, DataTable settings, bool verify)
+        {
+            var pipeString = GetPipeStringFromDataTable(settings);
+
+            if (verify)
+                VerifyPipestringCompatibility(functionBlock, pipeString);
+
+            SetSettingPipeString(functionBlock, pipeString);
+        }
+
+        /// <summary>
         /// Writes a pipe string to a function block.
         /// </summary>
         /// <param name="functionBlock">Specifies the function block which shall be updated.</param>

@@ -7,6 +7,7 @@ using Infragistics.Win.UltraWinForm;
 using Infragistics.Win.UltraWinProgressBar;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
+using Appearance = Infragistics.Win.Appearance;
 
 partial class CatalogueImportForm
 {

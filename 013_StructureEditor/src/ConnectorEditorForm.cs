@@ -207,8 +207,8 @@ internal partial class ConnectorEditorForm : Form
         originalHeaderLabel.Text = originalDetailLabel.Text = originalNameLabel.Text = originalCatalogue.ToString();
 
         // Create datagrid source data
-        leftGrid.DataSource = originalCatalogue.Configuration.GetSettingDataTable();
-        originalSettingsGrid.DataSource = selectedCatalogue.Configuration.GetSettingDataTable();
+        leftGrid.DataSource = SelraTorFunctionBlockConfiguration.GetSettingDataTable(originalCatalogue.Configuration);
+        originalSettingsGrid.DataSource = SelraTorFunctionBlockConfiguration.GetSettingDataTable(selectedCatalogue.Configuration);
         // The form always opens in the list view, whatever state the designer left the panels in.
         ShowListView();
     }

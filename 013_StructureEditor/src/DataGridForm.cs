@@ -14,6 +14,7 @@ using NORREFEN.Helper.GUI;
 using NORREFEN.SelraTor.Data.Database;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.Data;
+using DockedPosition = Infragistics.Win.UltraWinForm.DockedPosition;
 
 /// <summary>
 /// Read-only dialog listing the stored records of the connector's function block. The grid can be

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using MindFusion.Diagramming;
 using System.Drawing;
+using Orientation = MindFusion.Diagramming.Orientation;
 
 internal sealed class LinkRoute
 {

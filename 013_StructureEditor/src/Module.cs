@@ -1,6 +1,6 @@
 using System;
 
-internal class Module {
+internal partial class Module {
     internal static System.Reflection.Assembly CachedAssembly;
 
     internal static System.Reflection.Assembly ResolveAssembly(object sender, ResolveEventArgs args) {

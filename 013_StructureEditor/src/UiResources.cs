@@ -1526,4 +1526,85 @@ internal class UiResources {
             return (System.Drawing.Bitmap)e;
         }
     }
+    // Entries that the callers read and the generated class lacked; looked up under their own names.
+    internal static string ArgumentExceptionNoCatalogue {
+        get {
+            return ResourceManager.GetString("ArgumentExceptionNoCatalogue", resourceCulture);
+        }
+    }
+    internal static string ArgumentExceptionNoElements {
+        get {
+            return ResourceManager.GetString("ArgumentExceptionNoElements", resourceCulture);
+        }
+    }
+    internal static string ButtonClose {
+        get {
+            return ResourceManager.GetString("ButtonClose", resourceCulture);
+        }
+    }
+    internal static string CaptionButtonHide {
+        get {
+            return ResourceManager.GetString("CaptionButtonHide", resourceCulture);
+        }
+    }
+    internal static string CaptionButtonShow {
+        get {
+            return ResourceManager.GetString("CaptionButtonShow", resourceCulture);
+        }
+    }
+    internal static string ClassificationImportWindowTitle {
+        get {
+            return ResourceManager.GetString("ClassificationImportWindowTitle", resourceCulture);
+        }
+    }
+    internal static string ClassificationSearchTip {
+        get {
+            return ResourceManager.GetString("ClassificationSearchTip", resourceCulture);
+        }
+    }
+    internal static string MenuFileOpen {
+        get {
+            return ResourceManager.GetString("MenuFileOpen", resourceCulture);
+        }
+    }
+    internal static string MenuTreeViewCollapseAll {
+        get {
+            return ResourceManager.GetString("MenuTreeViewCollapseAll", resourceCulture);
+        }
+    }
+    internal static string MenuTreeViewDeselectAll {
+        get {
+            return ResourceManager.GetString("MenuTreeViewDeselectAll", resourceCulture);
+        }
+    }
+    internal static string MenuTreeViewExpandAll {
+        get {
+            return ResourceManager.GetString("MenuTreeViewExpandAll", resourceCulture);
+        }
+    }
+    internal static string MenuTreeViewSelectAll {
+        get {
+            return ResourceManager.GetString("MenuTreeViewSelectAll", resourceCulture);
+        }
+    }
+    internal static string MessageCannotConnect {
+        get {
+            return ResourceManager.GetString("MessageCannotConnect", resourceCulture);
+        }
+    }
+    internal static string NameListSelectFunctionBlock {
+        get {
+            return ResourceManager.GetString("NameListSelectFunctionBlock", resourceCulture);
+        }
+    }
+    internal static string SelraTorCatalogueExportFilter {
+        get {
+            return ResourceManager.GetString("SelraTorCatalogueExportFilter", resourceCulture);
+        }
+    }
+    internal static string SelraTorConfigFileExtension_ {
+        get {
+            return ResourceManager.GetString("SelraTorConfigFileExtension_", resourceCulture);
+        }
+    }
 }

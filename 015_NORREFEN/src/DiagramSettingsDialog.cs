@@ -79,17 +79,17 @@ internal class DiagramSettingsDialog : Form
 
     // ToArgb packs alpha, red, green and blue into one signed int, so opaque colours come out
     // negative; opaque white is -1.
-    buffer.AppendLine("<Setting_Color_BackBrush= " + ((System.Drawing.Color)this.c_SolidBrush.Value).ToArgb() + "/>");
-    buffer.AppendLine("<Setting_Color_GridColor= " + ((System.Drawing.Color)this.c_GridColor.Value).ToArgb() + "/>");
+    buffer.AppendLine("<BackBrush>" + ((System.Drawing.Color)this.c_SolidBrush.Value).ToArgb() + "</BackBrush>");
+    buffer.AppendLine("<GridColor>" + ((System.Drawing.Color)this.c_GridColor.Value).ToArgb() + "</GridColor>");
 
     // The grid style is stored as its position in the list, not its name, so it relies on the list
     // keeping the order from Enum.GetValues set in OnLoad.
-    buffer.AppendLine("<Setting_ComboBox=" + this.c_Grid.SelectedIndex + "/>");
+    buffer.AppendLine("<GridStyle>" + this.c_Grid.SelectedIndex + "</GridStyle>");
 
-    buffer.AppendLine("<Setting_Color_DefaultLinkHighlighted= " + ((System.Drawing.Color)this.c_DefaultLinkHighlighted.Value).ToArgb() + "/>");
+    buffer.AppendLine("<DefaultLinkColorHighlighted>" + ((System.Drawing.Color)this.c_DefaultLinkHighlighted.Value).ToArgb() + "</DefaultLinkColorHighlighted>");
     // Invariant culture keeps the decimal point as '.', so 1.5 is written as "1.5" whatever the
     // user's locale.
-    buffer.AppendLine("<Setting_LinkWidthHighLighted= " + ((double)this.n_DefaultLinkWidthHighlighted.Value).ToString(System.Globalization.CultureInfo.InvariantCulture) + "/>");
+    buffer.AppendLine("<DefaultLinkWidthHighlighted>" + ((double)this.n_DefaultLinkWidthHighlighted.Value).ToString(System.Globalization.CultureInfo.InvariantCulture) + "</DefaultLinkWidthHighlighted>");
 
     // Properties builds its result from this field, so it only holds the chosen values after Ok
     // has been clicked.

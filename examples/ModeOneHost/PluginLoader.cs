@@ -67,7 +67,7 @@ namespace NORREFEN.Examples.ModeOneHost
                     continue;
                 }
 
-                foreach (Type type in GetTypes(assembly).Where(t => t.IsClass && !t.IsAbstract && typeof(IModeOneModule).IsAssignableFrom(t)))
+                foreach (Type type in FindModules(file).Select(name => assembly.GetType(name)))
                 {
                     PluginInfo plugin = new PluginInfo { AssemblyFile = Path.GetFileName(file), TypeName = type.FullName, Name = type.FullName };
                     plugins.Add(plugin);
@@ -93,6 +93,45 @@ namespace NORREFEN.Examples.ModeOneHost
                 }
             }
             return plugins;
+        }
+
+        /// <summary>
+        /// The module types of an assembly, found in an application domain of their own: under Mono,
+        /// looking at a type's interfaces sets up its fields, and a type whose fields are WPF types
+        /// (the Structure Editor's notes box) would then stay broken for the whole process.
+        /// </summary>
+        private static string[] FindModules(string file)
+        {
+            string folder = Path.GetDirectoryName(typeof(PluginLoader).Assembly.Location);
+            AppDomain domain = AppDomain.CreateDomain("plug-in scan", null, new AppDomainSetup { ApplicationBase = folder });
+            try
+            {
+                ModuleFinder finder = (ModuleFinder)domain.CreateInstanceFromAndUnwrap(typeof(ModuleFinder).Assembly.Location, typeof(ModuleFinder).FullName);
+                return finder.Find(file);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private sealed class ModuleFinder : MarshalByRefObject
+        {
+            public string[] Find(string file) =>
+                GetTypes(Assembly.LoadFrom(file)).Where(IsModule).Select(t => t.FullName).ToArray();
+        }
+
+        private static bool IsModule(Type type)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && typeof(IModeOneModule).IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                // A type whose base type cannot be loaded here (WPF types under Mono) is no plug-in.
+                return false;
+            }
         }
 
         private static IEnumerable<Type> GetTypes(Assembly assembly)

@@ -22,6 +22,7 @@ namespace NORREFEN.Tests.ModeOneHostExample
                 var plugins = host.LoadPlugins();
 
                 Assert.Contains(plugins, p => p.AssemblyFile == "NORREFEN.SelraTor.WebPortal.dll" && p.Name == "Webportal");
+                Assert.Contains(plugins, p => p.AssemblyFile == "NORREFEN.SelraTor.StructureEditorMain.dll" && p.TypeName == "NORREFEN.ModeOne.Data.Main");
                 Assert.All(plugins, p => Assert.True(p.State == PluginState.Declined, p.AssemblyFile + ": " + p.Details));
                 Assert.Equal(0, host.ExplorerBar.Groups.Count);
 

@@ -41,6 +41,19 @@ namespace NORREFEN.SelraTor.Data.Elements
         [Category("Data")]
         public SelraTorContainer Container => Parent;
 
+        // Names and texts shown for the flag, taken from its connector.
+        [Category("Data")]
+        public string Description => mConnector.Description;
+
+        [Category("Data")]
+        public string ShortName => mConnector.Catalogue.ShortName;
+
+        [Category("Data")]
+        public string FunctionBlockName => mConnector.FunctionBlock.Name;
+
+        [Category("Data")]
+        public string ConnectorName => mConnector.Catalogue.Name;
+
         internal SelraTorContainerFlag(SelraTorConnector connector, SelraTorContainer parent)
         {
             mConnector = connector ?? throw new ArgumentException(@"connector");

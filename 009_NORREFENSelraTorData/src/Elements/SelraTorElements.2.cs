@@ -132,8 +132,9 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// <param name="parent">The parent container where to add the element</param>
         /// <param name="mode">Defines which links of the design items are pasted</param>
         /// <param name="sendEvents">sendEvents True to send all events related to child property and event changes</param>
+        /// <param name="fillJumpLabelReference">True to give the pasted blocks' jump labels the settings of the original ones</param>
         /// <returns>PasteResult containing the design item collection and variables</returns>
-        public PasteResult PasteDesignItems(IEnumerable<DesignItem> designItems, SelraTorContainer parent, PasteMode mode, bool sendEvents = false, bool cloneLayers = false)
+        public PasteResult PasteDesignItems(IEnumerable<DesignItem> designItems, SelraTorContainer parent, PasteMode mode, bool sendEvents = false, bool cloneLayers = false, bool fillJumpLabelReference = true)
         {
             PasteResult result = new PasteResult(null, null);
 
@@ -145,7 +146,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 if (!eventArgs.Cancel)
                 {
                     SuppressEvents = !sendEvents;
-                    result = PasteInternal(designItems, parent, mode, cloneLayers);
+                    result = PasteInternal(designItems, parent, mode, cloneLayers, fillJumpLabelReference);
                 }
             }
             finally
@@ -171,7 +172,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// <param name="parent">The parent container where to add the element</param>
         /// <param name="mode">Defines which links of the design items are pasted</param>
         /// <returns>PasteResult containing the design item collection and variables</returns>
-        internal PasteResult PasteInternal(IEnumerable<DesignItem> designItems, SelraTorContainer parent, PasteMode mode, bool cloneLayers)
+        internal PasteResult PasteInternal(IEnumerable<DesignItem> designItems, SelraTorContainer parent, PasteMode mode, bool cloneLayers, bool fillJumpLabelReference = true)
         {
             PasteResult result = null;
 
@@ -248,7 +249,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
 
             // Paste design items and variables
-            result = PasteInternal(designItems, localVariables, parent ?? itemsParent, cloneLayers);
+            result = PasteInternal(designItems, localVariables, parent ?? itemsParent, cloneLayers, fillJumpLabelReference);
 
             return result;
         }

@@ -15,7 +15,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 		/// Returns null for a null or empty selection and throws ArgumentException when any item
 		/// uses a catalogue version that differs from this diagram's.
 		/// </summary>
-		internal PasteResult PasteInternal(IEnumerable<DesignItem> designItems, IEnumerable<SelraTorVariable> variables, SelraTorContainer parent, bool cloneLayers = false)
+		internal PasteResult PasteInternal(IEnumerable<DesignItem> designItems, IEnumerable<SelraTorVariable> variables, SelraTorContainer parent, bool cloneLayers = false, bool fillJumpLabelReference = true)
 		{
 			if (designItems == null || !designItems.Any())
 			{
@@ -151,12 +151,12 @@ namespace NORREFEN.SelraTor.Data.Elements
 					}
 				}
 			}
-			// This runs only after all connections exist, and only for pairs where both the
-			// original and the copy are blocks.
+			// This runs only after all connections exist, only when jump-label references are to
+			// be filled, and only for pairs where both the original and the copy are blocks.
 			foreach (RelationItem<DesignItem> item2 in list3)
 			{
 				DesignBlock designBlock = item2.Item1 as DesignBlock;
-				if (designBlock == null)
+				if (designBlock == null || !fillJumpLabelReference)
 				{
 					continue;
 				}

@@ -205,6 +205,12 @@ namespace NORREFEN.SelraTor.Data.Elements
         }
 
         /// <summary>
+        /// The catalogue's text for a block's tooltip: its plain description (the documentation
+        /// may be RTF).
+        /// </summary>
+        public static string GetToolTip(SelraTorFunctionBlockCatalogue catalogue) => catalogue.Description;
+
+        /// <summary>
         /// Two catalogues are the same when they have the same namespaced name (ignoring case),
         /// the same configuration, driver name and client type, and the same connector catalogues
         /// in the same order.

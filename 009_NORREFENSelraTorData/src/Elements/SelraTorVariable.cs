@@ -114,6 +114,15 @@ namespace NORREFEN.SelraTor.Data.Elements
 			private Int32 mSIL;
 
 			/// <summary>
+			///     Connection type and value handling (absent from older files).
+			/// </summary>
+			[OptionalField]
+			private SelraTorVariableProperty mConnectionTypeProperty = new SelraTorVariableProperty();
+
+			[OptionalField]
+			private SelraTorVariableProperty mValueHandlingProperty = new SelraTorVariableProperty();
+
+			/// <summary>
 			///     The default font.
 			/// </summary>
 			private Font mFont = (DefaultFont.Clone() as Font);
@@ -501,6 +510,43 @@ namespace NORREFEN.SelraTor.Data.Elements
 				get	{ return mSIL; }
 				set	{ mSIL = value; }
 			}
+
+			/// <summary>
+			///     Gets the connection type of the Variable (see <see cref="SelraTorValueConnectionType" />).
+			/// </summary>
+			[Category(CategoryData)]
+			public SelraTorVariableProperty ConnectionTypeProperty
+			{
+				get	{ return mConnectionTypeProperty; }
+			}
+
+			/// <summary>
+			///     Gets how the Variable handles a missing or empty value (see <see cref="SelraTorValueValueHandling" />).
+			/// </summary>
+			[Category(CategoryData)]
+			public SelraTorVariableProperty ValueHandlingProperty
+			{
+				get	{ return mValueHandlingProperty; }
+			}
+
+			/// <summary>
+			///     States of a Variable: temporary (no source yet, while it is dragged) or linked
+			///     between two <see cref="SelraTorConnector" />.
+			/// </summary>
+			public enum EnumLinkType
+			{
+				Temporary = 0,
+				Linked = 1,
+			}
+
+			/// <summary>
+			///     Gets whether the Variable is temporary or links two connectors.
+			/// </summary>
+			[Category(CategoryData)]
+			public EnumLinkType LinkType
+			{
+				get	{ return mSource == null || mIsTemporary ? EnumLinkType.Temporary : EnumLinkType.Linked; }
+			}
 		
 			#endregion
 		
@@ -694,6 +740,8 @@ namespace NORREFEN.SelraTor.Data.Elements
 				mControlPoints = (original.ControlPoints == null ? null : original.ControlPoints.Clone() as PointF[]);
 				mBackColor = original.BackColor;
 				mRelativeTextPosition = original.RelativeTextPosition;
+				mConnectionTypeProperty.Value = original.ConnectionTypeProperty.Value;
+				mValueHandlingProperty.Value = original.ValueHandlingProperty.Value;
 
 				// An empty offset skips the shift. Otherwise each point moves by the offset; for
 				// example, (10, 20) with an offset of (5, -5) becomes (15, 15).
@@ -742,6 +790,12 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 				if (mForeColor.IsEmpty)
 					mForeColor = DefaultForeColor;
+
+				if (mConnectionTypeProperty == null)
+					mConnectionTypeProperty = new SelraTorVariableProperty();
+
+				if (mValueHandlingProperty == null)
+					mValueHandlingProperty = new SelraTorVariableProperty();
 
 				// A file with no collection, no version, or a version below 2.8 always loads with
 				// Enabled set to true, whatever was stored. From 2.8 on, the stored flag is kept.

@@ -10,6 +10,13 @@ namespace NORREFEN.SelraTor.StructureEditor
 		public static string	Company { get; internal set; }			
 		public static string	User { get; internal set; }				
 
+		// The setters the plug-in's Main calls once the host's licence data has passed its check
+		// (they keep their obfuscated names, under which Main calls them).
+		public static void __n93814347edf129e926b64810(bool value) => LicenseToUsePlugin = value;
+		public static void __n1309a81d5310f4a5197476bc(byte value) => SecurityLevel = value;
+		public static void __nb407d3d52925dfe0409da5c1(string value) => Company = value;
+		public static void __n2fd4f3b14f8708234abedc80(string value) => User = value;
+
 		/// <summary>
 		/// Only a security level of zero enables developer mode; the default of 10 does not.
 		/// </summary>

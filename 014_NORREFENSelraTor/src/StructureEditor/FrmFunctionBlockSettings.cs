@@ -17,6 +17,8 @@ using Infragistics.Win.UltraWinForm;
 using Infragistics.Win.UltraWinGrid;
 using CheckEditor = Infragistics.Win.CheckEditor;
 using UltraTextEditor = Infragistics.Win.UltraWinEditors.UltraTextEditor;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
+using NORREFEN.SelraTor.StructureEditor.Properties;
 
 namespace NORREFEN.SelraTor.StructureEditor
 {
@@ -122,7 +124,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                 var catalogue = catalogues.First();
                 // The values shown come from the first block of the first catalogue. With several
                 // blocks selected, the other blocks only affect the highlight colour below.
-                var block = parameterBlocks_.First(parameterBlock => parameterBlock.IsSameCatalogue(catalogue));
+                var block = parameterBlocks_.First(parameterBlock => SelraTorFunctionBlock.IsSameCatalogue(parameterBlock, catalogue));
                 if (parameterBlocks_.Count() == 1)
                     Text = Text + " - " + catalogue.ToStringWithNamespace() + "/" + block.Name;
                 else if (catalogues.Count() == 1)
@@ -309,9 +311,9 @@ namespace NORREFEN.SelraTor.StructureEditor
                 valueBuffer_.Add(new Tuple<string, object, SelraTorDataType, double, double>(
                     row.Cells["Name"].Value.ToString(),
                     row.Cells["Value"].Value,
-                    (SelraTorDataType)row.Cells["Type"].Value,
-                    (double)row.Cells["MinValue"].Value,
-                    (double)row.Cells["MaxValue"].Value));
+                    (SelraTorDataType)row.Cells["DataType"].Value,
+                    (double)row.Cells["Minimum"].Value,
+                    (double)row.Cells["Maximum"].Value));
             }
             ultraButtonPaste.Enabled = IsPasteAvailable();
         }
@@ -328,9 +330,9 @@ namespace NORREFEN.SelraTor.StructureEditor
                     // A buffered value only fits a row with the same name (ignoring case), the
                     // same type and the same limits.
                     if (string.Compare(row["Name"].ToString(), item.Item1, StringComparison.OrdinalIgnoreCase) != 0 ||
-                        (SelraTorDataType)row["Type"] != item.Item3 ||
-                        (double)row["MinValue"] != item.Item4 ||
-                        (double)row["MaxValue"] != item.Item5)
+                        (SelraTorDataType)row["DataType"] != item.Item3 ||
+                        (double)row["Minimum"] != item.Item4 ||
+                        (double)row["Maximum"] != item.Item5)
                         continue;
                     // Values that already match are skipped, so they are neither coloured nor
                     // counted as changes.
@@ -363,9 +365,9 @@ namespace NORREFEN.SelraTor.StructureEditor
                 foreach (var item in valueBuffer_)
                 {
                     if (string.Compare(row.Cells["Name"].Value.ToString(), item.Item1, StringComparison.OrdinalIgnoreCase) == 0 &&
-                        (SelraTorDataType)row.Cells["Type"].Value == item.Item3 &&
-                        (double)row.Cells["MinValue"].Value == item.Item4 &&
-                        (double)row.Cells["MaxValue"].Value == item.Item5)
+                        (SelraTorDataType)row.Cells["DataType"].Value == item.Item3 &&
+                        (double)row.Cells["Minimum"].Value == item.Item4 &&
+                        (double)row.Cells["Maximum"].Value == item.Item5)
                         return true;
                 }
             }
@@ -445,9 +447,9 @@ namespace NORREFEN.SelraTor.StructureEditor
             }
             if (e.Layout.Bands[0].Columns.Exists("SecurityLevel"))
                 e.Layout.Bands[0].Columns["SecurityLevel"].Hidden = true;
-            if (e.Layout.Bands[0].Columns.Exists("Type"))
+            if (e.Layout.Bands[0].Columns.Exists("DataType"))
             {
-                e.Layout.Bands[0].Columns["Type"].CellActivation = Activation.NoEdit;
+                e.Layout.Bands[0].Columns["DataType"].CellActivation = Activation.NoEdit;
                 var index = 0;
                 var valueList1 = new ValueList();
                 // Each list item's data value is the enum's position in Enum.GetValues, and that
@@ -455,24 +457,24 @@ namespace NORREFEN.SelraTor.StructureEditor
                 foreach (SelraTorDataType dataType in Enum.GetValues(typeof(SelraTorDataType)))
                     valueList1.ValueListItems.Add(index++, dataType.ToString());
                 valueList1.DisplayStyle = ValueListDisplayStyle.DisplayText;
-                e.Layout.Bands[0].Columns["Type"].Width = 80;
-                e.Layout.Bands[0].Columns["Type"].MinWidth = 80;
-                e.Layout.Bands[0].Columns["Type"].MaxWidth = 80;
-                e.Layout.Bands[0].Columns["Type"].ValueList = valueList1;
+                e.Layout.Bands[0].Columns["DataType"].Width = 80;
+                e.Layout.Bands[0].Columns["DataType"].MinWidth = 80;
+                e.Layout.Bands[0].Columns["DataType"].MaxWidth = 80;
+                e.Layout.Bands[0].Columns["DataType"].ValueList = valueList1;
             }
-            if (e.Layout.Bands[0].Columns.Exists("MinValue"))
+            if (e.Layout.Bands[0].Columns.Exists("Minimum"))
             {
-                e.Layout.Bands[0].Columns["MinValue"].Width = 80;
-                e.Layout.Bands[0].Columns["MinValue"].MinWidth = 80;
-                e.Layout.Bands[0].Columns["MinValue"].MaxWidth = 80;
-                e.Layout.Bands[0].Columns["MinValue"].CellActivation = Activation.NoEdit;
+                e.Layout.Bands[0].Columns["Minimum"].Width = 80;
+                e.Layout.Bands[0].Columns["Minimum"].MinWidth = 80;
+                e.Layout.Bands[0].Columns["Minimum"].MaxWidth = 80;
+                e.Layout.Bands[0].Columns["Minimum"].CellActivation = Activation.NoEdit;
             }
-            if (e.Layout.Bands[0].Columns.Exists("MaxValue"))
+            if (e.Layout.Bands[0].Columns.Exists("Maximum"))
             {
-                e.Layout.Bands[0].Columns["MaxValue"].Width = 80;
-                e.Layout.Bands[0].Columns["MaxValue"].MinWidth = 80;
-                e.Layout.Bands[0].Columns["MaxValue"].MaxWidth = 80;
-                e.Layout.Bands[0].Columns["MaxValue"].CellActivation = Activation.NoEdit;
+                e.Layout.Bands[0].Columns["Maximum"].Width = 80;
+                e.Layout.Bands[0].Columns["Maximum"].MinWidth = 80;
+                e.Layout.Bands[0].Columns["Maximum"].MaxWidth = 80;
+                e.Layout.Bands[0].Columns["Maximum"].CellActivation = Activation.NoEdit;
             }
             if (!e.Layout.Bands[0].Columns.Exists("Value"))
                 return;
@@ -494,7 +496,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             }
             if (!e.Row.Cells.Exists("Value"))
                 return;
-            switch ((SelraTorDataType)(int)e.Row.Cells["Type"].Value)
+            switch ((SelraTorDataType)(int)e.Row.Cells["DataType"].Value)
             {
                 case SelraTorDataType.Boolean:
                     var editorOwnerSettings1 = new DefaultEditorOwnerSettings
@@ -539,7 +541,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
         private void grid_BeforeCellUpdate(object sender, BeforeCellUpdateEventArgs e)
         {
-            if (e.Cell.IsFilterRowCell || !e.Cell.Row.Cells.Exists("Type") || !e.Cell.Row.Cells.Exists("MinValue") || !e.Cell.Row.Cells.Exists("MaxValue"))
+            if (e.Cell.IsFilterRowCell || !e.Cell.Row.Cells.Exists("DataType") || !e.Cell.Row.Cells.Exists("Minimum") || !e.Cell.Row.Cells.Exists("Maximum"))
                 return;
             var str1 = e.NewValue.ToString();
             // '|' is refused as a reserved character before the type and limit validation runs.
@@ -554,14 +556,14 @@ namespace NORREFEN.SelraTor.StructureEditor
             // as the decimal separator.
             if (newValue is double)
                 str1 = ((double)newValue).ToString(CultureInfo.InvariantCulture);
-            if (StringTool.ValidateLimits((SelraTorDataType)e.Cell.Row.Cells["Type"].Value, str1, (double)e.Cell.Row.Cells["MinValue"].Value, (double)e.Cell.Row.Cells["MaxValue"].Value))
+            if (StringTool.ValidateLimits((SelraTorDataType)e.Cell.Row.Cells["DataType"].Value, str1, (double)e.Cell.Row.Cells["Minimum"].Value, (double)e.Cell.Row.Cells["Maximum"].Value))
                 return;
             var str2 = "Invalid Character: " + e.NewValue;
             // For strings, the limits apply to the length. For example, "abcd" is reported as
             // "Length of 4".
-            if ((SelraTorDataType)e.Cell.Row.Cells["Type"].Value == SelraTorDataType.String)
+            if ((SelraTorDataType)e.Cell.Row.Cells["DataType"].Value == SelraTorDataType.String)
                 str2 = string.Format("Length of {0}", e.NewValue.ToString().Length);
-            CustomMessageBox.Show(WindowType.OkOnly, HeaderImage.Exclamation, "Value " + e.Cell.Row.Cells["Name"].Value + " is invalid." + Environment.NewLine + Environment.NewLine + str2 + Environment.NewLine + "The minimum value is " + e.Cell.Row.Cells["MinValue"].Value + Environment.NewLine + "The maximum value is " + e.Cell.Row.Cells["MaxValue"].Value, string.Empty, false, false);
+            CustomMessageBox.Show(WindowType.OkOnly, HeaderImage.Exclamation, "Value " + e.Cell.Row.Cells["Name"].Value + " is invalid." + Environment.NewLine + Environment.NewLine + str2 + Environment.NewLine + "The minimum value is " + e.Cell.Row.Cells["Minimum"].Value + Environment.NewLine + "The maximum value is " + e.Cell.Row.Cells["Maximum"].Value, string.Empty, false, false);
             e.Cancel = true;
         }
 

@@ -188,8 +188,8 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
             var connector = node.Settings.Connector;
 
-            SetBrush(node, isExtended ? settings.BackColor : GetBackColor(connector), false, false);
-            SetPen(node, isExtended ? settings.ForeColor : GetForeColor(connector), false, false);
+            ApplyBackColor(node, isExtended ? settings.BackColor : GetBackColor(connector), false, false);
+            ApplyForeColor(node, isExtended ? settings.ForeColor : GetForeColor(connector), false, false);
             SetBounds(node, settings.Bounds);
             SetNodeLinkStyle(node.Tag as DiagramLink);
         }
@@ -239,8 +239,8 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
                 var nodeConnector = node.Connector;
 
-                SetBrush(node, isExtended ? settings.BackColor : GetBackColor(nodeConnector), false, false);
-                SetPen(node, isExtended ? settings.ForeColor : GetForeColor(nodeConnector), false, false);
+                ApplyBackColor(node, isExtended ? settings.BackColor : GetBackColor(nodeConnector), false, false);
+                ApplyForeColor(node, isExtended ? settings.ForeColor : GetForeColor(nodeConnector), false, false);
                 SetBounds(node, settings.Bounds);
                 SetNodeLinkStyle(node.Tag as DiagramLink);
             }

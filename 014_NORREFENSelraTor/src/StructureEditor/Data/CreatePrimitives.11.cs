@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using NORREFEN.SelraTor.Data.Elements;
+using NORREFEN.SelraTor.Data.Extensions;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
 using MindFusion.Diagramming;
 
@@ -57,21 +58,21 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
                // Each style has its own rule: if any variable matches it, the link is drawn at the
                // disabled width.
-               link.Pen.Width = links.Any(p => p.ConnectionTypeProperty.Value.CompareStrings(SelraTorValueConnectionType.Value))
+               link.Pen.Width = links.Any(p => p.ConnectionTypeProperty.Value.CompareOrdinalIgnoreCase(SelraTorValueConnectionType.Value) == 0)
                   ? DrawingSettings.DefaultLinkWidthDisabled : DrawingSettings.LinkNodeWidthUnknown;
             }
             else if (element.Destination.FunctionBlock.Client == null || element.Source.FunctionBlock.Client == null)
             {
                link.Pen.DashStyle = DashStyle.Dash;
 
-               link.Pen.Width = links.Any(p => p.ValueHandlingProperty.Value.CompareStrings(SelraTorValueValueHandling.OkIfMissing))
+               link.Pen.Width = links.Any(p => p.ValueHandlingProperty.Value.CompareOrdinalIgnoreCase(SelraTorValueValueHandling.OkIfMissing) == 0)
                   ? DrawingSettings.DefaultLinkWidthDisabled : DrawingSettings.LinkNodeWidthUnknown;
             }
             else if (element.Destination.FunctionBlock.Client != element.Source.FunctionBlock.Client)
             {
                link.Pen.DashStyle = DashStyle.Dot;
 
-               link.Pen.Width = links.Any(p => p.ValueHandlingProperty.Value.CompareStrings(SelraTorValueValueHandling.OkIfEmpty))
+               link.Pen.Width = links.Any(p => p.ValueHandlingProperty.Value.CompareOrdinalIgnoreCase(SelraTorValueValueHandling.OkIfEmpty) == 0)
                   ? DrawingSettings.DefaultLinkWidthDisabled : DrawingSettings.LinkNodeWidthDifferent;
             }
             else
@@ -79,7 +80,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                link.Pen.DashStyle = DashStyle.Solid;
 
                // Same-client links are drawn solid, width zero unless marked as disabled.
-               link.Pen.Width = links.Any(p => p.ValueHandlingProperty.Value.CompareStrings(SelraTorValueValueHandling.Continue))
+               link.Pen.Width = links.Any(p => p.ValueHandlingProperty.Value.CompareOrdinalIgnoreCase(SelraTorValueValueHandling.Continue) == 0)
                   ? DrawingSettings.DefaultLinkWidthDisabled : 0.0f;
             }
 

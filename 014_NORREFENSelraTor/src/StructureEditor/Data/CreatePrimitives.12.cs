@@ -296,20 +296,20 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         /// An empty colour is cached as Transparent, so both share one brush. Brushes are shared
         /// and never removed, so callers must not change them.
         /// </summary>
-        public static SolidBrush GetMindfusionBrush(Color color)
+        public static SolidBrush GetMindfusionBrush(this Color color)
         {
             SolidBrush rslt;
 
             if (color.IsEmpty)
                 color = Color.Transparent;
 
-            if (hb.TryGetValue(color, out SolidBrush value))
+            if (mindfusionBrushes.TryGetValue(color, out SolidBrush value))
                 rslt = value;
             else
             {
-                hb[color] = new SolidBrush(color);
+                mindfusionBrushes[color] = new SolidBrush(color);
 
-                rslt = hb[color];
+                rslt = mindfusionBrushes[color];
             }
 
             return rslt;

@@ -12,7 +12,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
     {
         #region Brushes
 
-        public static SolidBrush GetBrush(Color color)
+        public static SolidBrush GetBrush(this Color color)
         {
             // An empty colour is stored as Transparent, so both share one cached brush.
             if (color.IsEmpty)
@@ -20,16 +20,16 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 color = Color.Transparent;
             }
 
-            if (hc.TryGetValue(color, out var solidBrush))
+            if (dotNetBrushes.TryGetValue(color, out var solidBrush))
             {
                 return solidBrush;
             }
 
             // Each brush is created once per colour and kept in the cache, so callers get a shared
             // instance and must not dispose it.
-            hc[color] = new SolidBrush(color);
+            dotNetBrushes[color] = new SolidBrush(color);
 
-            return hc[color];
+            return dotNetBrushes[color];
         }
 
         #endregion
@@ -119,7 +119,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
                 RefreshConstantLabels(view, designBlock);
 
-                SetFlagCoordinate(GetJumpLabelBases(designBlock).ToArray());
+                SetJumpLabelNodes(DistinctAssignments(designBlock).ToArray());
 
                 // Container flags exist only below a non-root parent, so blocks directly under the
                 // root stop after their labels.
@@ -132,7 +132,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 {
                     if (designBlock.Contains(containerFlag.Connector))
                     {
-                        SetFlagCoordinate(designBlock, containerFlag.Connector);
+                        SetContainerFlagNode(designBlock, containerFlag.Connector);
                     }
                 }
             }

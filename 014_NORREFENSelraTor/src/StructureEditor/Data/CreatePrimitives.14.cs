@@ -20,20 +20,20 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
     {
         static CreatePrimitives()
         {
-            IsDebug = true;
+            haveMindfusion = true;
 
-            BrushCache = new Dictionary<Color, SolidBrush>();
-            SolidBrushCache = new Dictionary<Color, System.Drawing.SolidBrush>();
-            DisplayWarnings = new Dictionary<DiagramView, string>();
+            mindfusionBrushes = new Dictionary<Color, SolidBrush>();
+            dotNetBrushes = new Dictionary<Color, System.Drawing.SolidBrush>();
+            _colorDictionary = new Dictionary<DiagramView, string>();
 
             // Inputs anchor at the left middle of the node and outputs at the right middle, in
             // percent of the node bounds.
-            InputAnchor = new AnchorPoint(0f, 50f, true, false)
+            primaryAnchorPoint = new AnchorPoint(0f, 50f, true, false)
             {
                 MarkStyle = MarkStyle.Cross
             };
 
-            OutputAnchor = new AnchorPoint(100f, 50f, false, true)
+            secondaryAnchorPoint = new AnchorPoint(100f, 50f, false, true)
             {
                 MarkStyle = MarkStyle.Cross
             };

@@ -138,7 +138,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 				link.Tag = d;
 				d.Tag = link;
 				UpdateLink(link);
-				RouteLink(link);
+				RouteSegmentImpl(link);
 
 				SetBounds(d, d.Settings.Bounds);
 			}
@@ -234,7 +234,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 				link.Tag = d;
 
 				UpdateLink(link);
-				UpdateFlagNode(d);
+				SetContainerFlagNode(d);
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 					foreach (var item in GetJumpLabelNodes(designBlock))
 						RemoveNode(item);
 
-					CreateJumpLabels(view, designBlock, GetJumpLabelBlocks(designBlock).Select(_ => _.ConnectorInput).Distinct().ToArray());
+					CreateJumpLabels(view, designBlock, DistinctAssignments(designBlock).Select(_ => _.Connector).Distinct().ToArray());
 				}
 			}
 		}

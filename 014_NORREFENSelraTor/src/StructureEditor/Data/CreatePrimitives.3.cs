@@ -61,7 +61,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 // label node.
                 bool isInput = connector.IsInput;
                 bool hasJumpLabels = false;
-                foreach (JumpLabelBase jumpLabel in FindJumpLabels(parent, connector))
+                foreach (JumpLabelBase jumpLabel in DistinctAssignments(parent, connector))
                 {
                     FlagNodeJumpLabel node = FlagNodeJumpLabel.CreateJumpLabel(diagram, parentNode, jumpLabel);
                     diagram.Nodes.Add(node);

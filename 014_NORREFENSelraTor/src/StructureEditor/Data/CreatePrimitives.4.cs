@@ -7,6 +7,7 @@ using System.Linq;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
+using NORREFEN.SelraTor.StructureEditor.Properties;
 using MindFusion.Diagramming;
 
 #endregion
@@ -270,7 +271,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             return poolingImage;
         }
 
-        public static Color GetForeColor(SelraTorConnector connector)
+        public static Color GetForeColor(this SelraTorConnector connector)
         {
             // A null connector gets the normal text colour.
             var result = connector == null ? DrawingSettings.DefaultTextColor : GetForeColor(connector.Catalogue);
@@ -292,7 +293,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             return result;
         }
 
-        public static Color GetBackColor(SelraTorConnector connector)
+        public static Color GetBackColor(this SelraTorConnector connector)
         {
             // A null connector gets the default fill colour.
             var result = connector == null ? DrawingSettings.DefaultFillColor : GetBackColor(connector.Catalogue);

@@ -1,7 +1,6 @@
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
-using NORREFEN.SelraTor.StructureEditor.UserControls;
 using MindFusion.Diagramming;
 using System.Collections.Generic;
 using System.Drawing;
@@ -292,8 +291,10 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         public static IEnumerable<FlagNodeJumpLabel> GetJumpLabelNodes(params SettingsJumpLabel[] settings)
         {
             // create nodes
+            // the node drawn for a label is held in its settings' Tag
             foreach (SettingsJumpLabel setting in settings)
-                yield return new FlagNodeJumpLabel(ObjectContainer.SelraTorClient, null, setting);
+                if (setting?.Tag is FlagNodeJumpLabel node)
+                    yield return node;
         }
         /// <summary>
         /// Gets the jump label nodes.
@@ -339,10 +340,11 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             {
                 hasAssignments = designBlock.GetJumpLabels(connector);
 
-                // Zero labels give an empty sequence, and only the first of several labels becomes
-                // a node.
-                if (hasAssignments.Any())
-                    yield return new FlagNodeJumpLabel(ObjectContainer.SelraTorClient, hasAssignments.First(), null);
+                // Zero labels give an empty sequence; the node drawn for each label is held in its
+                // settings' Tag (every label of the connector has one, see DistinctAssignments).
+                foreach (JumpLabelBase label in hasAssignments)
+                    if (label.Settings.Tag is FlagNodeJumpLabel node)
+                        yield return node;
             }
             else
             {
@@ -353,8 +355,8 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 // Reached only for an output connector that the block does not contain.
                 jumpLabelPublished = designBlock.GetJumpLabelPublished(connector);
 
-                if (jumpLabelPublished != null)
-                    yield return new FlagNodeJumpLabel(ObjectContainer.SelraTorClient, jumpLabelPublished, null);
+                if (jumpLabelPublished?.Settings.Tag is FlagNodeJumpLabel node)
+                    yield return node;
             }
         }
 

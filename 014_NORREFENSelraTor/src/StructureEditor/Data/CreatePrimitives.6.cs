@@ -247,7 +247,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 					row = column = -1;
 
 					if (designBlockNode.CellFromPoint(location, ref row, ref column))
-						HandleTip(designBlockNode[column, row]);
+						BuildTooltip(designBlockNode[column, row]);
 				}
 				else {
 
@@ -282,7 +282,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 			// one source and destination.
 			if (variables.Count() != 1)
 			{
-				SetToolTip(link, variables.ToArray());
+				BuildUndefinedVariablesTooltip(link, variables.ToArray());
 				return;
 			}
 
@@ -321,7 +321,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 			if (connectorFlag == null)
 				toolTip += FormattedName(connector, interScope) + Module.ac<string>(544998706u);
 			else
-				toolTip += dbLocationCr.Name + Module.ac<string>(1034659664u) + GetConnectorName(connectorFlag.Parent, connectorFlag.Connector) + Module.ac<string>(544998706u);
+				toolTip += dbLocationCr.Name + Module.ac<string>(1034659664u) + GetConnectorName(connectorFlag.Container, connectorFlag.Connector) + Module.ac<string>(544998706u);
 
 			// This is reset so that the source endpoint's flag cannot leak into the destination
 			// lookup.
@@ -336,7 +336,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
 			string varName;
 
-			if (connectorFlag != null) varName = dbLocationCr.Name + Module.aa<string>(3131655948u) + GetConnectorName(connectorFlag.Parent, connectorFlag.Connector);
+			if (connectorFlag != null) varName = dbLocationCr.Name + Module.aa<string>(3131655948u) + GetConnectorName(connectorFlag.Container, connectorFlag.Connector);
 			else varName = FormattedName(control, interScope) ?? "";
 
 			toolTip += varName;
@@ -354,7 +354,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 				HandleTipInput(jump);
 			}
 			else {
-				SetToolTip(flagNode, flagNode.Connector);
+				BuildTooltip(flagNode, flagNode.Connector);
 			}
 		}
 
@@ -362,7 +362,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 		{
 			DiagramNode node = label as Diagramming.FlagNodeJumpLabelInput;
 
-			if (node != null) SetToolTip(node, ((Diagramming.FlagNodeJumpLabelInput)node).Target);
+			if (node != null) BuildTooltip(node, ((Diagramming.FlagNodeJumpLabelInput)node).Target);
 
 			else
 
@@ -371,7 +371,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
 				if (labelOut != null)
 
-					SetToolTip(labelOut, System.Linq.Enumerable.ToArray(labelOut.Connector.GetVariables(false, true)));
+					BuildUndefinedVariablesTooltip(labelOut, System.Linq.Enumerable.ToArray(labelOut.Connector.GetVariables(false, true)));
 			}
 		}
 	}

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 
 using MindFusion.Diagramming;
 
-using NORREFEN.HelperGUI;
 
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
@@ -32,10 +31,10 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             if (!variables.Any())
                 return;
 
-            var linked = variables.Where(v => v.LinkType == SelraTorVariable.EnumLinkType.Linked).OrderBy(v => v.Origin.Parent.Name).ThenBy(v => v.Origin.Name).ThenBy(v => v.Destination.Name);
+            var linked = variables.Where(v => v.LinkType == SelraTorVariable.EnumLinkType.Linked).OrderBy(v => v.Source.FunctionBlock.Name).ThenBy(v => v.Source.Catalogue.Name).ThenBy(v => v.Destination.Catalogue.Name);
             // Except takes out every linked variable and also drops duplicates. The rest are
             // sorted by the same three keys as the linked group.
-            var items = variables.Except(linked).OrderBy(v => v.Origin.Parent.Name).ThenBy(v => v.Origin.Name).ThenBy(v => v.Destination.Name);
+            var items = variables.Except(linked).OrderBy(v => v.Source.FunctionBlock.Name).ThenBy(v => v.Source.Catalogue.Name).ThenBy(v => v.Destination.Catalogue.Name);
 
             var lineList1 = new List<string>();
             var lineList2 = new List<string>();
@@ -173,14 +172,14 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
             tooltip.AppendLine();
 
-            if (!ha)
+            if (!haveMindfusion)
             {
                 tooltip.AppendLine(Module.ad<string>(3833920275u).PadLeft(padding) + connector.IDSimple.ToString());
             }
 
             tooltip.AppendLine(Module.aa<string>(1335176015u).PadLeft(padding) + connector.Catalogue.DataType.ToString());
 
-            if (!ha)
+            if (!haveMindfusion)
             {
                 tooltip.AppendLine(Module.ae<string>(2990030680u).PadLeft(padding) + connector.Catalogue.DataSubType.ToString());
             }
@@ -194,7 +193,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 tooltip.AppendLine(Module.ac<string>(1135776421u).PadLeft(padding) + connector.Format);
             }
 
-            if (!ha)
+            if (!haveMindfusion)
             {
                 tooltip.AppendLine();
                 // Logging settings are shown as True or False: any nonzero value counts as
@@ -211,7 +210,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 tooltip.AppendLine(Module.ad<string>(602266449u).PadLeft(padding) + connector.Catalogue.DefaultPoolingMode.ToString());
 
                 // Pass-through is listed only when it differs from the catalogue default.
-                if (!ha && connector.PoolingPassThrough != connector.Catalogue.DefaultPoolingPassThrough)
+                if (!haveMindfusion && connector.PoolingPassThrough != connector.Catalogue.DefaultPoolingPassThrough)
                 {
                     tooltip.AppendLine(Module.ae<string>(779820711u).PadLeft(padding) + connector.PoolingPassThrough.ToString());
                 }

@@ -11,7 +11,6 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
   using NORREFEN.SelraTor.Data;
   using NORREFEN.SelraTor.Data.Elements;
-  using NORREFEN.ARIS.Data.Entities;
   using NORREFEN.SelraTor.StructureEditor.Diagramming;
 
   #region [static class: NORREFEN.SelraTor.StructureEditor.Data.CreatePrimitives]
@@ -101,7 +100,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
       {
         // The last tooltip text is kept per view, so the tooltip is only set again when the
         // hovered text changes.
-        if (hd.TryGetValue(view, out string toolTip))
+        if (_colorDictionary.TryGetValue(view, out string toolTip))
           prevToolTip = toolTip;
 
         if (item != null)
@@ -114,7 +113,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             if (!String.IsNullOrWhiteSpace(toolTipText))
               view.ToolTipControl.SetToolTip(view, toolTipText);
           
-            hd[view] = toolTipText;
+            _colorDictionary[view] = toolTipText;
           }
 
           view.ToolTipControl.Active = true;
@@ -132,7 +131,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
       if (designBlockNode == null)
         return;
 
-      if (designBlock is SelraTorFunctionBlock selraTorFunctionBlock && !ha)
+      if (designBlock is SelraTorFunctionBlock selraTorFunctionBlock && !haveMindfusion)
       {
         // Cyclic takes its second letter and every other run mode its first, upper-cased, so the
         // single-cell marker can tell Cyclic apart from a mode sharing its first letter.
@@ -251,8 +250,8 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
       {
         designBlockNode.Caption = designBlock.Name;
 
-        SetHeaderBackcolor(designBlockNode, designBlock.BackColor, false, false);
-        SetHeaderForecolor(designBlockNode, designBlock.ForeColor, false, false);
+        ApplyBackColor(designBlockNode, designBlock.BackColor, false, false);
+        ApplyForeColor(designBlockNode, designBlock.ForeColor, false, false);
 
         try
         {

@@ -3,7 +3,6 @@ using NORREFEN.SelraTor.StructureEditor.Diagramming;
 using MindFusion.Diagramming;
 using System;
 using System.Drawing;
-using Module = NORREFEN.Helper.General.GUI.Module;
 
 
 namespace NORREFEN.SelraTor.StructureEditor.Data
@@ -12,7 +11,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
     {
         #region private routines
 
-        internal static void hn(DesignBlock designBlock)
+        internal static void SetBlockIcon(DesignBlock designBlock)
         {
             //handle the icon of the container or functionblock
             var designBlockNode = designBlock.Tag as DesignBlockNode;
@@ -38,7 +37,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                     designBlockNode[1, 1].Font = DrawingSettings.DefaultCatalogueFont;
 
                     //handle the name of the catalogue and functionblock
-                    designBlockNode[1, 1].Text = hi(functionBlock.Catalogue);
+                    designBlockNode[1, 1].Text = GetFormattedCatalogue(functionBlock.Catalogue);
                 }
                 // A function block never gets the container handling below.
                 return;
@@ -147,7 +146,8 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         {
             SetCaption(designBlock);
             // The icon is set after the caption and before the node sizing, as this order runs.
-            hn(designBlock);
+            SetBlockIcon(designBlock);
+            ho(designBlock);
             SetNode(designBlock);
             SetExecutionParameters(designBlock);
         }
@@ -162,9 +162,9 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             differenceLabelNode.Font = label.Font;
             differenceLabelNode.ZIndex = label.ZIndex;
             differenceLabelNode.TextFormat = SelraTor.ScreenDesigner.Controls.Drawing.ContentAlignmentToStringAlignment(label.TextAlign);
-            hy(differenceLabelNode, label.ForeColor, false, false);
-            hw(differenceLabelNode, label.BackColor, false, false);
-            hx(differenceLabelNode, label.BorderColor, false);
+            ApplyForeColor(differenceLabelNode, label.ForeColor, false, false);
+            ApplyBackColor(differenceLabelNode, label.BackColor, false, false);
+            SetBorderColor(differenceLabelNode, label.BorderColor, false);
         }
         public static void RefreshConnector(SelraTorConnector connector)
         {
@@ -182,7 +182,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             var connector = cell.Tag as SelraTorConnector;
             if (connector == null) return;
             // Passing true skips refreshing the connector's function block.
-            if (!ignoreDeactivateRow) hm(connector.FunctionBlock);
+            if (!ignoreDeactivateRow) UpdateRunAfterInput(connector.FunctionBlock);
         }
     }
 }

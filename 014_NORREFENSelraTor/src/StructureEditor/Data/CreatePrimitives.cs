@@ -167,10 +167,10 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
             //then the container flags and the constant labels
             CreateContainerFlags(designBlock, connectors);
-            CreateConstantLabels(view, designBlock, connectors);
+            AddConstantLabel(view, designBlock, connectors);
 
             //create links for all the connector's selraTorlinks
-            connectors.SelectMany(connector => connector.Links).ToList().ForEach(viciLink =>
+            connectors.SelectMany(connector => connector.Variables).ToList().ForEach(viciLink =>
             {
                 // Links that already carry a Tag have been drawn once, either from the other end's
                 // block or earlier, so each link is created only once per pass.
@@ -303,7 +303,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             if (newDiagramLink == null) return null; 
 
             //set style
-            if (view.RectangularLinks) SetRectangularRouting(newDiagramLink);
+            if (view.RectangularLinks) RouteSegmentImpl(newDiagramLink);
             newDiagramLink.Pen = new MindFusion.Drawing.Pen(DrawingSettings.DefaultLinkColor);
             newDiagramLink.HeadBrush = GetMindfusionBrush(DrawingSettings.DefaultLinkColor);
             // Drawn below the nodes so link ends tuck under the block tables.
@@ -339,7 +339,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
             // Runs the same constant-label routine used by CreateLinks, for just this one
             // connector.
-            CreateConstantLabels((designBlock.View), designBlock.DesignBlock, new[] { connector });
+            AddConstantLabel((designBlock.View), designBlock.DesignBlock, new[] { connector });
         }
         #endregion
     }

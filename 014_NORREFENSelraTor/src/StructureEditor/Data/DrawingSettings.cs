@@ -22,6 +22,11 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
 		public static readonly int DefaultDesignBlockColumnEntries = 8;
 		/// <summary>
+		/// Least rows of a block: the caption row, four icon rows and one row for the run value.
+		/// </summary>
+		public static readonly int DefaultDesignBlockRowCount = 6;
+		public static readonly int DefaultContainerRowCount = 6;
+		/// <summary>
 		/// With 8 entries at 5 each, the default block is 40 wide.
 		/// </summary>
 		public static readonly float DefaultDesignBlockWidth = (DefaultDesignBlockColumnEntries * DefaultDesignBlockColumnWidth);
@@ -172,6 +177,11 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 		public static readonly string DefaultTextMultipleNodeIds = "< multiple Node Ids >";
 
 		public static readonly string DefaultTextDeactivated = "x";
+
+		/// <summary>
+		/// The default value of a run-after input that must be met.
+		/// </summary>
+		public static readonly string DefaultRunAfterRequired = "1";
 
 		/// <summary>
 		/// The bracketed part of each label gives the unit: milliseconds, or [-] for none.

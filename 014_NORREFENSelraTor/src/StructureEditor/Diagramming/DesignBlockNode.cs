@@ -134,7 +134,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Diagramming
 
                 // The block icon is refreshed only while no foreign link drag is in progress.
                 // During a drag, compatible system connectors paint over the icon area instead.
-                if (linkedConnector == null) CreatePrimitives.UpdateBlockIcon(DesignBlock);
+                if (linkedConnector == null) CreatePrimitives.SetBlockIcon(DesignBlock);
 
                 // The rect starts at connector row 0 and sits between the two outer columns. It
                 // moves down one row height at the end of each loop pass, so row N is drawn at the
@@ -506,7 +506,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Diagramming
         /// </summary>
         private void SetMindfusionProperties()
         {
-            RowAnchorPattern = new AnchorPattern(new[] { CreatePrimitives._leftAnchor, CreatePrimitives._rightAnchor });
+            RowAnchorPattern = new AnchorPattern(new[] { CreatePrimitives.primaryAnchorPoint, CreatePrimitives.secondaryAnchorPoint });
 
             // Row 0 is the header. Connector rows are filled only after it and the icon rows
             // exist, so the row numbers computed below line up.

@@ -5,7 +5,7 @@ using NORREFEN.SelraTor.StructureEditor.Data;
 using MindFusion.Diagramming;
 using Brush = System.Drawing.Brush;
 using DashStyle = System.Drawing.Drawing2D.DashStyle;
-using NORREFEN.SelraTor.Data.Enums;
+using IGraphics = MindFusion.Drawing.IGraphics;
 
 namespace NORREFEN.SelraTor.StructureEditor.Diagramming
 {

@@ -6,7 +6,8 @@ using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using MindFusion.Diagramming;
 using MindFusion.Drawing;
-using NORREFEN.SelraTor.Data.Enums;
+using Brush = System.Drawing.Brush;
+using SolidBrush = System.Drawing.SolidBrush;
 
 namespace NORREFEN.SelraTor.StructureEditor.Diagramming
 {
@@ -95,7 +96,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Diagramming
 
                         graphics.FillPolygon(brush, polygon);
                         // The border brush is painted over the same polygon right after the fill.
-                        graphics.FillPolygon(BrushBorder, polygon);
+                        graphics.DrawPolygon(PenBorder, polygon);
                     }
                     finally
                     {

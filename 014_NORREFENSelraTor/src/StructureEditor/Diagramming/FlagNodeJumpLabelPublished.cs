@@ -7,7 +7,7 @@ using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using MindFusion.Diagramming;
 using MindFusion.Drawing;
-using NORREFEN.SelraTor.Data.Enums;
+using SolidBrush = System.Drawing.SolidBrush;
 
 namespace NORREFEN.SelraTor.StructureEditor.Diagramming
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing.Drawing2D;
+using System.Linq;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using MindFusion.Diagramming;

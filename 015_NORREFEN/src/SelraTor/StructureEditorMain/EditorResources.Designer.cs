@@ -778,6 +778,18 @@ namespace SelraTor.StructureEditorMain {
             }
         }
         
+        internal static string TitleZoom {
+            get {
+                return ResourceManager.GetString("TitleZoom", resourceCulture);
+            }
+        }
+        
+        internal static string FilterConfigStructure {
+            get {
+                return ResourceManager.GetString("FilterConfigStructure", resourceCulture);
+            }
+        }
+        
         internal static string MessageValidateConfigByWizard {
             get {
                 return ResourceManager.GetString("MessageValidateConfigByWizard", resourceCulture);

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.Localization.Texts;
-using NORREFEN.SelraTor.StructureEditor.forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using MindFusion.Diagramming;
@@ -13,7 +12,6 @@ using MindFusion.Diagramming.Layout;
 using MindFusion.LayeredLayout;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
-using NORREFEN.SelraTor.StructureEditor.Helpers;
 
 namespace NORREFEN.SelraTor.StructureEditor
 {

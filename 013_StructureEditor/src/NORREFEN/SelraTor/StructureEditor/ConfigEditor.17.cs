@@ -8,7 +8,7 @@ using System.Xml.XPath;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
 using System.Windows.Forms;
-using NORREFEN.Helper.Gui;
+using NORREFEN.Helper.GUI;
 
 namespace NORREFEN.SelraTor.StructureEditor
 {

@@ -1,6 +1,6 @@
 using NORREFEN.Helper.GUI;
+using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
-using NORREFEN.SelraTor.StructureEditor.Components;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
 using MindFusion.Diagramming;
@@ -12,6 +12,7 @@ using System.Windows.Forms;
 using WIN = Infragistics.Win;
 using UTIL = Infragistics.Win.Misc;
 using WUT = Infragistics.Win.UltraWinTree;
+using Orientation = MindFusion.Diagramming.Orientation;
 
 namespace NORREFEN.SelraTor.StructureEditor
 {

@@ -1,11 +1,7 @@
 using NORREFEN.Helper;
 using NORREFEN.Helper.GUI;
-using NORREFEN.Helper.GUI.Editors;
 using NORREFEN.SelraTor.Data;
-using NORREFEN.SelraTor.Data.CoreAdmin.Exceptions;
-using NORREFEN.SelraTor.Data.CoreAdmin.Queries;
 using NORREFEN.SelraTor.Data.Elements;
-using NORREFEN.SelraTor.StructureEditor.Appearance;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
 using Infragistics.Win;

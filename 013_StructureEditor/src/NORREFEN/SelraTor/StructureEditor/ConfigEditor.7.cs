@@ -75,7 +75,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                         while (a < catalogues.Length)
                         {
                             SelraTorFunctionBlockCatalogue catalogue = catalogues[a];
-                            if (block.IsSameCatalogue(catalogue))
+                            if (SelraTorFunctionBlock.IsSameCatalogue(block, catalogue))
                             {
                                 cataloguefound = true;
                                 break;
@@ -153,7 +153,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                     for (int a = 0; a < settings.Length; a++)
                     {
                         SelraTorFunctionBlockCatalogue catalogue = settings[a];
-                        if (block.IsSameCatalogue(catalogue))
+                        if (SelraTorFunctionBlock.IsSameCatalogue(block, catalogue))
                         {
                             // Matching blocks are not marked here; x only records the top corner
                             // for the matching nodes, and the selection itself is left to
@@ -277,8 +277,8 @@ namespace NORREFEN.SelraTor.StructureEditor
                 // grandparent is null resets the comparison, so the next flag becomes the new
                 // reference.
                 if (container == null)
-                    container = flag.Parent.Parent;
-                else if (container != flag.Parent.Parent)
+                    container = flag.Parent.Container;
+                else if (container != flag.Parent.Container)
                     return false;
             }
 
@@ -322,7 +322,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                 // next block takes over as the reference.
                 if (catalogue == null)
                     catalogue = block.Catalogue;
-                else if (!block.IsSameCatalogue(catalogue))
+                else if (!SelraTorFunctionBlock.IsSameCatalogue(block, catalogue))
                     return false;
             }
 

@@ -1,9 +1,8 @@
-using NORREFEN.Helper.GUI._2._0._0;
+using NORREFEN.Helper.GUI;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
-using NORREFEN.SelraTor.StructureEditor.Diagramming.Components;
 using Infragistics.Win;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinGrid;

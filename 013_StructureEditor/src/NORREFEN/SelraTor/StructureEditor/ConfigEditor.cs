@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Infragistics.Win.Misc;
+using Infragistics.Win.Misc.UltraWinNavigationBar;
 using Infragistics.Win.UltraWinGrid;
 
 namespace NORREFEN.SelraTor.StructureEditor

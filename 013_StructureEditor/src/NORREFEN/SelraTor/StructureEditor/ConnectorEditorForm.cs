@@ -1,11 +1,12 @@
-namespace NORREFEN.SelraTor.StructureEditor
-{
-    using System;
-    using System.Collections.Generic;
-    using System.Windows.Forms;
-    using Data;
-    using Data.Elements;
-    using Helper.GUI;
+// Part of the global ConnectorEditorForm (src/ConnectorEditorForm.cs): its list helpers and
+// GetConnectorRelations, which the form calls.
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using NORREFEN.SelraTor.Data;
+using NORREFEN.SelraTor.Data.Elements;
+using NORREFEN.Helper.GUI;
+using NORREFEN.SelraTor.StructureEditor.Data;
 
     partial class ConnectorEditorForm
     {
@@ -285,4 +286,3 @@ namespace NORREFEN.SelraTor.StructureEditor
 
         #endregion
     }
-}

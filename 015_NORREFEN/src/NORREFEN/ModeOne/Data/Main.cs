@@ -1,3 +1,4 @@
+using SelraTor.StructureEditorMain;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -244,7 +245,7 @@ namespace NORREFEN.ModeOne.Data
             if (disposing && frmMain != null)
             {
                 frmMain.Close();
-                frmMain.Dispose();
+                frmMain?.Dispose();
                 frmMain = null;
             }
 

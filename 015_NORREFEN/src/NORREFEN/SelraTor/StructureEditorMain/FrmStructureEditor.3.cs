@@ -1,3 +1,4 @@
+using SelraTor.StructureEditorMain;
 using NORREFEN.Helper.GUI;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.StructureEditor;
@@ -657,25 +658,25 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 
 					case "mnu_AlignLeft":
 					{
-						editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Left);
+						((System.Action)(() => editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Left)))();
 						break;
 					}
 
 					case "mnu_AlignCenter":
 					{
-						editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Center);
+						((System.Action)(() => editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Center)))();
 						break;
 					}
 
 					case "mnu_AlignRight":
 					{
-						editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Right);
+						((System.Action)(() => editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Right)))();
 						break;
 					}
 
 					case "mnu_AlignJustify":
 					{
-						editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Justify);
+						((System.Action)(() => editor?.Notes.SetTextAlignment(System.Windows.TextAlignment.Justify)))();
 						break;
 					}
 

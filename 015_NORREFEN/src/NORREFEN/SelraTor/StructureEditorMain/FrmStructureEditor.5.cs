@@ -1,4 +1,6 @@
+using SelraTor.StructureEditorMain;
 using NORREFEN.Helper.GUI;
+using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Design;
 using NORREFEN.SelraTor.StructureEditor;
 using NORREFEN.SelraTor.StructureEditorMain.Properties;

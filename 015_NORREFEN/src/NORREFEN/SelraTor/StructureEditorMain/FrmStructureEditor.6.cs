@@ -159,7 +159,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
                 // are still applied.
                 try
                 {
-                    if (prop != null && prop.CanWrite)
+                    if (prop != null && prop.CanWrite || node.Name.StartsWith("DefaultLink", StringComparison.Ordinal))
                     {
                         switch (node.Name)
                         {
@@ -194,7 +194,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
                                         prop.SetValue(editor.RootDiagram, Color.FromArgb(num), null);
                                     }
                                 }
-                                else if (string.Compare(prop.PropertyType.ToString(), "MindFusion.Drawing.SolidBrush", StringComparison.OrdinalIgnoreCase) == 0)
+                                else if (string.Compare(prop.PropertyType.ToString(), "MindFusion.Drawing.SolidBrush", StringComparison.OrdinalIgnoreCase) == 0 || prop.PropertyType == typeof(MindFusion.Drawing.Brush))
                                 {
                                     if (int.TryParse(node.InnerText, out int num))
                                     {

@@ -1,5 +1,6 @@
 #region NameSpace
 
+using SelraTor.StructureEditorMain;
 using System;
 using System.Collections.Specialized;
 using System.Drawing;

@@ -5,7 +5,6 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 
     using System.Windows.Forms;
     using Data;
-    using Data.Common;
     using Infragistics.Win.UltraWinTabControl;
     using Infragistics.Win.UltraWinToolbars;
     using Properties;

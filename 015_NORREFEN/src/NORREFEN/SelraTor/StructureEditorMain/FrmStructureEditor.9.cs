@@ -1,3 +1,4 @@
+using SelraTor.StructureEditorMain;
 using NORREFEN.Helper.GUI;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.StructureEditor;

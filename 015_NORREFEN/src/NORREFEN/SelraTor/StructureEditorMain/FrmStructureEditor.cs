@@ -1,7 +1,6 @@
 using NORREFEN.Helper.GUI;
 using NORREFEN.ModeOne.Data;
 using NORREFEN.SelraTor.StructureEditor;
-using NORREFEN.SelraTor.StructureEditor.Data.Entities;
 using NORREFEN.SelraTor.StructureEditorMain.Properties;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinProgressBar;
@@ -31,9 +30,9 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 
         #region Private Static Variables
 
-        private static StateButtonTool catalogueToggleTool;
-        private static StateButtonTool structureToggleTool;
-        private static StateButtonTool passwordToggleTool;
+        private StateButtonTool catalogueToggleTool;
+        private StateButtonTool structureToggleTool;
+        private StateButtonTool passwordToggleTool;
 
         #endregion
 
