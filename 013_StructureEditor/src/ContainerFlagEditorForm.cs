@@ -169,6 +169,7 @@ internal class ContainerFlagEditorForm : Form
 			}
 
 			originalFlag.Clone(containerFlag);
+			this.container.SetIndex(originalFlag.Connector, containerFlag.Index);
 		}
 
 		this.DialogResult = DialogResult.OK;

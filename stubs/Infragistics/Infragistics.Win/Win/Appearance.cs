@@ -41,18 +41,21 @@ namespace Infragistics.Win
         public GradientAlignment BackGradientAlignment { get => backGradientAlignment; set => Set(ref backGradientAlignment, value); }
         public TextTrimming TextTrimming { get => textTrimming; set => Set(ref textTrimming, value); }
 
-        /// <summary>TextHAlign by name ("Left", "Center", "Right"; empty for the default).</summary>
+        /// <summary>
+        /// TextHAlign by name ("Left", "Center", "Right"; empty for the default). A name that is
+        /// none of these (a hidden string's placeholder) leaves the default.
+        /// </summary>
         public string TextHAlignAsString
         {
             get => textHAlign == HAlign.Default ? "" : textHAlign.ToString();
-            set => TextHAlign = string.IsNullOrEmpty(value) ? HAlign.Default : (HAlign)Enum.Parse(typeof(HAlign), value, true);
+            set => TextHAlign = Enum.TryParse(value, true, out HAlign align) ? align : HAlign.Default;
         }
 
-        /// <summary>TextVAlign by name ("Top", "Middle", "Bottom"; empty for the default).</summary>
+        /// <summary>TextVAlign by name ("Top", "Middle", "Bottom"; empty or unknown for the default).</summary>
         public string TextVAlignAsString
         {
             get => textVAlign == VAlign.Default ? "" : textVAlign.ToString();
-            set => TextVAlign = string.IsNullOrEmpty(value) ? VAlign.Default : (VAlign)Enum.Parse(typeof(VAlign), value, true);
+            set => TextVAlign = Enum.TryParse(value, true, out VAlign align) ? align : VAlign.Default;
         }
 
         public FontData FontData

@@ -328,5 +328,18 @@ namespace NORREFEN.SelraTor.StructureEditor
 		}
 
 		#endregion
+
+		/// <summary>
+		/// edits the flags (order, placeholders, settings) of the selected container and draws it again
+		/// </summary>
+		private void EditContainerFlags()
+		{
+			var container = diagramView.SelectedDesignBlocks.FirstOrDefault() as SelraTorContainer;
+			if (container == null) return;
+			using (var form = new ContainerFlagEditorForm(container))
+				if (form.ShowDialog(this) != DialogResult.OK) return;
+			DrawElements(NORREFEN.SelraTor.Data.DrawStyles.DrawCurrent, false);
+			RecordUndoState();
+		}
 	}
 }

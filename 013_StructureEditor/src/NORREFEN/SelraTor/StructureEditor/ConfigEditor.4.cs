@@ -316,5 +316,14 @@ namespace NORREFEN.SelraTor.StructureEditor
             }
         }
         
+        /// <summary>
+        /// Notes which end of a link is dragged (true: the origin end, false: the destination end),
+        /// so that OnLinkChanged moves the link's definition to the connector it is dropped on.
+        /// Dragging the body or a bend of a link moves no definition.
+        /// </summary>
+        private void OnLinkStartModifying(object sender, LinkValidationEventArgs e)
+        {
+            go = e.AdjustmentHandle == 0 ? true : e.AdjustmentHandle == e.Link.ControlPoints.Count - 1 ? false : (bool?)null;
+        }
     }
 }

@@ -844,6 +844,8 @@ namespace NORREFEN.SelraTor.StructureEditor
         {
             var previous = diagramView.Diagram as DiagramEx;
             var diagram = new DiagramEx(diagramView);
+            diagram.LinkStartModifying += OnLinkStartModifying;
+            diagram.LinkModified += OnLinkChanged;
             if (previous != null)
             {
                 // A redrawn container keeps the options of the diagram it replaces.
@@ -999,6 +1001,8 @@ namespace NORREFEN.SelraTor.StructureEditor
         private void HandleTreeMouseDoubleClick(object sender, MouseEventArgs e)
         {
             var node = NavigationTree.ActiveNode;
+            if (node?.Tag is SelraTorLayer layer)
+                ImportLayers(layer);
             if (node?.Tag is DesignBlock block && block.Parent != null && block.Parent != diagramView.ActiveContainer)
                 NavigateTo(block.Parent);
         }

@@ -225,6 +225,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             clearLayersMenuItem = new ToolStripMenuItem { Name = "clearLayersMenuItem" };
             contextMenu.Items.AddRange(new ToolStripItem[] { addLayerMenuItem, middleMenuItem, leafMenuItem, elementsMenuItem, clearLayersMenuItem });
             diagramView.ContextMenuStrip = contextMenu;
+            InitializeStructureMenu();
 
             RefreshTimer = new Timer(Components) { Interval = 50 };
             RefreshTimer.Tick += HighlightLinks;
@@ -273,6 +274,31 @@ namespace NORREFEN.SelraTor.StructureEditor
             var group = new UltraExplorerBarGroup(key) { Text = key };
             explorerBar.Groups.Add(group);
             group.Container.Controls.Add(content);
+        }
+
+        private ToolStripMenuItem newLayerMenuItem;
+        private ToolStripMenuItem createContainerMenuItem;
+        private ToolStripMenuItem dissolveContainerMenuItem;
+        private ToolStripMenuItem containerConnectorsMenuItem;
+        private ToolStripMenuItem editContainerMenuItem;
+
+        /// <summary>
+        /// The layer and container commands of the diagram's context menu: the layer menus are
+        /// rebuilt for the selection each time the menu opens.
+        /// </summary>
+        private void InitializeStructureMenu()
+        {
+            addLayerMenuItem.Text = UiResources.TextBlocksToLayer;
+            middleMenuItem.Text = UiResources.TextBlocksFromLayer;
+            clearLayersMenuItem.Text = UiResources.TextBlocksFromAllLayers;
+            clearLayersMenuItem.Click += OnRebuildLayersClicked;
+            newLayerMenuItem = new ToolStripMenuItem(UiResources.TextBlocksToNewLayer, null, (s, e) => AddLayerFromDialog(true)) { Name = "newLayerMenuItem" };
+            createContainerMenuItem = new ToolStripMenuItem(null, UiResources.Container_New_16x16, (s, e) => CreateContainerFromSelection()) { Name = "createContainerMenuItem" };
+            dissolveContainerMenuItem = new ToolStripMenuItem(null, UiResources.Container_Dissolve_16x16, (s, e) => DissolveSelectedContainer()) { Name = "dissolveContainerMenuItem" };
+            containerConnectorsMenuItem = new ToolStripMenuItem(UiResources.TextAddConnectorsToContainer, UiResources.ConnectorAddToContainer_16x16, ConnectSelectedBlocks) { Name = "containerConnectorsMenuItem" };
+            editContainerMenuItem = new ToolStripMenuItem(null, UiResources.Container_Edit_16x16, (s, e) => EditContainerFlags()) { Name = "editContainerMenuItem" };
+            contextMenu.Items.AddRange(new ToolStripItem[] { newLayerMenuItem, new ToolStripSeparator(), createContainerMenuItem, dissolveContainerMenuItem, containerConnectorsMenuItem, editContainerMenuItem });
+            contextMenu.Opening += (s, e) => { RebuildMenus(); RefreshLayerMenus(diagramView.SelectedDesignBlocks.ToArray()); };
         }
     }
 }
