@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
@@ -13,7 +14,8 @@ namespace NORREFEN.Tests.StructureEditor
 {
     /// <summary>
     /// Ribbon commands on an open configuration (A1 and A2 feed each other, A1 feeds A3 in the
-    /// container Box): analysis of the links, and the export of the diagram.
+    /// container Box): analysis of the links, alignment, find and filter, validation of drawn
+    /// links, and the export of the diagram.
     /// </summary>
     public class StructureEditorCommandTests : IDisposable
     {
@@ -51,6 +53,14 @@ namespace NORREFEN.Tests.StructureEditor
 
         private DiagramLink[] SelectedLinks() => Diagram.Links.Cast<DiagramLink>().Where(l => l.Selected).ToArray();
 
+        /// <summary>The message boxes the watcher closed showed these messages, in this order.</summary>
+        private static void AssertMessages(DialogWatcher watcher, params string[] messages)
+        {
+            Assert.Equal(messages.Length, watcher.Texts.Count);
+            for (var i = 0; i < messages.Length; i++)
+                Assert.Contains(messages[i], watcher.Texts[i]);
+        }
+
         private void Select(params string[] names)
         {
             Diagram.Selection.Clear();
@@ -63,23 +73,141 @@ namespace NORREFEN.Tests.StructureEditor
             EditorSession.Click(form, "com_FindCircularDependencies");
             Assert.Equal(new[] { "A1", "A2" }, SelectedBlocks());
 
-            // A2's block before it (one step back over its inputs) is A1.
-            Select("A2");
-            EditorSession.Click(form, "com_PrevFindConnectedDesignBlocks");
-            Assert.Equal(new[] { "A1", "A2" }, SelectedBlocks());
+            // Box's inputs one step back reach A1 only, all the way back also A2 (around the
+            // cycle); A2's outputs one step on reach A1, all the way on also Box.
+            foreach (var find in new[]
+            {
+                Tuple.Create("Box", "com_PrevFindConnectedDesignBlocks", new[] { "A1", "Box" }),
+                Tuple.Create("Box", "com_FindConnectedDesignBlocks", new[] { "A1", "A2", "Box" }),
+                Tuple.Create("A2", "com_NextFindConnectedDesignBlocks", new[] { "A1", "A2" }),
+                Tuple.Create("A2", "com_PrevNextFindConnectedDesignBlocks", new[] { "A1", "A2", "Box" }),
+            })
+            {
+                Select(find.Item1);
+                EditorSession.Click(form, find.Item2);
+                Assert.Equal(find.Item3, SelectedBlocks());
+            }
 
-            // Every block A1 reaches: A2 and, through the container, Box.
+            // Every block A1 reaches: A2 and, through the container, Box; back from A2 only A1.
             Select("A1");
             EditorSession.Click(form, "com_FindPath");
             Assert.Equal(new[] { "A1", "A2", "Box" }, SelectedBlocks());
+            Select("A2");
+            EditorSession.Click(form, "com_FindPathBackward");
+            Assert.Equal(new[] { "A1", "A2" }, SelectedBlocks());
 
-            // The links A2 sends, then every link of every block.
+            // The blocks on the paths between two blocks. Between unlinked blocks there is no
+            // path, and with one block the user is told to select two; the selection stays.
+            Select("A2", "Box");
+            EditorSession.Click(form, "com_FindPaths");
+            Assert.Equal(new[] { "A1", "A2", "Box" }, SelectedBlocks());
+            var elements = EditorSession.Elements(form.ActiveEditor);
+            elements.AddFunctionBlock(elements.ElementFunctionBlockCatalogues.First(), "A4", elements.RootContainer);
+            EditorSession.Click(form, "com_ClearFindFilter");
+            Select("A1", "A4");
+            using (var watcher = new DialogWatcher())
+            {
+                EditorSession.Click(form, "com_FindPaths");
+                AssertMessages(watcher, "MessagePathNotFound");
+            }
+            Assert.Equal(new[] { "A1", "A4" }, SelectedBlocks());
+            Select("A2");
+            using (var watcher = new DialogWatcher())
+            {
+                EditorSession.Click(form, "com_FindPaths");
+                AssertMessages(watcher, "MessageSelectExactlyTwoBlocks");
+            }
+            Assert.Equal(new[] { "A2" }, SelectedBlocks());
+
+            // The links A2 sends, receives, or both.
             Select("A2");
             EditorSession.Click(form, "com_SelectSendLinksOnly");
-            Assert.All(SelectedLinks(), l => Assert.Same(Node("A2"), l.Origin));
-            Assert.Contains(SelectedLinks(), l => l.Destination == Node("A1"));
+            var sent = SelectedLinks();
+            Assert.All(sent, l => Assert.Same(Node("A2"), l.Origin));
+            Assert.Contains(sent, l => l.Destination == Node("A1"));
+            EditorSession.Click(form, "com_SelectReceiveLinksOnly");
+            var received = SelectedLinks();
+            Assert.All(received, l => Assert.Same(Node("A2"), l.Destination));
+            Assert.Contains(received, l => l.Origin == Node("A1"));
+            EditorSession.Click(form, "com_SelectSendReceiveLinks");
+            Assert.Equal(new HashSet<DiagramLink>(sent.Concat(received)), new HashSet<DiagramLink>(SelectedLinks()));
+
+            // Every block's links: those sent, those received, all.
+            var blockLinks = Diagram.Links.Cast<DiagramLink>().Where(l => l.IsConnected && (l.Origin is DesignBlockNode || l.Destination is DesignBlockNode)).ToArray();
+            EditorSession.Click(form, "com_SelectAllLinksOnly");
+            Assert.Equal(blockLinks.Where(l => l.Origin is DesignBlockNode), SelectedLinks());
+            EditorSession.Click(form, "com_SelectAllReceiveLinks");
+            Assert.Equal(blockLinks.Where(l => l.Destination is DesignBlockNode), SelectedLinks());
             EditorSession.Click(form, "com_SelectAllLinks");
-            Assert.Equal(Diagram.Links.Cast<DiagramLink>().Count(l => l.IsConnected && (l.Origin is DesignBlockNode || l.Destination is DesignBlockNode)), SelectedLinks().Length);
+            Assert.Equal(blockLinks, SelectedLinks());
+
+            // Without a selected block the user is asked to select one.
+            Diagram.Selection.Clear();
+            using (var watcher = new DialogWatcher())
+            {
+                EditorSession.Click(form, "com_SelectSendLinksOnly");
+                EditorSession.Click(form, "com_NextFindConnectedDesignBlocks");
+                AssertMessages(watcher, "MessageSelectCountOfBlocks", "MessageSelectCountOfBlocks");
+            }
+        }
+
+        [Fact]
+        public void SelectedNodesAreAligned()
+        {
+            var editor = form.ActiveEditor;
+            var nodes = new DiagramNode[] { Node("A1"), Node("A2"), Node("Box") };
+            Select("A1", "A2", "Box");
+            // Each edge goes to the outermost one of the selected nodes.
+            foreach (var align in new[]
+            {
+                Tuple.Create("com_ShowAlignNotesRight", (Func<DiagramNode, float>)(n => n.Bounds.Right), (Func<float[], float>)Enumerable.Max),
+                Tuple.Create("com_ShowAlignNotesLeft", (Func<DiagramNode, float>)(n => n.Bounds.Left), (Func<float[], float>)Enumerable.Min),
+                Tuple.Create("com_ShowAlignNotesTop", (Func<DiagramNode, float>)(n => n.Bounds.Top), (Func<float[], float>)Enumerable.Min),
+            })
+            {
+                var line = align.Item3(nodes.Select(align.Item2).ToArray());
+                EditorSession.Click(form, align.Item1);
+                Assert.All(nodes, n => Assert.Equal(line, align.Item2(n)));
+            }
+            // The model keeps the new places, and the move can be undone.
+            Assert.All(nodes, n => Assert.Equal(n.Bounds.Location, ((NORREFEN.SelraTor.Data.Elements.DesignItem)n.Tag).Location));
+            Assert.True(editor.CanUndo);
+
+            // One node is refused.
+            Select("A1");
+            using (var watcher = new DialogWatcher())
+            {
+                EditorSession.Click(form, "com_ShowAlignNotesBottom");
+                AssertMessages(watcher, "MessageSelectMinimalTwoElements");
+            }
+        }
+
+        [Fact]
+        public void AttachedAndSelectedBlocksAreShown()
+        {
+            // Box and the block linked to it; the filter in the ribbon is cleared.
+            var filterTool = (Infragistics.Win.UltraWinToolbars.TextBoxTool)EditorSession.Toolbars(form).Tools["t3945883727"];
+            filterTool.Text = form.ActiveEditor.Filter = "A";
+            Select("Box");
+            EditorSession.Click(form, "mnu_ConfigurationShowAttachedDesignBlocks");
+            Assert.Equal(new[] { "A1", "Box" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name).OrderBy(n => n));
+            Assert.Equal(string.Empty, form.ActiveEditor.Filter);
+            Assert.Equal(string.Empty, filterTool.Text);
+
+            // The selected block alone.
+            Select("A1");
+            EditorSession.Click(form, "mnu_ConfigurationShowSelectedDesignBlocks");
+            Assert.Equal(new[] { "A1" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name));
+            Assert.Equal(new[] { "A1" }, SelectedBlocks());
+
+            Diagram.Selection.Clear();
+            using (var watcher = new DialogWatcher())
+            {
+                EditorSession.Click(form, "mnu_ConfigurationShowAttachedDesignBlocks");
+                EditorSession.Click(form, "mnu_ConfigurationShowSelectedDesignBlocks");
+                AssertMessages(watcher, "MessageSelectCountOfBlocks", "MessageSelectCountOfBlocks");
+            }
+            Assert.Equal(new[] { "A1" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name));
         }
 
         [Fact]
@@ -153,6 +281,185 @@ namespace NORREFEN.Tests.StructureEditor
                 Assert.Equal(new[] { "message" }, watcher.Seen);
             }
             Assert.Equal(new[] { "Adder" }, NORREFEN.SelraTor.Data.Elements.SelraTorElements.LoadFile(editor.FileName).ElementFunctionBlockCatalogues.Select(c => c.Name));
+        }
+
+        [Fact]
+        public void BlocksAreFoundAndFilteredWithTheKeywordLists()
+        {
+            var findTool = (Infragistics.Win.UltraWinToolbars.ComboBoxTool)EditorSession.Toolbars(form).Tools["q1460698267"];
+            var filterTool = (Infragistics.Win.UltraWinToolbars.ComboBoxTool)EditorSession.Toolbars(form).Tools["t3945883727"];
+            var findKeywords = EditorSession.Setting("FindKeywords");
+            var filterKeywords = EditorSession.Setting("FilterKeywords");
+            try
+            {
+                // A term searched before moves to the top of the list, once, whatever its case;
+                // the list keeps the newest 20 terms.
+                var kept = new StringCollection();
+                kept.AddRange(Enumerable.Range(1, 19).Select(i => "old" + i).Concat(new[] { "a2" }).ToArray());
+                EditorSession.Setting("FindKeywords", kept);
+                findTool.Text = "A2";
+                EditorSession.Click(form, "com_Find");
+                var expected = new[] { "A2" }.Concat(Enumerable.Range(1, 19).Select(i => "old" + i)).ToArray();
+                Assert.Equal(expected, ((StringCollection)EditorSession.Setting("FindKeywords")).Cast<string>());
+                Assert.Equal(expected, findTool.ValueList.ValueListItems.Cast<Infragistics.Win.ValueListItem>().Select(i => i.DisplayText));
+                findTool.Text = "Box";
+                EditorSession.Click(form, "com_Find");
+                Assert.Equal(20, ((StringCollection)EditorSession.Setting("FindKeywords")).Count);
+                Assert.Equal(new[] { "Box", "A2" }, ((StringCollection)EditorSession.Setting("FindKeywords")).Cast<string>().Take(2));
+
+                // Find next and previous select the blocks whose name holds one of the terms; past
+                // the last one the user is told that the search ended.
+                findTool.Text = "a1; box";
+                EditorSession.Click(form, "com_Find");
+                Diagram.Selection.Clear();
+                EditorSession.Click(form, "com_FindNext");
+                EditorSession.Click(form, "com_FindNext");
+                Assert.Equal(new[] { "A1", "Box" }, SelectedBlocks());
+                using (var watcher = new DialogWatcher())
+                {
+                    EditorSession.Click(form, "com_FindNext");
+                    AssertMessages(watcher, "MessageSearchEnd");
+                }
+                Diagram.Selection.Clear();
+                EditorSession.Click(form, "com_FindPrevious");
+                Assert.Equal(new[] { "Box" }, SelectedBlocks());
+                findTool.Text = " ";
+                using (var watcher = new DialogWatcher())
+                {
+                    EditorSession.Click(form, "com_Find");
+                    EditorSession.Click(form, "com_FindNext");
+                    AssertMessages(watcher, "MessageEnterSearchTerm");
+                }
+
+                // The filter shows the blocks it names and goes to the top of its list; clearing it
+                // shows every block again.
+                EditorSession.Setting("FilterKeywords", new StringCollection { "old" });
+                filterTool.Text = "a2;BOX";
+                EditorSession.Click(form, "com_SaveFilterKeywords");
+                Assert.Equal(new[] { "a2;BOX", "old" }, ((StringCollection)EditorSession.Setting("FilterKeywords")).Cast<string>());
+                Assert.Equal(new[] { "a2;BOX", "old" }, filterTool.ValueList.ValueListItems.Cast<Infragistics.Win.ValueListItem>().Select(i => i.DisplayText));
+                Assert.Equal(new[] { "A2", "Box" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name).OrderBy(n => n));
+                EditorSession.Click(form, "com_ClearFindFilter");
+                Assert.Equal(string.Empty, filterTool.Text);
+                Assert.Equal(new[] { "A1", "A2", "Box" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name).OrderBy(n => n));
+
+                // Every function block (not the container) is found.
+                EditorSession.Click(form, "mnu_FindFunctionBlocks");
+                Assert.Equal(new[] { "A1", "A2" }, SelectedBlocks());
+
+                // Clear filter starts a new, unfiltered document; the filtered one keeps its filter.
+                var filtered = form.ActiveEditor;
+                filterTool.Text = "a2;BOX";
+                EditorSession.Click(form, "com_SaveFilterKeywords");
+                EditorSession.Click(form, "com_ClearFilter");
+                Assert.NotSame(filtered, form.ActiveEditor);
+                Assert.Equal(string.Empty, form.ActiveEditor.Filter);
+                Assert.Equal(string.Empty, filterTool.Text);
+                Assert.Equal(string.Empty, findTool.Text);
+                Assert.Equal("a2;BOX", filtered.Filter);
+            }
+            finally
+            {
+                EditorSession.Setting("FindKeywords", findKeywords);
+                EditorSession.Setting("FilterKeywords", filterKeywords);
+            }
+        }
+
+        /// <summary>Draws a link with the mouse from a block's output onto an input of another block.</summary>
+        private void DragLink(string from, string output, string to, string input)
+        {
+            var view = EditorSession.Field(form.ActiveEditor, "diagramView");
+            System.Drawing.PointF RowPoint(DesignBlockNode node, NORREFEN.SelraTor.Data.Elements.SelraTorConnector connector, bool right)
+            {
+                var cell = NORREFEN.SelraTor.StructureEditor.Data.CreatePrimitives.GetCellOfConnector(node, connector);
+                var row = Enumerable.Range(0, node.Rows.Count).Single(r => node[connector.IsInput ? 0 : node.Columns.Count - 1, r] == cell);
+                var rect = node.GetRowRect(row);
+                return new System.Drawing.PointF(right ? rect.Right : rect.Left + 2, rect.Top + rect.Height / 2);
+            }
+            Diagram.Selection.Clear();
+            var start = ((DiagramView)view).DocToClient(RowPoint(Node(from), Node(from).DesignBlock[output, false], true));
+            var end = ((DiagramView)view).DocToClient(RowPoint(Node(to), Node(to).DesignBlock[input], false));
+            EditorSession.Call(view, "OnMouseDown", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, start.X, start.Y, 0));
+            EditorSession.Call(view, "OnMouseMove", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 0, (start.X + end.X) / 2, (start.Y + end.Y) / 2, 0));
+            EditorSession.Call(view, "OnMouseMove", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 0, end.X, end.Y, 0));
+            EditorSession.Call(view, "OnMouseUp", new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, end.X, end.Y, 0));
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        [Fact]
+        public void LinksAreValidatedByConnectorDroppingAndLinkDefinitions()
+        {
+            var editor = form.ActiveEditor;
+            var elements = EditorSession.Elements(editor);
+            var scaler = new NORREFEN.SelraTor.Data.Elements.SelraTorFunctionBlockCatalogue("Logic", "Scaler");
+            scaler.AddConnector("In", true, NORREFEN.SelraTor.Data.SelraTorDataType.Double, "0");
+            scaler.AddConnector("Gain", true, NORREFEN.SelraTor.Data.SelraTorDataType.Double, "1");
+            scaler.AddConnector("Label", true, NORREFEN.SelraTor.Data.SelraTorDataType.String, "");
+            scaler.AddConnector("Out", false, NORREFEN.SelraTor.Data.SelraTorDataType.Double, "0");
+            for (var i = 0; i < scaler.ConnectorInputs.Count; i++) scaler.ConnectorInputs[i].CatalogueRowIndex = i;
+            scaler.ConnectorOutputs[0].CatalogueRowIndex = 0;
+            elements.ImportCatalogue(scaler);
+            var a1 = (NORREFEN.SelraTor.Data.Elements.SelraTorFunctionBlock)Node("A1").DesignBlock;
+            var s1 = elements.AddFunctionBlock(scaler, "S1", elements.RootContainer, new System.Drawing.PointF(200, 60));
+            elements.AddVariable(a1["Out", false], s1["In"]);
+            EditorSession.Click(form, "com_ClearFindFilter");
+
+            // The link definition Adder - Scaler (an Adder's output feeds a Scaler's In), where the
+            // editor looks for its definitions.
+            var file = Path.Combine(ConfigEditor.ej, "Adder - Scaler" + ConfigEditor.ei);
+            var madeFolder = !Directory.Exists(ConfigEditor.ej);
+            Directory.CreateDirectory(ConfigEditor.ej);
+            using (var stream = File.Create(file))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, NORREFEN.SelraTor.Data.Definitions.LinkDefinition.Create("Adder - Scaler", "", a1, s1));
+            var toggles = EditorSession.Toolbars(form).Tools;
+            try
+            {
+                ((Infragistics.Win.UltraWinToolbars.StateButtonTool)toggles["t4245214348"]).Checked = true;
+                EditorSession.Click(form, "mnu_ConfigurationValidateByLinkDefinitions");
+                ((Infragistics.Win.UltraWinToolbars.StateButtonTool)toggles["u1470249626"]).Checked = true;
+                EditorSession.Click(form, "mnu_ConfigurationValidateByConnectorDropping");
+                Assert.True(editor.ValidateLinkDefinitions && editor.ValidateConnectorDropping);
+                Assert.True((bool)EditorSession.Setting("ValidateLinkDefinitions") && (bool)EditorSession.Setting("ValidateConnectorDropping"));
+
+                // A number dropped onto a text input does not fit; an input that the definition
+                // does not join is refused; the joined one is linked.
+                Func<int> links = () => Diagram.Links.Cast<DiagramLink>().Count(l => l.Origin == Node("A2") && l.Destination == Node("S1"));
+                foreach (var drop in new[] { Tuple.Create("Label", "MessageCannotConnect"), Tuple.Create("Gain", "MessageLinkDefinitionsAvailable") })
+                {
+                    using (var watcher = new DialogWatcher())
+                    {
+                        DragLink("A2", "Out", "S1", drop.Item1);
+                        AssertMessages(watcher, drop.Item2);
+                    }
+                    Assert.Equal(0, links());
+                }
+                using (var watcher = new DialogWatcher())
+                {
+                    DragLink("A2", "Out", "S1", "In");
+                    Assert.Empty(watcher.Texts);
+                }
+                Assert.Equal(1, links());
+
+                // Switched off, a link that no definition joins is drawn.
+                ((Infragistics.Win.UltraWinToolbars.StateButtonTool)toggles["t4245214348"]).Checked = false;
+                EditorSession.Click(form, "mnu_ConfigurationValidateByLinkDefinitions");
+                ((Infragistics.Win.UltraWinToolbars.StateButtonTool)toggles["u1470249626"]).Checked = false;
+                EditorSession.Click(form, "mnu_ConfigurationValidateByConnectorDropping");
+                using (var watcher = new DialogWatcher())
+                {
+                    DragLink("S1", "Out", "A2", "In1");
+                    Assert.Empty(watcher.Texts);
+                }
+                Assert.Single(Diagram.Links.Cast<DiagramLink>(), l => l.Origin == Node("S1") && l.Destination == Node("A2"));
+            }
+            finally
+            {
+                EditorSession.Setting("ValidateLinkDefinitions", false);
+                EditorSession.Setting("ValidateConnectorDropping", false);
+                EditorSession.Settings.GetType().GetMethod("Save").Invoke(EditorSession.Settings, null);
+                File.Delete(file);
+                if (madeFolder) Directory.Delete(ConfigEditor.ej);
+            }
         }
 
         /// <summary>Fills in the rename dialog and presses Go.</summary>

@@ -162,7 +162,10 @@ namespace NORREFEN.SelraTor.StructureEditor
             // Links keep their normal style until HighlightBlockLinks marks the ones it follows; the
             // blocks at their far ends are the connected blocks.
             foreach (DiagramLink link in diagramView.Diagram.Links)
+            {
+                link.Pen.Color = DrawingSettings.DefaultLinkColor;
                 CreatePrimitives.SetNodeLinkStyle(link);
+            }
             Blocks.Clear();
             foreach (var block in selected)
                 HighlightBlockLinks(block, inputs, recursive);
@@ -186,7 +189,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             foreach (var block in onCycle)
                 if (block.Tag is DiagramNode node) node.Selected = true;
             if (onCycle.Count == 0)
-                CustomMessageBox.Show(WindowType.Information, HeaderImage.Information, UiResources.MessageSearchEnd, string.Empty, false, false);
+                CustomMessageBox.Show(WindowType.Information, HeaderImage.Information, UiResources.MessageNoCyleFound, string.Empty, false, false);
             diagramView.Invalidate();
         }
 
@@ -210,7 +213,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             var selected = diagramView.SelectedDesignBlocks.ToList();
             if (selected.Count != 2)
             {
-                CustomMessageBox.Show(WindowType.Information, HeaderImage.Information, string.Format(UiResources.MessageSelectCountOfBlocks, 2), string.Empty, false, false);
+                CustomMessageBox.Show(WindowType.Information, HeaderImage.Information, UiResources.MessageSelectExactlyTwoBlocks, string.Empty, false, false);
                 return;
             }
             var graph = BuildBlockGraph();
@@ -222,8 +225,10 @@ namespace NORREFEN.SelraTor.StructureEditor
                 var after = Reachable(graph, from, false);
                 var before = Reachable(graph, to, true);
                 if (after.Contains(to))
-                    between.UnionWith(after.Intersect(before));
+                    between.UnionWith(after.Intersect(before).Concat(new[] { from, to }));
             }
+            if (between.Count == 0)
+                CustomMessageBox.Show(WindowType.Information, HeaderImage.Information, UiResources.MessagePathNotFound, string.Empty, false, false);
             foreach (var block in between)
                 if (block.Tag is DiagramNode node) node.Selected = true;
             diagramView.Invalidate();
@@ -312,6 +317,56 @@ namespace NORREFEN.SelraTor.StructureEditor
                 RecordUndoState();
             }
             return true;
+        }
+
+        /// <summary>
+        /// Checks a link dropped from the source connector onto the destination connector, as far
+        /// as the validation switches ask. Connector dropping: the two connectors must fit as the
+        /// diagram shows them while a link is dragged (an output onto an input of another block,
+        /// same data type, fitting function block configuration). Link definitions: where link
+        /// definitions in the definitions folder join the catalogues of the two blocks, the pair
+        /// must be one of theirs.
+        /// </summary>
+        public bool ValidateLink(SelraTorConnector source, SelraTorConnector destination)
+        {
+            if (validateConnectorDropping && (source.IsInput || !destination.IsInput || ReferenceEquals(source.FunctionBlock, destination.FunctionBlock)
+                || !SelraTorConnector.CompatibilityOfDataType(source, destination) || !SelraTorConnector.CompatibilityOfFbConfig(source, destination)))
+            {
+                CustomMessageBox.Show(WindowType.Error, HeaderImage.Error, UiResources.MessageCannotConnect + Environment.NewLine + Environment.NewLine + destination, string.Empty, false, false);
+                return false;
+            }
+            if (!validateLinkDefinitions || !(source.FunctionBlock is SelraTorFunctionBlock from) || !(destination.FunctionBlock is SelraTorFunctionBlock to))
+                return true;
+            var definitions = new List<LinkDefinition>();
+            FillLinkDefinitions();
+            foreach (var file in LinkDefinitions)
+            {
+                try
+                {
+                    using (var stream = File.OpenRead(file))
+                        if (new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new LinkDefinitionBinder() }.Deserialize(stream) is LinkDefinition definition)
+                            definitions.Add(definition);
+                }
+                catch (Exception ex)
+                {
+                    CustomMessageBox.Show(WindowType.Error, HeaderImage.Error, UiResources.MessageErrorLoadingLinkDefinitions + Environment.NewLine + file, ex.ToString(), false, true);
+                }
+            }
+            var joining = definitions.Where(d => SelraTorFunctionBlock.IsSameCatalogue(from, d.Source) && SelraTorFunctionBlock.IsSameCatalogue(to, d.Destination)
+                                                 || SelraTorFunctionBlock.IsSameCatalogue(from, d.Destination) && SelraTorFunctionBlock.IsSameCatalogue(to, d.Source)).ToList();
+            if (joining.Count == 0 || joining.Any(d => d.ValidateDefinitionExist(source, destination)))
+                return true;
+            CustomMessageBox.Show(WindowType.Information, HeaderImage.Information, UiResources.MessageLinkDefinitionsAvailable + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, joining.Select(d => d.Name)), string.Empty, false, false);
+            return false;
+        }
+
+        /// <summary>A link the user draws between two connectors is only made when it passes ValidateLink.</summary>
+        private void OnLinkCreating(object sender, LinkValidationEventArgs e)
+        {
+            var source = e.Origin is DesignBlockNode origin ? CreatePrimitives.GetConnector(origin, e.OriginIndex, false) : null;
+            var destination = e.Destination is DesignBlockNode target ? CreatePrimitives.GetConnector(target, e.DestinationIndex, true) : null;
+            if (source != null && destination != null && !ValidateLink(source, destination))
+                e.Cancel = true;
         }
 
         #endregion

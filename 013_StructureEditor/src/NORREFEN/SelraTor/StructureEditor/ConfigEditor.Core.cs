@@ -858,6 +858,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                 diagram.LinkCrossings = linkCrossing;
             }
             ContainerDiagrams[container] = diagram;
+            diagram.LinkCreating += OnLinkCreating;
             diagramView.Diagram = diagram;
             return diagram;
         }
