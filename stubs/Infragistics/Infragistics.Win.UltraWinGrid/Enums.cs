@@ -61,7 +61,7 @@ namespace Infragistics.Win.UltraWinGrid
     /// <summary>The editor style of a column's cells.</summary>
     public enum ColumnStyle { Default, DropDownList }
 
-    /// <summary>Whether equal adjacent cells are merged (kept as a setting; the stand-in draws every cell).</summary>
+    /// <summary>Whether equal adjacent cells of a sorted column are drawn as one (Default) or each on its own (Never).</summary>
     public enum MergedCellStyle { Default, Never }
 
     public enum RowConnectorStyle { Default, Solid }

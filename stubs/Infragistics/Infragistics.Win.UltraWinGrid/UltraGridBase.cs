@@ -1,7 +1,7 @@
 // Stand-in for the Infragistics grid (Infragistics.Win.UltraWinGrid): UltraGridBase and UltraGrid, built on
 // the framework's DataGridView in virtual mode. The grid binds a DataTable, DataSet, BindingSource or list,
 // makes a band with one column per item property, raises InitializeLayout and InitializeRow, follows the
-// list's changes, and shows the rows sorted, filtered (filter row), grouped and summed as the layout says.
+// list's changes, and shows the rows sorted (equal cells merged), filtered (filter row), grouped and summed as the layout says.
 // Cells are edited in place (text box, value list drop-down, mask editor, check box) and the edits are
 // written to the data source with BeforeCellUpdate/AfterCellUpdate around them.
 using System;
@@ -1241,6 +1241,18 @@ namespace Infragistics.Win.UltraWinGrid
             }
             if (!r.IsDataRow) return;
             var cell = r.Cells[column];
+            bool up = MergedWith(e.RowIndex, -1, column), down = MergedWith(e.RowIndex, 1, column);
+            if (!cell.Hidden && KindOf(cell) != CellKind.Check && (up || down))
+            {
+                // Merged cells: the text stands in the first cell only, and no line parts it from the next.
+                e.PaintBackground(e.ClipBounds, (e.State & DataGridViewElementStates.Selected) != 0);
+                if (!up) e.PaintContent(e.ClipBounds);
+                if (down)
+                    using (var b = new SolidBrush(e.CellStyle.BackColor))
+                        e.Graphics.FillRectangle(b, e.CellBounds.Left, e.CellBounds.Bottom - 1, e.CellBounds.Width - 1, 1);
+                e.Handled = true;
+                return;
+            }
             if (cell.Hidden || KindOf(cell) != CellKind.Check) return;
             e.PaintBackground(e.ClipBounds, true);
             var box = new Rectangle(e.CellBounds.X + (e.CellBounds.Width - 13) / 2, e.CellBounds.Y + (e.CellBounds.Height - 13) / 2, 13, 13);
@@ -1248,6 +1260,18 @@ namespace Infragistics.Win.UltraWinGrid
             if (!CanEdit(cell)) state |= ButtonState.Inactive;
             ControlPaint.DrawCheckBox(e.Graphics, box, state | ButtonState.Flat);
             e.Handled = true;
+        }
+
+        /// <summary>
+        /// Whether a data row's cell is shown merged with the one of the data row shown next to it
+        /// (step -1 above, 1 below): equal texts of a sorted column merge unless MergedCellStyle is Never.
+        /// </summary>
+        bool MergedWith(int index, int step, UltraGridColumn column)
+        {
+            if (Resolve(o => o.MergedCellStyle) == MergedCellStyle.Never || column.SortIndicator == SortIndicator.None) return false;
+            var a = DisplayRow(index);
+            var b = DisplayRow(index + step);
+            return a != null && b != null && a.IsDataRow && b.IsDataRow && DisplayText(a, column) == DisplayText(b, column);
         }
 
         protected override void OnRowPostPaint(DataGridViewRowPostPaintEventArgs e)

@@ -157,7 +157,8 @@ namespace Infragistics.Win.UltraWinGrid
         public FixedRowSortOrder FixedRowSortOrder { get; set; }
         public HeaderClickAction HeaderClickAction { get => headerClickAction; set => Set(ref headerClickAction, value); }
         public HeaderStyle HeaderStyle { get; set; }
-        public MergedCellStyle MergedCellStyle { get; set; }
+        public MergedCellStyle MergedCellStyle { get => mergedCellStyle; set { mergedCellStyle = value; repaint?.Invoke(); } }
+        MergedCellStyle mergedCellStyle;
         public RowFilterAction RowFilterAction { get => rowFilterAction; set => Set(ref rowFilterAction, value); }
         public RowFilterMode RowFilterMode { get; set; }
         public DefaultableBoolean RowSelectors { get => rowSelectors; set => Set(ref rowSelectors, value); }

@@ -141,6 +141,10 @@ namespace NORREFEN.SelraTor.StructureEditor
             listPanel = new Panel { Dock = DockStyle.Fill, Name = "listPanel", Visible = false };
             grid2 = new UltraGrid { Dock = DockStyle.Fill, Name = "grid2" };
             grid = grid2;
+            // The user groups the overview by a column (collapse, expand) and filters it in its filter row.
+            grid2.DisplayLayout.ViewStyleBand = ViewStyleBand.OutlookGroupBy;
+            grid2.DisplayLayout.Override.AllowRowFiltering = Infragistics.Win.DefaultableBoolean.True;
+            grid2.DisplayLayout.Override.FilterUIType = FilterUIType.FilterRow;
             grid2.AfterExitEditMode += HandleGridAfterExitEditMode;
             grid2.BeforeRowExpanded += HandleGridBeforeRowExpanded;
             grid2.DoubleClickRow += HandleGridDoubleClickRow;
@@ -260,6 +264,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         private void CreateNotesBox()
         {
             NotesBox = new RichtextBox { Dock = DockStyle.Fill, Name = "NotesBox" };
+            NotesBox.SelectionChanged += (sender, e) => notesToolBoxItemsHandler?.Invoke(sender, e);
             notesPanel.Controls.Add(NotesBox);
         }
 
