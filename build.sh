@@ -35,9 +35,9 @@ run_tests() {
   packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
   runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
   local status=0
-  # The Structure Editor's tests run in a process of their own: under Mono, once another part's
-  # reflection has touched a type with WPF fields (the editor's notes box), that type no longer
-  # loads in the same process.
+  # The Structure Editor's tests run in a process of their own: under Mono, once the host example's
+  # plug-in scan (ModeOneHostTests) has looked at the editor's types, a type with WPF fields (the
+  # editor's notes box) no longer loads in that process, even though the scan runs in another domain.
   with_display mono "$runner" bin/Debug/NORREFEN.Tests.dll -parallel none -noappdomain \
     -nonamespace NORREFEN.Tests.StructureEditor -xml bin/test-results.xml || status=$?
   with_display mono "$runner" bin/Debug/NORREFEN.Tests.dll -parallel none -noappdomain \
