@@ -175,7 +175,7 @@ partial class DatabaseConnectionForm
         this.usernameLabel.Name = "axp";
         this.usernameLabel.Size = new System.Drawing.Size(58, 13);
         this.usernameLabel.TabIndex = 4;
-        this.usernameLabel.Text = "Password:";
+        this.usernameLabel.Text = "Username:";
         // 
         // passwordLabel
         // 
@@ -184,7 +184,7 @@ partial class DatabaseConnectionForm
         this.passwordLabel.Name = "axq";
         this.passwordLabel.Size = new System.Drawing.Size(56, 13);
         this.passwordLabel.TabIndex = 5;
-        this.passwordLabel.Text = "Data Base:";
+        this.passwordLabel.Text = "Password:";
         // 
         // databaseLabel
         // 

@@ -61,9 +61,9 @@ internal class UserListForm : System.Windows.Forms.Form
                 items.Add(item);
             }
 
-            // A new ListViewItemCollection wraps the same ListView, so AddRange fills userListView
-            // itself in one batch. An empty sequence leaves the list empty.
-            new System.Windows.Forms.ListView.ListViewItemCollection(this.userListView).AddRange(items.ToArray());
+            // AddRange fills userListView in one batch (through its own Items: under Mono a new
+            // ListViewItemCollection does not wrap the ListView). An empty sequence leaves the list empty.
+            this.userListView.Items.AddRange(items.ToArray());
         }
         finally
         {

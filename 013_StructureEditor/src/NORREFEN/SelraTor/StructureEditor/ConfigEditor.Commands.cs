@@ -38,6 +38,12 @@ namespace NORREFEN.SelraTor.StructureEditor
                 form.ShowDialog(this);
         }
 
+        public void ShowElementOverview()
+        {
+            using (var form = new ElementOverviewForm(elements))
+                form.ShowDialog(this);
+        }
+
         public void RenameDesignBlocks()
         {
             using (var dialog = new FindReplaceDialog(elements, diagramView.DiagramEx))

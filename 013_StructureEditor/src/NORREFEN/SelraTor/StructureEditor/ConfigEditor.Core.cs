@@ -133,7 +133,9 @@ namespace NORREFEN.SelraTor.StructureEditor
         public event EventHandler RefreshNavigationStructureRequested = delegate { };
         public event EventHandler ExpandNavigationStructureRequested = delegate { };
         public event EventHandler FindRequested = delegate { };
-        public event EventHandler<SelraTorClient> ElementAdded = delegate { };
+
+        /// <summary>A client made by the client dialog (model events are off while it runs) goes into the client table.</summary>
+        private void ElementAdded(object sender, SelraTorClient client) => ClientAdded(sender, client);
 
         #endregion
 
@@ -142,6 +144,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         public ConfigEditor()
         {
             InitializeComponent();
+            AddClientMenuItems();
             elements = new SelraTorElements();
             diagramView.ActiveContainer = elements.RootContainer;
             isRestrictedEdition = !ApplicationLicense.DeveloperMode && ApplicationLicense.SecurityLevel > 5;
@@ -1024,8 +1027,8 @@ namespace NORREFEN.SelraTor.StructureEditor
         private void HandleTaskGridInitializeLayout(object sender, InitializeLayoutEventArgs e) { }
         private void HandleListToolClick(object sender, ToolClickEventArgs e) { }
 
-        /// <summary>A row double-clicked in the List view shows its block in the diagram.</summary>
-        private void HandleGridDoubleClickRow(object sender, DoubleClickRowEventArgs e) { }
+        /// <summary>A client's row double-clicked in the List view's client table edits the client.</summary>
+        private void HandleGridDoubleClickRow(object sender, DoubleClickRowEventArgs e) => EditClientRow(e.Row);
 
         #endregion
 

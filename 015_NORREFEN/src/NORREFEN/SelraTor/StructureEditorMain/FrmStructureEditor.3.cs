@@ -157,6 +157,12 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 						break;
 					}
 
+					case "com_ElementOverview":
+					{
+						editor?.ShowElementOverview();
+						break;
+					}
+
 					case "com_RenameDesignBlocks":
 					{
 						editor?.RenameDesignBlocks();

@@ -51,7 +51,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
                 new ButtonTool("com_ZoomIn"), new ButtonTool("com_ZoomOut"), new ButtonTool("com_ZoomToFit"), new ButtonTool("com_Fit1_1"),
                 new ComboBoxTool(Module.v<string>(935227523u)), new ButtonTool("UltraToolbarsManagerHelper_Tool_Constants.MasterRibbon_Tab_Main_Group_View_ZoomFit"),
                 new ButtonTool("mnu_ConfigurationShowAttachedDesignBlocks"), new ButtonTool("mnu_ConfigurationShowSelectedDesignBlocks"),
-                new ButtonTool("com_DesignStatistics"));
+                new ButtonTool("com_DesignStatistics"), new ButtonTool("com_ElementOverview"));
             AddGroup(startTab, "Find", GlobalMessages.DiagramTab,
                 new ComboBoxTool(Module.q<string>(1460698267u)), new ButtonTool("com_Find"), new ButtonTool("com_FindNext"), new ButtonTool("com_FindPrevious"),
                 new ButtonTool("com_ClearFindFilter"), new ComboBoxTool(Module.t<string>(3945883727u)), new ButtonTool("mnu_FindFunctionBlocks"),
