@@ -467,6 +467,7 @@ namespace MindFusion.Diagramming
                     break;
                 case Gesture.CreateLink:
                     _hoverNode = _diagram.GetNodeAt(p);
+                    Cursor = AimLink(_newLink, p) ? Cursors.Hand : Cursors.No;
                     Invalidate();
                     break;
                 case Gesture.RubberBand:
@@ -693,10 +694,10 @@ namespace MindFusion.Diagramming
             Invalidate();
         }
 
+        /// <summary>Finishes the gesture; the MouseUp handlers then see its result (a click's selection, a new link).</summary>
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            base.OnMouseUp(e);
-            if (_diagram == null) { _gesture = Gesture.None; return; }
+            if (_diagram == null) { _gesture = Gesture.None; base.OnMouseUp(e); return; }
             var p = ClientToDoc(e.Location);
             var gesture = _gesture;
             _gesture = Gesture.None;
@@ -734,8 +735,10 @@ namespace MindFusion.Diagramming
             finally
             {
                 _startBounds = null; _startLinkPoints = null; _newLink = null; _downHandle = null; _downItem = null;
+                Cursor = Cursors.Default;
                 Invalidate();
             }
+            base.OnMouseUp(e);
         }
 
         void CancelGesture()
@@ -785,28 +788,33 @@ namespace MindFusion.Diagramming
         void FinishLink(PointF p)
         {
             var link = _newLink;
-            if (link == null) return;
+            if (link == null || !AimLink(link, p)) return;
+            link.UpdateEnds();
+            _diagram.Links.Add(link);
+            if (link.AutoRoute && _diagram.RouteLinks && (_diagram.RoutingOptions.TriggerRerouting & RerouteLinks.WhenCreated) != 0) link.Route();
+            _diagram.Modified = true;
+            _diagram.RaiseLinkCreated(link);
+        }
+
+        /// <summary>
+        /// Points the link being drawn at the node (and row or anchor) under p, none where no node
+        /// takes it, and asks the LinkCreating handlers; true when the link may end there.
+        /// </summary>
+        bool AimLink(DiagramLink link, PointF p)
+        {
             var target = _diagram.GetNodeAt(p);
-            if (target == null || !target.AllowIncomingLinks || (target == link.Origin && !_diagram.AllowSelfLoops)) return;
+            if (target != null && (!target.AllowIncomingLinks || (target == link.Origin && !_diagram.AllowSelfLoops))) target = null;
             int row = -1;
             if (target is TableNode t)
             {
                 int c = -1;
                 if (!t.CellFromPoint(p, ref row, ref c)) row = -1;
             }
-            else if (target.AnchorPattern != null)
-            {
-                int i = target.AnchorPattern.Nearest(target.Bounds, p, true);
-                row = i;
-            }
+            else if (target?.AnchorPattern != null)
+                row = target.AnchorPattern.Nearest(target.Bounds, p, true);
             link.Destination = target;
             link.DestinationIndex = row;
-            link.UpdateEnds();
-            if (!_diagram.ValidateLinkCreating(new LinkValidationEventArgs(link, p, -1))) return;
-            _diagram.Links.Add(link);
-            if (link.AutoRoute && _diagram.RouteLinks && (_diagram.RoutingOptions.TriggerRerouting & RerouteLinks.WhenCreated) != 0) link.Route();
-            _diagram.Modified = true;
-            _diagram.RaiseLinkCreated(link);
+            return _diagram.ValidateLinkCreating(new LinkValidationEventArgs(link, p, -1)) && target != null;
         }
 
         void FinishLinkPoint(PointF p)

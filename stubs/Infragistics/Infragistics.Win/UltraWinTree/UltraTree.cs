@@ -488,5 +488,15 @@ namespace Infragistics.Win.UltraWinTree
         void ISupportInitialize.BeginInit() { }
 
         void ISupportInitialize.EndInit() { }
+
+        /// <summary>Raised when the user starts to drag a node; the dragged node is then the selected one.</summary>
+        public event EventHandler SelectionDragStart;
+
+        protected override void OnItemDrag(ItemDragEventArgs e)
+        {
+            if (e.Item is TreeNode node) SelectedNode = node;
+            base.OnItemDrag(e);
+            SelectionDragStart?.Invoke(this, EventArgs.Empty);
+        }
     }
 }

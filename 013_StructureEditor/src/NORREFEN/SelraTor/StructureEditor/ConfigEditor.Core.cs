@@ -844,6 +844,9 @@ namespace NORREFEN.SelraTor.StructureEditor
         {
             var previous = diagramView.Diagram as DiagramEx;
             var diagram = new DiagramEx(diagramView);
+            diagram.LinkCreating += OnLinkCreating;
+            diagram.LinkCreated += OnLinkCreated;
+            diagram.NodeDeleting += OnNodeDeleting;
             if (previous != null)
             {
                 // A redrawn container keeps the options of the diagram it replaces.
@@ -1053,9 +1056,21 @@ namespace NORREFEN.SelraTor.StructureEditor
             FillNavigation();
             IsChanged = true;
         }
-        private void VariablesDeleted(object sender, SelraTorVariable[] variables) => IsChanged = true;
+        private void VariablesDeleted(object sender, SelraTorVariable[] variables)
+        {
+            foreach (var variable in variables)
+                if (variable.Tag is DiagramLink link)
+                    link.Parent?.Links.Remove(link);
+            ConnectorsChanged(variables.SelectMany(v => new[] { v.Source, v.Destination }).ToArray());
+            IsChanged = true;
+        }
         private void VariableChanged(object sender, SelraTorVariable variable) => IsChanged = true;
-        private void VariablesAdded(object sender, SelraTorVariable[] variables) => IsChanged = true;
+        private void VariablesAdded(object sender, SelraTorVariable[] variables)
+        {
+            CreatePrimitives.CreateLinks(diagramView, variables);
+            ConnectorsChanged(variables.SelectMany(v => new[] { v.Source, v.Destination }).ToArray());
+            IsChanged = true;
+        }
         private void ContainerAdded(object sender, SelraTorContainer container) { FillNavigation(); IsChanged = true; }
         private void ContainerConnectorsAdded(object sender, SelraTorConnector[] connectors) => IsChanged = true;
         private void PasteFinished(object sender, PasteResult e) => IsChanged = true;
@@ -1066,16 +1081,40 @@ namespace NORREFEN.SelraTor.StructureEditor
         private void EN_LayerDesignBlocksAdded(object sender, DesignBlock[] blocks) => FillLayers(false);
         private void EN_ContainerConnectorsAdded(object sender, SelraTorConnector[] connectors) => CreateConnectorNodes(connectors);
 
-        private void DiagramDragDrop(object sender, DragEventArgs e) { }
-        private void DiagramViewDragEnter(object sender, DragEventArgs e) { }
+        /// <summary>A catalogue dragged from the explorer and dropped on the diagram becomes a new block there.</summary>
+        private void DiagramDragDrop(object sender, DragEventArgs e)
+        {
+            if (!(e.Data.GetData(typeof(SelraTorFunctionBlockCatalogue)) is SelraTorFunctionBlockCatalogue catalogue)) return;
+            DrawItem(elements.AddFunctionBlock(catalogue, diagramView.ActiveContainer, diagramView.ClientToDoc(diagramView.PointToClient(new Point(e.X, e.Y)))));
+            RecordUndoState();
+        }
+
+        private void DiagramViewDragEnter(object sender, DragEventArgs e) =>
+            e.Effect = e.Data.GetDataPresent(typeof(SelraTorFunctionBlockCatalogue)) ? DragDropEffects.Copy : DragDropEffects.None;
+
+        /// <summary>A catalogue of the explorer is dragged to the diagram to add a block of it.</summary>
+        private void HandleCatalogueTreeSelectionDragStart(object sender, EventArgs e)
+        {
+            if (catalogueTree.ActiveNode?.Tag is SelraTorFunctionBlockCatalogue catalogue)
+                catalogueTree.DoDragDrop(catalogue, DragDropEffects.Copy);
+        }
+
         private void DiagramViewDragLeave(object sender, EventArgs e) { }
         private void DiagramViewDiagramChanged(object sender, EventArgs e) { }
-        private void DiagramViewMouseMove(object sender, MouseEventArgs e) { }
+        /// <summary>The block under the mouse shows all of its connectors.</summary>
+        private void DiagramViewMouseMove(object sender, MouseEventArgs e)
+        {
+            var hovered = diagramView.Diagram.GetNodeAt(diagramView.ClientToDoc(e.Location));
+            foreach (var node in diagramView.Diagram.Nodes.OfType<DesignBlockNode>())
+                node.MouseEntered = node == hovered;
+        }
         private void DiagramViewMouseDown(object sender, MouseEventArgs e) { }
 
         /// <summary>Node positions changed by the mouse go to the model and into the undo history.</summary>
         private void DiagramViewMouseUp(object sender, MouseEventArgs e)
         {
+            diagramView.CreatingLink = null;
+            diagramView.CreatingConnector = null;
             var moved = false;
             foreach (DiagramNode node in diagramView.Diagram.Selection.Nodes)
             {
@@ -1093,6 +1132,49 @@ namespace NORREFEN.SelraTor.StructureEditor
         {
             if (e.Control && e.KeyCode == Keys.Z) { DoUndo(); e.Handled = true; }
             else if (e.Control && e.KeyCode == Keys.Y) { DoRedo(); e.Handled = true; }
+        }
+
+        /// <summary>
+        /// While a link is drawn with the mouse the blocks show the connectors it may end on; it
+        /// must run from an output row of one block to an input row of another.
+        /// </summary>
+        private void OnLinkCreating(object sender, LinkValidationEventArgs e)
+        {
+            diagramView.CreatingLink = e.Link;
+            diagramView.CreatingConnector = e.Origin is DesignBlockNode origin ? CreatePrimitives.GetConnector(origin, e.OriginIndex, false) : null;
+            e.Cancel = diagramView.CreatingConnector == null || !(e.Destination is DesignBlockNode destination)
+                       || CreatePrimitives.GetConnector(destination, e.DestinationIndex, true) == null;
+        }
+
+        /// <summary>
+        /// A link drawn with the mouse becomes a variable between the two connectors; the model's
+        /// event draws it. A variable the model refuses (a second one between the same connectors,
+        /// incompatible data types) is reported and no link stays.
+        /// </summary>
+        private void OnLinkCreated(object sender, LinkEventArgs e)
+        {
+            var source = CreatePrimitives.GetConnector((DesignBlockNode)e.Link.Origin, e.Link.OriginIndex, false);
+            var destination = CreatePrimitives.GetConnector((DesignBlockNode)e.Link.Destination, e.Link.DestinationIndex, true);
+            ((Diagram)sender).Links.Remove(e.Link);
+            try
+            {
+                elements.AddVariable(source, destination);
+            }
+            catch (ArgumentException ex)
+            {
+                CustomMessageBox.Show(WindowType.Error, HeaderImage.Error, UiResources.MessageCannotConnect + Environment.NewLine + Environment.NewLine + ex.Message);
+                return;
+            }
+            RecordUndoState();
+        }
+
+        /// <summary>The Delete key takes a block, container or text label out of the model; the model's event removes its node.</summary>
+        private void OnNodeDeleting(object sender, NodeValidationEventArgs e)
+        {
+            e.Cancel = true;
+            if (!(e.Node.Tag is DesignItem item)) return;
+            elements.DeleteDesignItems(item);
+            RecordUndoState();
         }
 
         #endregion

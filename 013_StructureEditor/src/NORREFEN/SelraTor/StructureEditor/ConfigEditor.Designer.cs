@@ -97,6 +97,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             explorerBar = new UltraExplorerBar { Dock = DockStyle.Left, Width = 260, Name = "explorerBar" };
             catalogueTree = CreateTree("catalogueTree");
+            catalogueTree.SelectionDragStart += HandleCatalogueTreeSelectionDragStart;
             elementTree = CreateTree("elementTree");
             NavigationTree = CreateTree("NavigationTree");
             NavigationTree.AfterExpand += HandleTreeAfterExpand;
