@@ -366,15 +366,6 @@ namespace NORREFEN.SelraTor.StructureEditor
             return false;
         }
 
-        /// <summary>A link the user draws between two connectors is only made when it passes ValidateLink.</summary>
-        private void OnLinkCreating(object sender, LinkValidationEventArgs e)
-        {
-            var source = e.Origin is DesignBlockNode origin ? CreatePrimitives.GetConnector(origin, e.OriginIndex, false) : null;
-            var destination = e.Destination is DesignBlockNode target ? CreatePrimitives.GetConnector(target, e.DestinationIndex, true) : null;
-            if (source != null && destination != null && !ValidateLink(source, destination))
-                e.Cancel = true;
-        }
-
         #endregion
 
         #region Definitions
