@@ -94,6 +94,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             diagramPanel = new Panel { Dock = DockStyle.Fill, Name = "diagramPanel" };
             diagramView = new DiagramViewEx { Dock = DockStyle.Fill, Name = "diagramView", AllowDrop = true };
             diagramView.ZoomFactorChanged += (s, e) => OnZoomFactorChanged();
+            diagramView.MouseDoubleClick += HandleDiagramDoubleClick;
 
             explorerBar = new UltraExplorerBar { Dock = DockStyle.Left, Width = 260, Name = "explorerBar" };
             catalogueTree = CreateTree("catalogueTree");

@@ -760,6 +760,12 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 
 					#endregion Notes
 
+					case "DefineReplacements":
+					{
+						editor?.ReplaceCatalogue();
+						break;
+					}
+
 					// Unknown keys, including the file commands already handled above, end here
 					// without further action.
 					default:
