@@ -766,6 +766,12 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 
 					#endregion Notes
 
+					case "DefineReplacements":
+					{
+						editor?.ReplaceCatalogue();
+						break;
+					}
+
 					// Unknown keys, including the file commands already handled above, end here
 					// without further action.
 					default:
