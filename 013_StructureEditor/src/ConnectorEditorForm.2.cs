@@ -44,8 +44,8 @@ internal partial class ConnectorEditorForm
                 break;
             }
 
-            sourceType = (SelraTorDataType)this.leftGrid.Rows[index].Cells[SelraTorFunctionBlockConfiguration.ColumnDataType].Value;
-            targetType = (SelraTorDataType)this.originalSettingsGrid.Rows[index].Cells[SelraTorFunctionBlockConfiguration.ColumnDataType].Value;
+            sourceType = (SelraTorDataType)this.leftGrid.Rows[index].Cells[bt.bu(4278939173U)].Value;
+            targetType = (SelraTorDataType)this.originalSettingsGrid.Rows[index].Cells[br.bs(527140442U)].Value;
 
             // A target type of 0 counts as not yet set: such a row is neither checked nor paired,
             // and the loop goes on.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Specialized;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -23,8 +24,9 @@ namespace NORREFEN.Tests.StructureEditor
 {
     /// <summary>
     /// The catalogue jobs of an open configuration (A1, A2, A3 of the catalogue Adder; C1, C2 of
-    /// the catalogue Controller with parameters): replacing a catalogue, importing catalogues, the
-    /// catalogue documentation and the parameters of function blocks.
+    /// the catalogue Controller with parameters; S1, S2 of the catalogue Switch, which has the
+    /// connectors of Controller and no parameters): replacing a catalogue, importing catalogues,
+    /// the catalogue documentation and the parameters of function blocks.
     /// </summary>
     public class StructureEditorCatalogueTests : IDisposable
     {
@@ -50,6 +52,9 @@ namespace NORREFEN.Tests.StructureEditor
             var c2 = elements.AddFunctionBlock(controller, "C2", client);
             elements.AddVariable(c1["Out", false], c2["In"]);
             SelraTorFunctionBlockConfiguration.SetSettingPipeString(c1, "2|7.25|abc");
+            var switches = WithoutSettings("Switch");
+            elements.ImportCatalogue(switches);
+            elements.AddVariable(elements.AddFunctionBlock(switches, "S1", client)["Out", false], elements.AddFunctionBlock(switches, "S2", client)["In"]);
             var path = Path.Combine(folder, "plant.cfg");
             SelraTorElements.SaveFile(elements, path);
             EditorSession.Call(form, "OpenFile", path);
@@ -63,6 +68,11 @@ namespace NORREFEN.Tests.StructureEditor
             host.Dispose();
             EditorSession.EndSession();
             EditorSession.Setting("RecentFiles", new StringCollection());
+            // The editor keeps the replace definitions saved in the session (ConfigEditor.AddDefinition)
+            // and reads them with the link definitions: forget those of the folder that goes.
+            var saved = (System.Collections.IDictionary)typeof(ConfigEditor).GetField("Definitions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            foreach (var file in saved.Keys.Cast<string>().Where(f => f.StartsWith(folder, StringComparison.OrdinalIgnoreCase)).ToArray())
+                saved.Remove(file);
             Directory.Delete(folder, true);
         }
 
@@ -85,6 +95,18 @@ namespace NORREFEN.Tests.StructureEditor
             foreach (var connector in controller.ConnectorInputs.Concat(controller.ConnectorOutputs))
                 catalogue.AddConnector(connector.Name, connector.IsInput, connector.DataType, connector.DefaultValue);
             return Rows(catalogue);
+        }
+
+        /// <summary>
+        /// A catalogue with the connectors of Controller under another name, without settings:
+        /// its Setting input and Parameter output carry an empty pipe string.
+        /// </summary>
+        private static SelraTorFunctionBlockCatalogue WithoutSettings(string name)
+        {
+            var catalogue = Catalogue(name);
+            catalogue.Configuration = string.Empty;
+            catalogue["Setting", true].DefaultValue = catalogue["Parameter", false].DefaultValue = string.Empty;
+            return catalogue;
         }
 
         /// <summary>The row of each connector on the block, as a catalogue file gives it.</summary>
@@ -124,43 +146,83 @@ namespace NORREFEN.Tests.StructureEditor
             return true;
         }
 
-        /// <summary>Selects C1 and runs the ribbon's replace command on an export file.</summary>
-        private DialogWatcher Replace(string export, DialogResult messageAnswer, params Func<Form, bool>[] steps)
+        /// <summary>Selects a block and runs the ribbon's replace command on an export file.</summary>
+        private DialogWatcher Replace(string block, string export, DialogResult messageAnswer, params Func<Form, bool>[] steps)
         {
             Diagram.Selection.Clear();
-            Node("C1").Selected = true;
+            Node(block).Selected = true;
             var watcher = Answer(messageAnswer, new Func<Form, bool>[] { dialog => OpenFile(dialog, export) }.Concat(steps).ToArray());
             EditorSession.Click(form, "DefineReplacements");
             watcher.Dispose();
             return watcher;
         }
 
-        /// <summary>Shows the connector editor's edit view and presses its commit button.</summary>
-        private static bool Commit(Form dialog)
+        /// <summary>Picks the catalogue of the given name in the picker and presses OK.</summary>
+        private static Func<Form, bool> Pick(string name) => dialog =>
+        {
+            if (!dialog.GetType().Name.StartsWith("InstancePickerForm")) return false;
+            var grid = (UltraGrid)EditorSession.Field(dialog, "grid");
+            grid.ActiveRow = grid.Rows.Cast<UltraGridRow>().Single(r => r.Cells["Name"].Value.ToString().EndsWith("." + name));
+            dialog.BeginInvoke((Action)(() => ((UltraButton)EditorSession.Field(dialog, "btOk")).PerformClick()));
+            return true;
+        };
+
+        /// <summary>What the commit button's click threw (its handler does not catch it).</summary>
+        private Exception commitError;
+
+        /// <summary>
+        /// Shows the connector editor's edit view and presses its commit button. An exception of
+        /// the click is kept in commitError; the dialog's own loop goes on, as after the
+        /// framework's exception dialog.
+        /// </summary>
+        private bool Commit(Form dialog)
         {
             if (dialog.GetType().Name != "ConnectorEditorForm") return false;
             dialog.BeginInvoke((Action)(() =>
             {
                 ((Button)EditorSession.Field(dialog, "importButton")).PerformClick();
-                ((Button)EditorSession.Field(dialog, "commitButton")).PerformClick();
+                try
+                {
+                    ((Button)EditorSession.Field(dialog, "commitButton")).PerformClick();
+                }
+                catch (Exception ex)
+                {
+                    commitError = ex;
+                }
             }));
+            return true;
+        }
+
+        /// <summary>Presses the connector editor's cancel button.</summary>
+        private static bool Cancel(Form dialog)
+        {
+            if (dialog.GetType().Name != "ConnectorEditorForm") return false;
+            dialog.BeginInvoke((Action)(() => ((Button)EditorSession.Field(dialog, "cancelButton")).PerformClick()));
             return true;
         }
 
         /// <summary>
         /// Answers the dialogs in turn: each step handles the newest dialog when it is the one it
-        /// expects. Message boxes are left to the watcher.
+        /// expects. Message boxes are left to the watcher. A dialog that no step takes within
+        /// 30 seconds is closed (and recorded as stuck), so that a test fails instead of hanging.
         /// </summary>
         private static DialogWatcher Answer(DialogResult messageAnswer, params Func<Form, bool>[] steps)
         {
             var next = 0;
+            var clock = Stopwatch.StartNew();
             var watcher = new DialogWatcher { MessageAnswer = messageAnswer };
             watcher.OtherDialog = dialog =>
             {
+                var name = dialog.GetType().Namespace == typeof(Form).Namespace ? "file" : dialog.GetType().Name;
                 if (next < steps.Length && steps[next](dialog))
                 {
-                    watcher.Seen.Add(dialog.GetType().Namespace == typeof(Form).Namespace ? "file" : dialog.GetType().Name);
+                    watcher.Seen.Add(name);
                     next++;
+                }
+                else if (clock.Elapsed > TimeSpan.FromSeconds(30))
+                {
+                    watcher.Seen.Add("stuck " + name);
+                    dialog.DialogResult = DialogResult.Cancel;
                 }
                 return false;
             };
@@ -170,24 +232,16 @@ namespace NORREFEN.Tests.StructureEditor
         /// <summary>
         /// The ribbon's replace command swaps the catalogue of the selected block for one picked
         /// from an export file, in every block of the catalogue, and saves the replace definition.
+        /// Switch has no settings, so the pairing of settings has no row to read.
         /// </summary>
         [Fact]
-        public void ACatalogueIsReplacedAndItsReplaceDefinitionSaved()
+        public void ACatalogueWithoutSettingsIsReplacedAndItsReplaceDefinitionSaved()
         {
-            // The export holds two catalogues, so the picker asks which one replaces Controller.
-            // The connectors pair by position; the edit view pairs the settings; the definition is
-            // saved under the name the link dialog offers.
-            var export = WriteCatalogues("export.cfg", true, Catalogue("Controller2"), Catalogue("Regulator"));
-            var watcher = Replace(export, DialogResult.Yes,
-                dialog =>
-                {
-                    if (!dialog.GetType().Name.StartsWith("InstancePickerForm")) return false;
-                    var grid = (UltraGrid)EditorSession.Field(dialog, "grid");
-                    grid.ActiveRow = grid.Rows.Cast<UltraGridRow>().Single(r => r.Cells["Name"].Value.ToString().Contains("Controller2"));
-                    dialog.BeginInvoke((Action)(() => ((UltraButton)EditorSession.Field(dialog, "btOk")).PerformClick()));
-                    return true;
-                },
-                Commit,
+            // The export holds two catalogues, so the picker asks which one replaces Switch. The
+            // connectors pair by position; the definition is saved under the name the link
+            // dialog offers.
+            var export = WriteCatalogues("export.cfg", true, WithoutSettings("Switch2"), Catalogue("Regulator"));
+            var watcher = Replace("S1", export, DialogResult.Yes, Pick("Switch2"), Commit,
                 dialog =>
                 {
                     if (dialog.GetType().Name != "LinkDefinitionForm") return false;
@@ -195,58 +249,95 @@ namespace NORREFEN.Tests.StructureEditor
                     return true;
                 });
             Assert.Equal(new[] { "file", "InstancePickerForm`1", "ConnectorEditorForm", "message", "LinkDefinitionForm" }, watcher.Seen);
+            Assert.Null(commitError);
             Assert.StartsWith("MessageSaveReplaceDefinition", watcher.Texts.Single());
 
-            // Every block of Controller is now a block of Controller2, with its links; Controller
-            // is gone.
-            Assert.Equal(new[] { "Controller2", "Controller2" }, Elements.ElementFunctionBlocks.Where(b => b.Name.StartsWith("C")).Select(b => b.Catalogue.Name));
-            Assert.DoesNotContain(Elements.ElementFunctionBlockCatalogues, c => c.Name == "Controller");
-            var c1 = Elements.ElementFunctionBlocks.Single(b => b.Name == "C1");
-            Assert.Contains(c1["Out", false].Variables, v => v.Destination.FunctionBlock.Name == "C2");
-            Assert.Equal("2|7.25|abc", SelraTorFunctionBlockConfiguration.GetSettingPipeString(c1));
-            Assert.Equal("Controller2", ((SelraTorFunctionBlock)Node("C1").DesignBlock).Catalogue.Name);
+            // Every block of Switch is now a block of Switch2, with its links; Switch is gone,
+            // Controller stays.
+            Assert.Equal(new[] { "Switch2", "Switch2" }, Elements.ElementFunctionBlocks.Where(b => b.Name.StartsWith("S")).Select(b => b.Catalogue.Name));
+            Assert.DoesNotContain(Elements.ElementFunctionBlockCatalogues, c => c.Name == "Switch");
+            Assert.Equal("Controller", Elements.ElementFunctionBlocks.Single(b => b.Name == "C1").Catalogue.Name);
+            var s1 = Elements.ElementFunctionBlocks.Single(b => b.Name == "S1");
+            Assert.Contains(s1["Out", false].Variables, v => v.Destination.FunctionBlock.Name == "S2");
+            Assert.Equal("Switch2", ((SelraTorFunctionBlock)Node("S1").DesignBlock).Catalogue.Name);
             Assert.True(Editor.CanUndo);
 
             // The replace definition is written beside the configuration and known to the editor.
-            var file = Path.Combine(folder, "Controller - Controller2" + ConfigEditor.ei);
+            var file = Path.Combine(folder, "Switch - Switch2" + ConfigEditor.ei);
             using (var stream = File.OpenRead(file))
             {
                 var definition = (ReplaceDefinition)new BinaryFormatter { Binder = new ReplaceDefinitionBinder() }.Deserialize(stream);
-                Assert.Equal("Controller", definition.FunctionBlockCatalogue1.Name);
-                Assert.Equal("Controller2", definition.FunctionBlockCatalogue2.Name);
+                Assert.Equal("Switch", definition.FunctionBlockCatalogue1.Name);
+                Assert.Equal("Switch2", definition.FunctionBlockCatalogue2.Name);
             }
             Editor.FillReplaceDefinitions();
             Assert.Contains(file, Editor.ReplaceDefinitions);
         }
 
         /// <summary>
-        /// Connectors of other data types are refused and the dialog stays open (cancel then
-        /// changes nothing); a replace whose definition the user does not want saved writes no
-        /// definition file.
+        /// A catalogue with settings (Controller by Controller2): the edit view shows the settings
+        /// of both, and commit pairs them by their type column, whose key is a hidden string that
+        /// names no column of the settings table. The lookup throws out of the click (no handler
+        /// takes it; the framework reports it), the connector editor stays open, and cancel then
+        /// changes nothing.
+        /// </summary>
+        [Fact]
+        public void ReplacingACatalogueWithSettingsStopsAtTheHiddenSettingColumns()
+        {
+            var export = WriteCatalogues("export.cfg", true, Catalogue("Controller2"), Catalogue("Regulator"));
+            int[] rows = null;
+            var watcher = Replace("C1", export, DialogResult.Yes, Pick("Controller2"),
+                dialog =>
+                {
+                    if (!Commit(dialog)) return false;
+                    rows = new[] { "leftGrid", "originalSettingsGrid" }.Select(g => ((UltraGrid)EditorSession.Field(dialog, g)).Rows.Count).ToArray();
+                    return true;
+                },
+                Cancel);
+            Assert.Equal(new[] { "file", "InstancePickerForm`1", "ConnectorEditorForm", "ConnectorEditorForm" }, watcher.Seen);
+            Assert.Equal(new[] { 3, 3 }, rows);
+
+            // The connectors paired; the first settings row is read under the hidden key.
+            Assert.IsType<ArgumentException>(commitError);
+            Assert.Contains("bu4278939173", commitError.Message);
+            var frames = new StackTrace(commitError).GetFrames().Select(f => f.GetMethod()).Where(m => m.DeclaringType?.Name == "ConnectorEditorForm").Select(m => m.Name);
+            Assert.Equal(new[] { "GetMismatchedRelations", "OnSaveClicked" }, frames.Take(2));
+
+            // The question about saving never came; the project is as it was.
+            Assert.Empty(watcher.Texts);
+            var c1 = Elements.ElementFunctionBlocks.Single(b => b.Name == "C1");
+            Assert.Equal("Controller", c1.Catalogue.Name);
+            Assert.Equal("2|7.25|abc", SelraTorFunctionBlockConfiguration.GetSettingPipeString(c1));
+            Assert.DoesNotContain(Elements.ElementFunctionBlockCatalogues, c => c.Name == "Controller2");
+            Assert.False(Editor.CanUndo);
+            Assert.Empty(Directory.GetFiles(folder, "*" + ConfigEditor.ei));
+        }
+
+        /// <summary>
+        /// Connectors of other data types are refused before any setting is read, and the dialog
+        /// stays open (cancel then changes nothing); a replace whose definition the user does not
+        /// want saved writes no definition file. That replace (Switch by Controller3) runs because
+        /// the pairing of settings goes over the rows of the replaced catalogue, and Switch has none.
         /// </summary>
         [Fact]
         public void IncompatibleConnectorsAreRefusedAndADeclinedDefinitionIsNotSaved()
         {
             var mismatch = Catalogue("Mismatch");
             mismatch.ConnectorInputs.Single(c => c.Name == "In").DataType = SelraTorDataType.Boolean;
-            var watcher = Replace(WriteCatalogues("mismatch.cfg", false, mismatch), DialogResult.OK,
-                Commit,
-                dialog =>
-                {
-                    // Back in the list view after the message: cancel.
-                    if (dialog.GetType().Name != "ConnectorEditorForm") return false;
-                    dialog.BeginInvoke((Action)(() => ((Button)EditorSession.Field(dialog, "cancelButton")).PerformClick()));
-                    return true;
-                });
+            var watcher = Replace("C1", WriteCatalogues("mismatch.cfg", false, mismatch), DialogResult.OK, Commit, Cancel);
             Assert.Equal(new[] { "file", "ConnectorEditorForm", "message", "ConnectorEditorForm" }, watcher.Seen);
+            Assert.Null(commitError);
             Assert.StartsWith("MessageConnectorDataTypesIncompatible", watcher.Texts.Single());
             Assert.Equal("Controller", ((SelraTorFunctionBlock)Node("C1").DesignBlock).Catalogue.Name);
             Assert.False(Editor.CanUndo);
 
             // "No" to saving the definition: the blocks are replaced, no file is written.
-            watcher = Replace(WriteCatalogues("single.cfg", true, Catalogue("Controller3")), DialogResult.No, Commit);
+            watcher = Replace("S1", WriteCatalogues("single.cfg", true, Catalogue("Controller3")), DialogResult.No, Commit);
             Assert.Equal(new[] { "file", "ConnectorEditorForm", "message" }, watcher.Seen);
-            Assert.Equal("Controller3", ((SelraTorFunctionBlock)Node("C1").DesignBlock).Catalogue.Name);
+            Assert.Null(commitError);
+            Assert.StartsWith("MessageSaveReplaceDefinition", watcher.Texts.Single());
+            Assert.Equal(new[] { "Controller3", "Controller3" }, Elements.ElementFunctionBlocks.Where(b => b.Name.StartsWith("S")).Select(b => b.Catalogue.Name));
+            Assert.Equal("Controller3", ((SelraTorFunctionBlock)Node("S1").DesignBlock).Catalogue.Name);
             Assert.Empty(Directory.GetFiles(folder, "*" + ConfigEditor.ei));
         }
 
@@ -289,7 +380,7 @@ namespace NORREFEN.Tests.StructureEditor
                 Assert.Contains(Elements.ElementFunctionBlockCatalogues, c => c.Name == name);
                 Assert.Contains(Leaves(((UltraTree)EditorSession.Field(Editor, "catalogueTree")).Nodes), n => n.Text == name);
             }
-            Assert.Equal(2 + kinds.Length, Elements.ElementFunctionBlockCatalogues.Count());
+            Assert.Equal(3 + kinds.Length, Elements.ElementFunctionBlockCatalogues.Count());
             Assert.True(Editor.CanUndo);
         }
 

@@ -73,8 +73,8 @@ namespace NORREFEN.SelraTor.Data.Elements
 			var index = 0;
 			foreach (DataRow current in table.Rows)
 			{
-				if (string.Compare(current[SelraTorFunctionBlockConfiguration.ColumnName].ToString(), row[SelraTorFunctionBlockConfiguration.ColumnName].ToString(), StringComparison.OrdinalIgnoreCase) == 0 &&
-					current[SelraTorFunctionBlockConfiguration.ColumnDataType].Equals(row[SelraTorFunctionBlockConfiguration.ColumnDataType]))
+				if (string.Compare(current[Module1.br<string>(3836445226u)].ToString(), row[Module1.br<string>(3836445226u)].ToString(), StringComparison.OrdinalIgnoreCase) == 0 &&
+					current[Module1.br<string>(1522607010u)].Equals(row[Module1.bs<string>(1969090333u)]))
 					return index;
 				index++;
 			}
