@@ -28,20 +28,10 @@ namespace NORREFEN.Tests.StructureEditor
     /// connectors of Controller and no parameters): replacing a catalogue, importing catalogues,
     /// the catalogue documentation and the parameters of function blocks.
     /// </summary>
-    public class StructureEditorCatalogueTests : IDisposable
+    public class StructureEditorCatalogueTests : EditorTestBase
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "sec-" + Guid.NewGuid().ToString("N"));
-        private readonly FrmModeOneHost host;
-        private readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
-        private readonly FrmStructureEditor form;
-
         public StructureEditorCatalogueTests()
         {
-            Directory.CreateDirectory(folder);
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            host = new FrmModeOneHost(folder);
-            form = EditorSession.OpenEditor(host, plugin);
-
             var elements = EditorSession.Project();
             var controller = Rows(StructureEditorDiagramming.DiagramModel.Controller());
             controller.Documentation.Descriptions.Add(new Language("de-DE", @"{\rtf1\ansi Regler}"));
@@ -55,25 +45,17 @@ namespace NORREFEN.Tests.StructureEditor
             var switches = WithoutSettings("Switch");
             elements.ImportCatalogue(switches);
             elements.AddVariable(elements.AddFunctionBlock(switches, "S1", client)["Out", false], elements.AddFunctionBlock(switches, "S2", client)["In"]);
-            var path = Path.Combine(folder, "plant.cfg");
-            SelraTorElements.SaveFile(elements, path);
-            EditorSession.Call(form, "OpenFile", path);
+            OpenProject(elements);
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            foreach (var tab in EditorSession.Tabs(form).Tabs)
-                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
-            ((IDisposable)plugin).Dispose();
-            host.Dispose();
-            EditorSession.EndSession();
-            EditorSession.Setting("RecentFiles", new StringCollection());
+            base.Dispose();
             // The editor keeps the replace definitions saved in the session (ConfigEditor.AddDefinition)
             // and reads them with the link definitions: forget those of the folder that goes.
             var saved = (System.Collections.IDictionary)typeof(ConfigEditor).GetField("Definitions", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
             foreach (var file in saved.Keys.Cast<string>().Where(f => f.StartsWith(folder, StringComparison.OrdinalIgnoreCase)).ToArray())
                 saved.Remove(file);
-            Directory.Delete(folder, true);
         }
 
         private ConfigEditor Editor => form.ActiveEditor;

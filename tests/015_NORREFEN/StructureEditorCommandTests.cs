@@ -17,32 +17,17 @@ namespace NORREFEN.Tests.StructureEditor
     /// container Box): analysis of the links, alignment, find and filter, validation of drawn
     /// links, and the export of the diagram.
     /// </summary>
-    public class StructureEditorCommandTests : IDisposable
+    public class StructureEditorCommandTests : EditorTestBase
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "se-" + Guid.NewGuid().ToString("N"));
-        private readonly FrmModeOneHost host;
-        private readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
-        private readonly FrmStructureEditor form;
-
         public StructureEditorCommandTests()
         {
-            Directory.CreateDirectory(folder);
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            host = new FrmModeOneHost(folder);
-            form = EditorSession.OpenEditor(host, plugin);
-            EditorSession.Call(form, "OpenFile", EditorSession.WriteProject(folder));
+            OpenProject(EditorSession.Project());
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             EditorSession.Setting("Options", string.Empty);
-            foreach (var tab in EditorSession.Tabs(form).Tabs)
-                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
-            ((IDisposable)plugin).Dispose();
-            host.Dispose();
-            EditorSession.EndSession();
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            Directory.Delete(folder, true);
+            base.Dispose();
         }
 
         private Diagram Diagram => form.ActiveEditor.ActiveDiagram;

@@ -26,32 +26,17 @@ namespace NORREFEN.Tests.StructureEditor
     /// in the container Box, A3): clients and their logging database, the project details with
     /// the users, and the statistics.
     /// </summary>
-    public class StructureEditorDialogTests : IDisposable
+    public class StructureEditorDialogTests : EditorTestBase
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "sed-" + Guid.NewGuid().ToString("N"));
-        private readonly FrmModeOneHost host;
-        private readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
-        private readonly FrmStructureEditor form;
-
         public StructureEditorDialogTests()
         {
-            Directory.CreateDirectory(folder);
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            host = new FrmModeOneHost(folder);
-            form = EditorSession.OpenEditor(host, plugin);
-            EditorSession.Call(form, "OpenFile", EditorSession.WriteProject(folder));
+            OpenProject(EditorSession.Project());
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             ApplicationLicense.__n1309a81d5310f4a5197476bc(10);
-            foreach (var tab in EditorSession.Tabs(form).Tabs)
-                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
-            ((IDisposable)plugin).Dispose();
-            host.Dispose();
-            EditorSession.EndSession();
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            Directory.Delete(folder, true);
+            base.Dispose();
         }
 
         private ConfigEditor Editor => form.ActiveEditor;

@@ -18,31 +18,11 @@ namespace NORREFEN.Tests.StructureEditor
     /// Editing the diagram with the mouse and the keyboard, through the editor's diagram view
     /// (A1 and A2 feed each other, A1 feeds A3 in the container Box).
     /// </summary>
-    public class StructureEditorMouseTests : IDisposable
+    public class StructureEditorMouseTests : EditorTestBase
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "se-" + Guid.NewGuid().ToString("N"));
-        private readonly FrmModeOneHost host;
-        private readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
-        private readonly FrmStructureEditor form;
-
         public StructureEditorMouseTests()
         {
-            Directory.CreateDirectory(folder);
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            host = new FrmModeOneHost(folder);
-            form = EditorSession.OpenEditor(host, plugin);
-            EditorSession.Call(form, "OpenFile", EditorSession.WriteProject(folder));
-        }
-
-        public void Dispose()
-        {
-            foreach (var tab in EditorSession.Tabs(form).Tabs)
-                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
-            ((IDisposable)plugin).Dispose();
-            host.Dispose();
-            EditorSession.EndSession();
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            Directory.Delete(folder, true);
+            OpenProject(EditorSession.Project());
         }
 
         private ConfigEditor Editor => form.ActiveEditor;

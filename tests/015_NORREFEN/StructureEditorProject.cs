@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -158,6 +159,45 @@ namespace NORREFEN.Tests.StructureEditor
         internal static void Setting(string name, object value) => Settings.GetType().GetProperty(name).SetValue(Settings, value);
 
         internal static SelraTorElements Elements(ConfigEditor editor) => (SelraTorElements)Field(editor, "elements");
+    }
+
+    /// <summary>
+    /// What every editor test class does: a host window in a temporary folder with the editor
+    /// opened in it from the plug-in, closed again and the folder removed after each test.
+    /// </summary>
+    public abstract class EditorTestBase : IDisposable
+    {
+        protected readonly string folder = Path.Combine(Path.GetTempPath(), "se-" + Guid.NewGuid().ToString("N"));
+        protected readonly FrmModeOneHost host;
+        protected readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
+        protected readonly FrmStructureEditor form;
+
+        protected EditorTestBase()
+        {
+            Directory.CreateDirectory(folder);
+            EditorSession.Setting("RecentFiles", new StringCollection());
+            host = new FrmModeOneHost(folder);
+            form = EditorSession.OpenEditor(host, plugin);
+        }
+
+        /// <summary>Saves the configuration in the folder as plant.cfg and opens it in the editor.</summary>
+        protected void OpenProject(SelraTorElements elements)
+        {
+            var path = Path.Combine(folder, "plant.cfg");
+            SelraTorElements.SaveFile(elements, path);
+            EditorSession.Call(form, "OpenFile", path);
+        }
+
+        public virtual void Dispose()
+        {
+            foreach (var tab in EditorSession.Tabs(form).Tabs)
+                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
+            ((IDisposable)plugin).Dispose();
+            host.Dispose();
+            EditorSession.EndSession();
+            EditorSession.Setting("RecentFiles", new StringCollection());
+            Directory.Delete(folder, true);
+        }
     }
 
     /// <summary>

@@ -26,19 +26,10 @@ namespace NORREFEN.Tests.StructureEditor
     /// SIL 4 link from A1 to A4's first input that the container does not show yet, and a hidden
     /// SIL 0 link from A4 to A2's second input.
     /// </summary>
-    public class StructureEditorStructureTests : IDisposable
+    public class StructureEditorStructureTests : EditorTestBase
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "ses-" + Guid.NewGuid().ToString("N"));
-        private readonly FrmModeOneHost host;
-        private readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
-        private readonly FrmStructureEditor form;
-
         public StructureEditorStructureTests()
         {
-            Directory.CreateDirectory(folder);
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            host = new FrmModeOneHost(folder);
-            form = EditorSession.OpenEditor(host, plugin);
             var elements = EditorSession.Project();
             var a1 = elements.GetFunctionBlockByName("A1");
             var a2 = elements.GetFunctionBlockByName("A2");
@@ -48,20 +39,7 @@ namespace NORREFEN.Tests.StructureEditor
             elements.AddVariable(a2["Out", false], a3["In2"]);
             elements.AddVariable(a1["Out", false], a4["In1"], true).SIL = 4;
             elements.AddVariable(a4["Out", false], a2["In2"], true);
-            var path = Path.Combine(folder, "plant.cfg");
-            SelraTorElements.SaveFile(elements, path);
-            EditorSession.Call(form, "OpenFile", path);
-        }
-
-        public void Dispose()
-        {
-            foreach (var tab in EditorSession.Tabs(form).Tabs)
-                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
-            ((IDisposable)plugin).Dispose();
-            host.Dispose();
-            EditorSession.EndSession();
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            Directory.Delete(folder, true);
+            OpenProject(elements);
         }
 
         private ConfigEditor Editor => form.ActiveEditor;

@@ -18,32 +18,8 @@ namespace NORREFEN.Tests.StructureEditor
     /// The Structure Editor (015 with 013 and 014) under Xvfb, opened from the plug-in the way its
     /// explorer item does: one test per job of the editor window and its documents.
     /// </summary>
-    public class StructureEditorTests : IDisposable
+    public class StructureEditorTests : EditorTestBase
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "se-" + Guid.NewGuid().ToString("N"));
-        private readonly FrmModeOneHost host;
-        private readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
-        private readonly FrmStructureEditor form;
-
-        public StructureEditorTests()
-        {
-            Directory.CreateDirectory(folder);
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            host = new FrmModeOneHost(folder);
-            form = EditorSession.OpenEditor(host, plugin);
-        }
-
-        public void Dispose()
-        {
-            foreach (var tab in EditorSession.Tabs(form).Tabs)
-                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
-            ((IDisposable)plugin).Dispose();
-            host.Dispose();
-            EditorSession.EndSession();
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            Directory.Delete(folder, true);
-        }
-
         private ConfigEditor Active => form.ActiveEditor;
 
         [Fact]

@@ -23,31 +23,11 @@ namespace NORREFEN.Tests.StructureEditor
     /// The views of an open configuration (A1 and A2 feed each other, A1 feeds A3 in the container
     /// Box): the overview grid of the List view, the printing of the diagram, and the notes.
     /// </summary>
-    public class StructureEditorViewTests : IDisposable
+    public class StructureEditorViewTests : EditorTestBase
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "se-" + Guid.NewGuid().ToString("N"));
-        private readonly FrmModeOneHost host;
-        private readonly NORREFEN.ModeOne.Data.IModeOneModule plugin = EditorSession.NewPlugin();
-        private readonly FrmStructureEditor form;
-
         public StructureEditorViewTests()
         {
-            Directory.CreateDirectory(folder);
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            host = new FrmModeOneHost(folder);
-            form = EditorSession.OpenEditor(host, plugin);
-            EditorSession.Call(form, "OpenFile", EditorSession.WriteProject(folder));
-        }
-
-        public void Dispose()
-        {
-            foreach (var tab in EditorSession.Tabs(form).Tabs)
-                if (tab.Tag is ConfigEditor editor) editor.IsChanged = false;
-            ((IDisposable)plugin).Dispose();
-            host.Dispose();
-            EditorSession.EndSession();
-            EditorSession.Setting("RecentFiles", new StringCollection());
-            Directory.Delete(folder, true);
+            OpenProject(EditorSession.Project());
         }
 
         private UltraGrid Overview => (UltraGrid)EditorSession.Field(form.ActiveEditor, "grid2");
