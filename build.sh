@@ -35,21 +35,14 @@ run_tests() {
   packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
   runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
   local status=0
-  # The Structure Editor's tests run in a process of their own: under Mono, once the host example's
-  # plug-in scan (ModeOneHostTests) has looked at the editor's types, a type with WPF fields (the
-  # editor's notes box) no longer loads in that process, even though the scan runs in another domain.
   with_display mono "$runner" bin/Debug/NORREFEN.Tests.dll -parallel none -noappdomain \
-    -nonamespace NORREFEN.Tests.StructureEditor -xml bin/test-results.xml || status=$?
-  with_display mono "$runner" bin/Debug/NORREFEN.Tests.dll -parallel none -noappdomain \
-    -namespace NORREFEN.Tests.StructureEditor -xml bin/test-results-editor.xml || status=$?
-  python3 - bin/test-results.xml bin/test-results-editor.xml <<'PY'
+    -xml bin/test-results.xml || status=$?
+  python3 - bin/test-results.xml <<'PY'
 import sys, xml.etree.ElementTree as ET
-total = failed = skipped = errors = 0
-for f in sys.argv[1:]:
-    a = ET.parse(f).getroot().find("assembly")
-    total += int(a.get("total", "0")); failed += int(a.get("failed", "0"))
-    skipped += int(a.get("skipped", "0")); errors += int(a.get("errors", "0"))
-print(f"{total - failed - skipped} passed, {failed + errors} failed" + (f", {skipped} skipped" if skipped else ""))
+a = ET.parse(sys.argv[1]).getroot().find("assembly")
+total, failed = int(a.get("total", "0")), int(a.get("failed", "0")) + int(a.get("errors", "0"))
+skipped = int(a.get("skipped", "0"))
+print(f"{total - failed - skipped} passed, {failed} failed" + (f", {skipped} skipped" if skipped else ""))
 PY
   return $status
 }

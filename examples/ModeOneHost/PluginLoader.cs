@@ -117,15 +117,26 @@ namespace NORREFEN.Examples.ModeOneHost
 
         private sealed class ModuleFinder : MarshalByRefObject
         {
-            public string[] Find(string file) =>
-                GetTypes(Assembly.LoadFrom(file)).Where(IsModule).Select(t => t.FullName).ToArray();
+            /// <summary>
+            /// Looks at the assembly for reflection only: under Mono that is an image of its own, so what
+            /// the look sets up stays out of the assembly that the process runs.
+            /// </summary>
+            public string[] Find(string file)
+            {
+                AppDomain.CurrentDomain.ReflectionOnlyAssemblyResolve += (sender, e) =>
+                {
+                    string path = Path.Combine(Path.GetDirectoryName(file), new AssemblyName(e.Name).Name + ".dll");
+                    return File.Exists(path) ? Assembly.ReflectionOnlyLoadFrom(path) : Assembly.ReflectionOnlyLoad(e.Name);
+                };
+                return GetTypes(Assembly.ReflectionOnlyLoadFrom(file)).Where(IsModule).Select(t => t.FullName).ToArray();
+            }
         }
 
         private static bool IsModule(Type type)
         {
             try
             {
-                return type.IsClass && !type.IsAbstract && typeof(IModeOneModule).IsAssignableFrom(type);
+                return type.IsClass && !type.IsAbstract && type.GetInterfaces().Any(i => i.FullName == typeof(IModeOneModule).FullName);
             }
             catch (TypeLoadException)
             {
