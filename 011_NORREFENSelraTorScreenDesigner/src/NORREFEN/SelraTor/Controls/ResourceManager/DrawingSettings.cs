@@ -80,13 +80,18 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
                    ?? new Bitmap(16, 16);
         }
 
-        public sealed class ActionButtonSettings
+        /// <summary>The text colours that most groups share: white text with a black outline, the active colour when active.</summary>
+        public abstract class TextColorSettings
         {
-            public Font Font { get; set; } = new Font("Arial", 10f);
             public Color ForeColor { get; set; } = Color.White;
             public Color ForeColorActive { get; set; } = ActiveColor;
             public Color ForeColorOutline { get; set; } = Color.Black;
             public Color ForeColorOutlineActive { get; set; } = Color.Black;
+        }
+
+        public sealed class ActionButtonSettings : TextColorSettings
+        {
+            public Font Font { get; set; } = new Font("Arial", 10f);
             public Color Frame { get; set; } = Color.Gray;
             public Color FramePressed { get; set; } = Color.Gray;
             public Color Surface { get; set; } = Color.FromArgb(64, 64, 64);
@@ -98,40 +103,28 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public Color Line { get; set; } = Color.Gray;
         }
 
-        public sealed class ComboBoxSettings
+        public sealed class ComboBoxSettings : TextColorSettings
         {
             public Font Font { get; set; } = new Font("Arial", 10f);
             public Font FontItem { get; set; } = new Font("Arial", 10f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Line { get; set; } = Color.Gray;
         }
 
-        public sealed class DateTimeViewSettings
+        public sealed class DateTimeViewSettings : TextColorSettings
         {
             public Font FontDayOfMonth { get; set; } = new Font("Arial", 36f);
             public Font FontTime { get; set; } = new Font("Arial", 24f);
             public Font FontWeekday { get; set; } = new Font("Arial", 16f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Line { get; set; } = Color.Gray;
         }
 
-        public sealed class GeneralSettings
+        public sealed class GeneralSettings : TextColorSettings
         {
             public Color Active1 { get; set; } = ActiveColor;
             public Color BackColor { get; set; } = Color.FromArgb(64, 64, 64);
             public ImageLayout BackgroundImageLayout { get; set; } = ImageLayout.None;
             public SmoothingMode DrawingMode { get; set; } = SmoothingMode.AntiAlias;
             public Font FontRegular { get; set; } = new Font("Arial", 10f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Inactive { get; set; } = Color.Gray;
             public Color Replace { get; set; } = Color.White;
         }
@@ -165,7 +158,7 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public LineStyle LineStyle { get; set; } = LineStyle.Solid;
         }
 
-        public sealed class MenuListSettings
+        public sealed class MenuListSettings : TextColorSettings
         {
             public Point ActiveIconOffset { get; set; } = Point.Empty;
             public Color BackColor { get; set; } = Color.FromArgb(64, 64, 64);
@@ -175,11 +168,7 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public Color FillColorShadow1 { get; set; } = Color.FromArgb(64, 64, 64);
             public Color FillColorShadow2 { get; set; } = Color.FromArgb(64, 64, 64);
             public Font Font { get; set; } = new Font("Arial", 10f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
             public Color ForeColorIndirect { get; set; } = Color.White;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color ForeColorOutlineIndirect { get; set; } = Color.Black;
             public Color LineInner { get; set; } = Color.Gray;
             public Color LineOuter { get; set; } = Color.Gray;
@@ -188,14 +177,10 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public int TextOffset { get; set; } = 10;
         }
 
-        public sealed class MenuTileSettings
+        public sealed class MenuTileSettings : TextColorSettings
         {
             public Color Active { get; set; } = ActiveColor;
             public Font Font { get; set; } = new Font("Arial", 10f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Inactive { get; set; } = Color.Gray;
             public float InactiveOpacity { get; set; } = 0.5f;
         }
@@ -233,26 +218,18 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public Color Inactive { get; set; } = Color.Gray;
         }
 
-        public sealed class NumericUpDownSettings
+        public sealed class NumericUpDownSettings : TextColorSettings
         {
             public Font Font { get; set; } = new Font("Arial", 10f);
             public Font FontNumber { get; set; } = new Font("Arial", 16f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Line { get; set; } = Color.Gray;
         }
 
-        public sealed class OnOffSettings
+        public sealed class OnOffSettings : TextColorSettings
         {
             public Color Active { get; set; } = ActiveColor;
             public Color ActiveBackground { get; set; } = Color.FromArgb(64, 64, 64);
             public Font Font { get; set; } = new Font("Arial", 10f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Inactive { get; set; } = Color.Gray;
             public Color InactiveBackground { get; set; } = Color.Gray;
         }
@@ -272,7 +249,7 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public bool ShowLegend { get; set; } = true;
         }
 
-        public sealed class PopupSettings
+        public sealed class PopupSettings : TextColorSettings
         {
             public Color BackColor { get; set; } = Color.FromArgb(48, 48, 48);
             public Color BackColorOverlay { get; set; } = Color.FromArgb(128, Color.Black);
@@ -283,11 +260,7 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public int BorderWidth { get; set; } = 2;
             public Color ErrorIconColor { get; set; } = Color.Gray;
             public Font Font { get; set; } = new Font("Arial", 10f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
             public Color ForeColorActiveTabControl { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color ForeColorOutlineActiveTabControl { get; set; } = Color.Black;
             public Color ForeColorOutlineTabControl { get; set; } = Color.Black;
             public Color ForeColorTabControl { get; set; } = Color.White;
@@ -382,13 +355,9 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public Color Inactive { get; set; } = Color.Gray;
         }
 
-        public sealed class TabControlSettings
+        public sealed class TabControlSettings : TextColorSettings
         {
             public Font Font { get; set; } = new Font("Arial", 10f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Frame { get; set; } = Color.Gray;
             public Color FrameSelected { get; set; } = ActiveColor;
             public Color Surface { get; set; } = Color.FromArgb(64, 64, 64);
@@ -398,29 +367,21 @@ namespace NORREFEN.SelraTor.Controls.ResourceManager
             public Color TaskBarLine { get; set; } = Color.Gray;
         }
 
-        public sealed class TemperatureSettings
+        public sealed class TemperatureSettings : TextColorSettings
         {
             public Font Font { get; set; } = new Font("Arial", 10f);
             public Font FontNumber { get; set; } = new Font("Arial", 16f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color Heating { get; set; } = ActiveColor;
             public Color Inactive { get; set; } = Color.Gray;
             public Color Line { get; set; } = Color.Gray;
             public Point LocationThermometer { get; set; } = Point.Empty;
         }
 
-        public sealed class TemperatureExSettings
+        public sealed class TemperatureExSettings : TextColorSettings
         {
             public Color Active { get; set; } = ActiveColor;
             public Font Font { get; set; } = new Font("Arial", 10f);
             public Font FontNumber { get; set; } = new Font("Arial", 16f);
-            public Color ForeColor { get; set; } = Color.White;
-            public Color ForeColorActive { get; set; } = ActiveColor;
-            public Color ForeColorOutline { get; set; } = Color.Black;
-            public Color ForeColorOutlineActive { get; set; } = Color.Black;
             public Color ForeColorOutlineValue { get; set; } = Color.Black;
             public Color ForeColorValue { get; set; } = Color.White;
             public Color Inactive { get; set; } = Color.Gray;
