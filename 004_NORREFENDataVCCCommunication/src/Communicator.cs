@@ -285,7 +285,9 @@ namespace NORREFEN.Data.VCCCommunication
 
             ClusterNodeIdentified?.Invoke(this, new ClusterNodeIdentifiedEventArgs(node));
 
-            SendReadMILStateRequest(node.ClusterNodeId);
+            // A reply still being handled when the communicator stops asks for nothing more.
+            if (receiver != null)
+                SendReadMILStateRequest(node.ClusterNodeId);
         }
 
         private void ProcessEngineState(IdentifiedClusterNode node, SetEngineStateFrame state)

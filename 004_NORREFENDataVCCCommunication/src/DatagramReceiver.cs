@@ -41,7 +41,10 @@ namespace NORREFEN.Data.VCCCommunication
 
         private void Receive()
         {
+            // Disposed before this thread began.
             var udpClient = client;
+            if (udpClient == null)
+                return;
             while (true)
             {
                 IPEndPoint remoteEndPoint = null;

@@ -1441,7 +1441,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             bool add = e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add;
             var item = (TabControlItemCollection)sender;
 
-            TabControlItem newTabPage = item[e.NewStartingIndex];
+            TabControlItem newTabPage = add ? item[e.NewStartingIndex] : null;
             if (newTabPage != null)
             {
                 // Setting Parent already places the page in this control's Controls. The Contains

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
+using NORREFEN.Common.Net;
 using NORREFEN.Data.VCCCommunication;
 using NORREFEN.Data.VCCCommunication.FileManagement;
 using NORREFEN.Tests.PowerboxDevice;
@@ -249,6 +251,28 @@ namespace NORREFEN.Tests.VccCommunication
             File.Delete(Path.Combine(folder, "offline"));
             Assert.True(StandInDevices.WaitFor(() => !node.Timeout, 3000));
             Assert.Equal(2, changes);
+        }
+
+        [Fact]
+        public void AnIdentifyReplyHandledAfterStopEndsNothing()
+        {
+            var management = Join(Management);
+            management.Dispose();
+
+            var reply = new Telegram { Frame = new IdentifyReplyFrame { DeviceType = "PBX90", OperatingSystem = "Powerbox OS 2.1", ConfigurationName = string.Empty } };
+            reply.Header.ProtocolVersion = Management.ProtocolVersion;
+            reply.Header.Direction = Directions.Reply;
+            reply.Header.CommandGroup = CommandGroups.Management;
+            reply.Header.Command = Commands.HeartbeatOrIdentify;
+            reply.Header.ClusterNodeIdSource = new ClusterNodeId(DeviceTypes.Engine, DeviceClasses.Embedded, 12);
+            reply.Header.ClusterNodeIdTarget = Management;
+            var handler = typeof(Communicator).GetMethod("Receiver_DatagramReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            var identified = 0;
+            management.ClusterNodeIdentified += (s, e) => identified++;
+
+            // On the receiver's thread an exception here would end the process.
+            Assert.Null(Record.Exception(() => handler.Invoke(management, new object[] { null, new DatagramReceivedEventArgs(reply.GetBytes(), new IPEndPoint(IPAddress.Loopback, devices.VccPort)) })));
+            Assert.Equal(1, identified);
         }
     }
 }

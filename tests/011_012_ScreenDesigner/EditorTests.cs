@@ -113,6 +113,27 @@ namespace NORREFEN.Tests.ScreenDesigner
             }
         }
 
+        [Fact]
+        public void TabPagesCanBeRemovedAndClearedAsTheCollectionEditorDoes()
+        {
+            using (var tabControl = new NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.TabControl())
+            {
+                var first = new TabControlItem("First");
+                var second = new TabControlItem("Second");
+                tabControl.TabPages.Add(first);
+                tabControl.TabPages.Add(second);
+
+                tabControl.TabPages.Remove(first);
+                Assert.Same(second, tabControl.TabPages.Cast<TabControlItem>().Single());
+
+                // The editor's OK clears the pages and adds them again.
+                tabControl.TabPages.Clear();
+                tabControl.TabPages.Add(first);
+                tabControl.TabPages.Add(second);
+                Assert.Equal(new[] { first, second }, tabControl.TabPages.Cast<TabControlItem>());
+            }
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             yield return control;
