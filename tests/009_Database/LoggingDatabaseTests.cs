@@ -37,9 +37,9 @@ namespace NORREFEN.Tests.Database
         private DatabaseInformation Information => block.Client.DatabaseInformation;
 
         /// <summary>Writes a row as the logging runtime does: through the WriteLog procedure.</summary>
-        private void WriteLog(SelraTorConnector connector, string value)
+        internal static void WriteLog(SelraTorConnector connector, string value)
         {
-            using (var connection = new SqlConnection(Information.GetDatabaseConnectionString()))
+            using (var connection = new SqlConnection(connector.FunctionBlock.Client.DatabaseInformation.GetDatabaseConnectionString()))
             using (var command = new SqlCommand("dbo.WriteLog", connection) { CommandType = CommandType.StoredProcedure })
             {
                 command.Parameters.Add("@inThisConnectorName", SqlDbType.VarChar).Value = ConnectionString.GetConnectionString(connector);

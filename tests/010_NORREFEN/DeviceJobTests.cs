@@ -27,11 +27,7 @@ namespace NORREFEN.Tests.PowerboxManager
 
         private ClientInformationControl OpenTile()
         {
-            devices.Start();
-            UseStandIn(devices);
-            form = OpenMainWindow();
-            Assert.True(Pump(() => Tiles(form).Count == 1));
-            var tile = Tiles(form)[0];
+            var tile = OpenOneTile(devices, out form);
             // The tile asks for the configurations when it is made; that answer is awaited first.
             Assert.True(Pump(() => Field<List<ConfigEntry>>(tile, "ConfigEntries") != null));
             return tile;

@@ -52,10 +52,7 @@ namespace NORREFEN.Tests.PowerboxManager
                 zip.AddEntry("S60/app.bin", Encoding.ASCII.GetBytes("application image"));
                 zip.Save(pst);
             }
-            devices.Start();
-            UseStandIn(devices);
-            form = OpenMainWindow();
-            Assert.True(Pump(() => Tiles(form).Count == 1));
+            OpenOneTile(devices, out form);
 
             if (!fromTile)
                 WhenShown<NORREFEN.Data.PowerboxManagement.FormConnectionDetails>(dialog =>

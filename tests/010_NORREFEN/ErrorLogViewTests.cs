@@ -55,11 +55,7 @@ namespace NORREFEN.Tests.PowerboxManager
             MainWindowTests.AddConfig(a, 1, "Test.cfg", (ushort)configuration.Main.Id);
             File.Copy(configuration.FileName, Path.Combine(a, "cfg:", "FBCFG001CFG"), true);
             File.WriteAllLines(Path.Combine(a, "errorlog.txt"), new[] { "3;4;2024-01-02T03:04:05Z;1500;2;1" });
-            devices.Start();
-            UseStandIn(devices);
-            form = OpenMainWindow();
-            Assert.True(Pump(() => Tiles(form).Count == 1));
-            var tile = Tiles(form)[0];
+            var tile = OpenOneTile(devices, out form);
             Assert.True(Pump(() => Field<ConfigEntry>(tile, "CurrentConfigEntry") != null));
 
             Click(tile, "ReadErrorLog");

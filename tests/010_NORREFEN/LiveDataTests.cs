@@ -58,11 +58,7 @@ namespace NORREFEN.Tests.PowerboxManager
             File.Copy(configuration.FileName, Path.Combine(a, "cfg:", "FBCFG001CFG"), true);
             var connectors = Path.Combine(a, "connectors.txt");
             File.WriteAllLines(connectors, new[] { outId + ";int;7", inId + ";int;0" });
-            devices.Start();
-            UseStandIn(devices);
-            form = OpenMainWindow();
-            Assert.True(Pump(() => Tiles(form).Count == 1));
-            var tile = Tiles(form)[0];
+            var tile = OpenOneTile(devices, out form);
             Assert.True(Pump(() => Field<ConfigEntry>(tile, "CurrentConfigEntry") != null));
 
             Click(tile, "ViewLiveData");

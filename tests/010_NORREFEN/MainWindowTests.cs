@@ -99,12 +99,7 @@ namespace NORREFEN.Tests.PowerboxManager
         public void ADeviceThatStopsAnsweringGetsTheTimeoutOverlay()
         {
             devices.AddDevice("a", "127.0.10.6", "NodeId=12");
-            devices.Start();
-            UseStandIn(devices);
-
-            form = OpenMainWindow();
-            Assert.True(Pump(() => Tiles(form).Count == 1));
-            var overlay = Field<Control>(Tiles(form)[0], "overlay");
+            var overlay = Field<Control>(OpenOneTile(devices, out form), "overlay");
             Assert.False(overlay.Visible);
 
             devices.Dispose();
@@ -117,12 +112,7 @@ namespace NORREFEN.Tests.PowerboxManager
             var a = devices.AddDevice("a", "127.0.10.8", "NodeId=12", "EngineState=Stopped");
             AddConfig(a, 1, "Pumps", 12);
             AddConfig(a, 2, "Valves", 12);
-            devices.Start();
-            UseStandIn(devices);
-
-            form = OpenMainWindow();
-            Assert.True(Pump(() => Tiles(form).Count == 1));
-            var tile = Tiles(form)[0];
+            var tile = OpenOneTile(devices, out form);
             // The tile asks for the configurations when it is made; that answer is awaited first.
             Assert.True(Pump(() => Field<System.Collections.Generic.List<ConfigEntry>>(tile, "ConfigEntries") != null));
             Func<string> state = () => Label(tile, "ultraLabelCurrentEngineStateValue");

@@ -45,6 +45,19 @@ namespace NORREFEN.Tests.PowerboxManager
         }
 
         /// <summary>
+        /// Starts the devices and opens the main window on them; returns the tile of the one
+        /// device once it stands.
+        /// </summary>
+        public static ClientInformationControl OpenOneTile(StandInDevices devices, out FrmClusterManager form)
+        {
+            devices.Start();
+            UseStandIn(devices);
+            var window = form = OpenMainWindow();
+            Xunit.Assert.True(Pump(() => Tiles(window).Count == 1));
+            return Tiles(window)[0];
+        }
+
+        /// <summary>
         /// Stops the devices first and lets the window take the replies still on their way, then
         /// closes it.
         /// </summary>

@@ -46,11 +46,7 @@ namespace NORREFEN.Tests.PowerboxManager
             PBXInformation.SettingsFileName = Path.Combine(devices.Folder, "PBXInformation.xml");
             PBXInformation.Infos.Clear();
             PBXInformation.Infos.Add(new PBXInformation { Name = "Test", IP = IPAddress.Parse(address), PID = 1, ClientId = configuration.Main.Id });
-            devices.Start();
-            UseStandIn(devices);
-            form = OpenMainWindow();
-            Assert.True(Pump(() => Tiles(form).Count == 1));
-            var tile = Tiles(form)[0];
+            var tile = OpenOneTile(devices, out form);
             Assert.True(Pump(() => Field<List<ConfigEntry>>(tile, "ConfigEntries") != null));
             return tile;
         }

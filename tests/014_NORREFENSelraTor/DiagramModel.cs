@@ -1,9 +1,9 @@
-using System.Data;
 using System.Linq;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor.Data;
 using NORREFEN.SelraTor.StructureEditor.Diagramming;
+using NORREFEN.Tests.SelraTorData;
 using MindFusion.Diagramming;
 
 namespace NORREFEN.Tests.StructureEditorDiagramming
@@ -33,11 +33,8 @@ namespace NORREFEN.Tests.StructureEditorDiagramming
         internal static SelraTorFunctionBlockCatalogue Controller()
         {
             var catalogue = new SelraTorFunctionBlockCatalogue("Logic", "Controller") { Category = "Control" };
-            using (var settings = SelraTorFunctionBlockConfiguration.CreateSettingDataTable())
+            using (var settings = SelraTorModel.AdderSettings())
             {
-                AddSetting(settings, "Gain", 2L, SelraTorDataType.Long, 5);
-                AddSetting(settings, "Offset", 2.5, SelraTorDataType.Double, 10);
-                AddSetting(settings, "Label", "abc", SelraTorDataType.String, 20);
                 catalogue.Configuration = SelraTorFunctionBlockConfiguration.GetXmlStringFromDataTable(settings);
                 var pipe = SelraTorFunctionBlockConfiguration.GetPipeStringFromDataTable(settings);
                 catalogue.AddConnector("In", true, SelraTorDataType.Double, "0");
@@ -46,16 +43,6 @@ namespace NORREFEN.Tests.StructureEditorDiagramming
                 catalogue.AddConnector("Parameter", false, SelraTorDataType.String, pipe);
             }
             return catalogue;
-        }
-
-        private static void AddSetting(DataTable table, string name, object value, SelraTorDataType dataType, byte securityLevel)
-        {
-            var row = table.NewRow();
-            row[SelraTorFunctionBlockConfiguration.ColumnName] = name;
-            row[SelraTorFunctionBlockConfiguration.ColumnValue] = value;
-            row[SelraTorFunctionBlockConfiguration.ColumnDataType] = (int)dataType;
-            row[SelraTorFunctionBlockConfiguration.ColumnSecurityLevel] = securityLevel;
-            table.Rows.Add(row);
         }
 
         /// <summary>

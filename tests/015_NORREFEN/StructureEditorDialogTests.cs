@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -106,20 +105,6 @@ namespace NORREFEN.Tests.StructureEditor
             Assert.Null(Block("A1").Client);
         }
 
-        /// <summary>Writes a row as the logging runtime does: through the WriteLog procedure.</summary>
-        private static void WriteLog(SelraTorConnector connector, string value)
-        {
-            using (var connection = new SqlConnection(connector.FunctionBlock.Client.DatabaseInformation.GetDatabaseConnectionString()))
-            using (var command = new SqlCommand("dbo.WriteLog", connection) { CommandType = CommandType.StoredProcedure })
-            {
-                command.Parameters.Add("@inThisConnectorName", SqlDbType.VarChar).Value = ConnectionString.GetConnectionString(connector);
-                command.Parameters.Add("@inIsInput", SqlDbType.Bit).Value = connector.IsInput;
-                command.Parameters.Add("@inValue", SqlDbType.NVarChar).Value = value;
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-        }
-
         /// <summary>Selects the connector's cell and shows its logged data; returns the rows shown.</summary>
         private string[] ShowLoggedData(SelraTorConnector connector, List<string> messages)
         {
@@ -205,9 +190,9 @@ namespace NORREFEN.Tests.StructureEditor
                 // The logging runtime makes the database and logs; the editor shows the newest first.
                 Functions.CreateDatabase(client.DatabaseInformation);
                 Functions.CreateStoredProcedures(client.DatabaseInformation);
-                WriteLog(temperature, "20.5");
-                WriteLog(Block("A2")["Out", false], "7");
-                WriteLog(temperature, "21");
+                LoggingDatabaseTests.WriteLog(temperature, "20.5");
+                LoggingDatabaseTests.WriteLog(Block("A2")["Out", false], "7");
+                LoggingDatabaseTests.WriteLog(temperature, "21");
                 messages.Clear();
                 Assert.Equal(new[] { "21", "20.5" }, ShowLoggedData(temperature, messages));
                 Assert.Empty(messages);

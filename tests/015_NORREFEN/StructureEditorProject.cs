@@ -13,6 +13,7 @@ using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.Data.Elements;
 using NORREFEN.SelraTor.StructureEditor;
 using NORREFEN.SelraTor.StructureEditorMain;
+using NORREFEN.Tests.StructureEditorDiagramming;
 
 namespace NORREFEN.Tests.StructureEditor
 {
@@ -29,26 +30,8 @@ namespace NORREFEN.Tests.StructureEditor
         /// </summary>
         internal static SelraTorElements Project()
         {
-            var elements = new SelraTorElements { CommunicationGroup = "Plant" };
-            var client = elements.AddClient("Server1", ClientTypes.Server);
-            var catalogue = new SelraTorFunctionBlockCatalogue("Logic", "Adder") { Category = "Math" };
-            catalogue.AddConnector("In1", true, SelraTorDataType.Double, "0");
-            catalogue.AddConnector("In2", true, SelraTorDataType.Double, "0");
-            catalogue.AddConnector("Out", false, SelraTorDataType.Double, "0");
-            for (var i = 0; i < catalogue.ConnectorInputs.Count; i++) catalogue.ConnectorInputs[i].CatalogueRowIndex = i;
-            for (var i = 0; i < catalogue.ConnectorOutputs.Count; i++) catalogue.ConnectorOutputs[i].CatalogueRowIndex = i;
-            elements.ImportCatalogue(catalogue);
-
-            var a1 = elements.AddFunctionBlock(catalogue, "A1", client);
-            var a2 = elements.AddFunctionBlock(catalogue, "A2", client);
-            var a3 = elements.AddFunctionBlock(catalogue, "A3", client);
-            elements.AddContainer("Box", elements.RootContainer, a3);
-            elements.AddTextLabel("Boiler room", elements.RootContainer);
-            elements.AddLayer("Plant", "Heating").AddDesignBlocks(a1, a2);
-
-            elements.AddVariable(a1["Out", false], a2["In1"]);
-            elements.AddVariable(a2["Out", false], a1["In2"]);
-            elements.AddVariable(a1["Out", false], a3["In1"]);
+            var elements = DiagramModel.Project();
+            elements.AddLayer("Plant", "Heating").AddDesignBlocks(elements.GetDesignBlockByName("A1"), elements.GetDesignBlockByName("A2"));
             return elements;
         }
 
