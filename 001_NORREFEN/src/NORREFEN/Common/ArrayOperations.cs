@@ -21,6 +21,8 @@ namespace NORREFEN.Common {
 			if (array is null)
 				throw new ArgumentNullException(nameof(array));
 			List<int[]> ret = new List<int[]>();
+			if (array.Length == 0)
+				return ret;
 			int rank = array.Rank;
 			int[] indices = new int[rank];
 			int i;
