@@ -101,7 +101,10 @@ namespace NORREFEN.Common.Net
             foreach (IPAddress lostIp in lostIps)
             {
                 // Quitarlas de la lista actual (la que se cachea)
-                this._dictionary.Remove(lostIp);
+                lock (this._syncObject)
+                {
+                    this._dictionary.Remove(lostIp);
+                }
             }
             // Existing entries are left as they are, so an address that moved to another interface
             // keeps its old index.
@@ -111,7 +114,10 @@ namespace NORREFEN.Common.Net
                 if (this._dictionary.ContainsKey(pair.Key)) continue;
 
                 // Añadir la IP a nuestro cache.
-                this._dictionary.Add(pair.Key, pair.Value);
+                lock (this._syncObject)
+                {
+                    this._dictionary.Add(pair.Key, pair.Value);
+                }
 
                 changed = true;
             }
@@ -134,7 +140,10 @@ namespace NORREFEN.Common.Net
         public int GetInterfaceIndex(IPAddress address)
         {
             // Returns -1 when the address is not in the cache.
-            return this._dictionary.ContainsKey(address) ? this._dictionary[address] : -1;
+            lock (this._syncObject)
+            {
+                return this._dictionary.ContainsKey(address) ? this._dictionary[address] : -1;
+            }
         }               
 
         #endregion        
