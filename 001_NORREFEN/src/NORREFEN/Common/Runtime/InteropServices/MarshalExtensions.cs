@@ -97,9 +97,11 @@ namespace NORREFEN.Common.Runtime.InteropServices
         public static T FromBytesTo<T>(this byte[] buffer, bool invertEndianness)
         {
             // 1. Копирование в выделенную память
-            var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(buffer.Length);
-            // The buffer must be at least Marshal.SizeOf(T) bytes, because PtrToStructure reads
-            // that many bytes from ptr whatever the buffer length is.
+            var size = Math.Max(buffer.Length, System.Runtime.InteropServices.Marshal.SizeOf(typeof(T)));
+            var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(size);
+            System.Runtime.InteropServices.Marshal.Copy(new byte[size], 0, ptr, size);
+            // A buffer shorter than Marshal.SizeOf(T) is padded with zero bytes, because
+            // PtrToStructure reads that many bytes from ptr whatever the buffer length is.
             System.Runtime.InteropServices.Marshal.Copy(buffer, 0, ptr, buffer.Length);
 
             // 2. Конвертация из памяти в структуру
@@ -143,9 +145,9 @@ namespace NORREFEN.Common.Runtime.InteropServices
                 instance = instance.InvertAllFieldsEndianess();
             }
             var ptr = System.Runtime.InteropServices.Marshal.AllocHGlobal(iSize);
-            // fDeleteOld is true, so the marshaler frees any old unmanaged data at ptr before
+            // fDeleteOld is false, so the marshaler does not free old unmanaged data at ptr before
             // writing; the memory from AllocHGlobal is not initialized.
-            System.Runtime.InteropServices.Marshal.StructureToPtr(instance, ptr, true);
+            System.Runtime.InteropServices.Marshal.StructureToPtr(instance, ptr, false);
             // Only iSize bytes are copied, so the aligned tail of buf is never written from
             // unmanaged memory.
             System.Runtime.InteropServices.Marshal.Copy(ptr, buf, 0, iSize);
@@ -199,12 +201,11 @@ namespace NORREFEN.Common.Runtime.InteropServices
                         break;
                     }
 
-                    // A field whose type is the base type of the source field type, or derived
-                    // from it, is matched by type alone, without any name check. The first such
-                    // target field in declaration order wins, even when a field with the same name
-                    // comes later.
-                    if (candidate.FieldType == field.FieldType.BaseType ||
-                        candidate.FieldType.BaseType == field.FieldType)
+                    // A field with the same name whose type is the base type of the source field
+                    // type, or derived from it, is matched as well.
+                    if (string.Compare(candidate.Name, field.Name, StringComparison.Ordinal) == 0 &&
+                        (candidate.FieldType == field.FieldType.BaseType ||
+                        candidate.FieldType.BaseType == field.FieldType))
                     {
                         trgtField = candidate;
                         basedFlag = true;
