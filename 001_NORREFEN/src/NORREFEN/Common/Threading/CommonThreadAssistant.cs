@@ -33,7 +33,7 @@ namespace NORREFEN.Common.Threading
             var aValue = Convert.ToInt64(value: a);
 
             // ReSharper disable once RedundantCast
-            return (((Int64)xValue) & ((Int64)aValue)) != 0;
+            return aValue == 0 ? xValue == 0 : (((Int64)xValue) & ((Int64)aValue)) != 0;
         }
     }
 }
