@@ -36,14 +36,14 @@ namespace NORREFEN.Data.PowerboxManagement
             // The cast expects Value to hold a PBXInformation, not only the IP value member.
             DeviceAddress = ((PBXInformation)ultraComboEditor1.Value).IP.ToString();
             // Compared before the setting is overwritten below, so this checks against the address
-            // stored by the previous confirm; OK is set only when the two match exactly by ordinal
-            // comparison.
+            // stored by the previous confirm; OK is always set once the address is stored.
             if (string.Compare(NORREFEN.Data.PowerboxManagement.Properties.Settings.Default.LastDeviceAddress, DeviceAddress, StringComparison.Ordinal) == 0)
             {
                 DialogResult = DialogResult.OK;
             }
             NORREFEN.Data.PowerboxManagement.Properties.Settings.Default.LastDeviceAddress = DeviceAddress;
             NORREFEN.Data.PowerboxManagement.Properties.Settings.Default.Save();
+            DialogResult = DialogResult.OK;
             
         }
 
