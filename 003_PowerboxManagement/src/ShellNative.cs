@@ -22,7 +22,7 @@ internal static class ShellNative
     public struct SHFILEINFO
     {
         public nint IconHandle;
-        public nint IconIndex;
+        public int IconIndex;
         public uint Attributes;
         /// <summary>
         /// The fixed lengths 260 and 80 must match the native structure layout, or the fields after
