@@ -129,7 +129,11 @@ namespace NORREFEN.Data.VCCCommunication
 
 		public override int GetHashCode()
 		{
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = _deviceType.GetHashCode() * 397 ^ _deviceClass.GetHashCode();
+                return hash * 397 ^ (_address != null ? _address.GetHashCode() : 0);
+            }
 		}
 
         public override bool Equals(object obj)
