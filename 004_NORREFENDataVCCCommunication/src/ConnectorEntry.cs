@@ -119,7 +119,7 @@ namespace NORREFEN.Data.VCCCommunication
 				ret = (T)(object)BitConverter.ToSingle( this.data, 0 );
 			}
 			else if (typeof( T ) == typeof( string ))
-				ret = (T)(object)Encoding.UTF8.GetString( this.data );
+				ret = (T)(object)Encoding.UTF8.GetString( protocolVersion == 0 ? this.data.Reverse().ToArray() : this.data );
 			else
 				throw new NotImplementedException( $"Conversion to type {typeof( T ).Name} not implemented or not possible for this data." );
 
