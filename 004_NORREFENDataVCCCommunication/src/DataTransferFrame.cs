@@ -58,7 +58,7 @@ namespace NORREFEN.Data.VCCCommunication
             DataTransferFrame pushFrame = new DataTransferFrame();
 
             // Build payload
-            while (offset + 4 < data.Length)
+            while (offset + 4 <= data.Length)
             {
                 ConnectorEntry cd = ConnectorEntry.FromData(data, offset, protocolVersion);
                 // Stops at the first entry that cannot be read and keeps the entries parsed so
