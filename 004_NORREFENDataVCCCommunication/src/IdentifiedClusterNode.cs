@@ -229,7 +229,7 @@ namespace NORREFEN.Data.VCCCommunication
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return EqualityComparer<ClusterNodeId>.Default.GetHashCode(_clusterNodeId);
         }
 
         public override bool Equals(object obj)
