@@ -118,7 +118,7 @@ namespace NORREFEN.ModeOne.Data.RightsManagement
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return StringComparer.CurrentCulture.GetHashCode(this.SourceName + this.RightName);
 		}
 		#endregion
 	}
