@@ -418,7 +418,7 @@ namespace NORREFEN.ModeOne.Data.RightsManagement
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.Name == null ? 0 : StringComparer.CurrentCulture.GetHashCode(this.Name);
 		}
 		#endregion
 	}
