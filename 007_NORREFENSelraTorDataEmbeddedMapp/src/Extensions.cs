@@ -56,9 +56,8 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
 
       if (nullTerminated)
       {
-        // The verbatim literal adds a backslash and a zero character, not a NUL character, and it
-        // is added after truncation, so the text can exceed maxLength.
-        textToEncode += @"\0";
+        // A NUL character is added after truncation, which reserved a character for it.
+        textToEncode += "\0";
       }
       if (padWithNull)
       {
