@@ -490,10 +490,7 @@ namespace NORREFEN.SelraTor.Data.EmbeddedMappingGenerator
 									FieldForDestinationImageOffset = trgtFieldInput
 								};
 
-							if (!isFbConfig)
-							{
-								entryFromCache.Entry.IODetails.IOLength = trgtLengthInput;
-							}
+							entryFromCache.Entry.IODetails.IOLength = isFbConfig ? lengthOfThisConfigBlock : trgtLengthInput;
 
 							linkTableGlobal.Entries.Add(entryFromCache);
 							cacheSourceEntries.Add(entryFromCache);
