@@ -114,7 +114,8 @@ namespace Infragistics.Controls.Grids.Core
                 _visualContainer = new HeaderTextContainerUIElement(this, Panel);
             }
 
-            this.Panel.ChildElements.Add(_visualContainer);
+            if (!this.Panel.ChildElements.Contains(_visualContainer))
+                this.Panel.ChildElements.Add(_visualContainer);
 
             return base.MeasureOverride(availableSize);
         }
