@@ -295,7 +295,7 @@ namespace Infragistics.Controls.Grids.Core
 					// This cast fails if FormattedText is not a WfSpreadsheetText.
 					WfSpreadsheetText formattedText = (WfSpreadsheetText)valueInfo.FormattedText;
 
-					string value = formattedText.Value as string;
+					string value = formattedText != null ? formattedText.Value as string : null;
 
 					// Only plain string text is drawn here; formatted text is shown by a child
 					// element made in PositionChildElements.
