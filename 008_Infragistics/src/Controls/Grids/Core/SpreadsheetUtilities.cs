@@ -839,7 +839,7 @@ namespace Infragistics.Controls.Grids.Core
 									if (duration.HasValue)
 									{
 										ts = Infragistics.Documents.Excel.CalcEngine.ExcelCalcValue.ExcelDateToTimeOfDay(d, true );
-										if (ts.HasValue && ts.Value.TotalDays >= 1)
+										if (ts.HasValue && d >= 1)
 											dt = duration;
 									}
 								}
@@ -902,7 +902,14 @@ namespace Infragistics.Controls.Grids.Core
 		internal static FontFamily GetFontFamily(string fontName)
 		{
 			
-			return new FontFamily(fontName);
+			try
+			{
+				return new FontFamily(fontName);
+			}
+			catch (ArgumentException)
+			{
+				return FontFamily.GenericSansSerif;
+			}
 		}
 
 		/// <summary>
