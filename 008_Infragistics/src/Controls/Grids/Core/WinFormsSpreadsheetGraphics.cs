@@ -197,10 +197,10 @@ namespace Infragistics.Controls.Grids.Core
 
         private Brush GetBrush( SpreadsheetResourceId id, Rectangle rect, out bool isCached )
         {
-            // Only brushes for ids where HasTwoColors is true are cached, keyed by id alone, so
-            // the cached brush keeps the geometry of the first rectangle it was built for. Other
+            // Only brushes for ids where HasTwoColors is false are cached, keyed by id alone, since
+            // a single-colour brush does not depend on the rectangle. Other
             // ids get a fresh brush for this rectangle, which the caller must dispose.
-            isCached = SpreadsheetLook.HasTwoColors( id );
+            isCached = !SpreadsheetLook.HasTwoColors( id );
 
             if (!isCached)
             {
