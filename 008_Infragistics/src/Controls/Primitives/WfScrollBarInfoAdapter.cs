@@ -76,7 +76,7 @@ namespace Infragistics.Controls.Primitives
         public void Initialize(double minimum, double maximum, double viewportSize, double value, double largeChange, double smallChange)
         {
             var scroller = ScrollBar;
-            scroller.Initialize(ToInt(minimum), ToInt(maximum), ToInt(smallChange), ToInt(largeChange));
+            scroller.Initialize(ToInt(minimum), ToInt(maximum) + ToInt(largeChange), ToInt(smallChange), ToInt(largeChange));
 
             //we must initialize before setting the value
             scroller.Value = ToInt(value);
