@@ -55,7 +55,7 @@ namespace Infragistics.Win.UltraWinSpreadsheet.Editors
             if (mainUIElement == null)
                 return null;
 
-            mainUIElement = mainUIElement.GetDescendant(typeof(TabItemAreaUIElement), ownerContext) as EmbeddableUIElementBase;
+            mainUIElement = mainUIElement.GetDescendant(typeof(TabItemAreaUIElement), ownerContext);
             if (mainUIElement == null)
                 return null;
 
