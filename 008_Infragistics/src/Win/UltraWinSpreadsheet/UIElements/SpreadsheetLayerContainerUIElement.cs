@@ -42,9 +42,9 @@ namespace Infragistics.Win.UltraWinSpreadsheet.UIElements
 		void ISpreadsheetLayerContainerOwner.FocusControlIfNeeded()
 		{
 			Control controlElement = Control;
-			// Focus is taken when no form is active or when the control already holds focus, so
-			// clicking a pane does not pull focus from another window.
-			if (Utilities.ActiveForm == null || (controlElement != null && controlElement.ContainsFocus))
+			// Focus is taken when no form is active or when the control's form is the active one,
+			// so clicking a pane does not pull focus from another window.
+			if (controlElement != null && (Utilities.ActiveForm == null || controlElement.ContainsFocus || controlElement.FindForm() == Utilities.ActiveForm))
 			{
 				((ISpreadsheetView)controlElement).Focus();
 			}
