@@ -95,8 +95,8 @@ namespace Infragistics.Win.UltraWinSpreadsheet.UIElements
 			// Width left for tabs is never negative; with 300 available, tabs get 300 - 138 = 162.
 			double tabItemWidth = Math.Max(availableWidth - ConsumedWidth, 0);
 
-			// Adds to the stored value, so repeated calls accumulate rather than replace.
-			this._preferredWidth += this.TabItemArea.GetRequiredWidth(tabItemWidth);
+			// Replaces the stored value, so repeated calls reflect the current required width.
+			this._preferredWidth = this.TabItemArea.GetRequiredWidth(tabItemWidth);
 		}
 
 		/// <summary>
