@@ -142,6 +142,9 @@ namespace Infragistics.Win.UltraWinSpreadsheet.UIElements
 
 					this.DirtyTextMeasure(false);
 
+					this.editorElement = null;
+					this.DirtyChildElements();
+
 					this.PrimaryContext = value != null ? value.Worksheet : null;
 				}
 			}
