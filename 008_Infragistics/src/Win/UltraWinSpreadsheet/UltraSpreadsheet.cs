@@ -2015,6 +2015,9 @@ namespace Infragistics.Win.UltraWinSpreadsheet
 
             // Marks each child button dirty, not just the area, so every button re-evaluates its
             // own state.
+            if (buttonAreaElement == null)
+                return;
+
             foreach (UIElement child in buttonAreaElement.ChildElements)
                 child.DirtyChildElements(true);
         }
@@ -4508,7 +4511,7 @@ namespace Infragistics.Win.UltraWinSpreadsheet
             // style string. For example, 220 twips at 100% is 11pt.
             double fontSizeInPoints = SpreadsheetUtilities.ConvertTwipsToPoints(value, this.SpreadsheetEditModeManager.SheetManager.ZoomLevel);
 
-            string styleString = string.Format("{0}: {1}pt", "font-size", fontSizeInPoints.ToString());
+            string styleString = string.Format("{0}: {1}pt", "font-size", fontSizeInPoints.ToString(System.Globalization.CultureInfo.InvariantCulture));
             this.ApplyStyleOnCellEditor(styleString);
         }
 
