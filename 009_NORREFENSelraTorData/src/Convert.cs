@@ -171,12 +171,12 @@ namespace NORREFEN.SelraTor.Data
 
             try
             {
-                using (memoryStream = new MemoryStream(bytes, 0, bytes.Length))
-                {
-                    memoryStream.Write(bytes, 0, bytes.Length);
+                // The stream is left open, since the image reads from it for its whole lifetime.
+                memoryStream = new MemoryStream(bytes, 0, bytes.Length);
+                memoryStream.Write(bytes, 0, bytes.Length);
+                memoryStream.Position = 0;
 
-                    returnValue = Image.FromStream(memoryStream, true);
-                }
+                returnValue = Image.FromStream(memoryStream, true);
             }
             catch
             {
