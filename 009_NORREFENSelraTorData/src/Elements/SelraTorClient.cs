@@ -85,9 +85,11 @@ namespace NORREFEN.SelraTor.Data.Elements
             // A type equal to the default Server returns early in the setter; otherwise the
             // compatibility check there is skipped, as no function blocks exist yet.
             ClientType = type;
-            // Each cycle time setter checks against the other field's value at that moment. The
-            // minimum is checked against the default maximum of 1000, then the maximum against the
-            // new minimum; for example, 100 and 1000 pass.
+            // Each cycle time setter checks against the other field's value at that moment. When
+            // the minimum exceeds the default maximum of 1000, the maximum is set first; then the
+            // minimum is checked against the maximum, and the maximum against the new minimum.
+            if (cycleTimeMin > mCycleTimeMax)
+                CycleTimeMax = cycleTimeMax;
             CycleTimeMin = cycleTimeMin;
             CycleTimeMax = cycleTimeMax;
 
@@ -823,7 +825,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             lock (this.mInputEventSynchronizationObject)
             {
                 // -- Take over
-                this.mReceivedEvents = this.mInputEventCacheBuffer;
+                this.mReceivedEvents = new Dictionary<string, object>(this.mInputEventCacheBuffer, StringComparer.Ordinal);
 
                 // -- Clear
                 this.mInputEventCacheBuffer.Clear();
