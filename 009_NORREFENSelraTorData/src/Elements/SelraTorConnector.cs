@@ -107,7 +107,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         static SelraTorConnector()
         {
-            names = new Regex(@"(?s)(?<!\A)(?<!$)(?<!\{)(?<!%)\d+");
+            names = new Regex(@"\{\d+\}");
         }
 
         /// <summary>
@@ -415,13 +415,13 @@ namespace NORREFEN.SelraTor.Data.Elements
                 // those connectors raise no events of their own.
                 if (tmpIsFbConfig)
                 {
-                    var tmpConnector = mFunctionBlock[SelraTorFunctionBlockConfiguration.NameFbConfigOut, true];
+                    var tmpConnector = mFunctionBlock[SelraTorFunctionBlockConfiguration.NameFbConfigOut, false];
                     if (tmpConnector != null)
                     {
                         tmpConnector.SetValueFbConfig(value);
                     }
 
-                    tmpConnector = mFunctionBlock[SelraTorFunctionBlockConfiguration.NameFbConfigIn, false];
+                    tmpConnector = mFunctionBlock[SelraTorFunctionBlockConfiguration.NameFbConfigIn, true];
                     if (tmpConnector != null)
                     {
                         tmpConnector.SetValueFbConfig(value);
