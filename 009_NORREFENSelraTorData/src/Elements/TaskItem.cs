@@ -90,7 +90,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			int hashCode = -599588856;
 			hashCode = (hashCode * -1521134295) + CreatedBy.GetHashCode();
 			hashCode = (hashCode * -1521134295) + (DoneBy == null ? 0 : DoneBy.GetHashCode());
-			hashCode = (hashCode * -1521134295) + StringComparer.OrdinalIgnoreCase.GetHashCode(Description);
+			hashCode = (hashCode * -1521134295) + (Description == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Description));
             hashCode = (hashCode * -1521134295) + Done.GetHashCode();
 			return hashCode;
 		}
