@@ -376,7 +376,7 @@ namespace NORREFEN.SelraTor.Data
 
       file = System.IO.Path.GetFileNameWithoutExtension(app) + ".appconfig";
 
-      copy = !Directory.Exists(folder);
+      copy = !File.Exists(Path.Combine(folder, file));
 
       CreateDirectory(folder);
 
