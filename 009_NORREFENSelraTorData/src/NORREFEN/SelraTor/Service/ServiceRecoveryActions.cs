@@ -88,19 +88,19 @@ namespace NORREFEN.SelraTor.Service
             try
             {
                 serviceControlGenericHandle = NativeMethods.OpenSCManager(null, null, ServiceRecoveryActions.ScManagerAllAccess);
-                if (serviceControlGenericHandle.ToInt32() <= 0)
+                if (serviceControlGenericHandle == IntPtr.Zero)
                 {
                     throw new Exception(Module1.bp<string>(2865969785u));
                 }
                 // The service database stays locked until the finally block, so other
                 // configuration changes cannot interleave with this one.
                 lockHandle = NativeMethods.LockServiceDatabase(serviceControlGenericHandle);
-                if (lockHandle.ToInt32() <= 0)
+                if (lockHandle == IntPtr.Zero)
                 {
                     throw new Exception(Module1.bp<string>(3031768443u));
                 }
                 serviceHandle = NativeMethods.OpenService(serviceControlGenericHandle, serviceName, ServiceRecoveryActions.ServiceAllAccess);
-                if (serviceHandle.ToInt32() <= 0)
+                if (serviceHandle == IntPtr.Zero)
                 {
                     throw new Exception(Module1.bp<string>(1986976213u));
                 }
@@ -158,17 +158,17 @@ namespace NORREFEN.SelraTor.Service
                 // reverse order of acquisition: service, lock, then manager.
                 Marshal.FreeHGlobal(arrayHandle);
                 arrayHandle = IntPtr.Zero;
-                if (serviceHandle.ToInt32() > 0)
+                if (serviceHandle != IntPtr.Zero)
                 {
                     NativeMethods.CloseServiceHandle(serviceHandle);
                     serviceHandle = IntPtr.Zero;
                 }
-                if (lockHandle.ToInt32() > 0)
+                if (lockHandle != IntPtr.Zero)
                 {
                     NativeMethods.UnlockServiceDatabase(lockHandle);
                     lockHandle = IntPtr.Zero;
                 }
-                if (serviceControlGenericHandle.ToInt32() > 0)
+                if (serviceControlGenericHandle != IntPtr.Zero)
                 {
                     NativeMethods.CloseServiceHandle(serviceControlGenericHandle);
                     serviceControlGenericHandle = IntPtr.Zero;
