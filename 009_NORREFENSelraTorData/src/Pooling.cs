@@ -204,7 +204,9 @@ namespace NORREFEN.SelraTor.Data
 
 			// The lists below replace the type-based list in order. All-Internal pooling comes
 			// first, and a single function-block setting input overrides both.
-			List<SelraTorPoolingMode> validList = new List<SelraTorPoolingMode>(GetValidPoolingModes(dataType));
+			List<SelraTorPoolingMode> validList = dataType == SelraTorDataType.None
+				? new List<SelraTorPoolingMode>()
+				: new List<SelraTorPoolingMode>(GetValidPoolingModes(dataType));
 			if (allConnectorsInternalPooling)
 				validList = new List<SelraTorPoolingMode> { SelraTorPoolingMode.Internal };
 			if (connectors.Length == 1 && isFbSetting)
