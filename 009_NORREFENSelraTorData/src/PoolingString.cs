@@ -166,9 +166,9 @@ namespace NORREFEN.SelraTor.Data
         {
             bool result = false;
 
-            // The queue is drained completely, and each value overwrites the one before. Only the
-            // last dequeued value stays in Value, though IsChanged is set.
-            while ((connector.Queue != null) && (connector.Queue.Count > 0))
+            // One value is dequeued per call. Any further queued values stay in the queue and are
+            // delivered on later calls.
+            if ((connector.Queue != null) && (connector.Queue.Count > 0))
             {
                 connector.Value = (string)connector.Queue.Dequeue();
                 connector.IsChanged = true;
