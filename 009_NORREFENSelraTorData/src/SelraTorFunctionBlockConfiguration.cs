@@ -414,11 +414,11 @@ namespace NORREFEN.SelraTor.Data
                     {
                         var newDataRow = configuration.NewRow();
 
-                        // Values are copied by column position, not by name. The columns read from
-                        // XML must therefore be in the same order as those created by
-                        // CreateSettingDataTable.
+                        // Values are copied by column name. Columns read from XML that the standard
+                        // table does not know are skipped.
                         for (var columnIndex = 0; columnIndex < outcome.Columns.Count; columnIndex++)
-                            newDataRow[columnIndex] = row[columnIndex];
+                            if (configuration.Columns.Contains(outcome.Columns[columnIndex].ColumnName))
+                                newDataRow[outcome.Columns[columnIndex].ColumnName] = row[columnIndex];
 
                         configuration.Rows.Add(newDataRow);
                     }
@@ -621,9 +621,9 @@ namespace NORREFEN.SelraTor.Data
 
             #endregion Prepare result object
 
-            // The text is encoded as Windows-1252 before parsing, so characters outside that code
-            // page are replaced during the conversion.
-            using (var stream = new MemoryStream(Encoding.GetEncoding(1252).GetBytes(xmlString)))
+            // The text is encoded as UTF-8 before parsing, matching the encoding the XML reader
+            // expects.
+            using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(xmlString)))
             {
                 #region Prepare and fill local buffer
 
