@@ -323,7 +323,7 @@ namespace NORREFEN.SelraTor.Data
 
         /// <summary>
         /// The order matters: limit arguments are checked first, then the value. The Trim call
-        /// further down relies on the blank check above it, except for String and Object.
+        /// further down treats a null String or Object value as empty.
         /// </summary>
         public static bool ValidateMinimum(SelraTorDataType dataType, string value, double minimum)
         {
@@ -360,7 +360,7 @@ namespace NORREFEN.SelraTor.Data
             else if (dataType == SelraTorDataType.Long)
             {
                 // The limit has to be a whole number, because a long value is compared against it.
-                if (!IsInteger(minimum.ToString(CultureInfo.InvariantCulture)))  //Format a whole number
+                if (minimum != Math.Floor(minimum))  //Must be a whole number
                     throw new ArgumentException(MBS.Framework.Visual.Protector.AppCode.Autoprotect.bs<string>(2099017541u));
             }
             //Non-textual values must not be empty
@@ -368,7 +368,7 @@ namespace NORREFEN.SelraTor.Data
                 string.IsNullOrWhiteSpace(value))
                 throw new ArgumentException(MBS.Framework.Visual.Protector.AppCode.Autoprotect.bq<string>(1238732784u));
             //Else check trimmed value
-            value = value.Trim();
+            value = (value ?? string.Empty).Trim();
             // The value is now trimmed, so surrounding spaces do not count towards String length.
             switch(dataType)
             {
@@ -378,9 +378,8 @@ namespace NORREFEN.SelraTor.Data
                     if (string.Compare(False, value, StringComparison.OrdinalIgnoreCase) == 0 ||
                         string.Compare(True, value, StringComparison.OrdinalIgnoreCase) == 0)
                         return true;
-                    // Numeric yes/no text satisfies the minimum only when it equals 0, so "1"
-                    // returns false here.
-                    return long.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture) == 0L;
+                    // Numeric yes/no text satisfies the minimum when it is at least 0.
+                    return long.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture) >= minimum;
                 case SelraTorDataType.Long:
                     // The long is widened to double for the comparison, so values beyond 2^53 are
                     // compared with rounding.
@@ -428,7 +427,7 @@ namespace NORREFEN.SelraTor.Data
             }
             else if (dataType == SelraTorDataType.Long)
             {
-                if (!IsInteger(maximum.ToString(CultureInfo.InvariantCulture)))  //Format a whole number
+                if (maximum != Math.Floor(maximum))  //Must be a whole number
                     throw new ArgumentException(MBS.Framework.Visual.Protector.AppCode.Autoprotect.bq<string>(2856330252u));
             }
             //Non-textual values must not be empty
@@ -436,7 +435,7 @@ namespace NORREFEN.SelraTor.Data
                 string.IsNullOrWhiteSpace(value))
                 throw new ArgumentException(MBS.Framework.Visual.Protector.AppCode.Autoprotect.bt<string>(2366803707u));
             //Else check trimmed value
-            value = value.Trim();
+            value = (value ?? string.Empty).Trim();
             // The value is now trimmed, so surrounding spaces do not count towards String length.
             switch(dataType)
             {
@@ -444,9 +443,9 @@ namespace NORREFEN.SelraTor.Data
                     if (string.Compare(False, value, StringComparison.OrdinalIgnoreCase) == 0 ||
                         string.Compare(True, value, StringComparison.OrdinalIgnoreCase) == 0)
                         return true;
-                    // Numeric yes/no text satisfies the maximum only when it equals 1. Text that
+                    // Numeric yes/no text satisfies the maximum when it is at most 1. Text that
                     // is neither canonical nor numeric throws FormatException.
-                    return long.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture) == 1L;
+                    return long.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture) <= maximum;
                 case SelraTorDataType.Long:
                     return long.Parse(value, NumberStyles.Any, CultureInfo.InvariantCulture) <= maximum;
                 case SelraTorDataType.Double:
