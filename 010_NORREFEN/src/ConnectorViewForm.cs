@@ -241,6 +241,8 @@ internal partial class FrmLiveDataViewer : FrmWorker
 
         this.internalChecking = true;
         SelraTorDataType dataType = (SelraTorDataType)row.Cells[DataTypeColumn].Value;
+        try
+        {
 
         // The typed text is normalised before it is sent. An Int such as "0042" becomes "42"
         // ("D"). A Float is written back with "G9", which holds enough digits to round-trip any
@@ -252,8 +254,11 @@ internal partial class FrmLiveDataViewer : FrmWorker
             else if (dataType == SelraTorDataType.Float)
                 row.Cells[ValueColumn].Value = Single.Parse(row.Cells[ValueColumn].Value.ToString(), CultureInfo.CurrentCulture).ToString("G9");
         }
-
-        this.internalChecking = false;
+        }
+        finally
+        {
+            this.internalChecking = false;
+        }
 
         // The data type is read again after the flag is cleared. Nothing below this point is
         // guarded against re-entry.
