@@ -113,10 +113,10 @@ internal class DeleteConfigDialog : ConfigListFormBase {
         if (dialogResult == DialogResult.Cancel) {
             return;
         }
-        // Answering No marks the dialog Cancel, but execution falls through and the deletion still
-        // runs; a successful run then overwrites the result with OK.
+        // Answering No marks the dialog Cancel and returns without deleting anything.
         if (dialogResult == DialogResult.No) {
             DialogResult = DialogResult.Cancel;
+            return;
         }
         // Each ticked entry expands into three paths (config, container and meta file), so two
         // entries give six paths in one FTP call.
