@@ -242,9 +242,9 @@ class Discover : IDisposable
 			//Check all available clients for a reply
 			foreach (UdpClient client in sendClients)
 			{
-				// Receive blocks with no timeout, so if a client got no reply this pass, the
-				// thread waits here until a datagram arrives or the thread is aborted.
-				while (true)
+				// Only read when a datagram is waiting, so a client that got no reply this pass
+				// is skipped instead of blocking in Receive.
+				while (client.Available > 0)
 				{
 					IPEndPoint remote = null;
 					Telegram currentTelegram = Telegram.Parse(client.Receive(ref remote));
@@ -438,13 +438,13 @@ class Discover : IDisposable
 		var sw = Stopwatch.StartNew();
 		bool success = false;
 
-		// If no datagram arrives, Receive keeps blocking, so the timeout is checked only after
-		// some datagram has been received.
+		// Receive is only called when a datagram is waiting, so the timeout is checked on every
+		// pass even when nothing arrives.
 		while (sw.ElapsedMilliseconds < SET_LOC_RESPONSE_TIMEOUT)
 		{
 			foreach (UdpClient client in clients)
 			{
-				while (true)
+				while (client.Available > 0)
 				{
 					IPEndPoint remote = null;
 					Telegram currentTelegram = Telegram.Parse(client.Receive(ref remote));
