@@ -201,6 +201,8 @@ internal class DeviceDiscoveryForm : System.Windows.Forms.Form
             // locationStatus stays empty and the form closes normally.
             if (device.PID != boxInfo.PID || !device.IP.Equals(boxInfo.IP))
             {
+                var oldPID = device.PID;
+                var oldIP = device.IP;
                 device.PID = boxInfo.PID;
                 device.IP = boxInfo.IP;
                 discoveryFinishedSignal.Reset();
@@ -209,6 +211,12 @@ internal class DeviceDiscoveryForm : System.Windows.Forms.Form
                 // a time and locationStatus is complete when the loop ends. Reset just before the
                 // call drops any earlier Set that was left pending.
                 discoveryFinishedSignal.WaitOne();
+                bool locationSet;
+                if (locationStatus.TryGetValue(device, out locationSet) && !locationSet)
+                {
+                    device.PID = oldPID;
+                    device.IP = oldIP;
+                }
             }
         }
 
