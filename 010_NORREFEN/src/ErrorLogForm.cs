@@ -142,7 +142,7 @@ internal class ErrorLogForm : BaseForm
 		e.Layout.Bands[0].Columns["Active"].MinWidth = 38;
 		e.Layout.Bands[0].Columns["Active"].MaxWidth = 150;
 
-		e.Layout.Bands[0].Columns["Duration"].Format = "0 ms";
+		e.Layout.Bands[0].Columns["Duration"].Format = "0.000 's'";
 		e.Layout.Bands[0].Columns["Duration"].FormatInfo = CultureInfo.InvariantCulture;
 		e.Layout.Bands[0].Columns["LastOccurrenceTime"].Format = "G";
 		e.Layout.Bands[0].Columns["TypeId"].Header.Caption = "Type Id";
