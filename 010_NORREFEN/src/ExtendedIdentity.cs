@@ -41,7 +41,7 @@ internal class ExtendedIdentity : DeviceIdentity {
 
 	internal override byte[] Serialize() {
 		byte[] baseResult = base.Serialize();
-		byte[] result = new byte[baseResult.Length + 1 + this.version.Length + 1 + this.epk.Length];
+		byte[] result = new byte[baseResult.Length + 1 + Encoding.UTF8.GetByteCount( this.version ) + 1 + Encoding.UTF8.GetByteCount( this.epk )];
 		System.Buffer.BlockCopy( baseResult, 0, result, 0, baseResult.Length );
 
 		int pos = baseResult.Length;
