@@ -711,7 +711,7 @@ internal class MainForm : Form
         {
             BeginInvoke(new Action(() =>
                 {
-                    CustomMessageBox.Show(WindowType.InformationOK, HeaderImage.Information, "Bootloader standby failed" + Environment.NewLine + "Bootloader is in use!", null, false, false);
+                    CustomMessageBox.Show(WindowType.InformationOK, HeaderImage.Information, "Flashing completed successfully", null, false, false);
                 }));
         }
         else
