@@ -78,11 +78,6 @@ namespace NORREFEN.SelraTor.PowerboxManager
 
             if (disposing) {
 
-                // Without a handle, the whole cleanup is skipped, including unsubscribing from
-                // node and communicator events.
-                if (!IsHandleCreated)
-                    return;
-
                 if (mNode != null) {
                     mNode.TimeoutChanged -= new EventHandler(Node_TimeoutChanged);
                     mNode.IdentificationChanged -= new EventHandler(Node_IdentificationChanged);
@@ -540,6 +535,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
                     var CrashDumpFileName = "crashdump.txt";
                     var RemoteDirectory = "syslog:";
 
+                    try {
                     Directory.CreateDirectory(TempDirectory);
 
                     using (var Shell = new NORREFEN.EcuFlasher.Telnet(HostAddress)) {
@@ -634,6 +630,12 @@ namespace NORREFEN.SelraTor.PowerboxManager
                         ErrorMessage(this, new ErrorEventArgs(new Exception(Properties.Resources.GetSyslogSuccess + " " + SaveDialog.FileName)));
 
                     FinishDownload();
+                    } catch (Exception ex) {
+                        try { Directory.Delete(TempDirectory, true); }
+                        catch { }
+                        CustomMessageBox.Show(WindowType.Ok, HeaderImage.Error, Properties.Resources.GetSyslogErrorDownload, ex.ToString(), false, true);
+                        FinishDownload();
+                    }
                 });
 
                 DownloadSyslog = new FrmProgress();
@@ -757,6 +759,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
         private void FillConfigurationLabel()
         {
             if (ConfigEntries != null &&
+                mNode != null && mNode.Identification != null &&
                 mNode.Identification.ConfigurationName != null &&
                 mNode.Identification.ConfigurationName.Trim().Length > 0)
             {
@@ -814,9 +817,11 @@ namespace NORREFEN.SelraTor.PowerboxManager
             if (!ConfigEntriesRequestedForAction.HasValue)
                 return;
 
-            // ConfigEntriesRequestedForAction is not reset after it is handled, so a later
-            // unrelated config answer runs the same action again.
-            switch (ConfigEntriesRequestedForAction.Value) {
+            // ConfigEntriesRequestedForAction is reset before it is handled, so a later
+            // unrelated config answer does not run the same action again.
+            var action = ConfigEntriesRequestedForAction.Value;
+            ConfigEntriesRequestedForAction = null;
+            switch (action) {
 
                 case NodeActions.Start: {
                         using (var f = new FrmStartEngine()) {
@@ -860,19 +865,22 @@ namespace NORREFEN.SelraTor.PowerboxManager
                     }
 
                 case NodeActions.UploadStart: {
+                        UploadAction = null;
                         RequestUpload(e, out configName);
                         // Upload and start is a chain: after the upload has started, configs are
                         // requested again, and the StartPending branch below handles the answer.
-                        ConfigEntriesRequestedForAction = NodeActions.StartPending;
-                        RequestConfigs();
+                        if (UploadAction != null) {
+                            ConfigEntriesRequestedForAction = NodeActions.StartPending;
+                            RequestConfigs();
+                        }
                         break;
                     }
 
                 case NodeActions.StartPending: {
 
-                        // UploadAction is only set once RequestUpload has reached StartAction. If
-                        // the user cancelled earlier, it may be null or belong to an older upload,
-                        // and the chain stops here.
+                        // UploadAction is only set once RequestUpload has reached StartAction. It
+                        // is null when the user cancelled earlier or the upload failed, and the
+                        // chain stops here.
                         if (UploadAction != null) {
                             // The new config is matched by its file name as set by RequestUpload.
                             // An empty name from a cancelled upload matches nothing.
@@ -1030,6 +1038,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
                 // Waits until any abort question the user opened is closed before the form is
                 // disposed on the UI thread.
                 newFrmProgress.WaitForAbortQuestionDialogBoxClosed();
+                var FinishedForm = newFrmProgress;
 
                 this.BeginInvoke((Action)(() => {
                     newFrmProgress.Hide();
@@ -1039,7 +1048,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
 
                 if (!UploadSucceed) {
                     // according to update of configuration count we have to show this in foreground
-                    this.BeginInvoke((Action)(() => { CustomMessageBox.Show(WindowType.Error_Close, HeaderImage.Error, UploadErrorMessage, ErrorMessageDetails, false, ErrorMessageDetails != null); }));
+                    this.BeginInvoke((Action)(() => { if (UploadAction == FinishedForm) UploadAction = null; CustomMessageBox.Show(WindowType.Error_Close, HeaderImage.Error, UploadErrorMessage, ErrorMessageDetails, false, ErrorMessageDetails != null); }));
                 } else {
                     if (ErrorMessage != null) { ErrorMessage(this, new ErrorEventArgs(new Exception("Configuration has been successfully sent."))); };
                 }
