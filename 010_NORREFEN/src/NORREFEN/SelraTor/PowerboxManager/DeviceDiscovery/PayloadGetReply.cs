@@ -78,6 +78,7 @@ namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery
 
             // The base payload occupies the first part of the array; writing starts right after
             // it.
+            System.Buffer.BlockCopy(baseBytes, 0, targetBytes, 0, baseBytes.Length);
             int bytePosition = baseBytes.Length;
 
             // > Write version
