@@ -176,14 +176,17 @@ namespace NORREFEN.SelraTor.PowerboxManager
             // or restart discovery while rows are being written.
             Discoverer.AbortDiscovery();
             ugDevices.Enabled = false;
+            Dictionary<DiscoveredDevice, bool> previousResults = SetLocationResults;
             SetLocationResults = new Dictionary<DiscoveredDevice, bool>();
 
             foreach (DataRow dataRow in DeviceTable.Rows)
             {
                 DiscoveredDevice device = dataRow["Device"] as DiscoveredDevice;
                 PBXInformation location = dataRow["Location"] as PBXInformation;
-                //SetLocation only if location selected of location was changed (PID or IP)
-                if (device.PID != location.PID || device.IP.Equals(location.IP) == false)
+                //SetLocation only if location selected of location was changed (PID or IP) or the last write to the device failed
+                bool previousSuccess;
+                if (device.PID != location.PID || device.IP.Equals(location.IP) == false
+                    || (previousResults != null && previousResults.TryGetValue(device, out previousSuccess) && previousSuccess == false))
                 {
                     //Store Location in device
                     device.PID = location.PID;
