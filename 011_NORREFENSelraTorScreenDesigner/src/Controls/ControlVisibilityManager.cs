@@ -29,7 +29,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         {
             _thread = new Thread(_cycleThread)
                       {
-                              Name = "Control Visibility Manager"
+                              Name = "Control Visibility Manager",
+                              IsBackground = true
                       };
 
             _controlDictionary = new Dictionary<Control, ControlWrapper>();
@@ -80,8 +81,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         #region Methods
 
         /// <summary>
-        /// Each pass holds the lock for the whole iteration. Callbacks therefore run on this
-        /// thread, not the UI thread, while the lock is held.
+        /// Each pass takes a snapshot of the registered controls under the lock. Callbacks run on
+        /// this thread, not the UI thread, after the lock is released.
         /// </summary>
         private static void _cycleThread()
         {
@@ -89,19 +90,23 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             {
                 try
                 {
+                    List<ControlWrapper> wrappers;
+
                     lock(_syncObject)
                     {
-                        foreach(ControlWrapper wrapper in _controlDictionary.Values)
+                        wrappers = new List<ControlWrapper>(_controlDictionary.Values);
+                    }
+
+                    foreach(ControlWrapper wrapper in wrappers)
+                    {
+                        try
                         {
-                            try
-                            {
-                                // A failure for one control is swallowed, so the other controls
-                                // are still polled in this pass.
-                                wrapper.ClipType = _getClipType(wrapper);
-                            }
-                            catch
-                            {
-                            }
+                            // A failure for one control is swallowed, so the other controls
+                            // are still polled in this pass.
+                            wrapper.ClipType = _getClipType(wrapper);
+                        }
+                        catch
+                        {
                         }
                     }
 
