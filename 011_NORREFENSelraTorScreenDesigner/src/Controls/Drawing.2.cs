@@ -60,7 +60,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                         graph.TranslateTransform(newPoint.X, newPoint.Y);
                     }
 
-                    var useGlow = showGlow;
+                    var glowBounds = path.GetBounds();
+                    var useGlow = showGlow && (glowBounds.Width > 0) && (glowBounds.Height > 0);
 
                     #region Paint text
 
