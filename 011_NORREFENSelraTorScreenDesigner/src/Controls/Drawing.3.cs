@@ -163,7 +163,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     // marks that case for the prefix below.
                     bool isNegative = text == "0" && roundedValue < 0;
                     if (isNegative)
-                        text = "+" + text;
+                        text = "-" + text;
                     // Decimals use two thirds of the main font size, e.g. 12 pt becomes 8 pt.
                     using (Font intAndFloatFont = new Font(font.FontFamily, font.Size * 2 / 3f, font.Style))
                     {
