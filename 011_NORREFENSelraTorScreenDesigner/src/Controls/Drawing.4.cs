@@ -85,10 +85,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             if (string.IsNullOrWhiteSpace(state)) return;
 
             var stateSize = GetAutoSize(state, font);
-            // The state text sits right after the bottom arm. Its Y is measured from rect.Height
-            // alone, not rect.Top, so it lands in place only when rect starts at the top of the
-            // surface.
-            DrawStringOutline(graph, state, font, stateColor, stateColorOutline, ContentAlignment.TopLeft, new Rectangle(rect.Left + bracketBottomLength + StringOffsetLeft - 7, rect.Height - 3 - (int)stateSize.Height, rect.Width - bracketBottomLength - 9, (int)stateSize.Height * 2), drawFillEffect);
+            // The state text sits right after the bottom arm. Its Y is measured from the bottom
+            // of rect, so it follows the bottom arm wherever rect starts.
+            DrawStringOutline(graph, state, font, stateColor, stateColorOutline, ContentAlignment.TopLeft, new Rectangle(rect.Left + bracketBottomLength + StringOffsetLeft - 7, rect.Top + rect.Height - 3 - (int)stateSize.Height, rect.Width - bracketBottomLength - 9, (int)stateSize.Height * 2), drawFillEffect);
         }
 
         public static void DrawMenuTileElement(this Graphics graph, Image original, string caption, Font font, Color foreColor, Color outline, Color activeColor, Color inactiveColor, float inactiveOpacity, int x, int y, bool activeState, SizeF size, bool showGlow, bool useActiveColor = true)
@@ -102,6 +101,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                 // inactive one is grayed and faded by inactiveOpacity instead of being recoloured.
                 var drawActive = useActiveColor && activeState;
                 var drawInactive = !activeState;
+                var source = original;
 
                 if (drawActive)
                     original = original.GetColorSubstitution(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.General.Replace, activeColor, true);
@@ -110,7 +110,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     if (useActiveColor)
                         original = original.GetColorSubstitution(NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.General.Replace, inactiveColor, true);
                     else
-                        original = original.GetImageGray().SetImageOpacity(inactiveOpacity);
+                        using (var gray = original.GetImageGray())
+                            original = gray.SetImageOpacity(inactiveOpacity);
                 }
 
                 // Leaves 22 px at the bottom for the caption; without a caption the image gets the
@@ -119,7 +120,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                 if (string.IsNullOrEmpty(caption))
                     drawingRectangle = new RectangleF(x, y, size.Width, size.Height);
 
-                graph.DrawImage(original, drawingRectangle, ContentAlignment.MiddleCenter);
+                try
+                {
+                    graph.DrawImage(original, drawingRectangle, ContentAlignment.MiddleCenter);
+                }
+                finally
+                {
+                    if (!ReferenceEquals(original, source))
+                        original?.Dispose();
+                }
             }
 
             var drawCaption = !string.IsNullOrEmpty(caption);
