@@ -154,7 +154,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 							var colorBlend = new ColorBlend
 							{
 								Colors = new[] { start, start, end, end },
-								Positions = new[] { 0f, 0.6167f, 0.6167f, 0.8167f }
+								Positions = new[] { 0f, 0.6167f, 0.6167f, 1f }
 							};
 							pen.InterpolationColors = colorBlend;
 							using (var gradientPen = new Pen(pen))
@@ -173,7 +173,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 							var colorBlend = new ColorBlend
 							{
 								Colors = new[] { start, start, end, end },
-								Positions = new[] { 0f, 0.1833f, 0.1833f, 0.3833f }
+								Positions = new[] { 0f, 0.1833f, 0.1833f, 1f }
 							};
 							pen.InterpolationColors = colorBlend;
 							using (var gradientPen = new Pen(pen))
