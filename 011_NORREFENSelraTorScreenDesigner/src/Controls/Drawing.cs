@@ -378,8 +378,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 
                IntPtr            hdc                          = finalGraphics.GetHdc ();
 
-               // PW_CLIENTONLY
-               NativeMethods.PrintWindow (new HandleRef (control, control.Handle), hdc, 1u);
+               // Whole window, non-client area included, to match the window rectangle
+               NativeMethods.PrintWindow (new HandleRef (control, control.Handle), hdc, 0u);
 
                // Releases the HDC before the using block disposes the Graphics. If PrintWindow
                // throws, this line is skipped, and the catch below returns null.
@@ -420,9 +420,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             return result;
          }
 
-         // Each new channel is divided by the sum of the origin's channels, so an origin of pure
-         // black makes the divisor zero and the factors become infinity or NaN. Example: origin
+         // Each new channel is divided by the sum of the origin's channels. An origin of pure
+         // black has a zero sum, so it shifts every pixel by the new colour instead. Example: origin
          // (100, 50, 50) and new red 200 give 200 / 200 = 1.
+         if (originColor.R + originColor.G + originColor.B == 0)
+         {
+            result.Matrix40   = newColor.R / 255f;
+            result.Matrix41   = newColor.G / 255f;
+            result.Matrix42   = newColor.B / 255f;
+            return result;
+         }
          red                  = (float) newColor.R / (float) (originColor.R + originColor.G + originColor.B);
          green                = (float) newColor.G / (float) (originColor.R + originColor.G + originColor.B);
          blue                 = (float) newColor.B / (float) (originColor.R + originColor.G + originColor.B);
