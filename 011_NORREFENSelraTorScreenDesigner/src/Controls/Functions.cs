@@ -162,6 +162,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
          {
             using (Graphics g = Graphics.FromImage(image))
             {
+               g.TranslateTransform(-windowRectangle.X, -windowRectangle.Y);
                g.FillRegion(Brushes.Black, region);
             }
 
@@ -214,6 +215,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             }
          }
 
+         finalRegion.Translate(windowRectangle.X, windowRectangle.Y);
          return finalRegion;
       }
    }
@@ -241,11 +243,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
       {
          if (double.IsNaN(self)) return 0;
          if (double.IsInfinity(self)) return 0;
-         string s = self.ToString("G17", CultureInfo.InvariantCulture);
+         string s = self.ToString("R", CultureInfo.InvariantCulture);
+         int expPos = s.IndexOf('E');
+         int exponent = expPos < 0 ? 0 : int.Parse(s.Substring(expPos + 1), CultureInfo.InvariantCulture);
+         if (expPos >= 0) s = s.Substring(0, expPos);
          int decPos = s.IndexOf(CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator, StringComparison.Ordinal);
-         if (decPos < 0) return 0;
+         if (decPos < 0) decPos = s.Length - 1;
          int decCount = s.Length - decPos - 1;
-         return decCount;
+         return Math.Max(0, decCount - exponent);
       }
 
       public static Point GetMousePosition(Control control, Message mouseMessage)
@@ -254,8 +259,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 
          IntPtr mouseLParam = mouseMessage.LParam;
          int mouseValue = mouseLParam.ToInt32();
-         int left = mouseValue & 0xffff;
-         int top = (mouseValue >> 16) & 0xffff;
+         int left = (short)(mouseValue & 0xffff);
+         int top = (short)((mouseValue >> 16) & 0xffff);
          return control.PointToClient(new Point(left, top));
       }
 
