@@ -143,7 +143,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     }
                 }
 
-                mItems.Add(new NORREFENFormCtrlItem(ctrl, isXmlExport));
+                var item = new NORREFENFormCtrlItem(ctrl, isXmlExport);
+                mItems.Add(item);
+                // A control that exports its sub-controls itself holds them in a NORREFENFormCtrls value.
+                if (item.PropertyList.Values.OfType<NORREFENFormCtrls>().Any())
+                    namesAdded.Add(ctrl.Name);
             }
         }
 
