@@ -241,6 +241,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 
         protected override void OnVisibleChanged(EventArgs e)
         {
+            base.OnVisibleChanged(e);
+
             // A disposed or disposing grid is left alone, since adding tabs and touching the
             // toolbar then would fail.
             if (this.IsDisposed || this.Disposing) return;
