@@ -63,9 +63,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                 if (earlierClipBox != currentClipBox)
                 {
                     // The event is raised on the observer thread, not the UI thread, so handlers
-                    // must marshal to touch controls. It carries the state being left, not the new
-                    // one.
-                    ControlsVisibility?.Invoke(this, new RealControlVisibilityEventArgs(earlierClipBox));
+                    // must marshal to touch controls. It carries the new state.
+                    ControlsVisibility?.Invoke(this, new RealControlVisibilityEventArgs(currentClipBox));
 
                     // Updated after raising, so every change raises once; the first poll raises
                     // too when the state differs from the default value.
@@ -86,7 +85,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             if (observerThread != null)
                 return;
 
-            observerThread = new Thread(ObserverThread) {Name = "ControlsRealVisibility"};
+            observerThread = new Thread(ObserverThread) {Name = "ControlsRealVisibility", IsBackground = true};
             observerThread.Start();
         }
 
