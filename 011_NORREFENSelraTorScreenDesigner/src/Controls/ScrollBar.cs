@@ -320,10 +320,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 			if (modimum <= 0)
 				return false;
 
-			// The thumb offset is scaled onto the Value range measured from zero, so Minimum is
-			// not added back. Example: with an axis of 200, a thumb of 20, Maximum 100, Minimum 0
+			// The thumb offset is scaled onto the Value range measured from zero, and Minimum is
+			// then added back. Example: with an axis of 200, a thumb of 20, Maximum 100, Minimum 0
 			// and LargeChange 10, an offset of 90 gives 90 / 180 * 90 = 45.
-			Int32 newValue = (Int32) (this.pSMostRecentThumbPosition / thumbLength * modimum);
+			Int32 newValue = Minimum + (Int32) (this.pSMostRecentThumbPosition / thumbLength * modimum);
 			if (Value == newValue)
 				return false;
 
@@ -457,7 +457,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 				Double newPos = this.pSMostRecentGetAxis() - this.pSMostRecentGetThumbLength();
 
 				if (modimum > 0 && newPos > 0)
-					this.pSMostRecentThumbPosition = (Double) (value / (Double) modimum) * (Double) newPos;
+					this.pSMostRecentThumbPosition = (Double) ((value - Minimum) / (Double) modimum) * (Double) newPos;
 				else
 					this.pSMostRecentThumbPosition = 0d;
 
