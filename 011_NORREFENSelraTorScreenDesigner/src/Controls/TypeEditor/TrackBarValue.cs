@@ -52,9 +52,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls.TypeEditor
 
             if (numeric)
             {
-                // Float and double go through ToString, so a fractional value such as "12.5" makes
-                // int.Parse throw here.
-                Value = int.Parse(_usedat.ToString(), NumberStyles.Any, CultureInfo.InvariantCulture);
+                // Float and double are rounded to the nearest whole number.
+                Value = Convert.ToInt32(_usedat, CultureInfo.InvariantCulture);
             }
             // Clamping must happen before assigning the trackbar, which throws when Value lies
             // outside Minimum..Maximum.
