@@ -63,7 +63,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls.TypeEditor
             }
 
             if (control == null) {
-                return null;
+                return value;
             }
 
             // The result is cast back to the property's own numeric type, so a byte property gets
