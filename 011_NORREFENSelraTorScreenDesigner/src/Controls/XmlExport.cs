@@ -590,7 +590,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                 var current = arrayValue;
                 // Each array entry is named after its runtime type. A null entry throws here and
                 // is wrapped by the caller's handler.
-                XmlElement currentElement = doc.CreateElement(current.GetType().Name);
+                XmlElement currentElement = doc.CreateElement(XmlConvert.EncodeLocalName(current.GetType().Name));
 
                 XmlAttribute type = doc.CreateAttribute("Type");
                 type.InnerText = current.GetType().ToString();
@@ -652,7 +652,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     continue;
                 }
 
-                XmlElement currentValueElement = doc.CreateElement(element1.GetType().Name);
+                XmlElement currentValueElement = doc.CreateElement(XmlConvert.EncodeLocalName(element1.GetType().Name));
 
                 var assemblyQualifiedName = element1 as string;
                 // Strings and types without properties are written whole. The Namespace attribute
