@@ -344,14 +344,14 @@ namespace NORREFEN.SelraTor.ScreenViewer
 
                 if (isEmpty)
                 {
-                    return;
+                    goto applyActive;
                 }
 
                 string[] entries = value.Split(new[] {CONNECTION_STRING_ENTRY_SEPARATOR}, StringSplitOptions.RemoveEmptyEntries);
 
                 if (entries.Length == 0)
                 {
-                    return;
+                    goto applyActive;
                 }
 
                 foreach (string entry in entries)
@@ -373,7 +373,7 @@ namespace NORREFEN.SelraTor.ScreenViewer
                         continue;
                     }
 
-                    string[] nodes = keyValue[1].Split(new[] {CONNECTION_STRING_ENTRY_SEPARATOR}, StringSplitOptions.RemoveEmptyEntries);
+                    string[] nodes = keyValue[1].Split(new[] {MESSAGE_BINARY_SEPARATOR}, StringSplitOptions.RemoveEmptyEntries);
 
                     foreach (string node in nodes)
                     {
@@ -392,6 +392,7 @@ namespace NORREFEN.SelraTor.ScreenViewer
 
             // Active is assigned after the lock is released, and its setter only acts on a change.
             // Re-initializing while already active therefore does not restart the observer.
+            applyActive:
             Active = _communication.Count > 0;
         }
 
@@ -424,6 +425,7 @@ namespace NORREFEN.SelraTor.ScreenViewer
                 {
                     try
                     {
+                        bool allInitialized;
                         lock (_communicationSynchroRoot)
                         {
                             foreach (var partner in _communication)
@@ -449,11 +451,13 @@ namespace NORREFEN.SelraTor.ScreenViewer
                                     break;
                                 }
                             }
+
+                            allInitialized = _communication.All(c => c.Initialized);
                         }
 
                         // Initialized is raised once per observer run. A new run, after Active
                         // toggles or Initialize is called, can raise it again.
-                        if (!isInitializedRaised && _communication.All(c => c.Initialized))
+                        if (!isInitializedRaised && allInitialized)
                         {
                             isInitializedRaised = true;
                             RaiseInitialized();
