@@ -237,6 +237,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // Must run first: a zero range makes Log10 return negative infinity.
             CheckScale();
+            CheckRange();
 
             double min = this.Minimum;
             double max = this.Maximum;
