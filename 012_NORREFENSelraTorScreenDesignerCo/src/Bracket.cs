@@ -23,6 +23,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         #region Private members
 
         [NonSerialized] private static readonly Dictionary<long, Image> gInternalImages = new Dictionary<long, Image>();
+        [NonSerialized] private static readonly Dictionary<long, string> gInternalImageKeys = new Dictionary<long, string>();
         [NonSerialized] private readonly Pen mDrawPen = new Pen(DrawingSettings.Bracket.Line, 1f);
         [NonSerialized] private bool mIsInitialize;
         private Color mBracketColor = DrawingSettings.Bracket.Line;
@@ -211,7 +212,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // rectangle gets the same Image object. Size and colour are part of the key, so a
             // resize or a colour change looks up or builds a different image.
             var hash = GetConfigurationHash(mBrackets, mBracketHeight, mHeaderHeight, mFlipBracket, mDrawPen.Color, ClientRectangle);
-            var exists = gInternalImages.ContainsKey(hash);
+            var key = GetConfigurationKey(mBrackets, mBracketHeight, mHeaderHeight, mFlipBracket, mDrawPen.Color, ClientRectangle);
+            string cachedKey;
+            var exists = gInternalImages.ContainsKey(hash) && gInternalImageKeys.TryGetValue(hash, out cachedKey) && cachedKey == key;
             if (exists)
             {
                 return gInternalImages[hash];
@@ -243,9 +246,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 {
                     image.RotateFlip(RotateFlipType.RotateNoneFlipX);
                 }
-                // The cache entry is added once and is not removed here, so each distinct
-                // configuration keeps its image for the lifetime of the process.
+                // The cache entry is not removed here; it is only replaced when another
+                // configuration with the same hash value is drawn.
                 gInternalImages[hash] = image.Clone() as Image;
+                gInternalImageKeys[hash] = key;
                 return gInternalImages[hash];
             }
         }
@@ -254,6 +258,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             var hash = brackets.GetHashCode() ^ bracketHeight.GetHashCode() ^ hederHeight.GetHashCode() ^ flipBrackets.GetHashCode() ^ lineColor.GetHashCode() ^ bounds.GetHashCode();
             return hash;
+        }
+
+        private static string GetConfigurationKey(long brackets, long bracketHeight, long hederHeight, bool flipBrackets, Color lineColor, Rectangle bounds)
+        {
+            return string.Format("{0}|{1}|{2}|{3}|{4}|{5}", brackets, bracketHeight, hederHeight, flipBrackets, lineColor.ToArgb(), bounds);
         }
 
         private void UpdateSize()
