@@ -13,7 +13,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
     /// Represents a value layer with its images and skin color settings.
     /// </summary>
     [Serializable()]
-    [TypeConverter("LayerTypeConverter")]
+    [TypeConverter(typeof(LayerTypeConverter))]
     [DesignTimeVisible(true)]
     public class Layer : IDeserializationCallback
     {
@@ -26,7 +26,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
         /// Serialized along with the other fields and read back in OnDeserialization to decide
         /// whether the skin flags get reset.
         /// </summary>
-        private bool skinParameterUpdated;
+        private bool skinParameterUpdated = true;
         private Color? cOverrideActiveSkinColor;
         private Color? cOverrideInactiveSkinColor;
 
