@@ -9,12 +9,12 @@ using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
 {
   /// <summary>
-  /// The type converter is named by string, so renaming MenuTileItemTypeConverter breaks the lookup
-  /// without a compile error.
+  /// The type converter is named by type, so renaming MenuTileItemTypeConverter is checked at
+  /// compile time.
   /// </summary>
   [Serializable]
   [DesignTimeVisible(true)]
-  [TypeConverter("MenuTileItemTypeConverter")]
+  [TypeConverter(typeof (MenuTileItemTypeConverter))]
   public class MenuTileItem
   {
     private string mCaption;
