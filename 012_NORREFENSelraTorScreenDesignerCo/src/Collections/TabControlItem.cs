@@ -11,7 +11,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections {
     /// </summary>
     [Serializable()]
     [DesignTimeVisible(true)]
-    [TypeConverter("TabControlItemTypeConverter")]
+    [TypeConverter(typeof(TabControlItemTypeConverter))]
     [ToolboxVisible(false)]
     public class TabControlItem : NORREFEN.SelraTor.ScreenDesigner.Controls.Panel {
         private String mCaption = "TabPage";
