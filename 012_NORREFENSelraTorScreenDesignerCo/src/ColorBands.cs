@@ -244,6 +244,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 _colorBandActiveFrame = null;
             }
 
+            _drawMask = true;
+            DrawBackground = true;
             this.Invalidate();
         }
 
