@@ -96,7 +96,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [NonSerialized]
         private Point m_dragMouseDownPoint;
         /// <summary>
-        /// This is set by the delayed drag thread after it has replayed a mouse up. While it is
+        /// This is set by the delayed drag thread just before it replays a mouse up. While it is
         /// true, a click on a filled slot stores the color there instead of selecting it.
         /// </summary>
         [NonSerialized]
@@ -340,8 +340,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         private void UpdateControl()
         {
-            // ThreadLoop and the drag thread call into the control from worker threads. Invalidate
-            // is marshalled to the UI thread through BeginInvoke.
+            // ThreadLoop calls into the control from a worker thread. Invalidate is marshalled to
+            // the UI thread through BeginInvoke.
             if (this.InvokeRequired)
             {
                 BeginInvoke(new Action(UpdateControl));
@@ -591,7 +591,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             m_dragMouseDownPoint = e.Location;
             m_presetColorAddedHandled = false;
             // If the button is still held after one second, this thread replays the mouse up
-            // itself and later marks the click as a store. OnMouseUp aborts the thread on a normal
+            // on the UI thread and marks the click as a store. OnMouseUp aborts the thread on a normal
             // release.
             m_dragThread = new Thread(ThreadLoopDrag) { Name = "RGBController.DragThread." + Name };
             m_dragThread.Start();
@@ -599,15 +599,18 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         private void ThreadLoopDrag()
         {
-            // OnMouseUp runs here on the worker thread, not the UI thread. The events it raises
-            // are raised on this thread too.
+            // OnMouseUp is replayed on the UI thread, not on this worker thread. The events it
+            // raises are raised on the UI thread too.
             Thread.Sleep(1000);
 
-            OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1,
-                m_dragMouseDownPoint.X,
-                m_dragMouseDownPoint.Y,
-                0));
-            m_presetColorAddedHandled = true;
+            BeginInvoke(new Action(() =>
+            {
+                m_presetColorAddedHandled = true;
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1,
+                    m_dragMouseDownPoint.X,
+                    m_dragMouseDownPoint.Y,
+                    0));
+            }));
         }
         protected override void OnMouseUp(MouseEventArgs e)
         {
@@ -836,6 +839,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (m_renderingThread != null)
                     m_renderingThread.Abort();
 
+                if (m_dragThread != null)
+                    m_dragThread.Abort();
+
                 SelectedPresetColorChanged = null;
                 PresetColorAdded = null;
 
@@ -845,6 +851,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 m_imageFrameMask = null;
                 m_imageFrameActiveElement = null;
                 m_renderingThread = null;
+                m_dragThread = null;
             }
 
             base.Dispose(disposing);
