@@ -225,6 +225,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 this.mTrackerImage = null;
                 return;
             }
+            if (this.mTrackerImage != null) {
+                this.mTrackerImage.Dispose();
+            }
             this.mTrackerImage = new Bitmap(this.Width, this.Height, PixelFormat.Format32bppPArgb);
             using (Graphics graphics = Graphics.FromImage(this.mTrackerImage)) {
                 graphics.SmoothingMode = this.mDrawingMode;
