@@ -807,10 +807,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 				gr.PixelOffsetMode = PixelOffsetMode.HighQuality;
 				gr.TextRenderingHint = TextRenderingHint.AntiAlias;
 
-				if(isArrowUpPressed) gr.DrawImage(WebArrowUpActive, WebArrowUpLocation.X, WebArrowUpLocation.Y);
-				else gr.DrawImage(WebArrowUp, WebArrowUpLocation.X, WebArrowUpLocation.Y);
-				if(isArrowDownPressed) gr.DrawImage(WebArrowDownActive, WebArrowDownLocation.X, WebArrowDownLocation.Y);
-				else gr.DrawImage(WebArrowDown, WebArrowDownLocation.X, WebArrowDownLocation.Y);
+				if(isArrowUpPressed) using(var arrowUpActive = WebArrowUpActive) gr.DrawImage(arrowUpActive, WebArrowUpLocation.X, WebArrowUpLocation.Y);
+				else using(var arrowUp = WebArrowUp) gr.DrawImage(arrowUp, WebArrowUpLocation.X, WebArrowUpLocation.Y);
+				if(isArrowDownPressed) using(var arrowDownActive = WebArrowDownActive) gr.DrawImage(arrowDownActive, WebArrowDownLocation.X, WebArrowDownLocation.Y);
+				else using(var arrowDown = WebArrowDown) gr.DrawImage(arrowDown, WebArrowDownLocation.X, WebArrowDownLocation.Y);
 			}
 			if(!Enabled) { imgDrawValue = Drawing.GetImageDisabled(imgDrawValue); }
 		}
