@@ -37,6 +37,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [NonSerialized]
     private Image mCoverImage;
 
+    private static readonly object CoverImageLock = new object();
+
     [NonSerialized]
     private RealControlVisibility mVisibility;
 
@@ -422,7 +424,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
           {
             // An absolute, well-formed URI is downloaded; anything else is treated as base64 image
             // data. The loop only serves as a single pass that can break out after either branch.
-            if (Uri.IsWellFormedUriString(Uri.EscapeUriString(mImageSource), UriKind.Absolute))
+            if (IsAbsoluteUriSource(mImageSource))
             {
               using (var webClient = new WebClient())
               {
@@ -454,6 +456,21 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
           // Repaints whether or not loading succeeded, so a failed load shows NoCover.
           RefreshControl();
         }
+    }
+
+    /// <summary>Determines whether the source is a well-formed absolute URI.</summary>
+    /// <param name="source">The image source.</param>
+    /// <returns><c>true</c> if the source is an absolute URI.</returns>
+    private static bool IsAbsoluteUriSource(string source)
+    {
+      try
+      {
+        return Uri.IsWellFormedUriString(Uri.EscapeUriString(source), UriKind.Absolute);
+      }
+      catch (UriFormatException)
+      {
+        return false;
+      }
     }
 
     /// <summary>Sets the control design and test mode.</summary>
@@ -546,11 +563,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// <param name="refresh">If <c>true</c>, the control is redrawn.</param>
     private void ReleaseImage(bool refresh = true)
     {
-      if (mCoverImage != null)
+      lock (CoverImageLock)
       {
-        mCoverImage.Dispose();
+        if (mCoverImage != null)
+        {
+          mCoverImage.Dispose();
 
-        mCoverImage = null;
+          mCoverImage = null;
+        }
       }
 
       if (refresh)
@@ -750,19 +770,22 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         // A disabled control shows NoCover, not the loaded cover, before the whole bitmap is
         // greyed.
-        var showCover = mCoverImage != null && Enabled;
-
-        if (showCover)
+        lock (CoverImageLock)
         {
-          graphic.DrawImage(mCoverImage, 0, 0, Width, Height);
-        }
-        else
-        {
-          var portHasImage = imgNoCover != null;
+          var showCover = mCoverImage != null && Enabled;
 
-          if (portHasImage)
+          if (showCover)
           {
-            graphic.DrawImage(imgNoCover, 0, 0, Width, Height);
+            graphic.DrawImage(mCoverImage, 0, 0, Width, Height);
+          }
+          else
+          {
+            var portHasImage = imgNoCover != null;
+
+            if (portHasImage)
+            {
+              graphic.DrawImage(imgNoCover, 0, 0, Width, Height);
+            }
           }
         }
       }
