@@ -127,8 +127,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				protected override void OnLoad(EventArgs e) {
 						base.OnLoad(e);
 
+						// Set overall loop flag to true.
+						_isRunning = true;
+
 						// Create a new thread to run data update.
 						mWorkingThread = new Thread(_workingThreadLoop);
+						mWorkingThread.IsBackground = true;
 						mWorkingThread.Name = "DateTimeFlip" + Name;
 						mWorkingThread.Start();
 				}
@@ -413,9 +417,6 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				/// </summary>
 				private void _workingThreadLoop() {
 						DateTime currentTime;
-
-						// Set overall loop flag to true.
-						_isRunning = true;
 
 						// Exceptions in one pass are swallowed and the loop keeps polling every 10
 						// ms.
