@@ -50,7 +50,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 		{
 			clockThread = new Thread(RunClock);
 			clockThread.Name = "DateTimeView " + this.Name;
+			clockThread.IsBackground = true;
 
+			isRunning = true;
 			clockThread.Start();
 			base.OnLoad(e);
 		}
@@ -60,7 +62,6 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			DateTime lastUpdate = default(DateTime);
 			DateTime now = default(DateTime);
 
-			isRunning = true;
 			now = DateTime.Now;
 			lastUpdate = now.AddMinutes(-1);
 			while (isRunning)
