@@ -258,13 +258,21 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             }
 
             // Create.
-            this.webImage = Headline.CreateImage(Caption, this.ForeColor, this.ForeColorOutline, LineStyle, ShowGlow, Width);
+            this.webImage = Headline.CreateImage(Caption, this.ForeColor, this.ForeColorOutline, LineStyle, ShowGlow, Width, this.Font);
         }
 
         /// <summary>
         /// This method creates the headline image.
         /// </summary>
         internal static Image CreateImage(string caption, Color foreColor, Color foreColorOutline, LineStyle style, bool showGlow, int width)
+        {
+            return Headline.CreateImage(caption, foreColor, foreColorOutline, style, showGlow, width, DrawingSettings.Headline.Font);
+        }
+
+        /// <summary>
+        /// This method creates the headline image using the given font.
+        /// </summary>
+        private static Image CreateImage(string caption, Color foreColor, Color foreColorOutline, LineStyle style, bool showGlow, int width, Font font)
         {
             // Validate width.
             if (width <= 0)
@@ -284,7 +292,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 Drawing.DrawStringOutline(
                     g,
                     caption,
-                    DrawingSettings.Headline.Font,
+                    font,
                     foreColor,
                     foreColorOutline,
                     ContentAlignment.BottomLeft,
@@ -296,7 +304,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // When the caption is null or whitespace, the text width is never measured and the
                 // line starts at x = 0.
                 if (!string.IsNullOrWhiteSpace(caption))
-                    offsetFont = Drawing.GetAutoSize(caption, DrawingSettings.Headline.Font);
+                    offsetFont = Drawing.GetAutoSize(caption, font);
 
                 // Draw line.
                 PointF begin = !string.IsNullOrWhiteSpace(caption) ? new PointF(Headline.OffsetFontX + offsetFont.Width + Headline.OffsetLineX, 49) : new PointF(0, 49);
