@@ -389,6 +389,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // after a tap returns early.
                 mMouseDownPoint = Point.Empty;
                 mStartPoint     = Point.Empty;
+                mShouldScroll   = false;
                 mMouseDown      = false;
             }
         }
