@@ -290,14 +290,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     {
                         using (Font font = Functions.Clone(base.Font, 18f))
                         {
-                            NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.DrawStringOutline(graphics, this.displayedDate.ToString(@"yyyy", CultureInfo.CurrentCulture), font, this.foreColorActive, this.foreColorOutlineActive, ContentAlignment.MiddleCenter, bounds, false);
+                            NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.DrawStringOutline(graphics, this.displayedDate.ToString(@"MMMM yyyy", CultureInfo.CurrentCulture), font, this.foreColorActive, this.foreColorOutlineActive, ContentAlignment.MiddleCenter, bounds, false);
                         }
                     }
                     else
                     {
                         using (Font font = Functions.Clone(base.Font, 22f))
                         {
-                            NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.DrawStringOutline(graphics, this.displayedDate.ToString(@"yyyy", CultureInfo.CurrentCulture), font, this.foreColorActive, this.foreColorOutlineActive, ContentAlignment.MiddleCenter, bounds, false);
+                            NORREFEN.SelraTor.ScreenDesigner.Controls.Drawing.DrawStringOutline(graphics, this.displayedDate.ToString(@"MMMM", CultureInfo.CurrentCulture), font, this.foreColorActive, this.foreColorOutlineActive, ContentAlignment.MiddleCenter, bounds, false);
                         }
                     }
                     // Shades the last two columns. The grid starts on Monday, so in Calendar mode
@@ -623,7 +623,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         return;
                     }
                     // The setter moves the displayed date as well and repaints.
-                    this.SelectedDateTime = new DateTime(this.displayedDate.Year, this.displayedDate.Month, selectedDay);
+                    // DateSelector offers 29 February in any year, so a year that has it is used.
+                    int selectedYear = this.displayedDate.Year;
+                    while (selectedDay > DateTime.DaysInMonth(selectedYear, this.displayedDate.Month))
+                    {
+                        selectedYear = selectedYear > 4 ? selectedYear - 1 : selectedYear + 1;
+                    }
+                    this.SelectedDateTime = new DateTime(selectedYear, this.displayedDate.Month, selectedDay);
                     break;
                 }
                 case ViewMode.Months:
