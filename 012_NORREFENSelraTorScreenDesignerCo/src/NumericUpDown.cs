@@ -1037,11 +1037,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 return;
 
             // The last connection property is the one used for sending. Data types other than
-            // Float and Long send nothing.
+            // Float, Integer and Long send nothing.
             switch (mConnectionProperties[mConnectionProperties.Count - 1].CurrentDataType.ToString())
             {
                 case "Float":
                     mControlValueChanged(this, new SelraTorEventArgs(mConnectionProperties[mConnectionProperties.Count - 1].ConnectionString, e));
+                    break;
+                case "Integer":
+                    mControlValueChanged(this, new SelraTorEventArgs(mConnectionProperties[mConnectionProperties.Count - 1].ConnectionString, (int)e));
                     break;
                 case "Long":
                     // The cast to long truncates toward zero, so 2.7 is sent as 2.
