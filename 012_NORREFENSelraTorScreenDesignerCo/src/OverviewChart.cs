@@ -1404,8 +1404,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // scale. A fixed Minimum or Maximum replaces the computed value.
                 var minimum = GetMinimum(true, true);
                 var maximum = GetMaximum(true, true);
-                var minimum2 = GetMinimum(false, true);
-                var maximum2 = GetMaximum(false, true);
+                var minimum2 = GetMinimum(true, true);
+                var maximum2 = GetMaximum(true, true);
 
                 foreach (var item in mSeries)
                 {
@@ -1502,7 +1502,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     if (useSpline)
                     {
-                        e.DrawCurve(pen, list2.ToArray());
+                        if (list2.Count > 1)
+                            e.DrawCurve(pen, list2.ToArray());
 
                         continue;
                     }
