@@ -130,7 +130,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             try
             {
-                SkinManager.SetSkin(webSkins.SelectedItem.Tag as Skin);
+                var item = webSkins.SelectedItem;
+                if (item != null)
+                    SkinManager.SetSkin(item.Tag as Skin);
             }
             finally
             {
