@@ -210,9 +210,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 Double rank = val / 100 * 4;
 
                 // Builds the same "value | history | rank" string that live data carries, so test
-                // mode runs through the normal SetEvent parsing. The format string uses only {0}
-                // and {1}, so rank is not inserted.
-                this.SetEvent(String.Format(CultureInfo.InvariantCulture, " {0} {1}| 0 | -3.14 | 3.14 >", n, string.Empty, rank));
+                // mode runs through the normal SetEvent parsing. The rank is rounded to a whole
+                // number of elements.
+                this.SetEvent(String.Format(CultureInfo.InvariantCulture, "{0}|{1}|{2:0}", n, string.Empty, rank));
                 return;
             }
 
