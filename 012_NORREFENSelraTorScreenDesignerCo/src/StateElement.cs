@@ -588,6 +588,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // WebImageOff always match what is shown.
             if (this.imagesInvalidated)
             {
+                if (this.WebImageOnCache != null) this.WebImageOnCache.Dispose();
+                if (this.WebImageOffCache != null) this.WebImageOffCache.Dispose();
                 this.WebImageOnCache = GetDrawnImage(true);
                 this.WebImageOffCache = GetDrawnImage(false);
             }
