@@ -237,6 +237,7 @@ namespace System.Windows.Forms
                     // Passing false skips an immediate layout pass. Update then forces a
                     // synchronous repaint so the new toggle image shows at once.
                     ResumeLayout( false );
+                    Invalidate();
                     Update();
                 }
             }
@@ -741,13 +742,12 @@ namespace System.Windows.Forms
             bool doUpdate = false;
             if( Focused )
                 doUpdate = ShowFocusCues;
+            OnPaintHeader( e );
             if( !doUpdate )
                 return;
 
-            // Uses the toggle rectangle stored by the previous header paint. OnPaintHeader
-            // refreshes it afterwards.
+            // Uses the toggle rectangle just stored by the header paint.
             ControlPaint.DrawFocusRectangle( e.Graphics, mToggleButtonRectangle );
-            OnPaintHeader( e );
         }
 
         protected override void OnKeyDown( KeyEventArgs e )
