@@ -787,6 +787,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // frame on top.
             if (this.m_BackgroundFrame == null || this.m_IsRefresh)
             {
+                this.m_BackgroundFrame?.Dispose();
                 this.m_BackgroundFrame = this.InitializeBackground(this.m_IsActive);
             }
 
@@ -829,7 +830,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     Image wArrowUpActive = this.WebArrowUpActive;
                     try
                     {
-                        graphics.DrawImage(this.WebArrowUpActive, this.WebArrowUpLocation.X, this.WebArrowUpLocation.Y);
+                        graphics.DrawImage(wArrowUpActive, this.WebArrowUpLocation.X, this.WebArrowUpLocation.Y);
                     }
                     finally
                     {
@@ -842,7 +843,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     Image wArrowUp = this.WebArrowUp;
                     try
                     {
-                        graphics.DrawImage(this.WebArrowUp, this.WebArrowUpLocation.X, this.WebArrowUpLocation.Y);
+                        graphics.DrawImage(wArrowUp, this.WebArrowUpLocation.X, this.WebArrowUpLocation.Y);
                     }
                     finally
                     {
@@ -855,7 +856,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     Image wArrowDownActive = this.WebArrowDownActive;
                     try
                     {
-                        graphics.DrawImage(this.WebArrowDownActive, this.WebArrowDownLocation.X, this.WebArrowDownLocation.Y);
+                        graphics.DrawImage(wArrowDownActive, this.WebArrowDownLocation.X, this.WebArrowDownLocation.Y);
                     }
                     finally
                     {
@@ -869,7 +870,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     try
                     {
-                        graphics.DrawImage(this.WebArrowDown, this.WebArrowDownLocation.X, this.WebArrowDownLocation.Y);
+                        graphics.DrawImage(wArrowDown, this.WebArrowDownLocation.X, this.WebArrowDownLocation.Y);
                     }
 
                     finally
@@ -1598,7 +1599,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         [Browsable(false)]
         [Serialization(SerializationMode.ForDesignAndRunMode)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public Point WebArrowDownLocation => new Point(142, 32 + this.WebArrowUp.Height);
+        public Point WebArrowDownLocation
+        {
+            get
+            {
+                using (var img = this.WebArrowUp)
+                {
+                    return new Point(142, 32 + img.Height);
+                }
+            }
+        }
 
         /// <summary>
         /// Gets the web color of active mode.
