@@ -191,6 +191,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			{
 				afp = false;
 
+				if (afe != null)
+				{
+					afe.Abort();
+					afe = null;
+				}
+
 				// A new named thread starts on each left-button release that follows a latched
 				// press; OnMouseDown aborts it on the next arrow press.
 				afe = new Thread(ResetUpdateState)
