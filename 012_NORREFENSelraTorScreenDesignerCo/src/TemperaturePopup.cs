@@ -540,7 +540,11 @@ internal class TemperaturePopup : PopupForm
         {
             this.heaterModesTemperature = this.savedModesTemperature;
 
-            this.settingsList.Items[this.settingsList.SelectedItemIndex] = this.CreateSettingsItem(this.settingsList.SelectedItemIndex);
+            for (var i = 0; i < TemperaturePopup.heaterModeCount; i++)
+            {
+                this.settingsList.Items[i] = this.CreateSettingsItem(i);
+            }
+
             this.settingsList.Invalidate();
 
             this.RefreshIfSelectedModeActive();
