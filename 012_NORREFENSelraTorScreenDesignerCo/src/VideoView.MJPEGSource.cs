@@ -152,8 +152,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                             var lEncoding = new ASCIIEncoding();
                             // The boundary is taken as all text after "boundary=", 9 characters
-                            // long.
-                            lBoundary = lEncoding.GetBytes(lContentType.Substring(lContentType.IndexOf("boundary=", 0, StringComparison.OrdinalIgnoreCase) + 9));
+                            // long, without surrounding quotes.
+                            lBoundary = lEncoding.GetBytes(lContentType.Substring(lContentType.IndexOf("boundary=", 0, StringComparison.OrdinalIgnoreCase) + 9).Trim('"'));
                             lBoundaryLength = lBoundary.Length;
 
                             using (var stream = lResponse.GetResponseStream()) {
