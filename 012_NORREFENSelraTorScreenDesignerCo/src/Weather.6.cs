@@ -161,8 +161,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 {
                     var cb = new System.Drawing.Drawing2D.ColorBlend();
                     cb.Colors = new[] { line1, line2, line2, line1 };
-                    // Only three positions are given for four colours.
-                    cb.Positions = new float[] { 0.2f, 0.5f, 0.8f };
+                    // One position per colour, spanning the full gradient from 0 to 1.
+                    cb.Positions = new float[] { 0f, 0.2f, 0.8f, 1f };
                     gb.InterpolationColors = cb;
 
                     // Starting at 1 and stopping before 4 draws only the three inner separators
