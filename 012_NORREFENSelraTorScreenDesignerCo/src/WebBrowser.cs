@@ -123,9 +123,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			get { return this.mUrl; }
 			set
 			{
-				// A string that does not parse, including null, is ignored, and the previous
-				// address stays.
-				if (!Uri.TryCreate(value, UriKind.RelativeOrAbsolute, out Uri uri))
+				// A string that does not parse as an absolute address, including null, is ignored,
+				// and the previous address stays. An empty string is taken and clears the page.
+				if (!Uri.TryCreate(value, value == string.Empty ? UriKind.Relative : UriKind.Absolute, out Uri uri))
 				{
 					return;
 				}
