@@ -116,7 +116,9 @@ internal partial class CatalogueImportForm : Form
           if ( node == null ) continue;
 
           // The catalogue leaf's key is its namespaced name, so a second catalogue with the same
-          // namespaced name in the file would collide with this key.
+          // namespaced name in the file is left out of the tree.
+          if ( _catalogueTree.GetNodeByKey( catalogue.ToStringWithNamespace() ) != null ) continue;
+
           node = node.Nodes.Add( catalogue.ToStringWithNamespace(), catalogue.Name );
           node.Tag = catalogue;
           node.Override.NodeStyle = NodeStyle.CheckBox;
