@@ -734,7 +734,7 @@ internal class ClientEditForm
             // 
             this.comboClientType.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.comboClientType.DropDownStyle = Infragistics.Win.DropDownStyle.DropDown;
+            this.comboClientType.DropDownStyle = Infragistics.Win.DropDownStyle.DropDownList;
             this.comboClientType.Location = new System.Drawing.Point(131, 40);
             this.comboClientType.Name = "comboClientType";
             this.comboClientType.Size = new System.Drawing.Size(338, 21);
