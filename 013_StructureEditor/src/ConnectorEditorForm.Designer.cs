@@ -332,7 +332,7 @@ internal partial class ConnectorEditorForm : System.Windows.Forms.Form
         LeftMoveUpButton.Name = "";
         LeftMoveUpButton.Size = new System.Drawing.Size(28, 28);
         LeftMoveUpButton.TabIndex = 2;
-        LeftMoveUpButton.Click += new System.EventHandler(OnLeftMoveDownClick);
+        LeftMoveUpButton.Click += new System.EventHandler(OnLeftMoveUpClick);
         // 
         // LeftMoveDownButton
         // 
@@ -345,7 +345,7 @@ internal partial class ConnectorEditorForm : System.Windows.Forms.Form
         LeftMoveDownButton.Name = "";
         LeftMoveDownButton.Size = new System.Drawing.Size(28, 28);
         LeftMoveDownButton.TabIndex = 3;
-        LeftMoveDownButton.Click += new System.EventHandler(OnLeftMoveUpClick);
+        LeftMoveDownButton.Click += new System.EventHandler(OnLeftMoveDownClick);
         // 
         // LeftMoveTopButton
         // 
@@ -358,7 +358,7 @@ internal partial class ConnectorEditorForm : System.Windows.Forms.Form
         LeftMoveTopButton.Name = "";
         LeftMoveTopButton.Size = new System.Drawing.Size(28, 28);
         LeftMoveTopButton.TabIndex = 3;
-        LeftMoveTopButton.Click += new System.EventHandler(OnRightMoveUpClick);
+        LeftMoveTopButton.Click += new System.EventHandler(OnRightMoveDownClick);
         // 
         // LeftMoveBottomButton
         // 
@@ -371,7 +371,7 @@ internal partial class ConnectorEditorForm : System.Windows.Forms.Form
         LeftMoveBottomButton.Name = "";
         LeftMoveBottomButton.Size = new System.Drawing.Size(28, 28);
         LeftMoveBottomButton.TabIndex = 2;
-        LeftMoveBottomButton.Click += new System.EventHandler(OnRightMoveDownClick);
+        LeftMoveBottomButton.Click += new System.EventHandler(OnRightMoveUpClick);
         // 
         // LeftAddButton
         // 
