@@ -162,7 +162,7 @@ internal class DataGridForm : Form
         // The column exists only if the loaded data contains it.
         if (e.Layout.Bands[0].Columns.Exists("Default") == true)
         {
-            e.Layout.Bands[0].Columns["Default"].Format = "dd.mm.yy hh:nn";
+            e.Layout.Bands[0].Columns["Default"].Format = "dd.MM.yy HH:mm";
         }
     }
     #endregion
