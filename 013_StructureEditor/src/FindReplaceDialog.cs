@@ -120,10 +120,10 @@ internal class FindReplaceDialog : Form
 					&& !containsFindWhat;
 				if (!nothingToChange)
 				{
-					// The replace always ignores case, while Comparison only decides whether it
-					// runs. With case matching on, "Abc" searched as "abc" is skipped, but any
-					// other edit (a prefix, say) still lets an "ABC" inside the name be replaced.
-					newName = Extensions.Replace(newName, FindWhat, ReplaceWith, StringComparison.OrdinalIgnoreCase);
+					// The replace uses Comparison as well, so with case matching on only
+					// occurrences in the exact case are replaced, even when another edit
+					// (a prefix, say) lets this branch run.
+					newName = Extensions.Replace(newName, FindWhat, ReplaceWith, Comparison);
 				}
 
 				bool hasPrefix = !string.IsNullOrWhiteSpace(prefixTextEditor.Text);

@@ -476,7 +476,7 @@ namespace NORREFEN.Tests.StructureEditor
 
             // The selected blocks only: "A" becomes "P" and the prefix goes in front.
             Select("A1", "A2");
-            Rename("a", "P", "X_", "");
+            Rename("A", "P", "X_", "");
             Assert.Equal(new[] { "A3", "X_P1", "X_P2" }, elements.ElementFunctionBlocks.Select(b => b.Name).OrderBy(n => n));
             Assert.NotNull(Node("X_P1"));
 
