@@ -110,6 +110,7 @@ namespace NORREFEN.SelraTor.StructureEditor {
                 }
 
                 parentLayer.RemoveDesignBlocks(block);
+                this.RecordUndoState();
             } finally {
                 this.NavigationTree.EndUpdate();
             }
