@@ -44,10 +44,9 @@ namespace NORREFEN.SelraTor.StructureEditor
                 UpdateLayerMenuItem(middleMenuItem, layer);
 
 
-            // blockLayers counts a layer once per block that holds it, so with several selected
-            // blocks sharing layers the count can reach the total even when some layers are still
-            // missing.
-            addLayerMenuItem.Enabled = blockLayers.Count() < elements.ElementLayers.Count();
+            // blockLayers lists a layer once per block that holds it, so each layer is counted
+            // only once before comparing with the total.
+            addLayerMenuItem.Enabled = blockLayers.Distinct().Count() < elements.ElementLayers.Count();
             middleMenuItem.Enabled = clearLayersMenuItem.Enabled = blockLayers.Any();
         }
 
