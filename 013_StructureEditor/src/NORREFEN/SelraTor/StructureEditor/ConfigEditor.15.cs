@@ -110,7 +110,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                 if (index >= 0 && index < links.Count)
                 {
                     link = links[index];
-                    link.Pen.Color = System.Drawing.Color.FromArgb((highlightSpan - (highlightIndex - index) + 1) / (highlightSpan + 1), 0, 0);
+                    link.Pen.Color = System.Drawing.Color.FromArgb(255 * (highlightSpan - (highlightIndex - index) + 1) / (highlightSpan + 1), 0, 0);
                     // Width shrinks by 0.3 per step behind the head and is clamped so it never
                     // goes negative.
                     link.Pen.Width = System.Math.Max(0f, SelraTor.StructureEditor.Data.DrawingSettings.
