@@ -248,7 +248,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                             bool modified = false;
 
-                            for (int i = 0; i < link.ControlPoints.Count; i++)
+                            for (int i = 1; i < link.ControlPoints.Count - 1; i++)
                             {
                                 if (gs.Orientation == Orientation.Horizontal)
                                 {
