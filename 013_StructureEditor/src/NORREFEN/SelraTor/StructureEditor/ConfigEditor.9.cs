@@ -51,10 +51,9 @@ namespace NORREFEN.SelraTor.StructureEditor
                     {
                         try
                         {
-                            // Only the top coordinate changes for both Top and Bottom, so the
-                            // node's top is placed at position whichever of the two edges was
-                            // chosen.
-                            node.Bounds = new RectangleF(node.Bounds.Left, position, node.Bounds.Width, node.Bounds.Height);
+                            // For Bottom the node's bottom edge is put on the target position by
+                            // subtracting its height; Top uses position as the top edge directly.
+                            node.Bounds = anchor != AnchorStyles.Bottom ? new RectangleF(node.Bounds.Left, position, node.Bounds.Width, node.Bounds.Height) : new RectangleF(node.Bounds.Left, position - node.Bounds.Height, node.Bounds.Width, node.Bounds.Height);
 
                             CreatePrimitives.StorageLocation(node);
                         }

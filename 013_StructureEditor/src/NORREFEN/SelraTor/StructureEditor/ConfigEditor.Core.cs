@@ -1261,7 +1261,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         {
             switch (anchor)
             {
-                case AnchorStyles.Bottom: return nodes.Max(n => n.Bounds.Top);
+                case AnchorStyles.Bottom: return nodes.Max(n => n.Bounds.Bottom);
                 case AnchorStyles.Left: return nodes.Min(n => n.Bounds.Left);
                 case AnchorStyles.Right: return nodes.Max(n => n.Bounds.Right);
                 default: return nodes.Min(n => n.Bounds.Top);
