@@ -159,7 +159,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         {
             get
             {
-                return grid2.DisplayLayout.Override.MergedCellStyle == MergedCellStyle.Never;
+                return grid2.DisplayLayout.Override.MergedCellStyle == MergedCellStyle.Always;
             }
         }
 #pragma warning restore CS1591
