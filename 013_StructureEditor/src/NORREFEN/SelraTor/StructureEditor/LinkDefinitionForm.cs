@@ -134,6 +134,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 		{
 			currentDefinition = definition ?? throw new ArgumentException(nameof(definition));
 			SetDefinitionName(definition.FunctionBlockCatalogue1.Name + " - " + definition.FunctionBlockCatalogue2.Name);
+			descriptionTextEditor.Text = definition.Description ?? string.Empty;
 		}
 
 		private void SetDefinitionName(string textContent)
