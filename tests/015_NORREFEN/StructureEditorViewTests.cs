@@ -100,17 +100,18 @@ namespace NORREFEN.Tests.StructureEditor
             Assert.All(groups, g => Assert.False(g.Expanded));
             Assert.Null(Run("mnu_OverviewExpand"));
 
-            // Sorted by client, the equal clients of A1, A2 and A3 are drawn as one cell; the merge
-            // toggle draws each cell on its own, and back.
+            // Sorted by client, each cell is drawn on its own; the merge toggle draws the equal
+            // clients of A1, A2 and A3 as one cell, and back.
             Column("Client").SortIndicator = SortIndicator.Ascending;
             var toggle = (StateButtonTool)EditorSession.Toolbars(form).Tools["q3793687899"];
-            var merged = Snapshot();
-            foreach (var separate in new[] { true, false })
+            var separate = Snapshot();
+            Assert.False(form.ActiveEditor.IsOverviewMergedCells);
+            foreach (var merged in new[] { true, false })
             {
-                toggle.Checked = separate;
+                toggle.Checked = merged;
                 Assert.Null(Run("mnu_OverviewMergeCells"));
-                Assert.Equal(separate, form.ActiveEditor.IsOverviewMergedCells);
-                Assert.Equal(!separate, Snapshot().SequenceEqual(merged));
+                Assert.Equal(merged, form.ActiveEditor.IsOverviewMergedCells);
+                Assert.Equal(!merged, Snapshot().SequenceEqual(separate));
             }
         }
 

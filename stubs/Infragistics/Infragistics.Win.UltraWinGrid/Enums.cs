@@ -61,8 +61,8 @@ namespace Infragistics.Win.UltraWinGrid
     /// <summary>The editor style of a column's cells.</summary>
     public enum ColumnStyle { Default, DropDownList }
 
-    /// <summary>Whether equal adjacent cells of a sorted column are drawn as one (Default) or each on its own (Never).</summary>
-    public enum MergedCellStyle { Default, Never }
+    /// <summary>Whether equal adjacent cells of a column are drawn as one (Always) or each on its own (Default).</summary>
+    public enum MergedCellStyle { Default, Always }
 
     public enum RowConnectorStyle { Default, Solid }
 

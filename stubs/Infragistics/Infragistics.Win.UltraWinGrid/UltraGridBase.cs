@@ -1264,11 +1264,11 @@ namespace Infragistics.Win.UltraWinGrid
 
         /// <summary>
         /// Whether a data row's cell is shown merged with the one of the data row shown next to it
-        /// (step -1 above, 1 below): equal texts of a sorted column merge unless MergedCellStyle is Never.
+        /// (step -1 above, 1 below): equal texts merge when MergedCellStyle is Always.
         /// </summary>
         bool MergedWith(int index, int step, UltraGridColumn column)
         {
-            if (Resolve(o => o.MergedCellStyle) == MergedCellStyle.Never || column.SortIndicator == SortIndicator.None) return false;
+            if (Resolve(o => o.MergedCellStyle) != MergedCellStyle.Always) return false;
             var a = DisplayRow(index);
             var b = DisplayRow(index + step);
             return a != null && b != null && a.IsDataRow && b.IsDataRow && DisplayText(a, column) == DisplayText(b, column);

@@ -20,7 +20,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
 		public void OverviewMergedCells(bool merged)
 		{
-			grid2.DisplayLayout.Override.MergedCellStyle = (merged ? Infragistics.Win.UltraWinGrid.MergedCellStyle.Never : Infragistics.Win.UltraWinGrid.MergedCellStyle.Default);
+			grid2.DisplayLayout.Override.MergedCellStyle = (merged ? Infragistics.Win.UltraWinGrid.MergedCellStyle.Always : Infragistics.Win.UltraWinGrid.MergedCellStyle.Default);
 		}
 
 		public void OverviewPrint()
