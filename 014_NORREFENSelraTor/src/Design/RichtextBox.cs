@@ -486,6 +486,8 @@ namespace NORREFEN.SelraTor.Design
                 // history buttons. Setting content from code is therefore silent to RtfChanged
                 // listeners.
                 m_isLoading = true;
+                try
+                {
                 bool flag = string.IsNullOrWhiteSpace(text);
                 if (flag)
                 {
@@ -502,7 +504,11 @@ namespace NORREFEN.SelraTor.Design
                 // Loading replaces the whole document, so the toolbar is refreshed to match the
                 // formatting at the new caret position.
                 SetControlState();
-                m_isLoading = false;
+                }
+                finally
+                {
+                    m_isLoading = false;
+                }
             }
         }
         /// <summary>
