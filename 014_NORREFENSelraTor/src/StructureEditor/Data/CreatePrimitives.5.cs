@@ -209,12 +209,12 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         public static FlagNodeContainer GetContainerFlag(DesignBlockNode designBlockNode, SelraTorConnector connector)
         {
             bool found = false;
-            // Links are taken only from GetAllIncomingLinks, even for an output connector, and the
-            // output case then matches on OriginIndex; GetDesignBlockRowIndex is not shown, so the
+            // Links are taken from GetAllIncomingLinks for an input connector and from
+            // GetAllOutgoingLinks for an output connector; GetDesignBlockRowIndex is not shown, so the
             // row number is used as it comes back.
             int designBlockRowIndex = GetDesignBlockRowIndex(designBlockNode, connector);
 
-            foreach (DiagramLink diagramLink in designBlockNode.GetAllIncomingLinks())
+            foreach (DiagramLink diagramLink in connector.IsInput ? designBlockNode.GetAllIncomingLinks() : designBlockNode.GetAllOutgoingLinks())
             {
                 // found is overwritten on each link, so only the current link decides, and the
                 // first link whose index matches the connector's row wins.
@@ -235,7 +235,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 }
             }
 
-            // Null means no matching link was found, or designBlockNode had no incoming links.
+            // Null means no matching link was found, or designBlockNode had no links on the connector's side.
             return null;
         }
 
