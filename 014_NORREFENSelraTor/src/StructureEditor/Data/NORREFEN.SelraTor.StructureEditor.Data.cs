@@ -29,10 +29,10 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 location = node.Settings.Location;
                 if (!location.IsEmpty)
                 {
-                    // The saved location is the left edge, so the right edge is computed. A saved
+                    // The saved location is the left edge, so an input's right edge is computed. A saved
                     // width of 0 falls back to MinWidth, e.g. X=10, MinWidth=40 gives start X=50.
                     float width = node.Settings.Bounds.Width > 0f ? node.Settings.Bounds.Width : node.Constraints.MinWidth;
-                    startPoint = new PointF(node.Settings.Location.X + width, node.Settings.Location.Y);
+                    startPoint = new PointF(node.Connector.IsInput ? node.Settings.Location.X + width : node.Settings.Location.X, node.Settings.Location.Y);
                 }
             }
             else if (bounds.Size.IsEmpty)
@@ -54,7 +54,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             }
             else if (!node.Settings.Bounds.Size.IsEmpty)
             {
-                node.Bounds = new RectangleF(startPoint, node.Settings.Bounds.Size);
+                node.Bounds = (node.Connector.IsInput ? new RectangleF(startPoint.X - node.Settings.Bounds.Width, startPoint.Y, node.Settings.Bounds.Width, node.Settings.Bounds.Height) : new RectangleF(startPoint, node.Settings.Bounds.Size));
             }
             else
             {
@@ -94,7 +94,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                     node.MasterGroup.Detach(node);
                 }
 
-                node.Settings.Location = startPoint;
+                node.Settings.Location = node.Bounds.Location;
             }
 
             location = node.Settings.Location;
