@@ -54,6 +54,8 @@ namespace NORREFEN.SelraTor.StructureEditor
         private UltraFormDockArea ultraFormDockAreaBottom;
         private UltraButton ultraButtonCopy;
         private UltraButton ultraButtonPaste;
+        private int copyButtonLeft_;
+        private int pasteButtonLeft_;
 
         public bool DataChanged
         {
@@ -95,6 +97,8 @@ namespace NORREFEN.SelraTor.StructureEditor
         public FrmFunctionBlockSettings()
         {
             InitializeComponent();
+            copyButtonLeft_ = ultraButtonCopy.Left;
+            pasteButtonLeft_ = ultraButtonPaste.Left;
         }
 
         /// <summary>
@@ -216,8 +220,11 @@ namespace NORREFEN.SelraTor.StructureEditor
                 // When Reset is hidden, Copy moves into its place and Paste keeps its old distance
                 // from Copy. With the designer positions, Copy goes from 91 to 10 and Paste from
                 // 127 to 46.
-                ultraButtonReset.Visible = catalogues.Count() == 1;
-                if (!ultraButtonReset.Visible)
+                var showReset = catalogues.Count() == 1;
+                ultraButtonReset.Visible = showReset;
+                ultraButtonCopy.Left = copyButtonLeft_;
+                ultraButtonPaste.Left = pasteButtonLeft_;
+                if (!showReset)
                 {
                     var offset = ultraButtonPaste.Left - ultraButtonCopy.Left;
                     ultraButtonCopy.Left = ultraButtonReset.Left;
