@@ -79,6 +79,15 @@ namespace NORREFEN.Tests.SelraTorData
             }
         }
 
+        [Fact]
+        public void ClientTakesCycleTimesAboveTheDefaultMaximum()
+        {
+            var client = new SelraTorElements().AddClient("Server1", ClientTypes.Server, 2000, 5000);
+
+            Assert.Equal(2000, client.CycleTimeMin);
+            Assert.Equal(5000, client.CycleTimeMax);
+        }
+
         public static TheoryData<string, string, string, string, Type> BrokenLinks => new TheoryData<string, string, string, string, Type>
         {
             // data types that do not fit

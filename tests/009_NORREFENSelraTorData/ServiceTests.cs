@@ -50,6 +50,46 @@ namespace NORREFEN.Tests.SelraTorData
         }
 
         [Fact]
+        public void SettingsStoredWithTextValuesKeepTheirColumnsAndUmlauts()
+        {
+            string xml;
+            using (var table = SelraTorFunctionBlockConfiguration.CreateSettingDataTable())
+            {
+                table.Columns[SelraTorFunctionBlockConfiguration.ColumnValue].DataType = typeof(string);
+                SelraTorModel.AddSetting(table, "Verstärkung", "7", SelraTorDataType.Long, 20);
+                table.Rows[0][SelraTorFunctionBlockConfiguration.ColumnMaximum] = 9.0;
+                xml = SelraTorFunctionBlockConfiguration.GetXmlStringFromDataTable(table);
+            }
+
+            using (var settings = SelraTorFunctionBlockConfiguration.GetSettingDataTable(xml))
+            {
+                Assert.Equal(9.0, settings.Rows[0][SelraTorFunctionBlockConfiguration.ColumnMaximum]);
+                Assert.Equal((byte)20, settings.Rows[0][SelraTorFunctionBlockConfiguration.ColumnSecurityLevel]);
+            }
+
+            Assert.Equal("7", SelraTorFunctionBlockConfiguration.GetPipeStringFromXmlString(xml));
+        }
+
+        [Fact]
+        public void SettingLimitsAcceptNumericYesNoAndTheWholeLongRange()
+        {
+            Assert.True(StringTool.ValidateLimits(SelraTorDataType.Boolean, "1", 0, 1));
+            Assert.True(StringTool.ValidateLimits(SelraTorDataType.Boolean, "0", 0, 1));
+            Assert.True(StringTool.ValidateLimits(SelraTorDataType.Long, "42",
+                StringTool.GetDataTypeMinimum(SelraTorDataType.Long), StringTool.GetDataTypeMaximum(SelraTorDataType.Long)));
+        }
+
+        [Fact]
+        public void ConnectorDescriptionShowsTheBlockSettings()
+        {
+            var a1 = SelraTorModel.Project().GetFunctionBlockByName("A1");
+
+            a1["In1"].Description = "Gain {1}, label {3}";
+
+            Assert.Equal("Gain 2, label abc", a1["In1"].Description);
+        }
+
+        [Fact]
         public void ConnectionStringBuildsAndParsesAddresses()
         {
             var elements = SelraTorModel.Project();
@@ -148,6 +188,34 @@ namespace NORREFEN.Tests.SelraTorData
 
             Assert.Equal(expected, target.Value);
             Assert.True(target.IsChanged);
+        }
+
+        [Fact]
+        public void SequencePoolingDeliversEveryQueuedText()
+        {
+            var texts = new SelraTorFunctionBlockCatalogue("Logic", "Texts");
+            texts.AddConnector("S", true, SelraTorDataType.String, "");
+            texts.AddConnector("S", false, SelraTorDataType.String, "");
+            var elements = new SelraTorElements { CommunicationGroup = "Plant" };
+            var client = elements.AddClient("Server1", ClientTypes.Server);
+            elements.ImportCatalogue(texts);
+            var t1 = elements.AddFunctionBlock(texts, "T1", client);
+            var t2 = elements.AddFunctionBlock(texts, "T2", client);
+            var target = t2["S"];
+            target.PoolingMode = SelraTorPoolingMode.Sequence;
+            target.InitializeValues();
+            var link = elements.AddVariable(t1["S", false], target);
+
+            foreach (var text in new[] { "ab", "cd" })
+            {
+                t1["S", false].Value = text;
+                Pooling.PoolQueue(link);
+            }
+
+            Pooling.PoolFunctionBlock(t2);
+            Assert.Equal("ab", target.Value);
+            Pooling.PoolFunctionBlock(t2);
+            Assert.Equal("cd", target.Value);
         }
 
         [Fact]
