@@ -109,6 +109,22 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void PopupSkinClosesOnOkWhenOnlyDefaultSkinsExist()
+        {
+            var active = SkinManager.ActiveSkin;
+            using (var popup = new PopupSkin())
+            {
+                popup.Show();
+                Application.DoEvents();
+                var ok = popup.PanelBottom.Controls["ButtonOK"];
+                Ui.Click(ok, new Point(ok.Width / 2, ok.Height / 2));
+
+                Assert.Equal(DialogResult.OK, popup.DialogResult);
+                Assert.Same(active, SkinManager.ActiveSkin);
+            }
+        }
+
+        [Fact]
         public void MessageBoxAndPopupWindowOpenAndClose()
         {
             using (var owner = Ui.Show(new System.Windows.Forms.Label { Text = "owner" }))

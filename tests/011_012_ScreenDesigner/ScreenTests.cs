@@ -126,5 +126,46 @@ namespace NORREFEN.Tests.ScreenDesigner
                 Assert.Contains(sent, e => e.ConnectionString.StartsWith("OnOff1.") && Equals(e.Value, true));
             }
         }
+
+        [Fact]
+        public void DateSelectorTakesTheTwentyNinthOfFebruaryInAnyYear()
+        {
+            var calendar = new NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.MonthCalendar { Size = new Size(280, 320), SelectedDateTime = new DateTime(2025, 2, 1) };
+            using (var form = Ui.Show(calendar))
+            {
+                // Day 1 sits in the first column, so day 29 is the first cell of the fifth row
+                // (header 76 pixels, rows (320 - 76) / 6 high).
+                Ui.Click(calendar, new Point(20, 259));
+
+                Assert.Equal(2, calendar.SelectedDateTime.Month);
+                Assert.Equal(29, calendar.SelectedDateTime.Day);
+            }
+        }
+
+        [Fact]
+        public void ExpanderTogglesWhenItsButtonIsClicked()
+        {
+            var expander = new NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Expander { Size = new Size(300, 200) };
+            using (var form = Ui.Show(expander))
+            {
+                Ui.Render(expander).Dispose();
+                var button = expander.ToggleButtonRectangle;
+                Ui.Click(expander, new Point(button.X + button.Width / 2, button.Y + button.Height / 2));
+
+                Assert.False(expander.Expanded);
+            }
+        }
+
+        [Fact]
+        public void OverviewChartDrawsASplineWithOneHistorySample()
+        {
+            var chart = new OverviewChart { Size = new Size(400, 240) };
+            var series = new OverviewChartSeries("Outside", Color.Red);
+            chart.Series.Add(series);
+            series.SetValues(5, 1, double.NaN);
+
+            // The paint draws the single sample's series without throwing.
+            Ui.Render(chart).Dispose();
+        }
     }
 }
