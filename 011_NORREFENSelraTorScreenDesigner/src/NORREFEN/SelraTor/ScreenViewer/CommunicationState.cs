@@ -235,7 +235,7 @@ namespace NORREFEN.SelraTor.ScreenViewer
                     return;
                 }
 
-                _observerThread = new Thread(ObserverLoop) {Name = @"Other communication observer"};
+                _observerThread = new Thread(ObserverLoop) {Name = @"Other communication observer", IsBackground = true};
                 _observerThread.Start();
             }
         }
