@@ -32,6 +32,24 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void AGroupListsSeveralNodesAndABlankValueEndsTheObservation()
+        {
+            var initialized = new List<int>();
+            using (var state = new CommunicationState())
+            {
+                state.InitializedPartner += (s, partner) => initialized.Add(partner.NodeId);
+                state.Initialize("plant:7|8");
+                string connection = "plant" + ConnectionString.Separator + SelraTorEventArgsTypes.STRING_TYPE;
+                state.Submit(new SelraTorEventArgs(SelraTorEventArgsTypes.STRING_TYPE, connection, "7"));
+                state.Submit(new SelraTorEventArgs(SelraTorEventArgsTypes.STRING_TYPE, connection, "8"));
+                Assert.Equal(new[] { 7, 8 }, initialized);
+
+                state.Initialize(" ");
+                Assert.False(state.Active);
+            }
+        }
+
+        [Fact]
         public void SubmitCountsOnlyTheConfiguredGroupAndNode()
         {
             var waiting = new List<CommunicationPartner[]>();

@@ -8,6 +8,7 @@ using NORREFEN.Examples.ScreenDesigner;
 using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard;
+using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using Xunit;
 
 namespace NORREFEN.Tests.ScreenDesigner
@@ -54,6 +55,26 @@ namespace NORREFEN.Tests.ScreenDesigner
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void TheExportListsTheSubControlsOfACompositeOnlyInsideIt()
+        {
+            var screen = ScreenExample.BuildScreen();
+            screen.Controls.Add(new RaffstoreEx { Name = "RaffstoreEx1", Location = new Point(12, 240) });
+
+            var elements = ScreenExample.Export(screen).DocumentElement["Elements"].ChildNodes.Cast<System.Xml.XmlNode>().Select(n => n.Name).ToList();
+
+            Assert.Contains("RaffstoreEx", elements);
+            Assert.DoesNotContain("Slider", elements);
+        }
+
+        [Fact]
+        public void HeadlinesWithAGradientLineAreDrawn()
+        {
+            foreach (var style in new[] { LineStyle.GradientLeft, LineStyle.GradientRight })
+                using (var headline = new Headline { Caption = "Heating", LineStyle = style, Width = 300 })
+                    Assert.NotNull(headline.WebImage);
         }
 
         [Fact]
