@@ -7,7 +7,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections {
 
     [Serializable()]
     [DesignTimeVisible(true)]
-    [TypeConverter("ColorSegmentTypeConverter")]
+    [TypeConverter(typeof(ColorSegmentTypeConverter))]
     public class ColorSegment {
         private Double mValue = (0);
 
