@@ -13,7 +13,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
     /// Represents the notification bar item.
     /// </summary>
     [Serializable]
-    [TypeConverter("NotificationBarItemTypeConverter")]
+    [TypeConverter(typeof(NotificationBarItemTypeConverter))]
     [DesignTimeVisible(true)]
     public class NotificationBarItem
     {
