@@ -10,7 +10,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
     /// </summary>
     [Serializable]
     [DesignTimeVisible(true)]
-    [TypeConverter("MenuListExItemTypeConverter")]
+    [TypeConverter(typeof(MenuListExItemTypeConverter))]
     [ToolboxItem(false)]
     public class MenuListExItem : NORREFEN.SelraTor.ScreenDesigner.Controls.Panel
     {
