@@ -125,6 +125,27 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void PopupListTapSelectsAfterADragOnceAllRowsFit()
+        {
+            var list = new NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.ListView { Size = new Size(200, 100), ItemSize = new Size(200, 40), PlayAudioOnClick = false };
+            for (int i = 0; i < 5; i++)
+                list.Items.Add(new NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.ListViewItem(null, null));
+            using (var form = Ui.Show(list))
+            {
+                Action<string, int> mouse = (name, y) => typeof(Control).GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(MouseEventArgs) }, null)
+                    .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 100, y, 0) });
+                mouse("OnMouseDown", 80);
+                mouse("OnMouseMove", 50);
+                mouse("OnMouseUp", 50);
+
+                list.Items.RemoveRange(2, 3);
+                Ui.Click(list, new Point(100, 60));
+
+                Assert.Equal(1, list.SelectedItemIndex);
+            }
+        }
+
+        [Fact]
         public void MessageBoxAndPopupWindowOpenAndClose()
         {
             using (var owner = Ui.Show(new System.Windows.Forms.Label { Text = "owner" }))

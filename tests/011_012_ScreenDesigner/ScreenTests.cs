@@ -9,6 +9,7 @@ using NORREFEN.SelraTor.Data;
 using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
+using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections;
 using Xunit;
 
 namespace NORREFEN.Tests.ScreenDesigner
@@ -91,6 +92,30 @@ namespace NORREFEN.Tests.ScreenDesigner
                 var loaded = NORREFENFormCtrls.Deserialize(file);
 
                 Assert.Equal(saved.Items.Select(i => i.GetName()).OrderBy(n => n), loaded.Items.Select(i => i.GetName()).OrderBy(n => n));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ALayerKeepsItsSkinColourSettingThroughSaveAndLoad()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                var screen = ScreenExample.BuildScreen();
+                var multiView = new MultiView { Name = "MultiView1" };
+                multiView.Items.Add(new Layer(0, null, null, false));
+                screen.Controls.Add(multiView);
+
+                ScreenExample.Save(screen, file);
+                var loaded = ScreenExample.Load(file).Items.Single(i => i.GetName() == "MultiView1");
+
+                var layer = ((LayerCollection)loaded.PropertyList["Items"]).Single();
+                Assert.False(layer.UseActiveSkinColor);
+                Assert.False(layer.UseInactiveSkinColor);
             }
             finally
             {
