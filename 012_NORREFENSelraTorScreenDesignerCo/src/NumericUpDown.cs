@@ -1192,14 +1192,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 g.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
                 if (mArrowUpPressed)
-                    g.DrawImage(WebArrowUpActive, WebArrowUpLocation.X, WebArrowUpLocation.Y);
+                    using (var arrowUpActive = WebArrowUpActive) g.DrawImage(arrowUpActive, WebArrowUpLocation.X, WebArrowUpLocation.Y);
                 else
-                    g.DrawImage(WebArrowUp, WebArrowUpLocation.X, WebArrowUpLocation.Y);
+                    using (var arrowUp = WebArrowUp) g.DrawImage(arrowUp, WebArrowUpLocation.X, WebArrowUpLocation.Y);
 
                 if (mArrowDownPressed)
-                    g.DrawImage(WebArrowDownActive, WebArrowDownLocation.X, WebArrowDownLocation.Y);
+                    using (var arrowDownActive = WebArrowDownActive) g.DrawImage(arrowDownActive, WebArrowDownLocation.X, WebArrowDownLocation.Y);
                 else
-                    g.DrawImage(WebArrowDown, WebArrowDownLocation.X, WebArrowDownLocation.Y);
+                    using (var arrowDown = WebArrowDown) g.DrawImage(arrowDown, WebArrowDownLocation.X, WebArrowDownLocation.Y);
             }
             finally
             {
