@@ -112,7 +112,10 @@ namespace NORREFEN.Data.VCCCommunication
 			//Remove addresses from the class-level list.
 			foreach (var address in addressesToRemove)
 			{
-				this.activeLocalAddressesAndInterfaceIndices.Remove(address);
+				lock (this.lockObject)
+				{
+					this.activeLocalAddressesAndInterfaceIndices.Remove(address);
+				}
 				changedOccurred = true;
 			}
 
@@ -124,16 +127,19 @@ namespace NORREFEN.Data.VCCCommunication
 				if (!this.activeLocalAddressesAndInterfaceIndices
 						.ContainsKey(address.Key))
 				{
-					this.activeLocalAddressesAndInterfaceIndices.Add(
-							address.Key, address.Value);
+					lock (this.lockObject)
+					{
+						this.activeLocalAddressesAndInterfaceIndices.Add(
+								address.Key, address.Value);
+					}
 					changedOccurred = true;
 				}
 			}
 
 			if (changedOccurred)
 			{
-				// Only the published snapshot is swapped under the lock; the dictionary itself is
-				// edited outside it, so GetInterfaceIndex can race with this handler.
+				// The published snapshot is swapped under the same lock that guards the dictionary's
+				// edits and GetInterfaceIndex.
 				lock (this.lockObject)
 				{
 					this.activeLocalIPAddresses = this.activeLocalAddressesAndInterfaceIndices.Keys.ToList();
@@ -151,17 +157,20 @@ namespace NORREFEN.Data.VCCCommunication
 		/// <param name="address">The address.</param>
 		public int GetInterfaceIndex(IPAddress address)
 		{
-			bool addressIsPresent = this.activeLocalAddressesAndInterfaceIndices.ContainsKey(address);
-			// Returns -1 for any address not in the current set, including addresses filtered out
-			// by type, mask or status.
-			int interfaceIndex = -1;
-
-			if (addressIsPresent)
+			lock (this.lockObject)
 			{
-				interfaceIndex = this.activeLocalAddressesAndInterfaceIndices[address];
-			}
+				bool addressIsPresent = this.activeLocalAddressesAndInterfaceIndices.ContainsKey(address);
+				// Returns -1 for any address not in the current set, including addresses filtered out
+				// by type, mask or status.
+				int interfaceIndex = -1;
 
-			return interfaceIndex;
+				if (addressIsPresent)
+				{
+					interfaceIndex = this.activeLocalAddressesAndInterfaceIndices[address];
+				}
+
+				return interfaceIndex;
+			}
 		}
 
 		/// <summary>
