@@ -44,15 +44,15 @@ namespace NORREFEN.Tests.PowerboxManagement
 
             string address = null;
             string[] listed = null;
+            NORREFEN.Data.PowerboxManagement.Properties.Settings.Default.LastDeviceAddress = "127.0.14.9";
             WhenShown<FormConnectionDetails>(dialog =>
             {
                 Field<ComboBox>(dialog, "ultraComboEditor1").SelectedIndex = 1;
-                // A device other than the last one is confirmed with a second click.
-                var connect = Field<Button>(dialog, "ultraButton1");
-                connect.PerformClick();
-                if (dialog.DialogResult != DialogResult.OK)
-                    connect.PerformClick();
+                // One click confirms a device other than the last one.
+                Field<Button>(dialog, "ultraButton1").PerformClick();
                 address = dialog.DeviceAddress;
+                if (dialog.DialogResult != DialogResult.OK)
+                    dialog.Close();
             });
             WhenShown<FormFtpManager>(dialog =>
             {

@@ -115,6 +115,18 @@ namespace NORREFEN.Tests.VccCommunication
                 (identify.DeviceType, identify.OperatingSystem, identify.ConfigurationName, identify.EngineState, identify.StartTime));
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void StringEntriesAreReadBackAsSentAlsoAnEmptyLastOne(byte version)
+        {
+            var transfer = new SynchronizedDataTransferFrame();
+            transfer.ConnectorEntries.Add(ConnectorEntry.FromData(1, "Pump 1", version));
+            transfer.ConnectorEntries.Add(ConnectorEntry.FromData(2, "", version));
+            var back = RoundTrip(version, CommandGroups.Data, Directions.RequestOrUnidirectional, Commands.DataTransferOrGetConfigs, transfer);
+            Assert.Equal(new[] { "Pump 1", "" }, back.ConnectorEntries.Select(x => x.GetData<string>(version)));
+        }
+
         [Fact]
         public void AFrameWhoseLengthDiffersFromTheHeaderIsRefused()
         {

@@ -145,6 +145,14 @@ namespace NORREFEN.Tests.EmbeddedMappingGenerator
         }
 
         [Fact]
+        public void StringValue_EndsWithOneNulWithinItsField()
+        {
+            DataTypeInformation text = new DataTypeInformation(ConnectorDataTypes.String, ConnectorSubDataTypes.Invalid, 4);
+            Assert.Equal(new byte[] { 0x41, 0x42, 0, 0 }, Globals.GetValueData("AB", text));
+            Assert.Equal(new byte[] { 0x41, 0x42, 0x43, 0 }, Globals.GetValueData("ABCDEF", text));
+        }
+
+        [Fact]
         public void GenerateContainer_DebugMode_WritesFbConfigFolderBesideContainer()
         {
             using (TestConfiguration cfg = new TestConfiguration())
