@@ -49,12 +49,15 @@ internal partial class ConnectorEditorForm
         else if (e.KeyCode == Keys.Delete) ValidateAndSelectItems(list);
     }
 
-    /// <summary>The move and remove buttons of a list are usable only while it has a selection.</summary>
+    /// <summary>
+    /// The move and remove buttons of a list are usable only while it has a selection. The
+    /// buttons are grouped by the list they sit beside, which their names do not all follow.
+    /// </summary>
     private void UpdateButtonStates()
     {
         var left = LeftConnectorList.SelectedIndices.Count > 0;
         var right = RightConnectorList.SelectedIndices.Count > 0;
-        LeftMoveUpButton.Enabled = LeftMoveDownButton.Enabled = LeftMoveTopButton.Enabled = LeftMoveBottomButton.Enabled = LeftRemoveButton.Enabled = left;
-        RightMoveUpButton.Enabled = RightMoveDownButton.Enabled = RightMoveTopButton.Enabled = RightMoveBottomButton.Enabled = RightRemoveButton.Enabled = right;
+        LeftMoveUpButton.Enabled = LeftMoveDownButton.Enabled = RightMoveDownButton.Enabled = RightMoveUpButton.Enabled = LeftRemoveButton.Enabled = left;
+        LeftMoveBottomButton.Enabled = LeftMoveTopButton.Enabled = RightMoveTopButton.Enabled = RightMoveBottomButton.Enabled = RightRemoveButton.Enabled = right;
     }
 }
