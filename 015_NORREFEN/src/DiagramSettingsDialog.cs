@@ -247,7 +247,7 @@ internal class DiagramSettingsDialog : Form
 
     // grid style
     this.c_Grid.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-    this.c_Grid.DropDownStyle = Infragistics.Win.DropDownStyle.DropDown;
+    this.c_Grid.DropDownStyle = Infragistics.Win.DropDownStyle.DropDownList;
     this.c_Grid.Location = new System.Drawing.Point(160, 86);
     this.c_Grid.Name = "c_Grid";
     this.c_Grid.Size = new System.Drawing.Size(135, 21);
