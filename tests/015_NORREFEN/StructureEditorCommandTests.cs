@@ -148,6 +148,7 @@ namespace NORREFEN.Tests.StructureEditor
                 Tuple.Create("com_ShowAlignNotesRight", (Func<DiagramNode, float>)(n => n.Bounds.Right), (Func<float[], float>)Enumerable.Max),
                 Tuple.Create("com_ShowAlignNotesLeft", (Func<DiagramNode, float>)(n => n.Bounds.Left), (Func<float[], float>)Enumerable.Min),
                 Tuple.Create("com_ShowAlignNotesTop", (Func<DiagramNode, float>)(n => n.Bounds.Top), (Func<float[], float>)Enumerable.Min),
+                Tuple.Create("com_ShowAlignNotesBottom", (Func<DiagramNode, float>)(n => n.Bounds.Bottom), (Func<float[], float>)Enumerable.Max),
             })
             {
                 var line = align.Item3(nodes.Select(align.Item2).ToArray());
@@ -486,6 +487,10 @@ namespace NORREFEN.Tests.StructureEditor
             Rename("", "", "", "_s");
             Assert.Equal(new[] { "Box_s", "X_P1_s", "X_P2_s" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name).OrderBy(n => n));
             Assert.True(form.ActiveEditor.CanUndo);
+
+            // Case matching is on, so "x_p" leaves "X_P" as it is, also where the suffix lets the rename run.
+            Rename("x_p", "Q", "", "_s");
+            Assert.Equal(new[] { "Box_s", "X_P1_s", "X_P2_s" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name).OrderBy(n => n));
         }
 
         /// <summary>
