@@ -216,6 +216,9 @@ internal class ClientEditForm
             {
                 Node.ClientType = (ClientTypes)comboClientType.SelectedIndex;
                 Node.Name = name;
+                // When the new maximum is below the current minimum, the minimum is set first.
+                if ((int)numericCycleTimeMax.Value < Node.CycleTimeMin)
+                    Node.CycleTimeMin = (int)numericCycleTimeMin.Value;
                 Node.CycleTimeMax = (int)numericCycleTimeMax.Value;
                 Node.CycleTimeMin = (int)numericCycleTimeMin.Value;
             }
