@@ -99,6 +99,20 @@ namespace NORREFEN.Tests.PowerboxManager
             Assert.True(Pump(() => !File.Exists(Path.Combine(a, "crashdump.txt")) || File.ReadAllText(Path.Combine(a, "crashdump.txt")).Length == 0));
         }
         [Fact]
+        public void GetSyslogFromADeviceThatIsGoneReportsTheErrorAndClosesTheProgress()
+        {
+            devices.AddDevice("a", "127.0.12.10", "NodeId=12");
+            var tile = OpenTile();
+            // The device is gone before its syslog is fetched.
+            devices.Dispose();
+
+            var errors = new List<string>();
+            AnswerFileDialog(Path.Combine(Path.GetTempPath(), "syslog-gone.zip"));
+            AnswerMessageBox(DialogResult.OK, errors);
+            Click(tile, "DownloadSyslog");
+            Assert.True(Pump(() => errors.Count == 1 && Field<FrmProgress>(tile, "DownloadSyslog").IsDisposed, 20000));
+        }
+        [Fact]
         public void GetConfigDownloadsTheCheckedConfigurationsIntoTheChosenFolder()
         {
             var a = devices.AddDevice("a", "127.0.12.8", "NodeId=12");

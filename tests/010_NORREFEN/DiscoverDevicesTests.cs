@@ -89,5 +89,27 @@ namespace NORREFEN.Tests.PowerboxManager
                 PBXInformation.SettingsFileName = positions;
             }
         }
+
+        [Fact]
+        public void DiscoverDevicesListsADeviceThatAnswersOnlyAfterTheFirstPasses()
+        {
+            PBXInformation.Infos.Clear();
+            PBXInformation.Infos.Add(new PBXInformation { Name = "Test home", IP = IPAddress.Parse("127.0.11.6"), PID = 1, IsDefault = true });
+            devices.AddDevice("a", "127.0.11.6", "NodeId=1", "SerialNumber=S300");
+            UseStandIn(devices);
+            form = OpenMainWindow();
+
+            DataTable table = null;
+            WhenShown<FrmDiscover>(dialog =>
+            {
+                // Nothing answers the first passes; the device starts while the dialog is open.
+                Pump(() => false, 1500);
+                devices.Start();
+                Pump(() => (table = Field<DataTable>(dialog, "DeviceTable"))?.Rows.Count == 1);
+                dialog.Close();
+            });
+            Click(form, "DiscoverDevices");
+            Assert.Equal("S300", table.Rows.Cast<DataRow>().Single()["Serial Number"]);
+        }
     }
 }
