@@ -237,7 +237,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             RefreshTimer.Tick += HighlightLinks;
 
             // Tables behind the List view; the client table's columns carry the names that
-            // ConfigEditor.15 fills.
+            // ConfigEditor.RowsAndSelection fills.
             ElementTable = new DataTable("Elements");
             ElementTable.Columns.Add(global::Module.br<string>(666629815u), typeof(string));
             ElementTable.Columns.Add(global::Module.bt<string>(3742253244u), typeof(string));
