@@ -19,7 +19,7 @@ internal partial class Module
     }
 }
 
-// ConnectorEditorForm.2.cs calls the same kind of accessors in another form (class bp, method bq
+// ConnectorEditorForm.Grid.cs calls the same kind of accessors in another form (class bp, method bq
 // and so on); these stand-ins return placeholders the same way.
 internal static class bp { internal static string bq(uint id) { return nameof(bq) + id.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
 
