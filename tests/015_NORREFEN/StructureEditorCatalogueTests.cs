@@ -245,7 +245,7 @@ namespace NORREFEN.Tests.StructureEditor
             Assert.True(Editor.CanUndo);
 
             // The replace definition is written beside the configuration and known to the editor.
-            var file = Path.Combine(folder, "Switch - Switch2" + ConfigEditor.ei);
+            var file = Path.Combine(folder, "Switch - Switch2" + ConfigEditor.DefinitionFileExtension);
             using (var stream = File.OpenRead(file))
             {
                 var definition = (ReplaceDefinition)new BinaryFormatter { Binder = new ReplaceDefinitionBinder() }.Deserialize(stream);
@@ -292,7 +292,7 @@ namespace NORREFEN.Tests.StructureEditor
             Assert.Equal("2|7.25|abc", SelraTorFunctionBlockConfiguration.GetSettingPipeString(c1));
             Assert.DoesNotContain(Elements.ElementFunctionBlockCatalogues, c => c.Name == "Controller2");
             Assert.False(Editor.CanUndo);
-            Assert.Empty(Directory.GetFiles(folder, "*" + ConfigEditor.ei));
+            Assert.Empty(Directory.GetFiles(folder, "*" + ConfigEditor.DefinitionFileExtension));
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace NORREFEN.Tests.StructureEditor
             Assert.StartsWith("MessageSaveReplaceDefinition", watcher.Texts.Single());
             Assert.Equal(new[] { "Controller3", "Controller3" }, Elements.ElementFunctionBlocks.Where(b => b.Name.StartsWith("S")).Select(b => b.Catalogue.Name));
             Assert.Equal("Controller3", ((SelraTorFunctionBlock)Node("S1").DesignBlock).Catalogue.Name);
-            Assert.Empty(Directory.GetFiles(folder, "*" + ConfigEditor.ei));
+            Assert.Empty(Directory.GetFiles(folder, "*" + ConfigEditor.DefinitionFileExtension));
         }
 
         /// <summary>

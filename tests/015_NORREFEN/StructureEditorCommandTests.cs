@@ -392,9 +392,9 @@ namespace NORREFEN.Tests.StructureEditor
 
             // The link definition Adder - Scaler (an Adder's output feeds a Scaler's In), where the
             // editor looks for its definitions.
-            var file = Path.Combine(ConfigEditor.ej, "Adder - Scaler" + ConfigEditor.ei);
-            var madeFolder = !Directory.Exists(ConfigEditor.ej);
-            Directory.CreateDirectory(ConfigEditor.ej);
+            var file = Path.Combine(ConfigEditor.DefinitionsFolder, "Adder - Scaler" + ConfigEditor.DefinitionFileExtension);
+            var madeFolder = !Directory.Exists(ConfigEditor.DefinitionsFolder);
+            Directory.CreateDirectory(ConfigEditor.DefinitionsFolder);
             using (var stream = File.Create(file))
                 new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, NORREFEN.SelraTor.Data.Definitions.LinkDefinition.Create("Adder - Scaler", "", a1, s1));
             var toggles = EditorSession.Toolbars(form).Tools;
@@ -444,7 +444,7 @@ namespace NORREFEN.Tests.StructureEditor
                 EditorSession.Setting("ValidateConnectorDropping", false);
                 EditorSession.Settings.GetType().GetMethod("Save").Invoke(EditorSession.Settings, null);
                 File.Delete(file);
-                if (madeFolder) Directory.Delete(ConfigEditor.ej);
+                if (madeFolder) Directory.Delete(ConfigEditor.DefinitionsFolder);
             }
         }
 

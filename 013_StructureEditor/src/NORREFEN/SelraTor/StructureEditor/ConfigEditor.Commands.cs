@@ -392,7 +392,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         private static void FillDefinitions(IList<string> list)
         {
             list.Clear();
-            foreach (var file in (Directory.Exists(ej) ? Directory.GetFiles(ej, "*" + ei) : new string[0]).Concat(Definitions.Keys).Distinct(StringComparer.OrdinalIgnoreCase).OrderBy(f => f))
+            foreach (var file in (Directory.Exists(DefinitionsFolder) ? Directory.GetFiles(DefinitionsFolder, "*" + DefinitionFileExtension) : new string[0]).Concat(Definitions.Keys).Distinct(StringComparer.OrdinalIgnoreCase).OrderBy(f => f))
                 list.Add(file);
         }
 

@@ -30,7 +30,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         #region Constants
 
         /// <summary>File extension of the link and replace definition files.</summary>
-        public const string ei = ".sld";
+        public const string DefinitionFileExtension = ".sld";
 
         /// <summary>Key of the document password (an MD5 hash) in the model's wizard properties.</summary>
         private const string PasswordProperty = "StructureEditor.Password";
@@ -53,10 +53,10 @@ namespace NORREFEN.SelraTor.StructureEditor
         private static readonly string ApplicationFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "NORREFEN", "StructureEditor");
 
         /// <summary>Folder of the link and replace definitions.</summary>
-        public static string ej => Path.Combine(ApplicationFolder, "Definitions");
+        public static string DefinitionsFolder => Path.Combine(ApplicationFolder, "Definitions");
 
         /// <summary>Folder of the configuration being edited last (falls back to the definitions folder).</summary>
-        public static string ConfigCurrentPath { get; private set; } = ej;
+        public static string ConfigCurrentPath { get; private set; } = DefinitionsFolder;
 
         /// <summary>Folder the wizard add-ins are loaded from.</summary>
         private static string ApplicationWizardsFolder => Path.Combine(Path.GetDirectoryName(typeof(ConfigEditor).Assembly.Location) ?? string.Empty, "Wizards");

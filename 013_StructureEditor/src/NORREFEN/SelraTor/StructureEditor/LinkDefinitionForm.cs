@@ -85,7 +85,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 		/// <value>
 		/// The path to the definition file.
 		/// </value>
-		public string Filename => System.IO.Path.Combine(definitionsFolderPath, System.IO.PathExtensions.CleanFileName(DefinitionName) + ConfigEditor.ei);
+		public string Filename => System.IO.Path.Combine(definitionsFolderPath, System.IO.PathExtensions.CleanFileName(DefinitionName) + ConfigEditor.DefinitionFileExtension);
 
 		#endregion
 
@@ -98,7 +98,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 		public LinkDefinitionForm(string definitionsFolder)
 		{
 			if (string.IsNullOrWhiteSpace(definitionsFolder))
-				definitionsFolder = ConfigEditor.ej;
+				definitionsFolder = ConfigEditor.DefinitionsFolder;
 			definitionsFolderPath = definitionsFolder;
 			InitializeComponent();
 		}
