@@ -85,8 +85,8 @@ namespace NORREFEN.SelraTor.StructureEditor
         private List<DiagramLink> links;
         private Tuple<DesignBlock, SelraTorConnector> PendingSelection;
         private DesignBlockNode currentBlock;
-        private LinkRoute gs;
-        private bool? go;
+        private LinkRoute guideRoute;
+        private bool? reattachingOrigin;
         private bool keepExisting;
         private bool isReadOnly;
         private bool isRestrictedEdition;

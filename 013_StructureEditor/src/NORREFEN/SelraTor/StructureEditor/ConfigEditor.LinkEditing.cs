@@ -9,9 +9,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using WIN = Infragistics.Win;
-using UTIL = Infragistics.Win.Misc;
-using WUT = Infragistics.Win.UltraWinTree;
 using Orientation = MindFusion.Diagramming.Orientation;
 
 namespace NORREFEN.SelraTor.StructureEditor
@@ -20,17 +17,17 @@ namespace NORREFEN.SelraTor.StructureEditor
     {
 
 
-        private void OnLinkChanged(object e, LinkEventArgs s)
+        private void OnLinkChanged(object sender, LinkEventArgs e)
         {
 
-            // e carries the sender diagram and s the link event data; only a DiagramEx is handled.
-            if (e is DiagramEx v)
+            // sender is the diagram and e the link event data; only a DiagramEx is handled.
+            if (sender is DiagramEx v)
             {
                 bool changed = false;
 
                 try
                 {
-                    List<SelraTorVariable> variables = CreatePrimitives.GetLinks(new[] { s.Link }).ToList();
+                    List<SelraTorVariable> variables = CreatePrimitives.GetLinks(new[] { e.Link }).ToList();
 
                     if (variables.Count != 1)
                     {
@@ -44,23 +41,23 @@ namespace NORREFEN.SelraTor.StructureEditor
                         return;
                     }
 
-                    // go is null when no connector re-attach is in progress. True means the origin
+                    // reattachingOrigin is null when no connector re-attach is in progress. True means the origin
                     // end was moved and false means the destination end was moved.
-                    if (!go.HasValue)
+                    if (!reattachingOrigin.HasValue)
                     {
                         return;
                     }
 
                     SelraTorConnector Origin = null;
 
-                    if (s.Link.Origin is FlagNodeJumpLabelInput nlo)
+                    if (e.Link.Origin is FlagNodeJumpLabelInput nlo)
                     {
                         Origin = nlo.Target;
                     }
 
-                    else if (s.Link.Origin is DesignBlockNode originNode)
+                    else if (e.Link.Origin is DesignBlockNode originNode)
                     {
-                        Origin = CreatePrimitives.GetConnector(originNode, s.Link.OriginIndex, false);
+                        Origin = CreatePrimitives.GetConnector(originNode, e.Link.OriginIndex, false);
                     }
 
                     if (Origin == null)
@@ -68,14 +65,14 @@ namespace NORREFEN.SelraTor.StructureEditor
                         return;
                     }
 
-                    DesignBlockNode targetNode = s.Link.Destination as DesignBlockNode;
+                    DesignBlockNode targetNode = e.Link.Destination as DesignBlockNode;
 
                     if (targetNode == null)
                     {
                         return;
                     }
 
-                    SelraTorConnector Target = CreatePrimitives.GetConnector(targetNode, s.Link.DestinationIndex, true);
+                    SelraTorConnector Target = CreatePrimitives.GetConnector(targetNode, e.Link.DestinationIndex, true);
 
                     if (Target == null)
                     {
@@ -93,7 +90,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                     // Other links are collected from the connector that was left behind: the old
                     // source when the origin moved, the old destination otherwise.
-                    if (go.Value)
+                    if (reattachingOrigin.Value)
                     {
                         connectedLinks = CreatePrimitives.GetLinks(
                             CreatePrimitives.FindParentNode(diagramView.ActiveContainer, (DesignBlock)first.Source.FunctionBlock),
@@ -132,7 +129,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                         // A definition whose new ends would sit on the same function block is
                         // refused and left unchanged. The message shows Origin in both cases.
-                        if (go == true)
+                        if (reattachingOrigin == true)
                         {
                             if (Destination.FunctionBlock == Origin.FunctionBlock)
                             {
@@ -141,7 +138,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                             }
                         }
 
-                        else if (go == false)
+                        else if (reattachingOrigin == false)
                         {
                             if (Source.FunctionBlock == Target.FunctionBlock)
                             {
@@ -152,7 +149,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                         SelraTorVariable variable = null;
 
-                        if (go == true)
+                        if (reattachingOrigin == true)
                         {
                             // This looks for an existing definition with the same new ends. If
                             // several match, the last one wins.
@@ -204,7 +201,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                         Delvar.Add(v1);
 
-                        if (go == true)
+                        if (reattachingOrigin == true)
                         {
                             Creation.Add(new VariableCreationInformation(Origin, Destination, v1.Hidden, v1));
                         }
@@ -225,19 +222,19 @@ namespace NORREFEN.SelraTor.StructureEditor
                 {
                     // This runs in finally, so a reshaped link keeps its bends even when the
                     // method returned early.
-                    if (s.Link.Parent != null && s.Link.ControlPoints != null && s.Link.ControlPoints.Count > 0)
+                    if (e.Link.Parent != null && e.Link.ControlPoints != null && e.Link.ControlPoints.Count > 0)
                     {
-                        CreatePrimitives.StorageControlPoints(new[] { s.Link });
+                        CreatePrimitives.StorageControlPoints(new[] { e.Link });
                     }
 
-                    // gs is only set after a guide drag. A handle index of -1 means the link body
+                    // guideRoute is only set after a guide drag. A handle index of -1 means the link body
                     // was moved rather than a handle.
-                    if (gs != null && s.AdjustmentHandle > -1)
+                    if (guideRoute != null && e.AdjustmentHandle > -1)
                     {
-                        gs.EndPoint = s.MousePosition;
-                        DiagramLink movedLink = s.Link;
+                        guideRoute.EndPoint = e.MousePosition;
+                        DiagramLink movedLink = e.Link;
 
-                        foreach (DiagramLink link in gs.Links)
+                        foreach (DiagramLink link in guideRoute.Links)
                         {
                             // The moved link is already placed. Links with two points or fewer
                             // have no inner bends to realign.
@@ -250,7 +247,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                             for (int i = 1; i < link.ControlPoints.Count - 1; i++)
                             {
-                                if (gs.Orientation == Orientation.Horizontal)
+                                if (guideRoute.Orientation == Orientation.Horizontal)
                                 {
                                     // The band is centred on the old guide X and spans one grid
                                     // step plus 0.1 on each side. For example, with grid 5 and
@@ -258,7 +255,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                                     // points lying exactly one grid step away inside, because
                                     // Contains excludes the right edge.
                                     RectangleF area = new RectangleF(
-                                        gs.StartPoint.X - v.GridSizeX - 0.1f,
+                                        guideRoute.StartPoint.X - v.GridSizeX - 0.1f,
                                         link.ControlPoints[i].Y - v.GridSizeY,
                                         2f * v.GridSizeX + 0.2f,
                                         2f * v.GridSizeY);
@@ -267,7 +264,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                                     {
                                         // Only X follows the guide, so the vertical position of
                                         // the bend is kept.
-                                        link.ControlPoints[i] = new PointF(gs.EndPoint.X, link.ControlPoints[i].Y);
+                                        link.ControlPoints[i] = new PointF(guideRoute.EndPoint.X, link.ControlPoints[i].Y);
                                         modified = true;
                                     }
                                 }
@@ -276,13 +273,13 @@ namespace NORREFEN.SelraTor.StructureEditor
                                 {
                                     RectangleF area = new RectangleF(
                                         link.ControlPoints[i].X - v.GridSizeX,
-                                        gs.StartPoint.Y - v.GridSizeY - 0.1f,
+                                        guideRoute.StartPoint.Y - v.GridSizeY - 0.1f,
                                         2f * v.GridSizeX,
                                         2f * v.GridSizeY + 0.2f);
 
                                     if (area.Contains(link.ControlPoints[i]))
                                     {
-                                        link.ControlPoints[i] = new PointF(link.ControlPoints[i].X, gs.EndPoint.Y);
+                                        link.ControlPoints[i] = new PointF(link.ControlPoints[i].X, guideRoute.EndPoint.Y);
                                         modified = true;
                                     }
                                 }
@@ -297,7 +294,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                         // The guide state is used once and then dropped, so a later link change
                         // does not move bends again.
-                        gs = null;
+                        guideRoute = null;
                     }
 
                     diagramView.CreatingConnector = null;
@@ -311,7 +308,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                     // Cleared on every exit, including the early returns, so the next link event
                     // is not treated as a re-attach unless the flag is set again.
-                    go = null;
+                    reattachingOrigin = null;
                 }
             }
         }
@@ -323,7 +320,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         /// </summary>
         private void OnLinkStartModifying(object sender, LinkValidationEventArgs e)
         {
-            go = e.AdjustmentHandle == 0 ? true : e.AdjustmentHandle == e.Link.ControlPoints.Count - 1 ? false : (bool?)null;
+            reattachingOrigin = e.AdjustmentHandle == 0 ? true : e.AdjustmentHandle == e.Link.ControlPoints.Count - 1 ? false : (bool?)null;
         }
     }
 }
