@@ -38,10 +38,10 @@ namespace NORREFEN.SelraTor.StructureEditor
             var breakPoints = CreatePrimitives.CalculateBreakPoints(unlinkedNodes);
             var changed = false;
 
-            var position = yn(anchor, unlinkedNodes);
+            var position = GetAlignmentPosition(anchor, unlinkedNodes);
 
             int counter = 0, count = unlinkedNodes.Length;
-            var step = rw(count);
+            var step = GetProgressInterval(count);
 
             switch (anchor)
             {
@@ -63,7 +63,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                             // storing the location throws; with step 2 and 5 nodes, updates go out
                             // at counters 0, 2 and 4, i.e. 0%, 40% and 80%.
                             if (counter % step == 0)
-                                rd(100f * counter / count);
+                                ReportProgress(100f * counter / count);
 
                             counter++;
                         }
@@ -87,7 +87,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                         finally
                         {
                             if (counter % step == 0)
-                                rd(100f * counter / count);
+                                ReportProgress(100f * counter / count);
 
                             counter++;
                         }
@@ -101,7 +101,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             DiagramVisible = true;
 
-            rd(0f);
+            ReportProgress(0f);
 
             // Only Top, Bottom, Left and Right set changed; any other anchor value moves nothing
             // and records no undo state.
@@ -159,7 +159,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                         block.Selected = true;
                         currentBlock = block;
                         diagramView.BringIntoView(block);
-                        yq();
+                        UpdateSelection();
                         found = true;
                         return;
                     }
@@ -223,7 +223,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                         block.Selected = true;
                         currentBlock = block;
                         diagramView.BringIntoView(block);
-                        yq();
+                        UpdateSelection();
                         found = true;
                         return;
                     }
@@ -252,9 +252,9 @@ namespace NORREFEN.SelraTor.StructureEditor
             // The filter and the search text are cleared before attached blocks are drawn, so
             // neither one limits what is shown.
             Filter = string.Empty;
-            rf();
+            OnFilterChanged();
             Search = string.Empty;
-            re();
+            OnSearchChanged();
             DrawElements(DrawStyles.Attached, false);
         }
     }

@@ -51,7 +51,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             int numvisual = 0,
                 numall = nodecoll.Count(),
-                fr = SetProgrVis(numall);
+                fr = GetProgressInterval(numall);
             DiagramItem x = null;
 
             foreach (DesignBlockNode nd in nodecoll)
@@ -93,7 +93,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                     }
                 }
 
-                // fr comes from SetProgrVis(numall) and is used as a modulus, so SetProgrVis must
+                // fr comes from GetProgressInterval(numall) and is used as a modulus, so GetProgressInterval must
                 // never return 0 or this line throws DivideByZeroException. The bar is updated
                 // only every fr-th node to keep redraws few.
                 if (numvisual % fr == 0)
@@ -145,7 +145,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                     diagramView.ActiveContainer.DesignItems.OfType<SelraTorFunctionBlock>();
                 int fblockscount = fblocks.Count(),
                     numvisual = 0,
-                    progrvis = SetProgrVis(fblockscount);
+                    progrvis = GetProgressInterval(fblockscount);
 
                 // Loop through all function blocks and look for the ones that belong to one of the catalogues
                 foreach (SelraTorFunctionBlock block in fblocks)

@@ -447,9 +447,9 @@ namespace NORREFEN.SelraTor.StructureEditor
             }
         }
 
-        private void rf() => FilterChanged?.Invoke(this, Filter);
+        private void OnFilterChanged() => FilterChanged?.Invoke(this, Filter);
 
-        private void re() => SearchChanged?.Invoke(this, Search);
+        private void OnSearchChanged() => SearchChanged?.Invoke(this, Search);
 
         private void ApplyRectangularLinks(bool rectangular)
         {
@@ -624,16 +624,10 @@ namespace NORREFEN.SelraTor.StructureEditor
 
         private void ReportProgress(float percent) => ProgressChanged?.Invoke(this, (int)percent);
 
-        private void rd(float percent) => ReportProgress(percent);
-
         private void SetProgressBar(float percent) => ReportProgress(percent);
 
         /// <summary>Progress is reported every tenth of the work (at least every item).</summary>
         private int GetProgressInterval(int count) => Math.Max(1, count / 10);
-
-        private int rw(int count) => GetProgressInterval(count);
-
-        private int SetProgrVis(int count) => GetProgressInterval(count);
 
         /// <summary>
         /// Fills the views from the model: the diagram of the active container, the List view's
@@ -959,13 +953,11 @@ namespace NORREFEN.SelraTor.StructureEditor
 
         private void UpdateSelection() => UpdatePropertyGridSelection();
 
-        private void yq() => UpdateSelection();
-
         #endregion
 
         #region Event handlers of the controls
 
-        private void acf(object sender, EventArgs e)
+        private void HandleViewFilterTextChanged(object sender, EventArgs e)
         {
             ViewFilterEditor.ButtonsRight[0].Visible = !string.IsNullOrEmpty(ViewFilterEditor.Text);
             ApplyGroupFilter(true);
@@ -1190,7 +1182,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         #region Property grid
 
         /// <summary>Shows or hides one property of the objects in the property grid.</summary>
-        private void abg(object instance, string propertyName, bool visible)
+        private void SetPropertyBrowsable(object instance, string propertyName, bool visible)
         {
             if (instance == null) return;
             var descriptor = TypeDescriptor.GetProperties(instance)[propertyName];
@@ -1200,7 +1192,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                 field.SetValue(attribute, visible);
         }
 
-        private void abf() => PropertiesGrid.Refresh();
+        private void RefreshPropertyGrid() => PropertiesGrid.Refresh();
 
         #endregion
 
@@ -1245,10 +1237,10 @@ namespace NORREFEN.SelraTor.StructureEditor
         }
 
         /// <summary>The overview grid's rows after its filters were cleared.</summary>
-        private void rr() => OverviewFilterChanged?.Invoke(this, EventArgs.Empty);
+        private void OnOverviewFilterChanged() => OverviewFilterChanged?.Invoke(this, EventArgs.Empty);
 
         /// <summary>The row of a client in the client table, or null.</summary>
-        private DataRow qo(SelraTorClient client)
+        private DataRow FindClientRow(SelraTorClient client)
         {
             foreach (DataRow row in ElementTable.Rows)
                 if (row.RowState != DataRowState.Deleted && ReferenceEquals(row[global::Module.bq<string>(310133081u)], client))
@@ -1257,7 +1249,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         }
 
         /// <summary>Alignment line: the smallest top or left edge, or the largest bottom or right edge.</summary>
-        private static float yn(AnchorStyles anchor, DiagramNode[] nodes)
+        private static float GetAlignmentPosition(AnchorStyles anchor, DiagramNode[] nodes)
         {
             switch (anchor)
             {
@@ -1330,7 +1322,7 @@ namespace NORREFEN.SelraTor.StructureEditor
     }
 
     /// <summary>Keys of the tools of the editor's explorer bar and grid toolbars.</summary>
-    internal static class Str
+    internal static class ToolKeys
     {
         internal const string ToolButtonExpandAll = "ToolButtonExpandAll";
         internal const string ToolButtonCollapseAll = "ToolButtonCollapseAll";
@@ -1352,7 +1344,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 namespace NORREFEN.SelraTor.StructureEditor
 {
     /// <summary>Separators of the layer namespaces.</summary>
-    internal static class M
+    internal static class LayerNamespaceSeparators
     {
         internal const string PrimaryAttributeNamespaceSeparator = ".";
     }

@@ -113,7 +113,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             ViewFilterEditor = new UltraTextEditor { Dock = DockStyle.Top, Name = "ViewFilterEditor" };
             ViewFilterEditor.ButtonsRight.Add(new EditorButton { Key = "clear", Visible = false });
-            ViewFilterEditor.TextChanged += acf;
+            ViewFilterEditor.TextChanged += HandleViewFilterTextChanged;
             SearchFilterEditor = new UltraTextEditor { Dock = DockStyle.Top, Name = "SearchFilterEditor" };
             SearchFilterEditor.TextChanged += HandleSearchFilterTextChanged;
             explorerBar.Controls.Add(SearchFilterEditor);
@@ -189,19 +189,19 @@ namespace NORREFEN.SelraTor.StructureEditor
             MainToolbars = new UltraToolbarsManager(Components);
             MainToolbars.Tools.AddRange(new ToolBase[]
             {
-                new ButtonTool(Str.ToolButtonExpandAll), new ButtonTool(Str.ToolButtonCollapseAll),
-                new ButtonTool(Str.ToolButtonImportCatalogues), new ButtonTool(Str.ToolButtonRefresh),
-                new ButtonTool(Str.ToolButtonExpand), new ButtonTool(Str.ToolButtonCollapse),
-                new ButtonTool(Str.ToolButtonFind), new ButtonTool(Str.ToolButtonEdit), new ButtonTool(Str.ToolButtonNew)
+                new ButtonTool(ToolKeys.ToolButtonExpandAll), new ButtonTool(ToolKeys.ToolButtonCollapseAll),
+                new ButtonTool(ToolKeys.ToolButtonImportCatalogues), new ButtonTool(ToolKeys.ToolButtonRefresh),
+                new ButtonTool(ToolKeys.ToolButtonExpand), new ButtonTool(ToolKeys.ToolButtonCollapse),
+                new ButtonTool(ToolKeys.ToolButtonFind), new ButtonTool(ToolKeys.ToolButtonEdit), new ButtonTool(ToolKeys.ToolButtonNew)
             });
             MainToolbars.ToolClick += HandleExplorerToolClick;
 
             DiagramToolbars = new UltraToolbarsManager(Components);
             DiagramToolbars.Tools.AddRange(new ToolBase[]
             {
-                new ButtonTool(Str.ToolButtonNodeNew), new ButtonTool(Str.ToolButtonCallFlowNew),
-                new ButtonTool(Str.ToolButtonClientNew), new ButtonTool("New User Definition"),
-                new ButtonTool(Str.ToolButtonNodesRefresh), new ButtonTool(Str.ToolButtonDelete)
+                new ButtonTool(ToolKeys.ToolButtonNodeNew), new ButtonTool(ToolKeys.ToolButtonCallFlowNew),
+                new ButtonTool(ToolKeys.ToolButtonClientNew), new ButtonTool("New User Definition"),
+                new ButtonTool(ToolKeys.ToolButtonNodesRefresh), new ButtonTool(ToolKeys.ToolButtonDelete)
             });
             DiagramToolbars.ToolClick += HandleGridToolClick;
 

@@ -112,44 +112,44 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             switch (toolName)
             {
-                case Str.ToolButtonExpandAll:
+                case ToolKeys.ToolButtonExpandAll:
                     // The tree is expected as the first control of the active group. Otherwise the
                     // click does nothing.
                     if (explorerBar.ActiveGroup == null || explorerBar.ActiveGroup.Container.Controls.Count == 0 || !(explorerBar.ActiveGroup.Container.Controls[0] is UltraTree)) return;
                     ((UltraTree)explorerBar.ActiveGroup.Container.Controls[0]).ExpandAll();
                     break;
 
-                case Str.ToolButtonCollapseAll:
+                case ToolKeys.ToolButtonCollapseAll:
                     if (explorerBar.ActiveGroup == null || explorerBar.ActiveGroup.Container.Controls.Count == 0 || !(explorerBar.ActiveGroup.Container.Controls[0] is UltraTree)) return;
                     ((UltraTree)explorerBar.ActiveGroup.Container.Controls[0]).CollapseAll();
                     break;
 
-                case Str.ToolButtonImportCatalogues:
+                case ToolKeys.ToolButtonImportCatalogues:
                     ImportCatalogues();
                     break;
 
-                case Str.ToolButtonRefresh:
+                case ToolKeys.ToolButtonRefresh:
                     RefreshNavigationStructureRequested(this, EventArgs.Empty);
                     break;
 
-                case Str.ToolButtonExpand:
+                case ToolKeys.ToolButtonExpand:
                     ExpandNavigationStructureRequested(this, EventArgs.Empty);
                     break;
 
-                case Str.ToolButtonFind:
+                case ToolKeys.ToolButtonFind:
                     FindRequested(this, EventArgs.Empty);
                     break;
 
                 // The collapse button refills the catalogues rather than collapsing the tree.
-                case Str.ToolButtonCollapse :
+                case ToolKeys.ToolButtonCollapse :
                     FillCatalogues();
                     break;
 
-                case Str.ToolButtonEdit:
+                case ToolKeys.ToolButtonEdit:
                     EditTreeSelection();
                     break;
 
-                case Str.ToolButtonNew:
+                case ToolKeys.ToolButtonNew:
                     // Only a popup menu tool can drop down its list of new element types.
                     if (!(e.Tool is PopupMenuTool)) return;
                     ((PopupMenuTool)e.Tool).DropDown();
@@ -166,15 +166,15 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             switch (toolName)
             {
-                case Str.ToolButtonNodeNew:
+                case ToolKeys.ToolButtonNodeNew:
                     AddNode();
                     break;
 
-                case Str.ToolButtonCallFlowNew:
+                case ToolKeys.ToolButtonCallFlowNew:
                     AddCallFlow();
                     break;
 
-                case Str.ToolButtonClientNew:
+                case ToolKeys.ToolButtonClientNew:
                     ShowClusterDialog();
                     break;
 
@@ -182,11 +182,11 @@ namespace NORREFEN.SelraTor.StructureEditor
                     AddUserDefinition();
                     break;
 
-                case Str.ToolButtonNodesRefresh:
+                case ToolKeys.ToolButtonNodesRefresh:
                     FillNodes();
                     break;
 
-                case Str.ToolButtonDelete:
+                case ToolKeys.ToolButtonDelete:
                     DeleteElement();
                     break;
             }

@@ -82,8 +82,8 @@ namespace NORREFEN.SelraTor.StructureEditor
 		public void OverviewClearFilter()
 		{
 			grid2.Rows.ColumnFilters.ClearAllFilters();
-			// Filters are cleared first, so rr() runs on the unfiltered rows.
-			rr();
+			// Filters are cleared first, so OnOverviewFilterChanged() runs on the unfiltered rows.
+			OnOverviewFilterChanged();
 		}
 
 		public void OverviewExpand()

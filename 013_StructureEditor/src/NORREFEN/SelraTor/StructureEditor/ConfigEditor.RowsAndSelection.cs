@@ -18,8 +18,8 @@ namespace NORREFEN.SelraTor.StructureEditor
                 {
                     continue;
                 }
-                System.Data.DataRow row = qo(client);
-                // A null from qo means the client has no row yet; the new row is added to the
+                System.Data.DataRow row = FindClientRow(client);
+                // A null from FindClientRow means the client has no row yet; the new row is added to the
                 // table before its columns are filled.
                 if (row == null)
                 {
@@ -138,10 +138,10 @@ namespace NORREFEN.SelraTor.StructureEditor
         }
         void ClearTextEditor()
         {
-            // The handler is detached while clearing so emptying the text does not trigger acf.
-            ViewFilterEditor.TextChanged -= acf;
+            // The handler is detached while clearing so emptying the text does not trigger HandleViewFilterTextChanged.
+            ViewFilterEditor.TextChanged -= HandleViewFilterTextChanged;
             ViewFilterEditor.Text = string.Empty;
-            ViewFilterEditor.TextChanged += acf;
+            ViewFilterEditor.TextChanged += HandleViewFilterTextChanged;
             ViewFilterEditor.ButtonsRight[0].Visible = false;
         }
     }

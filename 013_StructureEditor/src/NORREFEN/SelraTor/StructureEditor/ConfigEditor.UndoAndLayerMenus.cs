@@ -197,7 +197,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 				? e.Namespace
 				: RootNamespacePrefix;
 
-			s = sNamespace + M.PrimaryAttributeNamespaceSeparator + e.Name;
+			s = sNamespace + LayerNamespaceSeparators.PrimaryAttributeNamespaceSeparator + e.Name;
 
 			v = null;
 			// Each dotted segment of "namespace + separator + name" becomes one submenu level. The
