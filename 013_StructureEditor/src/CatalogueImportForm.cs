@@ -22,7 +22,7 @@ internal partial class CatalogueImportForm : Form
   public CatalogueImportForm( string fileName, SelraTorElements element )
   {
     // A null element set is rejected before the file name is checked.
-    _elements = element ?? throw new ArgumentException( bi.EInvalidElement, nameof( element ) );
+    _elements = element ?? throw new ArgumentException( CatalogueImportTexts.EInvalidElement, nameof( element ) );
     _fileName = fileName;
 
     if ( string.IsNullOrWhiteSpace( _fileName ) )
