@@ -307,22 +307,22 @@ internal partial class ConnectorSelectionDialog : Form
         }
     }
 
-    private void UpdateDescription(SelraTorConnector e)
+    private void UpdateDescription(SelraTorConnector connector)
     {
-        if (!_containsFunctionBlock || e == null)
+        if (!_containsFunctionBlock || connector == null)
             return;
 
         // Only the first row whose instance is this connector's catalogue entry is used.
         foreach (DataRow item in _connectorTable.Rows)
         {
-            if (!(item[InstantiateAttribute] == e.Catalogue)) continue;
+            if (!(item[InstantiateAttribute] == connector.Catalogue)) continue;
             var description = item[DescriptionAttribute].ToString();
 
             // DataChanged is set only when the text actually differs, using an ordinal comparison,
             // so reopening and confirming without edits leaves it false.
-            if (string.Compare(e.Description, description, StringComparison.Ordinal) != 0)
+            if (string.Compare(connector.Description, description, StringComparison.Ordinal) != 0)
             {
-                e.Description = description;
+                connector.Description = description;
                 DataChanged = true;
             }
 

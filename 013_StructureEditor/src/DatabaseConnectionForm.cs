@@ -46,7 +46,7 @@ internal partial class DatabaseConnectionForm : Form
         }
     }
 
-    private void okButton_Click(object e, EventArgs s)
+    private void okButton_Click(object sender, EventArgs e)
     {
         // Setting DialogResult closes the modal dialog and tells the caller to read
         // DatabaseInformation.

@@ -117,7 +117,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             FillCatalogues();
         }
 
-        private void OnDesignItemsDeleted(object e, DesignItem[] s)
+        private void OnDesignItemsDeleted(object sender, DesignItem[] s)
         {
             // A null or empty batch changes nothing and skips the repaint.
             if (s == null || s.Length == 0)
@@ -146,7 +146,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             diagramView.Invalidate();
         }
 
-        private void OnPublishedConnectorsAdded(object e, System.Collections.Generic.IEnumerable<SelraTorConnector> s)
+        private void OnPublishedConnectorsAdded(object sender, System.Collections.Generic.IEnumerable<SelraTorConnector> s)
         {
             if (s == null || !s.Any())
                 return;
@@ -158,7 +158,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             ConnectorsChanged(s.ToArray());
         }
 
-        private void OnPublishedConnectorsRemoved(object e, System.Collections.Generic.IEnumerable<SelraTorConnector> s)
+        private void OnPublishedConnectorsRemoved(object sender, System.Collections.Generic.IEnumerable<SelraTorConnector> s)
         {
             if (s == null || !s.Any())
                 return;

@@ -16,29 +16,29 @@ namespace NORREFEN.SelraTor.StructureEditor
   {
     #region Event Handling
 
-    private void HandleActionButtonClick(object e, Infragistics.Win.Misc.UltraWinNavigationBar.ActionButtonEventArgs s)
+    private void HandleActionButtonClick(object sender, Infragistics.Win.Misc.UltraWinNavigationBar.ActionButtonEventArgs e)
     {
       // Button keys are compared ordinally and case-insensitively; a key that matches no button
       // leaves the view unchanged.
-      Boolean p = String.Compare(s.Button.Key, global::Module.bs<string>(2543230824u), StringComparison.OrdinalIgnoreCase) == 0;
+      Boolean p = String.Compare(e.Button.Key, global::Module.bs<string>(2543230824u), StringComparison.OrdinalIgnoreCase) == 0;
       if (p)
       { ViewStyle = View.Diagram; return; }
       // The list, notes and tasks buttons toggle: pressing the button of the current view returns
       // to the diagram view.
-      if (String.Compare(s.Button.Key, global::Module.br<string>(669766337u), StringComparison.OrdinalIgnoreCase) == 0)
+      if (String.Compare(e.Button.Key, global::Module.br<string>(669766337u), StringComparison.OrdinalIgnoreCase) == 0)
       { ViewStyle = IsListView ? View.Diagram : View.List; return; }
-      if (String.Compare(s.Button.Key, global::Module.bt<string>(3840594858u), StringComparison.OrdinalIgnoreCase) == 0)
+      if (String.Compare(e.Button.Key, global::Module.bt<string>(3840594858u), StringComparison.OrdinalIgnoreCase) == 0)
       { ViewStyle = IsNotesView ? View.Diagram : View.Notes; return; }
-      if (String.Compare(s.Button.Key, global::Module.bs<string>(1877433798u), StringComparison.OrdinalIgnoreCase) == 0)
+      if (String.Compare(e.Button.Key, global::Module.bs<string>(1877433798u), StringComparison.OrdinalIgnoreCase) == 0)
       { ViewStyle = IsTasksView ? View.Diagram : View.Tasks; return; }
     }
 
-    private void HandleSelectedLocationChanged(object e, Infragistics.Win.Misc.UltraWinNavigationBar.SelectedLocationChangedEventArgs s)
+    private void HandleSelectedLocationChanged(object sender, Infragistics.Win.Misc.UltraWinNavigationBar.SelectedLocationChangedEventArgs e)
     {
       // Locations without a container tag are ignored, so only container locations change the
       // diagram.
-      if ((s == null) || (s.SelectedLocation == null)) return;
-      var c = s.SelectedLocation.Tag as SelraTorContainer;
+      if ((e == null) || (e.SelectedLocation == null)) return;
+      var c = e.SelectedLocation.Tag as SelraTorContainer;
       if (c == null) return;
       try
       {
@@ -53,15 +53,15 @@ namespace NORREFEN.SelraTor.StructureEditor
         DrawElements(diagramChange ? DrawStyles.Draw : DrawStyles.Show, diagramView.ActiveContainer.Settings.ZoomFactor < 0);
         ApplyRectangularLinks(diagramView.ActiveContainer.Settings.RectangularLinks);
       }
-      finally { UpdateNavigationLocation(s.SelectedLocation); }
+      finally { UpdateNavigationLocation(e.SelectedLocation); }
     }
-    private void HandleElementsChanged(object e, EventArgs s)
+    private void HandleElementsChanged(object sender, EventArgs e)
     {
       // Any element change marks the editor as modified before the views are refreshed.
       IsChanged = true;
       RefreshViews();
     }
-    private void HandleRefresh(object e, EventArgs s) => RefreshViews();
+    private void HandleRefresh(object sender, EventArgs e) => RefreshViews();
     #endregion
     protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
     {

@@ -187,17 +187,17 @@ namespace NORREFEN.SelraTor.StructureEditor
 			}
 		}
 
-		private void AddLayerMenuItems(SelraTorLayer e)
+		private void AddLayerMenuItems(SelraTorLayer layer)
 		{
 			string s;
 			ToolStripMenuItem v;
 
 			// Layers without a namespace are grouped under the root namespace prefix.
-			var sNamespace = e != null && !string.IsNullOrWhiteSpace(e.Namespace)
-				? e.Namespace
+			var sNamespace = layer != null && !string.IsNullOrWhiteSpace(layer.Namespace)
+				? layer.Namespace
 				: RootNamespacePrefix;
 
-			s = sNamespace + LayerNamespaceSeparators.PrimaryAttributeNamespaceSeparator + e.Name;
+			s = sNamespace + LayerNamespaceSeparators.PrimaryAttributeNamespaceSeparator + layer.Name;
 
 			v = null;
 			// Each dotted segment of "namespace + separator + name" becomes one submenu level. The
@@ -209,8 +209,8 @@ namespace NORREFEN.SelraTor.StructureEditor
 
 			if (v != null)
 			{
-				v.Tag = e;
-				v.Image = GetImage(e);
+				v.Tag = layer;
+				v.Image = GetImage(layer);
 				v.Click += OnAddPrimitivesClicked;
 			}
 
@@ -222,8 +222,8 @@ namespace NORREFEN.SelraTor.StructureEditor
 
 			if (v != null)
 			{
-				v.Tag = e;
-				v.Image = GetImage(e);
+				v.Tag = layer;
+				v.Image = GetImage(layer);
 				v.Click += OnPopulateLayerClicked;
 			}
 
@@ -235,8 +235,8 @@ namespace NORREFEN.SelraTor.StructureEditor
 
 			if (v != null)
 			{
-				v.Tag = e;
-				v.Image = GetImage(e);
+				v.Tag = layer;
+				v.Image = GetImage(layer);
 				v.Click += OnAddDesignBlocksClicked;
 			}
 
@@ -248,50 +248,50 @@ namespace NORREFEN.SelraTor.StructureEditor
 
 			if (v != null)
 			{
-				v.Tag = e;
-				v.Image = GetImage(e);
+				v.Tag = layer;
+				v.Image = GetImage(layer);
 				v.Click += OnPopulateDiagramLayerClicked;
 			}
 		}
 
-		private ToolStripMenuItem FindOrAddMenuItem(ToolStripMenuItem e, string s)
+		private ToolStripMenuItem FindOrAddMenuItem(ToolStripMenuItem parent, string name)
 		{
-			if (string.IsNullOrWhiteSpace(s))
+			if (string.IsNullOrWhiteSpace(name))
 			{
 				return null;
 			}
 
-			foreach (ToolStripMenuItem x in e.DropDownItems)
+			foreach (ToolStripMenuItem x in parent.DropDownItems)
 			{
 				// Path segments match case-insensitively, so namespaces differing only in case
 				// share one submenu.
-				if (string.Compare(x.Text, s, StringComparison.OrdinalIgnoreCase) == 0)
+				if (string.Compare(x.Text, name, StringComparison.OrdinalIgnoreCase) == 0)
 				{
 					return x;
 				}
 			}
 
-			var objMenu = new ToolStripMenuItem(s);
+			var objMenu = new ToolStripMenuItem(name);
 
-			e.DropDownItems.Add(objMenu);
+			parent.DropDownItems.Add(objMenu);
 
 			return objMenu;
 		}
 
-		private void DetachMenuHandlers(ToolStripMenuItem e, EventHandler s)
+		private void DetachMenuHandlers(ToolStripMenuItem item, EventHandler handler)
 		{
-			if (e != null)
+			if (item != null)
 			{
-				e.Click -= s;
+				item.Click -= handler;
 			}
 			else
 			{
 				return;
 			}
 
-			foreach (ToolStripMenuItem i in e.DropDownItems)
+			foreach (ToolStripMenuItem i in item.DropDownItems)
 			{
-				DetachMenuHandlers(i, s);
+				DetachMenuHandlers(i, handler);
 			}
 		}
 

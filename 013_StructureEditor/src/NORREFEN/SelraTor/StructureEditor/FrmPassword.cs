@@ -56,7 +56,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 																	visible = String.IsNullOrWhiteSpace(this.expectedPassword);
 		}
 
-		private void OnButtonOkClick(Object e, EventArgs s)
+		private void OnButtonOkClick(Object sender, EventArgs e)
 		{
 			Boolean passwordemptycheck;
 			Boolean passworddiferent;
@@ -123,12 +123,12 @@ namespace NORREFEN.SelraTor.StructureEditor
 				UiResources.MessagePasswordIncorrect);
 		}
 
-		private void OnPasswordKeyDown(Object e, KeyEventArgs s)
+		private void OnPasswordKeyDown(Object sender, KeyEventArgs e)
 		{
-			if (s.KeyCode != Keys.Return)
+			if (e.KeyCode != Keys.Return)
 				return;
 
-			this.OnButtonOkClick(e,
+			this.OnButtonOkClick(sender,
 					new EventArgs());
 		}
 
