@@ -107,7 +107,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
       }
     }
 
-    private void ClearFilter2()
+    private void ClearFindFilter()
     {
       var item = ActiveEditor;
 

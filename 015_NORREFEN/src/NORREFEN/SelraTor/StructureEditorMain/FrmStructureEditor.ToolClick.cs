@@ -18,9 +18,9 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 		/// <summary>
 		/// Handles the ToolClick event of the toolbars manager and runs the command of the clicked tool.
 		/// </summary>
-		/// <param name="e">The source of the event.</param>
-		/// <param name="s">The <see cref="Infragistics.Win.UltraWinToolbars.ToolClickEventArgs"/> instance containing the event data.</param>
-		private void HandleToolClick(object e, Infragistics.Win.UltraWinToolbars.ToolClickEventArgs s)
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">The <see cref="Infragistics.Win.UltraWinToolbars.ToolClickEventArgs"/> instance containing the event data.</param>
+		private void HandleToolClick(object sender, Infragistics.Win.UltraWinToolbars.ToolClickEventArgs e)
 		{
 			// Tool clicks that arrive while the form is closing are dropped before any editor is
 			// touched.
@@ -30,7 +30,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 			// Clicks from a tool whose ribbon group is hidden are ignored, so commands that are
 			// not on screen cannot be run. The instance is looked up by the tool's own key, and
 			// only when that instance exists.
-			if (s.Tool.SharedProps.ToolInstances.Exists(s.Tool.Key) && s.Tool.SharedProps.ToolInstances[s.Tool.Key].OwningRibbonGroup != null && s.Tool.SharedProps.ToolInstances[s.Tool.Key].OwningRibbonGroup.Visible == false)
+			if (e.Tool.SharedProps.ToolInstances.Exists(e.Tool.Key) && e.Tool.SharedProps.ToolInstances[e.Tool.Key].OwningRibbonGroup != null && e.Tool.SharedProps.ToolInstances[e.Tool.Key].OwningRibbonGroup.Visible == false)
 				return;
 
 			// The wait cursor is reset in the finally block, so it is also restored on every early
@@ -45,7 +45,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 			try
 			{
 				// Find the clicked toolbar.
-				string key = s.Tool.Key;
+				string key = e.Tool.Key;
 
 				// Handle the file level commands.
 				switch (key)
@@ -119,7 +119,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 
 					case "com_ClearFindFilter":
 					{
-						this.ClearFilter2();
+						this.ClearFindFilter();
 						break;
 					}
 
