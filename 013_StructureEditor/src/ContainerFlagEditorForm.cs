@@ -413,12 +413,12 @@ internal class ContainerFlagEditorForm : Form
 		listbox.SelectedIndices.Clear();
 		for (int i = 0; i < count; i++)
 		{
-			int num2 = array[i];
-			int num3 = num2 + (int)direction * -1;
-			object value = listbox.Items[num3];
-			listbox.Items[num3] = listbox.Items[num2];
-			listbox.Items[num2] = value;
-			listbox.SelectedIndices.Add(num3);
+			int sourceIndex = array[i];
+			int destinationIndex = sourceIndex + (int)direction * -1;
+			object value = listbox.Items[destinationIndex];
+			listbox.Items[destinationIndex] = listbox.Items[sourceIndex];
+			listbox.Items[sourceIndex] = value;
+			listbox.SelectedIndices.Add(destinationIndex);
 		}
 		UpdateLists();
 		listbox.EndUpdate();

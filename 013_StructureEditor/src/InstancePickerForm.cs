@@ -185,9 +185,8 @@ internal class InstancePickerForm<T> : Form where T : class
             {
                 var obj = ultraGridRow.Cells[checkBoxColumn].Value;
                 // A cell that holds no bool, such as DBNull, counts as unticked.
-                var flag4 = obj is bool;
                 bool @select;
-                if (flag4)
+                if (obj is bool)
                 {
                     @select = (bool)obj;
                 }
@@ -196,8 +195,7 @@ internal class InstancePickerForm<T> : Form where T : class
                     @select = false;
                 }
 
-                var flag5 = @select;
-                if (flag5)
+                if (@select)
                 {
                     result.Add(ultraGridRow.Cells[instanceColumn].Value as T);
                 }
@@ -224,8 +222,7 @@ internal class InstancePickerForm<T> : Form where T : class
         var dataTable = new DataTable(tableName: "selections") { Locale = CultureInfo.InvariantCulture };
         // This column is typed T so each row keeps the object reference and not only its text.
         dataTable.Columns.Add(columnName: instanceColumn, type: typeof(T));
-        var flag1 = this.showCheckBoxes;
-        if (flag1)
+        if (this.showCheckBoxes)
         {
             // The checkbox column is added before the name column so it appears to the left of the
             // name.

@@ -155,8 +155,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 			}
 			else
 			{
-				bool flag2 = System.IO.File.Exists(Filename);
-				if (flag2)
+				if (System.IO.File.Exists(Filename))
 				{
 					CustomMessageBox.Show(WindowType.a, HeaderImage.a, Resources.ANTRAG_FPA_HEADER, Resources.DEFINITION_EXIST, false, false);
 				}

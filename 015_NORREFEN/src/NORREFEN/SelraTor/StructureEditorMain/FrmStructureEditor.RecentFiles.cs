@@ -124,23 +124,23 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 			StringCollection recentFiles;
 			FileInfo fileInfo;
 			SharedProps sharedProps;
-			int num;
-			int num2;
+			int slot;
+			int fileIndex;
 			int index;
 			bool flag;
 
-			num = 1;
-			flag = num <= Limit;
+			slot = 1;
+			flag = slot <= Limit;
 			while (flag)
 			{
 				// Clears every slot from 1 to Limit first, detaching the click handler so that the
 				// re-attach below never subscribes it twice and slots beyond the current list stay
 				// hidden.
-				toolbarsManager.Tools["RecentFile" + num.ToString()].ToolClick -= OnRecentFileClick;
-				toolbarsManager.Tools["RecentFile" + num.ToString()].SharedProps.Visible = false;
-				toolbarsManager.Tools["RecentFile" + num.ToString()].SharedProps.Enabled = false;
-				num++;
-				flag = num <= Limit;
+				toolbarsManager.Tools["RecentFile" + slot.ToString()].ToolClick -= OnRecentFileClick;
+				toolbarsManager.Tools["RecentFile" + slot.ToString()].SharedProps.Visible = false;
+				toolbarsManager.Tools["RecentFile" + slot.ToString()].SharedProps.Enabled = false;
+				slot++;
+				flag = slot <= Limit;
 			}
 
 			recentFiles = Settings.Default.RecentFiles;
@@ -150,27 +150,27 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 				// The settings list keeps the newest file last, so walking it backwards puts the
 				// newest file in slot 1. This assumes the list never holds more than Limit
 				// entries, which AddRecentFile enforces.
-				num2 = recentFiles.Count - 1;
-				while (num2 >= 0)
+				fileIndex = recentFiles.Count - 1;
+				while (fileIndex >= 0)
 				{
 					toolbarsManager.Tools["RecentFile" + index.ToString()].ToolClick += OnRecentFileClick;
 					toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.Visible = true;
-					toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.Tag = recentFiles[num2];
-					toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.ToolTipText = recentFiles[num2];
+					toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.Tag = recentFiles[fileIndex];
+					toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.ToolTipText = recentFiles[fileIndex];
 					// A file that cannot be found stays visible but disabled, and its tooltip
 					// carries no size.
-					if (Globals.FileExists(recentFiles[num2], 500))
+					if (Globals.FileExists(recentFiles[fileIndex], 500))
 					{
-						fileInfo = new FileInfo(recentFiles[num2]);
+						fileInfo = new FileInfo(recentFiles[fileIndex]);
 						sharedProps = toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps;
 						sharedProps.ToolTipText = sharedProps.ToolTipText + " (" + Globals.SizeSuffix(fileInfo.Length) + ")";
 						toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.Enabled = true;
 					}
 					// With three stored files, the last entry gets caption "F1## name", the first
 					// gets "F3## name".
-					toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.Caption = $"F{index}## {Path.GetFileName(recentFiles[num2])}";
+					toolbarsManager.Tools["RecentFile" + index.ToString()].SharedProps.Caption = $"F{index}## {Path.GetFileName(recentFiles[fileIndex])}";
 					index++;
-					num2--;
+					fileIndex--;
 				}
 			}
 
@@ -183,17 +183,17 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 		{
 			StringCollection stringCollection;
 			string filename = e.Tool.SharedProps.Tag.ToString();
-			bool flag = Globals.FileExists(filename, 500);
-			bool flag2;
-			if (flag)
+			bool fileExists = Globals.FileExists(filename, 500);
+			bool isStored;
+			if (fileExists)
 				OpenFile(filename);
 			else
 			{
 				stringCollection = Settings.Default.RecentFiles;
 				// The path is removed and the warning shown only if it is still stored, so a stale
 				// menu entry is not reported twice.
-				flag2 = stringCollection?.Contains(filename) == true;
-				if (flag2)
+				isStored = stringCollection?.Contains(filename) == true;
+				if (isStored)
 				{
 					stringCollection.Remove(filename);
 					Settings.Default.RecentFiles = stringCollection;
