@@ -60,7 +60,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             }
         }
 
-        private static void ho(DesignBlock designBlock)
+        private static void FixDesignBlockSize(DesignBlock designBlock)
         {
             var designBlockNode = designBlock.Tag as DesignBlockNode;
             // Nodes without a parent are not resized.
@@ -76,7 +76,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
         }
 
-        private static void hp(DesignBlockNode designBlockNode)
+        private static void AddDeactivatedRow(DesignBlockNode designBlockNode)
         {
             //handle the activation row
             var index3 = designBlockNode.AddRow();
@@ -147,7 +147,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             SetCaption(designBlock);
             // The icon is set after the caption and before the node sizing, as this order runs.
             SetBlockIcon(designBlock);
-            ho(designBlock);
+            FixDesignBlockSize(designBlock);
             SetNode(designBlock);
             SetExecutionParameters(designBlock);
         }
@@ -168,16 +168,16 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         }
         public static void RefreshConnector(SelraTorConnector connector)
         {
-            hq(connector.Tag as MindFusion.Diagramming.TableNode.Cell, false);
+            RefreshConnectorCell(connector.Tag as MindFusion.Diagramming.TableNode.Cell, false);
         }
         public static void RefreshConnector(MindFusion.Diagramming.TableNode.Cell cell)
         {
-            hq(cell, false);
+            RefreshConnectorCell(cell, false);
         }
 
         #endregion
 
-        internal static void hq(MindFusion.Diagramming.TableNode.Cell cell, bool ignoreDeactivateRow = false)
+        internal static void RefreshConnectorCell(MindFusion.Diagramming.TableNode.Cell cell, bool ignoreDeactivateRow = false)
         {
             var connector = cell.Tag as SelraTorConnector;
             if (connector == null) return;

@@ -27,7 +27,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             for (int i = 0; i < rslt.Length; i++)
                 rslt[i] = view.Diagram.AlignPointToGrid(rslt[i]);
 
-            var gs = view.Diagram.GridSizeX * 4f;
+            var gridStep = view.Diagram.GridSizeX * 4f;
 
             // With three or more points, the first and last segments are forced horizontal by
             // moving the neighbouring point onto the end point's Y.
@@ -69,19 +69,19 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             if (lst.Count > 2)
             {
                 // If the route ends with a vertical segment, the previous corner is moved left by
-                // gs and a point is inserted so the route enters the end point horizontally. With
-                // a grid size of 5, gs is 20, so a corner at X 100 moves to X 80.
+                // gridStep and a point is inserted so the route enters the end point horizontally. With
+                // a grid size of 5, gridStep is 20, so a corner at X 100 moves to X 80.
                 if (lst[lst.Count - 1].X == lst[lst.Count - 2].X && lst[lst.Count - 1].Y != lst[lst.Count - 2].Y)
                 {
-                    lst[lst.Count - 2] = new PointF(lst[lst.Count - 2].X - gs, lst[lst.Count - 2].Y);
+                    lst[lst.Count - 2] = new PointF(lst[lst.Count - 2].X - gridStep, lst[lst.Count - 2].Y);
                     lst.Insert(lst.Count - 1, new PointF(lst[lst.Count - 2].X, lst[lst.Count - 1].Y));
                 }
 
-                // Likewise, a vertical first segment gets a point gs to the right of the start, so
+                // Likewise, a vertical first segment gets a point gridStep to the right of the start, so
                 // the route leaves horizontally before turning.
                 if (lst[0].X == lst[1].X && lst[0].Y != lst[1].Y)
                 {
-                    lst.Insert(1, new PointF(lst[0].X + gs, lst[0].Y));
+                    lst.Insert(1, new PointF(lst[0].X + gridStep, lst[0].Y));
                     lst[2] = new PointF(lst[1].X, lst[2].Y);
                 }
             }

@@ -69,7 +69,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             if (IsDeactivatedRow(designBlockNode, designBlockNode.RowCount - 1))
                 return;
 
-            hp(designBlockNode);
+            AddDeactivatedRow(designBlockNode);
         }
 
         /// <summary>Removes the row that marks switched-off run-after inputs, if the block has it.</summary>
