@@ -111,7 +111,8 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             }
             else
             {
-                // Only the end at the flag node may move, so the block connector stays attached.
+                // Only the end at the block may move, so the link can be re-attached to another
+                // connector (see ConfigEditor.OnLinkChanged) while the flag node end stays.
                 // For an input the link runs flag node to block, so the end moves; for an output
                 // it runs block to flag node, so the start moves.
                 bool flag2 = flagNodeBase.AllowConnectorChanging;
