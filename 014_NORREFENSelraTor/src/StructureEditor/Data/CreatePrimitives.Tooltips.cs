@@ -93,11 +93,11 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         /// <summary>
         /// Build the tooltip that describes the data of a block/node's connector.
         /// </summary>
-        /// <param name="e">The table cell that is the starting diagram item.</param>
-        static void BuildTooltip(TableNode.Cell e)
+        /// <param name="cell">The table cell that is the starting diagram item.</param>
+        static void BuildTooltip(TableNode.Cell cell)
         {
-            var block = e.Table as DesignBlockNode;
-            var connector = e.Tag as SelraTorConnector;
+            var block = cell.Table as DesignBlockNode;
+            var connector = cell.Tag as SelraTorConnector;
             var hasconnector = connector != null;
             // Cells whose table is not a DesignBlockNode get no tooltip. A cell with a connector
             // tag describes that connector; any other cell describes the whole block.
