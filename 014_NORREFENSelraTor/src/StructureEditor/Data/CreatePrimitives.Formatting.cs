@@ -244,7 +244,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             // A null or empty layer list shows the resource text for "not defined".
             if (designBlock.Layers == null || !designBlock.Layers.Any())
             {
-                result = RM.NotDefined;
+                result = DiagramTexts.NotDefined;
             }
             else
             {

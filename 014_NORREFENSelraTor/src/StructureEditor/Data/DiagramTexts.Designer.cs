@@ -3,7 +3,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
     /// <summary>
     /// Texts of the diagram layer.
     /// </summary>
-    internal static class RM
+    internal static class DiagramTexts
     {
         private static global::System.Resources.ResourceManager resourceMan;
 
@@ -12,7 +12,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             get
             {
                 if (resourceMan == null)
-                    resourceMan = new global::System.Resources.ResourceManager("NORREFEN.SelraTor.StructureEditor.Data.RM", typeof(RM).Assembly);
+                    resourceMan = new global::System.Resources.ResourceManager("NORREFEN.SelraTor.StructureEditor.Data.DiagramTexts", typeof(DiagramTexts).Assembly);
                 return resourceMan;
             }
         }
