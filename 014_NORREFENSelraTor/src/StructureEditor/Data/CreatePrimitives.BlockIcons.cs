@@ -79,17 +79,17 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         private static void AddDeactivatedRow(DesignBlockNode designBlockNode)
         {
             //handle the activation row
-            var index3 = designBlockNode.AddRow();
+            var rowIndex = designBlockNode.AddRow();
             // The status row spans all connector columns, so its single cell runs across the full
             // node width.
-            designBlockNode[0, index3].ColumnSpan = DrawingSettings.DefaultDesignBlockColumnEntries;
-            designBlockNode[0, index3].TextFormat.Alignment = StringAlignment.Center;
-            designBlockNode[0, index3].TextFormat.LineAlignment = StringAlignment.Center;
-            designBlockNode[0, index3].Text = DrawingSettings.DefaultTextDeactivated;
+            designBlockNode[0, rowIndex].ColumnSpan = DrawingSettings.DefaultDesignBlockColumnEntries;
+            designBlockNode[0, rowIndex].TextFormat.Alignment = StringAlignment.Center;
+            designBlockNode[0, rowIndex].TextFormat.LineAlignment = StringAlignment.Center;
+            designBlockNode[0, rowIndex].Text = DrawingSettings.DefaultTextDeactivated;
 
             // The Tag keeps the same deactivated text as the cell, so the shown state can be
             // compared with it later.
-            designBlockNode[0, index3].Tag = DrawingSettings.DefaultTextDeactivated;
+            designBlockNode[0, rowIndex].Tag = DrawingSettings.DefaultTextDeactivated;
         }
 
         #endregion

@@ -102,8 +102,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         private static void SetNodeLinkStyle(DiagramLink link)
         {
             FlagNodeBase flagNodeBase = link.Tag as FlagNodeBase;
-            bool flag = flagNodeBase == null;
-            if (flag)
+            if (flagNodeBase == null)
             {
                 link.Locked = true;
                 link.AllowMoveStart = false;
@@ -115,8 +114,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 // connector (see ConfigEditor.OnLinkChanged) while the flag node end stays.
                 // For an input the link runs flag node to block, so the end moves; for an output
                 // it runs block to flag node, so the start moves.
-                bool flag2 = flagNodeBase.AllowConnectorChanging;
-                if (flag2)
+                if (flagNodeBase.AllowConnectorChanging)
                 {
                     link.AllowMoveStart = !flagNodeBase.Connector.IsInput;
                     link.AllowMoveEnd = flagNodeBase.Connector.IsInput;
@@ -152,21 +150,18 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
                 // Only a design block node takes its flag nodes with it. Each flag node found
                 // through a link Tag is removed first, and its Settings lose their back reference
                 // through Tag, so nothing left points at the removed node.
-                bool flag = node is DesignBlockNode;
-                if (flag)
+                if (node is DesignBlockNode)
                 {
                     foreach (DiagramLink link in node.GetAllLinks())
                     {
-                        FlagNodeBase flag2 = link.Tag as FlagNodeBase;
-                        bool flag3 = flag2 != null;
-                        if (flag3)
+                        FlagNodeBase flagNode = link.Tag as FlagNodeBase;
+                        if (flagNode != null)
                         {
-                            bool flag4 = flag2.Settings != null;
-                            if (flag4)
+                            if (flagNode.Settings != null)
                             {
-                                flag2.Settings.Tag = null;
+                                flagNode.Settings.Tag = null;
                             }
-                            parent.Nodes.Remove(flag2);
+                            parent.Nodes.Remove(flagNode);
                         }
                     }
                 }
@@ -183,9 +178,8 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         private static string GetFormattedCatalogue(SelraTorFunctionBlockCatalogue catalogue)
         {
             // Null, empty or whitespace names give an empty string.
-            bool flag = string.IsNullOrWhiteSpace(catalogue.Name);
             string result;
-            if (flag)
+            if (string.IsNullOrWhiteSpace(catalogue.Name))
             {
                 result = string.Empty;
             }
@@ -340,15 +334,13 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         {
             // A flag defined on the container for this connector wins over the connector's own
             // description. With no container or no flag, the connector's description is used.
-            bool flag = container != null;
             string result;
-            if (flag)
+            if (container != null)
             {
-                SelraTorContainerFlag flag2 = container.GetContainerFlag(connector);
-                bool flag3 = flag2 != null;
-                if (flag3)
+                SelraTorContainerFlag containerFlag = container.GetContainerFlag(connector);
+                if (containerFlag != null)
                 {
-                    result = flag2.Description;
+                    result = containerFlag.Description;
                     return result;
                 }
             }
@@ -366,15 +358,13 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
         {
             // Same lookup as GetDescription: the container flag's short name comes first, then the
             // catalogue's short name.
-            bool flag = container != null;
             string result;
-            if (flag)
+            if (container != null)
             {
-                SelraTorContainerFlag flag2 = container.GetContainerFlag(connector);
-                bool flag3 = flag2 != null;
-                if (flag3)
+                SelraTorContainerFlag containerFlag = container.GetContainerFlag(connector);
+                if (containerFlag != null)
                 {
-                    result = flag2.ShortName;
+                    result = containerFlag.ShortName;
                     return result;
                 }
             }
