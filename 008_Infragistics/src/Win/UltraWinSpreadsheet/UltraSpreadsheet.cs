@@ -30,7 +30,7 @@ namespace Infragistics.Win.UltraWinSpreadsheet
     [LicenseProvider( typeof( Shared.UltraLicenseProvider ) )]
     [Infragistics.Shared.UltraLicense("UltraSpreadsheet")]
     [LocalSR.LocalizedDescription("LD_UltraSpreadsheet_Description")]
-    [Designer("Infragistics.Win.Design.Spreadsheet.UltraSpreadsheetDesigner, Fensarix.Win.v15.2.Design, Version=15.2.20152.1000, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
+    [Designer("Infragistics.Win.Design.Spreadsheet.UltraSpreadsheetDesigner, Infragistics.Win.v15.2.Design, Version=15.2.20152.1000, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb",
                 typeof(IDesigner)
               )]
     public class UltraSpreadsheet : UltraControlBase, ISpreadsheetView, IWidgetExternalObject, ISupportInitialize, IUltraLicensedComponent, IGestureConsumer, IImageListProvider, IIMEHostControl
