@@ -596,7 +596,7 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
 
             // The plain document image is the fallback whenever the shell returns no icon or
             // throws, and it is cached under this extension like a real icon.
-            result = Resources2.document_plain_16;
+            result = FtpManagerImages.document_plain_16;
             try
             {
                 ShellNative.SHFILEINFO shfilInfo;

@@ -1,10 +1,10 @@
 namespace NORREFEN.Data.PowerboxManagement.Ftp.Helpers
 {
     /// <summary>
-    /// Images of the FTP manager, from Resources2.resx (embedded as
-    /// NORREFEN.Data.PowerboxManagement.Ftp.Helpers.Resources2.resources).
+    /// Images of the FTP manager, from FtpManagerImages.resx (embedded as
+    /// NORREFEN.Data.PowerboxManagement.Ftp.Helpers.FtpManagerImages.resources).
     /// </summary>
-    internal static class Resources2
+    internal static class FtpManagerImages
     {
         private static global::System.Resources.ResourceManager resourceMan;
 
@@ -13,7 +13,7 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp.Helpers
             get
             {
                 if (resourceMan == null)
-                    resourceMan = new global::System.Resources.ResourceManager("NORREFEN.Data.PowerboxManagement.Ftp.Helpers.Resources2", typeof(Resources2).Assembly);
+                    resourceMan = new global::System.Resources.ResourceManager("NORREFEN.Data.PowerboxManagement.Ftp.Helpers.FtpManagerImages", typeof(FtpManagerImages).Assembly);
                 return resourceMan;
             }
         }
