@@ -27,11 +27,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return Decrypt(input, key, GetKey());
         }
@@ -48,15 +48,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (string.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             byte[] decryptedBytes = null;
             TripleDESCryptoServiceProvider tDes = new TripleDESCryptoServiceProvider();
@@ -92,11 +92,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             byte[] inputBytes = new byte[input.Length];
             input.Position = 0;
@@ -117,15 +117,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (string.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             byte[] inputBytes = new byte[input.Length];
             input.Position = 0;
@@ -147,11 +147,11 @@ namespace NORREFEN.Helper
         public static byte[] Decrypt(String input, String key)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetKey());
@@ -167,15 +167,15 @@ namespace NORREFEN.Helper
         public static byte[] Decrypt(String input, String key, String initVector)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             return Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, initVector);
         }
@@ -192,15 +192,15 @@ namespace NORREFEN.Helper
         public static void DecryptFile(String fileNameSource, String fileNameDestination, String key)
         {
             if (String.IsNullOrEmpty(fileNameSource))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameSource");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameSource");
             if (!File.Exists(fileNameSource))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileNameSource));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileNameSource));
             if (String.IsNullOrEmpty(fileNameDestination))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameDestination");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameDestination");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             DecryptFile(fileNameSource, fileNameDestination, key, GetKey());
         }
@@ -215,19 +215,19 @@ namespace NORREFEN.Helper
         public static void DecryptFile(string fileNameSource, String fileNameDestination, String key, String initVector)
         {
             if (String.IsNullOrEmpty(fileNameSource))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameSource");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameSource");
             if (!File.Exists(fileNameSource))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileNameSource));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileNameSource));
             if (String.IsNullOrEmpty(fileNameDestination))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameDestination");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameDestination");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             byte[] fileContent;
             using (FileStream fStream = new FileStream(fileNameSource, FileMode.Open))
@@ -236,7 +236,7 @@ namespace NORREFEN.Helper
                 fStream.Read(fileContent, 0, fileContent.Length);
             }
             if (fileContent.Length == 0)
-                throw new InvalidDataException(d.InvalidDataExceptionFileEmpty);
+                throw new InvalidDataException(CryptTripleDESResources.InvalidDataExceptionFileEmpty);
             fileContent = Decrypt(fileContent, key, initVector);
 
             using (FileStream fStream = new FileStream(fileNameDestination, FileMode.Create))
@@ -254,13 +254,13 @@ namespace NORREFEN.Helper
         public static DataSet DecryptFileToDataSet(String fileName, String key)
         {
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (!File.Exists(fileName))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileName));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileName));
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return DecryptFileToDataSet(fileName, key, GetKey());
         }
@@ -275,17 +275,17 @@ namespace NORREFEN.Helper
         public static DataSet DecryptFileToDataSet(String fileName, String key, String initVector)
         {
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (!File.Exists(fileName))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileName));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileName));
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             byte[] fileContent;
             using (FileStream fStream = new FileStream(fileName, FileMode.Open))
@@ -294,7 +294,7 @@ namespace NORREFEN.Helper
                 fStream.Read(fileContent, 0, fileContent.Length);
             }
             if (fileContent.Length == 0)
-                throw new InvalidDataException(d.InvalidDataExceptionFileEmpty);
+                throw new InvalidDataException(CryptTripleDESResources.InvalidDataExceptionFileEmpty);
             fileContent = Decrypt(fileContent, key, initVector);
 
             DataSet ds = new DataSet();
@@ -316,13 +316,13 @@ namespace NORREFEN.Helper
         public static MemoryStream DecryptFileToStream(String fileName, String key)
         {
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (!File.Exists(fileName))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileName));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileName));
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return DecryptFileToStream(fileName, key, GetKey());
         }
@@ -337,9 +337,9 @@ namespace NORREFEN.Helper
         public static MemoryStream DecryptFileToStream(String fileName, String key, String initVector)
         {
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (!File.Exists(fileName))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileName));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileName));
 
             // Decrypt(Stream, ...) checks the content, the key and the init vector.
             using (FileStream fStream = new FileStream(fileName, FileMode.Open))
@@ -360,15 +360,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             String ss = System.Text.Encoding.GetEncoding(1252).GetString(input)
-                .Replace(d.StringReplacerOld1, d.StringReplacerNew1)
-                .Replace(d.StringReplacerOld2, d.StringReplacerNew2);
+                .Replace(CryptTripleDESResources.StringReplacerOld1, CryptTripleDESResources.StringReplacerNew1)
+                .Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
                 (Decrypt(Convert.FromBase64String(ss), key, GetKey()));
@@ -386,19 +386,19 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             String ss = System.Text.Encoding.GetEncoding(1252).GetString(input)
-                .Replace(d.StringReplacerOld1, d.StringReplacerNew1)
-                .Replace(d.StringReplacerOld2, d.StringReplacerNew2);
+                .Replace(CryptTripleDESResources.StringReplacerOld1, CryptTripleDESResources.StringReplacerNew1)
+                .Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(
                 Decrypt(Convert.FromBase64String(ss), key, initVector));
@@ -415,15 +415,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             String ss = System.Text.Encoding.GetEncoding(1252).GetString(input.ToArray())
-                .Replace(d.StringReplacerOld1, d.StringReplacerNew1)
-                .Replace(d.StringReplacerOld2, d.StringReplacerNew2);
+                .Replace(CryptTripleDESResources.StringReplacerOld1, CryptTripleDESResources.StringReplacerNew1)
+                .Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(Convert.FromBase64String(ss),
                 key, GetKey()));
@@ -441,19 +441,19 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             String ss = System.Text.Encoding.GetEncoding(1252).GetString(input.ToArray())
-                .Replace(d.StringReplacerOld1, d.StringReplacerNew1)
-                .Replace(d.StringReplacerOld2, d.StringReplacerNew2);
+                .Replace(CryptTripleDESResources.StringReplacerOld1, CryptTripleDESResources.StringReplacerNew1)
+                .Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(Convert.FromBase64String(ss),
                 key, initVector));
@@ -462,14 +462,14 @@ namespace NORREFEN.Helper
         public static String DecryptFromBase64String(String input, String key)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            input = input.Replace(d.StringReplacerOld1, d.StringReplacerNew1);
-            input = input.Replace(d.StringReplacerOld2, d.StringReplacerNew2);
+            input = input.Replace(CryptTripleDESResources.StringReplacerOld1, CryptTripleDESResources.StringReplacerNew1);
+            input = input.Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(Convert.FromBase64String(input),
                 key, GetKey()));
@@ -478,18 +478,18 @@ namespace NORREFEN.Helper
         public static String DecryptFromBase64String(String input, String key, String initVector)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
-            input = input.Replace(d.StringReplacerOld1, d.StringReplacerNew1);
-            input = input.Replace(d.StringReplacerOld2, d.StringReplacerNew2);
+            input = input.Replace(CryptTripleDESResources.StringReplacerOld1, CryptTripleDESResources.StringReplacerNew1);
+            input = input.Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(Convert.FromBase64String(input),
                 key, initVector));
@@ -502,11 +502,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(input, key, GetKey()));
         }
@@ -516,15 +516,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(input, key, initVector));
         }
@@ -534,11 +534,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(input.ToArray(), key,
                 GetKey()));
@@ -549,15 +549,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(input.ToArray(), key,
                 initVector));
@@ -566,11 +566,11 @@ namespace NORREFEN.Helper
         public static String DecryptToString(String input, String key)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetKey()));
@@ -579,15 +579,15 @@ namespace NORREFEN.Helper
         public static String DecryptToString(String input, String key, String initVector)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, initVector));
@@ -610,11 +610,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return Encrypt(input, key, GetKey());
         }
@@ -631,15 +631,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (string.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             byte[] encryptedBytes = null;
             TripleDESCryptoServiceProvider tDes = new TripleDESCryptoServiceProvider();
@@ -675,11 +675,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             byte[] inputBytes = new byte[input.Length];
             input.Position = 0;
@@ -700,15 +700,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (string.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             byte[] inputBytes = new byte[input.Length];
             input.Position = 0;
@@ -729,11 +729,11 @@ namespace NORREFEN.Helper
         public static byte[] Encrypt(String input, String key)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return Encrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetKey());
@@ -749,15 +749,15 @@ namespace NORREFEN.Helper
         public static byte[] Encrypt(String input, String key, String initVector)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return Encrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, initVector);
@@ -775,15 +775,15 @@ namespace NORREFEN.Helper
         public static void EncryptFile(String fileNameSource, String fileNameDestination, String key)
         {
             if (String.IsNullOrEmpty(fileNameSource))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameSource");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameSource");
             if (!File.Exists(fileNameSource))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileNameSource));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileNameSource));
             if (String.IsNullOrEmpty(fileNameDestination))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameDestination");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameDestination");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             EncryptFile(fileNameSource, fileNameDestination, key, GetKey());
         }
@@ -798,19 +798,19 @@ namespace NORREFEN.Helper
         public static void EncryptFile(String fileNameSource, String fileNameDestination, String key, String initVector)
         {
             if (String.IsNullOrEmpty(fileNameSource))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameSource");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameSource");
             if (!File.Exists(fileNameSource))
-                throw new FileNotFoundException(String.Format(d.FileNotFoundException, fileNameSource));
+                throw new FileNotFoundException(String.Format(CryptTripleDESResources.FileNotFoundException, fileNameSource));
             if (String.IsNullOrEmpty(fileNameDestination))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileNameDestination");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileNameDestination");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             byte[] fileContent;
             using (FileStream fStream = new FileStream(fileNameSource, FileMode.Open))
@@ -819,7 +819,7 @@ namespace NORREFEN.Helper
                 fStream.Read(fileContent, 0, fileContent.Length);
             }
             if (fileContent.Length == 0)
-                throw new InvalidDataException(d.InvalidDataExceptionFileEmpty);
+                throw new InvalidDataException(CryptTripleDESResources.InvalidDataExceptionFileEmpty);
             fileContent = Encrypt(fileContent, key, initVector);
 
             using (FileStream fStream = new FileStream(fileNameDestination, FileMode.Create))
@@ -839,13 +839,13 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             EncryptStreamToFile(input, fileName, key, GetKey());
         }
@@ -862,17 +862,17 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             using (FileStream fStream = new FileStream(fileName, FileMode.Create))
             {
@@ -891,11 +891,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             MemoryStream mStream = new MemoryStream();
             try
@@ -920,15 +920,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (String.IsNullOrEmpty(fileName))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "fileName");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "fileName");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             MemoryStream mStream = new MemoryStream();
             try
@@ -955,15 +955,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             string ss = Convert.ToBase64String(Encrypt(input, key, GetKey()));
-            return ss.Replace(d.StringReplacerNew1, d.StringReplacerOld1)
-                .Replace(d.StringReplacerNew2, d.StringReplacerOld2);
+            return ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1)
+                .Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
 
         /// <summary>
@@ -978,18 +978,18 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             string ss = Convert.ToBase64String(Encrypt(input, key, initVector));
-            return ss.Replace(d.StringReplacerNew1, d.StringReplacerOld1).Replace(d.StringReplacerNew2, d.StringReplacerOld2);
+            return ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1).Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
 
         /// <summary>
@@ -1003,15 +1003,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
 
             string ss = Convert.ToBase64String(Encrypt(input.ToArray(), key, GetKey()));
-            return ss.Replace(d.StringReplacerNew1, d.StringReplacerOld1).Replace(d.StringReplacerNew2, d.StringReplacerOld2);
+            return ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1).Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
 
         /// <summary>
@@ -1026,52 +1026,52 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
 
             string ss = Convert.ToBase64String(Encrypt(input.ToArray(), key, initVector));
-            ss = ss.Replace(d.StringReplacerNew1, d.StringReplacerOld1);
-            return ss.Replace(d.StringReplacerNew2, d.StringReplacerOld2);
+            ss = ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1);
+            return ss.Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
 
         public static String EncryptToBase64String(String input, String key)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             string ss = Convert.ToBase64String(Encrypt(input, key, GetKey()));
-            ss = ss.Replace(d.StringReplacerNew1, d.StringReplacerOld1);
-            return ss.Replace(d.StringReplacerNew2, d.StringReplacerOld2);
+            ss = ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1);
+            return ss.Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
 
         public static String EncryptToBase64String(String input, String key, String initVector)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             string ss = Convert.ToBase64String(Encrypt(input, key, initVector));
-            ss = ss.Replace(d.StringReplacerNew1, d.StringReplacerOld1);
-            return ss.Replace(d.StringReplacerNew2, d.StringReplacerOld2);
+            ss = ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1);
+            return ss.Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
 
         #endregion Encrypt... Base64 methods
@@ -1088,11 +1088,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
                 (Encrypt(input, key, GetKey()));
@@ -1103,15 +1103,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
                 (Encrypt(input, key, initVector));
@@ -1122,11 +1122,11 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
                 (Encrypt(input.ToArray(), key, GetKey()));
@@ -1137,15 +1137,15 @@ namespace NORREFEN.Helper
             if (input == null)
                 throw new ArgumentNullException("input");
             if (input.Length == 0)
-                throw new ArgumentException(String.Format(d.ArgumentExceptionLengthNull, "input"), "input");
+                throw new ArgumentException(String.Format(CryptTripleDESResources.ArgumentExceptionLengthNull, "input"), "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
                 (Encrypt(input.ToArray(), key, initVector));
@@ -1154,11 +1154,11 @@ namespace NORREFEN.Helper
         public static String EncryptToString(String input, String key)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return System.Text.Encoding.GetEncoding(1252).GetString
@@ -1168,15 +1168,15 @@ namespace NORREFEN.Helper
         public static String EncryptToString(String input, String key, String initVector)
         {
             if (String.IsNullOrEmpty(input))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "input");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "input");
             if (String.IsNullOrEmpty(key))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "key");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "key");
             if (!IsValidKey(key))
-                throw new CryptographicException(d.CryptographicExceptionInvalidKey);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
             if (String.IsNullOrEmpty(initVector))
-                throw new ArgumentException(d.ArgumentExceptionNullOrEmpty, "initVector");
+                throw new ArgumentException(CryptTripleDESResources.ArgumentExceptionNullOrEmpty, "initVector");
             if (!IsValidInitVector(initVector))
-                throw new CryptographicException(d.CryptographicExceptionInvalidInitVector);
+                throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidInitVector);
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return System.Text.Encoding.GetEncoding(1252).GetString

@@ -2,9 +2,9 @@ namespace NORREFEN.Helper
 {
     /// <summary>
     /// The string table of <see cref="CryptTripleDES"/> (messages of its argument and key checks, and the
-    /// character pairs that make its Base64 output safe for URLs). The data is in d.resx.
+    /// character pairs that make its Base64 output safe for URLs). The data is in CryptTripleDESResources.resx.
     /// </summary>
-    internal class d
+    internal class CryptTripleDESResources
     {
         private static global::System.Resources.ResourceManager resourceMan;
 
@@ -14,7 +14,7 @@ namespace NORREFEN.Helper
             {
                 if (object.ReferenceEquals(resourceMan, null))
                 {
-                    resourceMan = new global::System.Resources.ResourceManager("NORREFEN.Helper.d", typeof(d).Assembly);
+                    resourceMan = new global::System.Resources.ResourceManager("NORREFEN.Helper.CryptTripleDESResources", typeof(CryptTripleDESResources).Assembly);
                 }
                 return resourceMan;
             }
