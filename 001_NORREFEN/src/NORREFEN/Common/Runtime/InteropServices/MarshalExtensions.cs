@@ -21,9 +21,9 @@ namespace NORREFEN.Common.Runtime.InteropServices
         {
             // BitConverter uses the machine's byte order, so reversing the array always swaps the
             // bytes whatever that order is, for example 0x1234 becomes 0x3412.
-            var b1 = BitConverter.GetBytes(src);
-            Array.Reverse(b1);
-            return BitConverter.ToUInt16(b1, 0);
+            var bytes = BitConverter.GetBytes(src);
+            Array.Reverse(bytes);
+            return BitConverter.ToUInt16(bytes, 0);
         }
 
         /// <summary>
@@ -33,9 +33,9 @@ namespace NORREFEN.Common.Runtime.InteropServices
         /// <returns>32-битное целочисленное неотрицательное число с перевернутыми байтами</returns>
         public static uint InvertEndianness(this uint src)
         {
-            var b2 = BitConverter.GetBytes(src);
-            Array.Reverse(b2);
-            return BitConverter.ToUInt32(b2, 0);
+            var bytes = BitConverter.GetBytes(src);
+            Array.Reverse(bytes);
+            return BitConverter.ToUInt32(bytes, 0);
         }
 
         /// <summary>
@@ -45,9 +45,9 @@ namespace NORREFEN.Common.Runtime.InteropServices
         /// <returns>64-битное целочисленное неотрицательное число с перевернутыми байтами</returns>
         public static ulong InvertEndianness(this ulong src)
         {
-            var b3 = BitConverter.GetBytes(src);
-            Array.Reverse(b3);
-            return BitConverter.ToUInt64(b3, 0);
+            var bytes = BitConverter.GetBytes(src);
+            Array.Reverse(bytes);
+            return BitConverter.ToUInt64(bytes, 0);
         }
 
         /// <summary>
@@ -57,9 +57,9 @@ namespace NORREFEN.Common.Runtime.InteropServices
         /// <returns>16-битное целое число с перевернутыми байтами</returns>
         public static short InvertEndianness(this short src)
         {
-            var b4 = BitConverter.GetBytes(src);
-            Array.Reverse(b4);
-            return BitConverter.ToInt16(b4, 0);
+            var bytes = BitConverter.GetBytes(src);
+            Array.Reverse(bytes);
+            return BitConverter.ToInt16(bytes, 0);
         }
 
         /// <summary>
@@ -69,9 +69,9 @@ namespace NORREFEN.Common.Runtime.InteropServices
         /// <returns>32-битное целое число с перевернутыми байтами</returns>
         public static int InvertEndianness(this int src)
         {
-            var b5 = BitConverter.GetBytes(src);
-            Array.Reverse(b5);
-            return BitConverter.ToInt32(b5, 0);
+            var bytes = BitConverter.GetBytes(src);
+            Array.Reverse(bytes);
+            return BitConverter.ToInt32(bytes, 0);
         }
 
         /// <summary>
@@ -81,9 +81,9 @@ namespace NORREFEN.Common.Runtime.InteropServices
         /// <returns>64-битное целое число с перевернутыми байтами</returns>
         public static long InvertEndianness(this long src)
         {
-            var b6 = BitConverter.GetBytes(src);
-            Array.Reverse(b6);
-            return BitConverter.ToInt64(b6, 0);
+            var bytes = BitConverter.GetBytes(src);
+            Array.Reverse(bytes);
+            return BitConverter.ToInt64(bytes, 0);
         }
 
         /// <summary>
