@@ -85,8 +85,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
         throw new InvalidOperationException("Unable to save file without file data");
 
       // Data and header must agree on length before anything is written.
-      bool flag = Data.Length != (long) IndexEntry.Length;
-      if (flag)
+      if (Data.Length != (long) IndexEntry.Length)
         throw new InvalidOperationException("FileData length differs from IndexEntry length");
       if (IsTerminator)
         throw new InvalidOperationException("This is a terminator file entry");
@@ -150,8 +149,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
       byte[] destinationArray = new byte[formatInfo.FileEntrySize];
       // Too few bytes left for a header returns null with endPosition unchanged, so the caller can
       // stop reading.
-      bool flag1 = startPosition + formatInfo.FileEntrySize > data.Length;
-      if (flag1)
+      if (startPosition + formatInfo.FileEntrySize > data.Length)
       {
         endPosition = startPosition;
         return (FileEntry) null;
