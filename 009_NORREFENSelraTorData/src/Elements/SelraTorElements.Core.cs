@@ -813,7 +813,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         private void wo(bool sendEvent, params SelraTorVariable[] variables) => RemoveVariables(sendEvent, variables);
 
-        // Event fields of the catalogue and client raisers (SelraTorElements.12.cs).
+        // Event fields of the catalogue and client raisers (SelraTorElements.Loading.cs).
         private EventHandler th => ConfigurationChanged;
         private EventHandler<SelraTorFunctionBlockCatalogue> ti => FunctionBlockCreated;
         private EventHandler<SelraTorFunctionBlockCatalogue> tj => CatalogueAdded;
@@ -825,7 +825,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         private EventHandler<SelraTorDriver> tt => DriverAdded;
         private EventHandler<SelraTorDriver> tu => DriverDeleted;
 
-        // Event fields of the layer, container and design block raisers (SelraTorElements.14.cs).
+        // Event fields of the layer, container and design block raisers (SelraTorElements.LayerContainerNotifications.cs).
         private EventHandler<SelraTorLayer> um => LayerAdded;
         private EventHandler<SelraTorLayer> un => LayerDeleted;
         private Action<SelraTorLayer, string> uo => LayerPropertyChanged;
