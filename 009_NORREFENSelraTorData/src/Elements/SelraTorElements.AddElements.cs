@@ -109,7 +109,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			finally
 			{
-				if (sendEvent) xo(label);
+				if (sendEvent) OnTextLabelAdded(label);
 			}
 			
 		}
@@ -140,7 +140,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			// The event is raised only when at least one connector was actually added, so a call
 			// that changes nothing stays silent.
-			if (sendEvent && added.Count > 0) yt(added.ToArray());
+			if (sendEvent && added.Count > 0) OnPublishedConnectorsAdded(added.ToArray());
 			return;
 		}
 		
@@ -174,7 +174,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 				{
 					connector.FunctionBlock.RemoveJumpLabels(connector, null);
 					removedVariables.AddRange(variables);
-					wo(false, variables);
+					RemoveVariables(false, variables);
 					continue;
 				}
 				// For an input connector that has variables, pb is called once per variable with
@@ -194,9 +194,9 @@ namespace NORREFEN.SelraTor.Data.Elements
 			// Distinct is used because the same variable can come from more than one removed
 			// output connector. The variable event is raised before the connector event.
 			if (sendEvent && removedVariables.Count > 0)
-				xt(removedVariables.Distinct().ToArray());
+				OnVariablesDeleted(removedVariables.Distinct().ToArray());
 			if (sendEvent && removedConnectors.Count > 0)
-				yu(removedConnectors.ToArray());
+				OnPublishedConnectorsRemoved(removedConnectors.ToArray());
 			return;
 		}
 
@@ -321,15 +321,15 @@ namespace NORREFEN.SelraTor.Data.Elements
 				// already know the owner when they see the connectors.
 				if (sendEvents)
 				{
-					yc(container);
+					NotifyContainerCreated(container);
 					var connectors = container.ConnectorInputs.Concat(container.ConnectorOutputs).ToArray();
 					if (connectors.Length > 0)
-						yg(container, connectors);
+						NotifyConnectorsAdded(container, connectors);
 				}
-				// A container with no layers is handed to vr when vr is set. This happens even
+				// A container with no layers is handed to mNotAssignedLayer when it is set. This happens even
 				// when events are suppressed, and it still runs if adding the children throws.
 				if (!container.Layers.Any())
-					vr?.InternalAddDesignBlocks(sendEvents, container);
+					mNotAssignedLayer?.InternalAddDesignBlocks(sendEvents, container);
 			}
 
 		}//AddContainer
@@ -381,7 +381,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 		/// <param name="image">The image to add</param>
 		public SelraTorLayer AddLayer(string nameSpace, string name, string description, Color color, Image image)
 		{
-			return wj(nameSpace, name, description, color, image, true);
+			return AddLayerCore(nameSpace, name, description, color, image, true);
 		}
 		
 		/// <summary>
@@ -395,7 +395,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 		/// <param name="designBlocks">Design block childs to add</param>
 		public SelraTorLayer AddLayer(string nameSpace, string name, string description, Color color, Image image, params DesignBlock[] designBlocks)
 		{
-			return wj(nameSpace, name, description, color, image, true, designBlocks) ;
+			return AddLayerCore(nameSpace, name, description, color, image, true, designBlocks) ;
 		}//AddLayer
 		#endregion
 		#endregion

@@ -273,9 +273,9 @@ namespace NORREFEN.SelraTor.Data.Elements
 			var hasLayer = designBlock.Layers.Any();
 			if (!hasLayer)
 			{
-				if (vr == null) return;
+				if (mNotAssignedLayer == null) return;
 
-				vr.RemoveDesignBlocks(designBlock);
+				mNotAssignedLayer.RemoveDesignBlocks(designBlock);
 				return;
 			}
 

@@ -754,19 +754,10 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         #endregion
 
-        #region Obfuscated names used by the other partial files
+        #region Raisers used by the other partial files
 
-        /// <summary>NotAssignedLayer.</summary>
-        private SelraTorLayer vr
-        {
-            get => mNotAssignedLayer;
-            set => mNotAssignedLayer = value;
-        }
-
-        private void wv() => OnDesignChanged();
-
-        /// <summary>ClientAdded (the client has registered itself in its constructor).</summary>
-        private void xa(SelraTorClient client)
+        /// <summary>Raises ClientAdded (the client has registered itself in its constructor).</summary>
+        private void RaiseClientAdded(SelraTorClient client)
         {
             if (SuppressEvents)
                 return;
@@ -781,67 +772,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
         }
 
-        private void zd(SelraTorFunctionBlock functionBlock) => OnFunctionBlockChanged(functionBlock, nameof(SelraTorFunctionBlock.Client));
-
-        private void yi(SelraTorContainer container, string propertyName) => NotifyContainerPropertyChanged(container, propertyName);
-
-        private void xh(SelraTorFunctionBlock functionBlock) => OnFunctionBlocksAdded(functionBlock);
-
-        private void xo(SelraTorTextLabel label) => OnTextLabelAdded(label);
-
-        private void xs(params SelraTorVariable[] variables) => OnVariablesAdded(variables);
-
-        private void xt(params SelraTorVariable[] variables) => OnVariablesDeleted(variables);
-
-        private void xv(SelraTorLayer layer) => NotifyLayerCreated(layer);
-
-        private void yc(SelraTorContainer container) => NotifyContainerCreated(container);
-
-        private void yg(SelraTorContainer container, params SelraTorConnector[] connectors) => NotifyConnectorsAdded(container, connectors);
-
-        private void yt(params SelraTorConnector[] connectors) => OnPublishedConnectorsAdded(connectors);
-
-        private void yu(params SelraTorConnector[] connectors) => OnPublishedConnectorsRemoved(connectors);
-
-        private void yl(ValueChangedEventArgs<DesignBlock, string> e) => OnDesignBlockValueChanged(e);
-
-        private void yn(DesignBlock designBlock, string propertyName) => OnDesignBlockChanged(designBlock, propertyName);
-
-        private void yo(DesignBlock designBlock) => OnItemsRelationChanged(designBlock);
-
-        private void yp(params DesignItem[] designItems) => OnDesignItemsDeleted(designItems);
-
-        private void wo(bool sendEvent, params SelraTorVariable[] variables) => RemoveVariables(sendEvent, variables);
-
-        // Event fields of the catalogue and client raisers (SelraTorElements.Loading.cs).
-        private EventHandler th => ConfigurationChanged;
-        private EventHandler<SelraTorFunctionBlockCatalogue> ti => FunctionBlockCreated;
-        private EventHandler<SelraTorFunctionBlockCatalogue> tj => CatalogueAdded;
-        private EventHandler<SelraTorFunctionBlockCatalogue> tk => CatalogueChanged;
-        private EventHandler<SelraTorFunctionBlockCatalogue> tl => CatalogueDeleted;
-        private EventHandler<SelraTorClient> tm => ClientChanged;
-        private EventHandler<SelraTorClient> tn => ClientDeleted;
-        private Action<SelraTorClient, string> tq => ClientConfigurationSettingChanged;
-        private EventHandler<SelraTorDriver> tt => DriverAdded;
-        private EventHandler<SelraTorDriver> tu => DriverDeleted;
-
-        // Event fields of the layer, container and design block raisers (SelraTorElements.LayerContainerNotifications.cs).
-        private EventHandler<SelraTorLayer> um => LayerAdded;
-        private EventHandler<SelraTorLayer> un => LayerDeleted;
-        private Action<SelraTorLayer, string> uo => LayerPropertyChanged;
-        private EventHandler<ValueChangedEventArgs<SelraTorLayer, string>> up => LayerNameChanged;
-        private EventHandler<ValueChangedEventArgs<SelraTorLayer, string>> uq => LayerDescriptionChanged;
-        private EventHandler<DesignBlock[]> ur => LayerDesignBlocksAdded;
-        private EventHandler<DesignBlock[]> us => LayerDesignBlocksRemoved;
-        private EventHandler<SelraTorContainer> ut => ContainerAdded;
-        private EventHandler<SelraTorContainer[]> uu => ContainersDeleted;
-        private Action<SelraTorContainer, string> uv => ContainerPropertyChanged;
-        private EventHandler<SelraTorConnector[]> uw => ContainerConnectorsAdded;
-        private EventHandler<SelraTorConnector[]> ux => ContainerConnectorsRemoved;
-        private EventHandler<ValueChangedEventArgs<SelraTorContainer, string>> uy => ContainerNameChanged;
-        private EventHandler<ValueChangedEventArgs<SelraTorContainer, string>> uz => ContainerDescriptionChanged;
-        private EventHandler<DesignBlock> va => DesignBlockAdded;
-        private EventHandler<DesignBlock[]> vb => DesignBlocksDeleted;
+        private void OnFunctionBlockClientChanged(SelraTorFunctionBlock functionBlock) => OnFunctionBlockChanged(functionBlock, nameof(SelraTorFunctionBlock.Client));
 
         #endregion
     }

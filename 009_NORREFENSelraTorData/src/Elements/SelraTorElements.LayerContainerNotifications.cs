@@ -20,20 +20,20 @@ namespace NORREFEN.SelraTor.Data.Elements {
             try {
                 // Copying the delegate to a local first means a handler detached on another thread
                 // between the null check and the call cannot cause a null reference.
-                var eh = um;
+                var eh = LayerAdded;
                 eh?.Invoke(this, layer);
             }
-            finally { wv(); }
+            finally { OnDesignChanged(); }
         }
 
         internal void NotifyLayerRemoved(SelraTorLayer layer) {
             if (this.SuppressEvents)
                 return;
             try {
-                var eh = un;
+                var eh = LayerDeleted;
                 eh?.Invoke(this, layer);
             }
-            finally { wv(); }
+            finally { OnDesignChanged(); }
         }
 
         /// <summary>
@@ -44,10 +44,10 @@ namespace NORREFEN.SelraTor.Data.Elements {
             if (this.SuppressEvents)
                 return;
             try {
-                var eh = uo;
+                var eh = LayerPropertyChanged;
                 eh?.Invoke(layer, propertyName);
             }
-            finally { wv(); }
+            finally { OnDesignChanged(); }
         }
 
         internal void NotifyLayerNameChanged(ValueChangedEventArgs<SelraTorLayer, string> e) {
@@ -56,7 +56,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = up;
+                var eh = LayerNameChanged;
                 eh?.Invoke(this, e);
             }
             finally { this.NotifyLayerPropertyChanged(e.Instance, Module1.br<string>(1290055951u)); }
@@ -68,7 +68,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = uq;
+                var eh = LayerDescriptionChanged;
                 eh?.Invoke(this, e);
             }
             finally { this.NotifyLayerPropertyChanged(e.Instance, Module1.br<string>(3836445226u)); }
@@ -80,7 +80,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = ur;
+                var eh = LayerDesignBlocksAdded;
                 // The layer, not this object, is passed as sender, so handlers receive the layer
                 // that gained the blocks.
                 eh?.Invoke(layer, designBlocks);
@@ -93,7 +93,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
             if (suppress)
                 return;
             try {
-                var eh = us;
+                var eh = LayerDesignBlocksRemoved;
                 eh?.Invoke(layer, designBlocks);
             }
             finally { NotifyLayerPropertyChanged(layer, Module1.bq<string>(3543003827u)); }
@@ -107,7 +107,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = ut;
+                var eh = ContainerAdded;
                 eh?.Invoke(this, container);
             }
             finally { NotifyDesignBlockAdded(container); }
@@ -120,7 +120,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = uu;
+                var eh = ContainersDeleted;
                 eh?.Invoke(this, containers);
             }
             finally { NotifyDesignBlocksRemoved(containers); }
@@ -131,10 +131,10 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = uv;
+                var eh = ContainerPropertyChanged;
                 eh?.Invoke(container, propertyName);
             }
-            finally { yn(container, propertyName); }
+            finally { OnDesignBlockChanged(container, propertyName); }
         }
 
         internal void NotifyContainerNameChanged(ValueChangedEventArgs<SelraTorContainer, string> e) {
@@ -143,7 +143,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = uy;
+                var eh = ContainerNameChanged;
                 eh?.Invoke(this, e);
             } finally { NotifyContainerPropertyChanged(e.Instance, Module1.bs<string>(2108420772u)); }
         }
@@ -153,9 +153,9 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = uz;
+                var eh = ContainerDescriptionChanged;
                 eh?.Invoke(this, e);
-            } finally { yl(new ValueChangedEventArgs<DesignBlock, string>(e.Instance, e.OriginalValue, e.NewValue)); }
+            } finally { OnDesignBlockValueChanged(new ValueChangedEventArgs<DesignBlock, string>(e.Instance, e.OriginalValue, e.NewValue)); }
 
         }
 
@@ -164,11 +164,11 @@ namespace NORREFEN.SelraTor.Data.Elements {
             if (suppress)
                 return;
             try {
-                var eh = uw;
+                var eh = ContainerConnectorsAdded;
                 eh?.Invoke(container, connectors);
             } finally {
                 // The follow-up notice goes through NotifyContainerPropertyChanged, which passes
-                // the change on again through yn in its own finally.
+                // the change on again through OnDesignBlockChanged in its own finally.
                 NotifyContainerPropertyChanged(container, Module1.bs<string>(4137445325u));
             }
         }
@@ -179,7 +179,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = ux;
+                var eh = ContainerConnectorsRemoved;
                 eh?.Invoke(container, connectors);
             } finally { NotifyContainerPropertyChanged(container, Module1.br<string>(1431966706u)); }
         }
@@ -192,15 +192,15 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = va;
+                var eh = DesignBlockAdded;
                 eh?.Invoke(this, designBlock);
             }
-            finally { yo(designBlock); }
+            finally { OnItemsRelationChanged(designBlock); }
         }
 
         /// <summary>
         /// designBlocks holds what the caller passed, so a null or empty array is handed on
-        /// unchanged to both the handlers and yp.
+        /// unchanged to both the handlers and OnDesignItemsDeleted.
         /// </summary>
         internal void NotifyDesignBlocksRemoved(params DesignBlock[] designBlocks) {
             var suppress = this.SuppressEvents;
@@ -208,14 +208,14 @@ namespace NORREFEN.SelraTor.Data.Elements {
                 return;
 
             try {
-                var eh = vb;
+                var eh = DesignBlocksDeleted;
                 eh?.Invoke(this, designBlocks);
             }
             finally {
                 // The array is assigned to the base element type without copying; this compiles
-                // because array covariance allows it, and yp sees the same array.
+                // because array covariance allows it, and OnDesignItemsDeleted sees the same array.
                 DesignItem[] designItems = designBlocks;
-                yp(designItems);
+                OnDesignItemsDeleted(designItems);
             }
         }
         #endregion

@@ -8,7 +8,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 {
 	public sealed partial class SelraTorElements
 	{
-		internal SelraTorLayer wj(string nameSpace,
+		internal SelraTorLayer AddLayerCore(string nameSpace,
 			string name,
 			string description,
 			Color color,
@@ -41,14 +41,14 @@ namespace NORREFEN.SelraTor.Data.Elements
 			{
 				if (sendEvent)
 				{
-					xv(layer);
+					NotifyLayerCreated(layer);
 				}
 			}
 
 			return newLayer;
 		}
 
-		internal void wk(IEnumerable<SelraTorLayer> layers, params DesignBlock[] designBlocks)
+		internal void AddDesignBlocksToLayers(IEnumerable<SelraTorLayer> layers, params DesignBlock[] designBlocks)
 		{
 			// Nothing happens when either the layers or the blocks are empty.
 			if (!layers.Any() || designBlocks.Length == 0)
@@ -75,7 +75,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 					if (cloneLayer == null)
 					{
-						cloneLayer = wj(layer.Namespace, layer.Name, layer.Description, layer.NamespaceColor, layer.Image, false);
+						cloneLayer = AddLayerCore(layer.Namespace, layer.Name, layer.Description, layer.NamespaceColor, layer.Image, false);
 					}
 
 					newLayers.Add(cloneLayer);
@@ -122,7 +122,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 
 			// Raise event
-			xs(createdVariables.ToArray());
+			OnVariablesAdded(createdVariables.ToArray());
 		}
 
 		public SelraTorVariable AddVariable(
@@ -195,7 +195,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			{
 				if (raiseEvent)
 				{
-					xs(new[] { variable });
+					OnVariablesAdded(new[] { variable });
 				}
 			}
 
@@ -216,7 +216,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 		public SelraTorLayer CreateNotAssignedLayer()
 		{
-			vr = new SelraTorLayer(string.Empty, SelraTorLayer.NotAssignedLayerName, string.Empty, SystemColors.GradientActiveCaption, null, this);
+			mNotAssignedLayer = new SelraTorLayer(string.Empty, SelraTorLayer.NotAssignedLayerName, string.Empty, SystemColors.GradientActiveCaption, null, this);
 
 			var cNotAssignedDesignBlocks = new List<DesignBlock>();
 			cNotAssignedDesignBlocks.AddRange(mElementContainers);
@@ -225,12 +225,12 @@ namespace NORREFEN.SelraTor.Data.Elements
 			// in the container list.
 			cNotAssignedDesignBlocks.Remove(mRootContainer);
 
-			var yTmpLayer = vr;
+			var yTmpLayer = mNotAssignedLayer;
 
 			// Add design blocks to temp layer
 			yTmpLayer.InternalAddDesignBlocks(false, cNotAssignedDesignBlocks.Where(designBlock => !designBlock.Layers.Any()).ToArray());
 
-			xv(yTmpLayer);
+			NotifyLayerCreated(yTmpLayer);
 
 			return yTmpLayer;
 		}

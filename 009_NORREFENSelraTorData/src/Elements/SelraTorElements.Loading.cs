@@ -243,7 +243,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			{
 				return;
 			}
-			th?.Invoke(this, EventArgs.Empty);
+			ConfigurationChanged?.Invoke(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -256,7 +256,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			{
 				return;
 			}
-			ti?.Invoke(this, catalogue);
+			FunctionBlockCreated?.Invoke(this, catalogue);
 		}
 
 		/// <summary>
@@ -273,11 +273,11 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			try
 			{
-				tj?.Invoke(this, catalogue);
+				CatalogueAdded?.Invoke(this, catalogue);
 
 				if (newDriver)
 				{
-					tt?.Invoke(this, catalogue.Driver);
+					DriverAdded?.Invoke(this, catalogue.Driver);
 				}
 			}
 			finally
@@ -299,7 +299,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			{
 				return;
 			}
-			tk?.Invoke(this, catalogue);
+			CatalogueChanged?.Invoke(this, catalogue);
 		}
 
 		/// <summary>
@@ -315,11 +315,11 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			try
 			{
-				tl?.Invoke(this, catalogue);
+				CatalogueDeleted?.Invoke(this, catalogue);
 
 				if (driverDeleted)
 				{
-					tu?.Invoke(this, catalogue.Driver);
+					DriverDeleted?.Invoke(this, catalogue.Driver);
 				}
 			}
 			finally
@@ -340,7 +340,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			try
 			{
-				tm?.Invoke(this, client);
+				ClientChanged?.Invoke(this, client);
 			}
 			finally
 			{
@@ -360,7 +360,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			try
 			{
-				tn?.Invoke(this, client);
+				ClientDeleted?.Invoke(this, client);
 			}
 			finally
 			{
@@ -381,7 +381,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			try
 			{
-				tq?.Invoke(client, propertyName);
+				ClientConfigurationSettingChanged?.Invoke(client, propertyName);
 			}
 			finally
 			{

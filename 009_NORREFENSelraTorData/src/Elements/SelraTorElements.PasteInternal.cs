@@ -173,11 +173,11 @@ namespace NORREFEN.SelraTor.Data.Elements
 		}
 
 		/// <summary>
-		/// Only the pasted copies are added. This does nothing when vr is null.
+		/// Only the pasted copies are added. This does nothing when mNotAssignedLayer is null.
 		/// </summary>
 		private void AddDesignBlocksToLayer(IEnumerable<RelationItem<DesignItem>> relationItems)
 		{
-			if (vr == null || relationItems == null)
+			if (mNotAssignedLayer == null || relationItems == null)
 			{
 				return;
 			}
@@ -192,7 +192,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 			}
 			if (list.Any())
 			{
-				vr.AddDesignBlocks(list.ToArray());
+				mNotAssignedLayer.AddDesignBlocks(list.ToArray());
 			}
 		}
 

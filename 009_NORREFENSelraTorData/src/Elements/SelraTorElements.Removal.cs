@@ -96,7 +96,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
                     // Blocks are grouped by layer before they are removed, so each layer gets one
                     // notification listing all of its removed blocks. A block with no layers is
-                    // grouped under vr, when vr is set.
+                    // grouped under mNotAssignedLayer, when it is set.
                     if (designBlock != null)
                     {
                         if (designBlock.Layers.Any())
@@ -108,11 +108,11 @@ namespace NORREFEN.SelraTor.Data.Elements
                                 cache[layer].Add(designBlock);
                             }
                         }
-                        else if (vr != null)
+                        else if (mNotAssignedLayer != null)
                         {
-                            if (!cache.ContainsKey(vr))
-                                cache.Add(vr, new List<DesignBlock>());
-                            cache[vr].Add(designBlock);
+                            if (!cache.ContainsKey(mNotAssignedLayer))
+                                cache.Add(mNotAssignedLayer, new List<DesignBlock>());
+                            cache[mNotAssignedLayer].Add(designBlock);
                         }
 
                         DisposeLayer(designBlock);
@@ -249,7 +249,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
             finally
             {
-                vr?.InternalAddDesignBlocks(false, designBlocks.Where(designBlock => !designBlock.Layers.Any()).ToArray());
+                mNotAssignedLayer?.InternalAddDesignBlocks(false, designBlocks.Where(designBlock => !designBlock.Layers.Any()).ToArray());
 
                 OnLayerDeleted(layer);
             }

@@ -126,8 +126,8 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
             finally
             {
-                // wv runs even if numbering stops partway through.
-                wv();
+                // OnDesignChanged runs even if numbering stops partway through.
+                OnDesignChanged();
             }
         }
 
@@ -157,13 +157,13 @@ namespace NORREFEN.SelraTor.Data.Elements
             SelraTorClient client = new SelraTorClient(name, type, cycleTimeMin, cycleTimeMax, this);
             try
             {
-                // The finally block runs after the return value is captured, so xa receives the
-                // new client before the caller gets it back.
+                // The finally block runs after the return value is captured, so RaiseClientAdded receives
+                // the new client before the caller gets it back.
                 return client;
             }
             finally
             {
-                xa(client);
+                RaiseClientAdded(client);
             }
         }
 
@@ -206,26 +206,26 @@ namespace NORREFEN.SelraTor.Data.Elements
             List<SelraTorFunctionBlock> changedBlocks = new List<SelraTorFunctionBlock>();
             foreach (var block in blocks)
             {
-                // Only blocks for which agl reports a change are passed on to zd and have their
-                // parent handled.
+                // Only blocks for which AssignClient reports a change are passed on to
+                // OnFunctionBlockClientChanged and have their parent handled.
                 if (block.AssignClient(client, false))
                 {
                     changedBlocks.Add(block);
                 }
             }
 
-            changedBlocks.ForEach(zd);
+            changedBlocks.ForEach(OnFunctionBlockClientChanged);
 
             // The query is deferred; it runs over changedBlocks when the foreach below enumerates
             // it.
             var parents = from block in changedBlocks
                 select block.Parent;
 
-            // Several changed blocks can share one parent, and Distinct makes yi run once per
-            // parent.
+            // Several changed blocks can share one parent, and Distinct makes
+            // NotifyContainerPropertyChanged run once per parent.
             foreach (var parent in parents.Distinct())
             {
-                yi(parent, string.Empty);
+                NotifyContainerPropertyChanged(parent, string.Empty);
             }
         }
 
@@ -432,11 +432,11 @@ namespace NORREFEN.SelraTor.Data.Elements
             SelraTorFunctionBlock functionBlock = new SelraTorFunctionBlock(name, catalogue, parent, client, location);
             try
             {
-                // A null or empty layer array skips the layer step; vr is still applied in the
-                // finally block when events are sent.
+                // A null or empty layer array skips the layer step; mNotAssignedLayer is still applied
+                // in the finally block when events are sent.
                 if (layers != null && layers.Length > 0)
                 {
-                    wk(layers, functionBlock);
+                    AddDesignBlocksToLayers(layers, functionBlock);
                 }
 
                 // The finally block runs after the block is captured as the return value and
@@ -445,17 +445,18 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
             finally
             {
-                // The finally block runs even if wk throws, so xh, yi and the vr layer step still
-                // run for a block that was already constructed.
+                // The finally block runs even if AddDesignBlocksToLayers throws, so OnFunctionBlocksAdded,
+                // NotifyContainerPropertyChanged and the mNotAssignedLayer step still run for a block
+                // that was already constructed.
                 if (sendEvent)
                 {
-                    xh(functionBlock);
+                    OnFunctionBlocksAdded(functionBlock);
                     // Uses functionBlock.Parent, which may differ from the parent passed into the
                     // constructor.
-                    yi(functionBlock.Parent, "AddFunctionBlock");
-                    // When vr is not null, the new block is also added to that layer as a design
-                    // block.
-                    SelraTorLayer layer = vr;
+                    NotifyContainerPropertyChanged(functionBlock.Parent, "AddFunctionBlock");
+                    // When mNotAssignedLayer is not null, the new block is also added to that layer as a
+                    // design block.
+                    SelraTorLayer layer = mNotAssignedLayer;
                     if (layer != null)
                     {
                         layer.AddDesignBlocks(functionBlock);
