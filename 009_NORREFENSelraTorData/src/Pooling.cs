@@ -1,4 +1,4 @@
-using n = global::SelraTor.Data.Interface.v1._0.Resources;
+using ErrorMessages = global::SelraTor.Data.Interface.v1._0.Resources;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -123,7 +123,7 @@ namespace NORREFEN.SelraTor.Data
 				case SelraTorDataType.Object  : return PoolingObject.PoolValue(connector);
 				default:
 					Trace.TraceError(
-						$"{n.PoolingUnknownDatatype}" + Environment.NewLine +
+						$"{ErrorMessages.PoolingUnknownDatatype}" + Environment.NewLine +
 						$"{connector.Catalogue.Name}" + Environment.NewLine +
 						$"{connector.FunctionBlock.Name}" + Environment.NewLine);
 					return false;
@@ -153,7 +153,7 @@ namespace NORREFEN.SelraTor.Data
 				else
 				{
 					Trace.TraceError(
-						$"{n.PoolingUnknownDatatypeQueue}" + Environment.NewLine +
+						$"{ErrorMessages.PoolingUnknownDatatypeQueue}" + Environment.NewLine +
 						$"{destination.Catalogue.Name}" + Environment.NewLine +
 						$"{destination.FunctionBlock.Name}" + Environment.NewLine);
 				}

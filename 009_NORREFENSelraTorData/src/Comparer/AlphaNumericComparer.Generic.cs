@@ -25,13 +25,13 @@ namespace NORREFEN.SelraTor.Data.Comparer
         /// </summary>
         public int Compare(T x, T y)
         {
-            return AlphaNumericComparer<T>.anc.Compare(x, y);
+            return AlphaNumericComparer<T>.NonGenericComparer.Compare(x, y);
         }
         #endregion
 
         /// <summary>
         /// One instance is shared by every closed generic type, and it holds no state.
         /// </summary>
-        private static readonly AlphaNumericComparer anc=AlphaNumericComparer.Default; 
+        private static readonly AlphaNumericComparer NonGenericComparer=AlphaNumericComparer.Default; 
     }
 }

@@ -512,7 +512,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 throw new ArgumentException("The client is not registered.");
 
             // -- Reset all disabled environment variables
-            this.mElements.mWireVariableResetToClientReferences(false,
+            this.mElements.ResetVariableClientReferences(false,
                 this.mElements.ElementVariables.Where(x => !x.Enabled).ToArray());
 
             // Clean up

@@ -423,7 +423,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// Resets the client references of the given variables: a variable that is not enabled
         /// connects no clients, so it is neither remote nor changed.
         /// </summary>
-        internal void mWireVariableResetToClientReferences(bool isRemote, params SelraTorVariable[] variables)
+        internal void ResetVariableClientReferences(bool isRemote, params SelraTorVariable[] variables)
         {
             foreach (var variable in variables)
             {

@@ -1,4 +1,4 @@
-using n = global::SelraTor.Data.Interface.v1._0.Resources;
+using ErrorMessages = global::SelraTor.Data.Interface.v1._0.Resources;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -28,9 +28,9 @@ namespace NORREFEN.SelraTor.Data.Elements
 				foreach (SelraTorFunctionBlockCatalogue item in source)
 				{
 					// Each differing catalogue is listed on its own line under the message.
-					list.Add(n.FunctionBlockTitle + item.ToStringWithNamespace());
+					list.Add(ErrorMessages.FunctionBlockTitle + item.ToStringWithNamespace());
 				}
-				throw new ArgumentException(n.MessagePasteCatalogueDifferences + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, list));
+				throw new ArgumentException(ErrorMessages.MessagePasteCatalogueDifferences + Environment.NewLine + Environment.NewLine + string.Join(Environment.NewLine, list));
 			}
 			// Maps an original block's name to its pasted copy, including blocks inside pasted
 			// containers. A repeated name keeps the last copy.

@@ -114,14 +114,14 @@ namespace NORREFEN.SelraTor.Data.Elements
                 OngoingConnectorID = 0;
                 // Connectors get their own sequence, so a block and a connector can share the same
                 // IDSimple value.
-                foreach (SelraTorFunctionBlock vf in mElementFunctionBlocks)
+                foreach (SelraTorFunctionBlock functionBlock in mElementFunctionBlocks)
                 {
-                    vf.IDSimple = ++OngoingFunctionBlockID;
+                    functionBlock.IDSimple = ++OngoingFunctionBlockID;
                 }
 
-                foreach (SelraTorConnector vc in mElementConnectors)
+                foreach (SelraTorConnector connector in mElementConnectors)
                 {
-                    vc.IDSimple = ++OngoingConnectorID;
+                    connector.IDSimple = ++OngoingConnectorID;
                 }
             }
             finally
@@ -196,10 +196,10 @@ namespace NORREFEN.SelraTor.Data.Elements
                     throw new ArgumentException("The client parameter is null");
                 }
 
-                foreach (SelraTorFunctionBlock vb in blocks)
+                foreach (SelraTorFunctionBlock functionBlock in blocks)
                 {
                     // Every block is checked before any block is changed.
-                    CompatibilityOfClientTargetType(client, vb.Catalogue);
+                    CompatibilityOfClientTargetType(client, functionBlock.Catalogue);
                 }
             }
 
