@@ -64,9 +64,10 @@ namespace NORREFEN.SelraTor.Data.Elements
 
                 if (incomplete) continue;
 
-                // A match needs all four names to agree, case-insensitively: both catalogue names
-                // and both function block names. Connector identity is not compared, so the first
-                // variable in source order whose blocks and catalogues agree is returned.
+                // A match needs all four names to agree, case-insensitively: the catalogue names of both
+                // connectors (each connector as its block's catalogue defines it) and both function block
+                // names. The connector objects themselves are not compared, so the first variable in
+                // source order whose blocks and connector catalogue names agree is returned.
                 bool match = string.Compare(variable.Destination.Catalogue.Name, destination.Catalogue.Name, StringComparison.OrdinalIgnoreCase) == 0
                     && string.Compare(variable.Source.Catalogue.Name, source.Catalogue.Name, StringComparison.OrdinalIgnoreCase) == 0
                     && string.Compare(variable.Destination.FunctionBlock.Name, destination.FunctionBlock.Name, StringComparison.OrdinalIgnoreCase) == 0
