@@ -10,9 +10,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 {
     /// <summary>
     /// Core of the SelraTor project document: the element collections, the root container, the
-    /// project properties and the change events that the other partial files raise. Some partial
-    /// files name these members in an obfuscated form; the short private members at the end of
-    /// this file join those names to the clear ones.
+    /// project properties and the change events that the other partial files raise.
     /// </summary>
     [Serializable]
     public sealed partial class SelraTorElements : IDeserializationCallback
