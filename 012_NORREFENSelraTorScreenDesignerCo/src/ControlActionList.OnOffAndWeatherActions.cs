@@ -12,7 +12,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// <summary>
         /// Returns without action when the designed control is not an OnOff.
         /// </summary>
-        private void en()
+        private void SwapOnOffImages()
         {
             var onOff = designer.Control as OnOff;
             if (onOff == null)
@@ -33,7 +33,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             uiService?.Refresh(onOff);
         }
 
-        private void eo()
+        private void RefreshWeather()
         {
             // HideUI still runs for the control when RefreshData throws.
             try
