@@ -44,7 +44,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			this.SuspendLayout();
 
 			// BlockSunblind
-			this.Name = CT.Controls.Standard.Block.Sunblind;
+			this.Name = ControlNames.Controls.Standard.Block.Sunblind;
 			// Width 360 holds two columns starting at x 0 and x 180; height 173 covers the
 			// position view ending at 27 + 138 = 165.
 			this.Size = new System.Drawing.Size(360, 173);
@@ -58,7 +58,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockSunblindBracket1
 			this.BlockElementBracket1 = new Bracket();
 			this.BlockElementBracket1.Brackets = 1;
-			this.BlockElementBracket1.Name = CT.Controls.Standard.Block.SunblindBracket1;
+			this.BlockElementBracket1.Name = ControlNames.Controls.Standard.Block.SunblindBracket1;
 			this.BlockElementBracket1.Size = new System.Drawing.Size(9, 91);
 			this.BlockElementBracket1.TabIndex = 0;
 			this.BlockElementBracket1.Location = new System.Drawing.Point(0, 14);
@@ -70,10 +70,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockSunblindLabel1
 			this.BlockElementLabel1 = new Label();
 			this.BlockElementLabel1.ShowValue = false;
-			this.BlockElementLabel1.Name = CT.Controls.Standard.Block.SunblindLabel1;
+			this.BlockElementLabel1.Name = ControlNames.Controls.Standard.Block.SunblindLabel1;
 			this.BlockElementLabel1.Size = new System.Drawing.Size(149, 21);
 			this.BlockElementLabel1.TabIndex = 1;
-			this.BlockElementLabel1.PreText = CT.Text.Position;
+			this.BlockElementLabel1.PreText = ControlNames.Text.Position;
 			this.BlockElementLabel1.Location = new System.Drawing.Point(16, 6);
 			this.BlockElementLabel1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
 
@@ -82,7 +82,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockSunblindBracket2
 			this.BlockElementBracket2 = new Bracket();
 			this.BlockElementBracket2.Brackets = 1;
-			this.BlockElementBracket2.Name = CT.Controls.Standard.Block.SunblindBracket2;
+			this.BlockElementBracket2.Name = ControlNames.Controls.Standard.Block.SunblindBracket2;
 			this.BlockElementBracket2.Size = new System.Drawing.Size(9, 91);
 			this.BlockElementBracket2.TabIndex = 0;
 			// Second column repeats the first column offset by 180: bracket at 0 and 180, labels
@@ -96,10 +96,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockSunblindLabel2
 			this.BlockElementLabel2 = new Label();
 			this.BlockElementLabel2.ShowValue = false;
-			this.BlockElementLabel2.Name = CT.Controls.Standard.Block.SunblindLabel2;
+			this.BlockElementLabel2.Name = ControlNames.Controls.Standard.Block.SunblindLabel2;
 			this.BlockElementLabel2.Size = new System.Drawing.Size(149, 21);
 			this.BlockElementLabel2.TabIndex = 1;
-			this.BlockElementLabel2.PreText = CT.Text.Tilt;
+			this.BlockElementLabel2.PreText = ControlNames.Text.Tilt;
 			this.BlockElementLabel2.Location = new System.Drawing.Point(196, 6);
 			this.BlockElementLabel2.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
 
@@ -107,7 +107,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			// BlockSunblindRaffstore
 			this.BlockElementRaffstoreEx = new RaffstoreEx();
-			this.BlockElementRaffstoreEx.Name = CT.Controls.Standard.Block.SunblindSunblind;
+			this.BlockElementRaffstoreEx.Name = ControlNames.Controls.Standard.Block.SunblindSunblind;
 			this.BlockElementRaffstoreEx.Size = new System.Drawing.Size(125, 138);
 			this.BlockElementRaffstoreEx.TabIndex = 2;
 			this.BlockElementRaffstoreEx.Location = new System.Drawing.Point(16, 27);
@@ -121,7 +121,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// the label above it.
 			this.BlockElementRadialSlider.Mode = RadialSliderModes.Animation;
 			this.BlockElementRadialSlider.Caption = string.Empty;
-			this.BlockElementRadialSlider.Name = CT.Controls.Standard.Block.SunblindRadialSlider;
+			this.BlockElementRadialSlider.Name = ControlNames.Controls.Standard.Block.SunblindRadialSlider;
 			this.BlockElementRadialSlider.Size = new System.Drawing.Size(124, 124);
 			this.BlockElementRadialSlider.TabIndex = 8;
 			this.BlockElementRadialSlider.Location = new System.Drawing.Point(196, 35);

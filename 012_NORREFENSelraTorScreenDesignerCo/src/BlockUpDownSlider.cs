@@ -75,7 +75,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			this.SuspendLayout();
 
 			// BlockUpDownSlider
-			this.Name = CT.Controls.Standard.Block.UpDownSlider;
+			this.Name = ControlNames.Controls.Standard.Block.UpDownSlider;
 			// Height 130 fits the slider ending at 96 + 26 = 122; width 180 matches the label
 			// reaching 16 + 161 = 177.
 			this.Size = new System.Drawing.Size(180, 130);
@@ -87,7 +87,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockUpDownSliderBracket
 			this.BlockElementBracket = new Bracket();
 			this.BlockElementBracket.Brackets = 1;
-			this.BlockElementBracket.Name = CT.Controls.Standard.Block.UpDownSliderBracket;
+			this.BlockElementBracket.Name = ControlNames.Controls.Standard.Block.UpDownSliderBracket;
 			this.BlockElementBracket.Size = new System.Drawing.Size(9, 79);
 			this.BlockElementBracket.TabIndex = 0;
 			this.BlockElementBracket.Location = new System.Drawing.Point(0, 14);
@@ -99,10 +99,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockUpDownSliderLabel
 			this.BlockElementLabel = new Label();
 			this.BlockElementLabel.ShowValue = false;
-			this.BlockElementLabel.Name = CT.Controls.Standard.Block.UpDownSliderLabel;
+			this.BlockElementLabel.Name = ControlNames.Controls.Standard.Block.UpDownSliderLabel;
 			this.BlockElementLabel.Size = new System.Drawing.Size(161, 21);
 			this.BlockElementLabel.TabIndex = 1;
-			this.BlockElementLabel.PreText = CT.Text.Buttons;
+			this.BlockElementLabel.PreText = ControlNames.Text.Buttons;
 			this.BlockElementLabel.Location = new System.Drawing.Point(16, 6);
 			this.BlockElementLabel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
 			// Anchored left and right so the caption widens with the block when it is resized.
@@ -112,7 +112,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			// BlockUpDownSliderSlider
 			this.BlockElementSlider.DimensionMode = DimensionModes.Custom;
-			this.BlockElementSlider.Name = CT.Controls.Standard.Block.UpDownSliderSlider;
+			this.BlockElementSlider.Name = ControlNames.Controls.Standard.Block.UpDownSliderSlider;
 			this.BlockElementSlider.Size = new System.Drawing.Size(160, 26);
 			this.BlockElementSlider.TabIndex = 6;
 			this.BlockElementSlider.Location = new System.Drawing.Point(10, 96);
@@ -123,7 +123,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockUpDownSliderDown
 			this.BlockElementDown = new OnOff();
 			this.BlockElementDown.Value = false;
-			this.BlockElementDown.Name = CT.Controls.Standard.Block.UpDownSliderDown;
+			this.BlockElementDown.Name = ControlNames.Controls.Standard.Block.UpDownSliderDown;
 			this.BlockElementDown.Size = new System.Drawing.Size(35, 35);
 			this.BlockElementDown.TabIndex = 8;
 			// Down sits at x 36 and up at x 85, leaving a 14 pixel gap between the 35 pixel
@@ -136,7 +136,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// BlockUpDownSliderUp
 			this.BlockElementUp = new OnOff();
 			this.BlockElementUp.Value = false;
-			this.BlockElementUp.Name = CT.Controls.Standard.Block.UpDownSliderUp;
+			this.BlockElementUp.Name = ControlNames.Controls.Standard.Block.UpDownSliderUp;
 			this.BlockElementUp.Size = new System.Drawing.Size(35, 35);
 			// Up has the lower tab index, so focus reaches it before down although it stands to
 			// the right.

@@ -1,7 +1,7 @@
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     /// <summary>Names given to the child controls of the popups (the designer's field names).</summary>
-    internal static class M
+    internal static class PopupControlNames
     {
         internal const string PopupSkin = "PopupSkin";
         internal const string PopupSkin_webSkins = "webSkins";
@@ -9,7 +9,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     }
 
     /// <summary>Names and captions of the block controls' parts.</summary>
-    internal static class CT
+    internal static class ControlNames
     {
         internal static class Controls
         {

@@ -65,7 +65,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             InitializeDialog();                            // CALL InitializeDialog
 
             //// WebSkins - FontListBox
-            webSkins.Name = M.PopupSkin_webSkins;
+            webSkins.Name = PopupControlNames.PopupSkin_webSkins;
             // Layout uses Width and PanelHeader sizes, so it must follow InitializeDialog, which
             // sets ClientSize.
             webSkins.Location = new Point(DrawingSettings.Popup.BorderWidth, PanelHeader.Height);
@@ -77,7 +77,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             webSkins.SelectedIndexChanged += WebSkins_SelectedIndexChanged;
 
             //// lable- GeneralLabelFont
-            lableSkinInstructions.Name = M.PopupSkin_labelSkinInstructions;
+            lableSkinInstructions.Name = PopupControlNames.PopupSkin_labelSkinInstructions;
             // The notice sits 20 px below where the first tile would end, in the space the hidden
             // list leaves free.
             lableSkinInstructions.Location = new Point(DrawingSettings.Popup.BorderWidth, PanelHeader.Height + ItemHeight + 20);
@@ -289,7 +289,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // Set texts
             Headline1 = i.PopupSkinHeadline1;
             Headline2 = i.PopupSkinHeadline2;
-            Name = M.PopupSkin;
+            Name = PopupControlNames.PopupSkin;
         }
         #endregion
 
