@@ -1,4 +1,4 @@
-using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
+using StandardResources = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 using System;
 using System.Drawing;
 using System.Threading;
@@ -200,7 +200,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 return;
             }
 
-            Headline2 = string.Format(i.PopupConnectionEstablishedHeadline2, remaining);
+            Headline2 = string.Format(StandardResources.PopupConnectionEstablishedHeadline2, remaining);
         }
 
         /// <summary>
@@ -228,16 +228,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             if (!handle)
             {
-                Headline1 = !string.IsNullOrEmpty(_headline1) ? _headline1 : i.PopupConnectionLostHeadline1;
-                Headline2 = !string.IsNullOrEmpty(_headline2) ? _headline2 : i.PopupConnectionLostHeadline2;
+                Headline1 = !string.IsNullOrEmpty(_headline1) ? _headline1 : StandardResources.PopupConnectionLostHeadline1;
+                Headline2 = !string.IsNullOrEmpty(_headline2) ? _headline2 : StandardResources.PopupConnectionLostHeadline2;
 
-                lblMessage.PreText = !string.IsNullOrEmpty(_cltxt1) ? _cltxt1 : i.PopupConnectionLostMessage;
+                lblMessage.PreText = !string.IsNullOrEmpty(_cltxt1) ? _cltxt1 : StandardResources.PopupConnectionLostMessage;
                 return;
             }
 
             if (string.IsNullOrEmpty(_cetxt1))
             {
-                Headline1 = i.PopupConnectionEstablishedHeadline1;
+                Headline1 = StandardResources.PopupConnectionEstablishedHeadline1;
                 // Headline2 is cleared here; while the countdown runs it is overwritten once per
                 // second with the seconds remaining.
                 Headline2 = string.Empty;
@@ -248,7 +248,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 Headline2 = string.Empty;
             }
 
-            lblMessage.PreText = !string.IsNullOrEmpty(_cetxt2) ? _cetxt2 : i.PopupConnectionEstablishedMessage;
+            lblMessage.PreText = !string.IsNullOrEmpty(_cetxt2) ? _cetxt2 : StandardResources.PopupConnectionEstablishedMessage;
         }
 
         protected override void Dispose(bool disposing)

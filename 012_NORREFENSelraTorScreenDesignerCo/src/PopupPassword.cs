@@ -1,4 +1,4 @@
-using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
+using StandardResources = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     public class PopupPassword : NORREFEN.SelraTor.ScreenDesigner.Controls.PopupForm
@@ -517,8 +517,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             this.Controls.Add(buttonZero);
             this.Controls.Add(buttonDelete);
             this.Controls.Add(onOffPressedState);
-            Headline1 = i.PopupPasswordHeadline1;
-            Headline2 = i.PopupPasswordHeadline2;
+            Headline1 = StandardResources.PopupPasswordHeadline1;
+            Headline2 = StandardResources.PopupPasswordHeadline2;
             this.Name = global::Module.ap<string>(2953672802u);
             this.Controls.SetChildIndex(labelPassword, 0);
             this.Controls.SetChildIndex(buttonOne, 0);

@@ -1,4 +1,4 @@
-using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
+using StandardResources = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     using System;
@@ -87,7 +87,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             lableSkinInstructions.Font = WebFontSkin;
             lableSkinInstructions.ForeColor = DrawingSettings.Popup.ForeColor;
             lableSkinInstructions.ForeColorOutline = DrawingSettings.Popup.ForeColorOutline;
-            lableSkinInstructions.PreText = i.PopupSkinNoSkinsAvaiable;
+            lableSkinInstructions.PreText = StandardResources.PopupSkinNoSkinsAvaiable;
 
             lableSkinInstructions.TextAlign = ContentAlignment.MiddleCenter;
             lableSkinInstructions.Visible = false;
@@ -287,8 +287,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             PanelHeaderImage.Location = new Point(5, 6);
 
             // Set texts
-            Headline1 = i.PopupSkinHeadline1;
-            Headline2 = i.PopupSkinHeadline2;
+            Headline1 = StandardResources.PopupSkinHeadline1;
+            Headline2 = StandardResources.PopupSkinHeadline2;
             Name = PopupControlNames.PopupSkin;
         }
         #endregion

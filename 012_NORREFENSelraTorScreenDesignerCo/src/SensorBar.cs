@@ -1,4 +1,4 @@
-using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
+using StandardResources = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 using Convert = System.Convert;
 using System;
 using System.ComponentModel;
@@ -516,10 +516,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 gr.PixelOffsetMode = PixelOffsetMode.HighQuality;
                 // The four brackets sit side by side, 180 wide and 125 high, at x = 0, 180, 360
                 // and 540. This leaves 5 pixels below them within the 130-pixel height.
-                Drawing.DrawBracket(gr,i.SensorBarBrightness, Font, ForeColor, ForeColorOutline, new Rectangle(0, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
-                Drawing.DrawBracket(gr,i.SensorBarAirQuality, Font, ForeColor, ForeColorOutline, new Rectangle(cSegmentWidth, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
-                Drawing.DrawBracket(gr,i.SensorBarHumidity, Font, ForeColor, ForeColorOutline,new Rectangle(360, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
-                Drawing.DrawBracket(gr,i.SensorBarDewPoint, Font, ForeColor, ForeColorOutline, new Rectangle(540, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
+                Drawing.DrawBracket(gr,StandardResources.SensorBarBrightness, Font, ForeColor, ForeColorOutline, new Rectangle(0, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
+                Drawing.DrawBracket(gr,StandardResources.SensorBarAirQuality, Font, ForeColor, ForeColorOutline, new Rectangle(cSegmentWidth, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
+                Drawing.DrawBracket(gr,StandardResources.SensorBarHumidity, Font, ForeColor, ForeColorOutline,new Rectangle(360, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
+                Drawing.DrawBracket(gr,StandardResources.SensorBarDewPoint, Font, ForeColor, ForeColorOutline, new Rectangle(540, 0, cSegmentWidth, cBracketHeight), cLineColor, 81, false);
 
                 Point actImage = DrawingSettings.SensorBarEx.LocationImage;
                 // Each icon is recolored to the sensor icon color before it is drawn. The source
