@@ -16,7 +16,7 @@ using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
 using NORREFEN.SelraTor.Data;
 
-using ConstControls = NORREFEN.SelraTor.ScreenDesigner.Controls;
+using ScreenControls = NORREFEN.SelraTor.ScreenDesigner.Controls;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
@@ -738,7 +738,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // or Retry counts as a cancel and is remembered for the mouse up.
                 if (mUseDialog)
                 {
-                    var result = ConstControls.MessageBox.Show(this, mDialogText, mDialogHeadline, mDialogButtons);
+                    var result = ScreenControls.MessageBox.Show(this, mDialogText, mDialogHeadline, mDialogButtons);
                     if (result == DialogResult.Cancel || result == DialogResult.No || result == DialogResult.Abort || result == DialogResult.Ignore || result == DialogResult.None)
                     {
                         mDialogCanceled = true;

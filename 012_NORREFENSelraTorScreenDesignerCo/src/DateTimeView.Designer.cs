@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Threading;
 using System.Collections.Generic;
-using Skin2 = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings;
+using DrawingSettings = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
@@ -438,9 +438,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// 
 			this.LabelWeekday.BackColor = Color.Transparent;
 			this.LabelWeekday.BackgroundImageLayout = ImageLayout.None;
-			this.LabelWeekday.Font = Skin2.DateTimeView.FontWeekday;
-			this.LabelWeekday.ForeColor = Skin2.DateTimeView.ForeColor;
-			this.LabelWeekday.ForeColorOutline = Skin2.DateTimeView.ForeColorOutline;
+			this.LabelWeekday.Font = DrawingSettings.DateTimeView.FontWeekday;
+			this.LabelWeekday.ForeColor = DrawingSettings.DateTimeView.ForeColor;
+			this.LabelWeekday.ForeColorOutline = DrawingSettings.DateTimeView.ForeColorOutline;
 			this.LabelWeekday.Location = new Point(36, 16);
 			this.LabelWeekday.Name = string.Empty;
 			this.LabelWeekday.PreText = string.Empty;
@@ -454,9 +454,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// 
 			this.LabelDayOfMonth.BackColor = Color.Transparent;
 			this.LabelDayOfMonth.BackgroundImageLayout = ImageLayout.None;
-			this.LabelDayOfMonth.Font = Skin2.DateTimeView.FontDayOfMonth;
-			this.LabelDayOfMonth.ForeColor = Skin2.DateTimeView.ForeColorActive;
-			this.LabelDayOfMonth.ForeColorOutline = Skin2.DateTimeView.ForeColorOutlineActive;
+			this.LabelDayOfMonth.Font = DrawingSettings.DateTimeView.FontDayOfMonth;
+			this.LabelDayOfMonth.ForeColor = DrawingSettings.DateTimeView.ForeColorActive;
+			this.LabelDayOfMonth.ForeColorOutline = DrawingSettings.DateTimeView.ForeColorOutlineActive;
 			this.LabelDayOfMonth.Location = new Point(34, 35);
 			this.LabelDayOfMonth.Name = string.Empty;
 			this.LabelDayOfMonth.PreText = string.Empty;
@@ -471,9 +471,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// 
 			this.LabelTime.BackColor = Color.Transparent;
 			this.LabelTime.BackgroundImageLayout = ImageLayout.None;
-			this.LabelTime.Font = Skin2.DateTimeView.FontTime;
-			this.LabelTime.ForeColor = Skin2.DateTimeView.ForeColor;
-			this.LabelTime.ForeColorOutline = Skin2.DateTimeView.ForeColorOutline;
+			this.LabelTime.Font = DrawingSettings.DateTimeView.FontTime;
+			this.LabelTime.ForeColor = DrawingSettings.DateTimeView.ForeColor;
+			this.LabelTime.ForeColorOutline = DrawingSettings.DateTimeView.ForeColorOutline;
 			this.LabelTime.Location = new Point(144, 1);
 			this.LabelTime.Name = string.Empty;
 			this.LabelTime.PreText = string.Empty;
@@ -488,7 +488,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// 
 			this.Bracket.BackColor = Color.Transparent;
 			this.Bracket.BackgroundImageLayout = ImageLayout.None;
-			this.Bracket.BracketColor = Skin2.DateTimeView.Line;
+			this.Bracket.BracketColor = DrawingSettings.DateTimeView.Line;
 			this.Bracket.Brackets = 1u;
 			this.Bracket.ConnectionProperties = null;
 			this.Bracket.HeaderHeight = 32u;
@@ -507,7 +507,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			this.Controls.Add(this.Bracket);
 			this.Controls.Add(this.LabelDayOfMonth);
 			this.Controls.Add(this.LabelWeekday);
-			this.Font = Skin2.General.FontRegular;
+			this.Font = DrawingSettings.General.FontRegular;
 			this.Name = string.Empty;
 			this.Size = new Size(SegmentWidth, SegmentHeight);
 			this.ResumeLayout(false);

@@ -13,7 +13,6 @@ using NORREFEN.SelraTor.ScreenDesigner.Controls;
 using NORREFEN.SelraTor.ScreenDesigner.Controls.Editor;
 using NORREFEN.SelraTor.ScreenDesigner.DragDrop;
 using NORREFEN.SelraTor.ScreenDesigner.Interfaces;
-using DualBrush = System.Drawing.SolidBrush;
 using TextureBrush = System.Drawing.TextureBrush;
 using NORREFEN.SelraTor.Controls;
 
@@ -67,7 +66,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     [NonSerialized]
     private ISelectionService iSelectionContainer;
 
-    private static readonly Brush BrushSelectedIndirect = new DualBrush(ResourceManager.DrawingSettings.MenuList.FillColorIndirect);
+    private static readonly Brush BrushSelectedIndirect = new SolidBrush(ResourceManager.DrawingSettings.MenuList.FillColorIndirect);
     private Image mActiveIcon;
     private Point mActiveIconOffset = ResourceManager.DrawingSettings.MenuList.ActiveIconOffset;
 
@@ -1056,9 +1055,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
       }
 
       // Fill background color
-      using (DualBrush oListDualBrush = new DualBrush(cListBackColor))
+      using (SolidBrush oListBrush = new SolidBrush(cListBackColor))
       {
-        oTarget.FillRectangle(oListDualBrush, olistrect);
+        oTarget.FillRectangle(oListBrush, olistrect);
       }
 
       // Render background image
