@@ -150,19 +150,19 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                         // Zoom scales by the smaller of the two ratios so the whole image fits;
                         // e.g. bounds 200x100 and image 100x100 give ratios 2 and 1, so the result
                         // is 100x100.
-                        float num = ((float)bounds.Width) / ((float)image.Size.Width);
-                        float num2 = ((float)bounds.Height) / ((float)image.Size.Height);
-                        if (num < num2)
+                        float widthRatio = ((float)bounds.Width) / ((float)image.Size.Width);
+                        float heightRatio = ((float)bounds.Height) / ((float)image.Size.Height);
+                        if (widthRatio < heightRatio)
                         {
                             res.Width = bounds.Width;
                             // Adding 0.5 before the int cast rounds to the nearest pixel instead
                             // of truncating.
-                            res.Height = (int)((image.Size.Height * num) + 0.5);
+                            res.Height = (int)((image.Size.Height * widthRatio) + 0.5);
                         }
                         else
                         {
                             res.Height = bounds.Height;
-                            res.Width = (int)((image.Size.Width * num2) + 0.5);
+                            res.Width = (int)((image.Size.Width * heightRatio) + 0.5);
                         }
                         if (bounds.X >= 0)
                         {

@@ -175,13 +175,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                         if (decimalPlaces > 0)
                         {
                             string[] parts = NORREFEN.SelraTor.Data.Convert.ToDecimal(roundedValue, (int)decimalPlaces).Split(new string[] { System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator }, StringSplitOptions.None);
-                            string text2 = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "0";
+                            string decimalsText = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "0";
                             // When the formatted value has no separator, the decimals fall back to
                             // the separator followed by "0".
                             bool hasMoreNumbers = parts.Length == 2;
                             if (hasMoreNumbers)
-                                text2 = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + parts[1];
-                            smallValueSizeInIntAndFloatUnits = GetAutoSize(text2, intAndFloatFont);
+                                decimalsText = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + parts[1];
+                            smallValueSizeInIntAndFloatUnits = GetAutoSize(decimalsText, intAndFloatFont);
 
                             descent = intAndFloatFont.FontFamily.GetCellDescent(intAndFloatFont.Style);
                             // Converts the cell descent from design units to font size, so the
@@ -189,7 +189,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                             float otherNumberTopOffset = descent * intAndFloatFont.Size / intAndFloatFont.FontFamily.GetEmHeight(intAndFloatFont.Style) - 1;
                             // Decimals are right-aligned, leaving half the unit's width free at
                             // the right.
-                            DrawStringOutline(graph, text2, intAndFloatFont, foreColor, foreColorOutline, System.Drawing.ContentAlignment.BottomRight, new RectangleF(rect.Left, rect.Top + otherNumberTopOffset, rect.Width - unitSize.Width / 2, rect.Height), showGlow);
+                            DrawStringOutline(graph, decimalsText, intAndFloatFont, foreColor, foreColorOutline, System.Drawing.ContentAlignment.BottomRight, new RectangleF(rect.Left, rect.Top + otherNumberTopOffset, rect.Width - unitSize.Width / 2, rect.Height), showGlow);
                         }
 
                         descent = font.FontFamily.GetCellDescent(font.Style);

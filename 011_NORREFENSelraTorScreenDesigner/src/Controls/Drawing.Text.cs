@@ -69,17 +69,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     {
                         #region Create brush
 
-                        var color1 = foreColor;
                         // The fore colour's alpha is reapplied so translucent text keeps its
                         // transparency.
-                        var color2 = Color.FromArgb(foreColor.A, ControlPaint.Dark(foreColor, 0.1f));
+                        var darkColor = Color.FromArgb(foreColor.A, ControlPaint.Dark(foreColor, 0.1f));
 
                         // The 90 degree angle runs the gradient top to bottom over the text's own
                         // bounds.
-                        using (var brush = new LinearGradientBrush(path.GetBounds(), color1, color1, 90f, false))
+                        using (var brush = new LinearGradientBrush(path.GetBounds(), foreColor, foreColor, 90f, false))
                         {
                             var colorBlend = new ColorBlend();
-                            colorBlend.Colors = new[] { color1, color1, color2 };
+                            colorBlend.Colors = new[] { foreColor, foreColor, darkColor };
                             // The top 45% stays the plain fore colour, then it darkens towards the
                             // bottom edge.
                             colorBlend.Positions = new[] { 0f, 0.45f, 1f };

@@ -60,12 +60,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 			    // Setting the same value again does nothing. Turning AutoScroll off keeps the bars
 			    // but goes on to refresh them. Touch scrolling is switched only after
 			    // initialization; before that, OnLoad does it.
-			    bool changeFlag = this.mAutoScroll != value;
-				if(changeFlag)
+				if(this.mAutoScroll != value)
 				{
 					this.mAutoScroll = value;
-					bool createScrollBars = this.mAutoScroll;
-					if(createScrollBars)
+					if(this.mAutoScroll)
 					{
 						this.CreateScrollBars();
 					}
@@ -81,8 +79,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 		{
 			get
 			{
-				int num = 0;
-				int num2 = 0;
+				int width = 0;
+				int height = 0;
 
 				if(this.mAutoScroll)
 				{
@@ -90,21 +88,21 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 					{
 						// With AutoScroll on, a dimension stays 0 unless its scroll bar exists.
 						// The bar's width or height is subtracted even while the bar is hidden.
-						num = base.ClientSize.Width - base.Padding.Horizontal - this.mVerticalScrollBar.Width;
+						width = base.ClientSize.Width - base.Padding.Horizontal - this.mVerticalScrollBar.Width;
 					}
 					if(this.mHorizontalScrollBar != null)
 					{
-						num2 = base.ClientSize.Height - base.Padding.Vertical - this.mHorizontalScrollBar.Height;
+						height = base.ClientSize.Height - base.Padding.Vertical - this.mHorizontalScrollBar.Height;
 					}
 				}
 				else
 				{
-					num = base.ClientSize.Width - base.Padding.Horizontal;
-					num2 = base.ClientSize.Height - base.Padding.Vertical;
+					width = base.ClientSize.Width - base.Padding.Horizontal;
+					height = base.ClientSize.Height - base.Padding.Vertical;
 				}
 				// The origin is moved back by the scroll offset, so child positions are read in
 				// content coordinates. Negative sizes are clamped to 0.
-				return new Rectangle(base.Padding.Left - this.mScrollPosition.X, base.Padding.Top - this.mScrollPosition.Y, System.Math.Max(num, 0), System.Math.Max(num2, 0));
+				return new Rectangle(base.Padding.Left - this.mScrollPosition.X, base.Padding.Top - this.mScrollPosition.Y, System.Math.Max(width, 0), System.Math.Max(height, 0));
 			}
 		}
         /// <summary>
@@ -116,20 +114,20 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         {
             get
             {
-                int num = this.ClientSize.Width - this.Padding.Horizontal;
-                int num2 = this.ClientSize.Height - this.Padding.Vertical;
+                int width = this.ClientSize.Width - this.Padding.Horizontal;
+                int height = this.ClientSize.Height - this.Padding.Vertical;
                 if (this.mAutoScroll)
                 {
                     if (this.mVerticalScrollBar != null)
                     {
-                        num -= this.mVerticalScrollBar.Width;
+                        width -= this.mVerticalScrollBar.Width;
                     }
                     if (this.mHorizontalScrollBar != null)
                     {
-                        num2 -= this.mHorizontalScrollBar.Height;
+                        height -= this.mHorizontalScrollBar.Height;
                     }
                 }
-                return new Rectangle(this.Padding.Left, this.Padding.Top, Math.Max(num, 0), Math.Max(num2, 0));
+                return new Rectangle(this.Padding.Left, this.Padding.Top, Math.Max(width, 0), Math.Max(height, 0));
             }
         }
 		[System.ComponentModel.Browsable(false)]
@@ -176,15 +174,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 			}
             set
             {
-                bool flag = false;
+                bool sizeChanged = false;
                 if (this.mScrollableSize != value)
                 {
-                    flag = true;
+                    sizeChanged = true;
                 }
                 // This can only be set with AutoScroll off. With AutoScroll on, the size comes
                 // from the children and this assignment is ignored.
-                bool assignFlag = !this.mAutoScroll && flag;
-                if (assignFlag)
+                if (!this.mAutoScroll && sizeChanged)
                 {
                     this.mScrollableSize = value;
                     this.UpdateScrollBars();
@@ -233,8 +230,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             set
             {
                 this.mVerticalScrollBarVisible = value;
-                bool flag = this.mVerticalScrollBar != null;
-                if (flag)
+                if (this.mVerticalScrollBar != null)
                 {
                     this.mVerticalScrollBar.Visible = this.mVerticalScrollBarVisible && mVerticalScrollNeeded;
                     base.PerformLayout(this.mVerticalScrollBar, "Visible");
@@ -254,8 +250,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         {
             // The bars are created once, as a pair. Turning AutoScroll on again does not create
             // duplicates.
-            bool flag = mHorizontalScrollBar != null || mVerticalScrollBar != null;
-            if (!flag)
+            if (mHorizontalScrollBar == null && mVerticalScrollBar == null)
             {
                 this.mHorizontalScrollBar = new ScrollBar
                 {
@@ -330,16 +325,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 		private void OnScrollBarScroll(object sender, System.Windows.Forms.ScrollEventArgs e)
 		{
             ScrollBar scrollBar = sender as ScrollBar;
-            bool flag = scrollBar == null;
-            if (flag)
+            if (scrollBar == null)
             {
                 return;
             }
             // Children are moved inside one layout suspension, so layout runs once rather than
             // once per child.
             this.SuspendLayout();
-            bool flag2 = scrollBar.Orientation == System.Windows.Forms.Orientation.Horizontal;
-            if (flag2)
+            if (scrollBar.Orientation == System.Windows.Forms.Orientation.Horizontal)
             {
                 this.ScrollTo(new Point(e.NewValue, this.mScrollPosition.Y));
             }
@@ -353,15 +346,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 		private void OnScrollBarValueChanging(object sender, System.EventArgs e)
 		{
             ScrollBar scrollBar = sender as ScrollBar;
-            bool flag = scrollBar == null;
-            if (!flag)
+            if (scrollBar != null)
             {
                 // While mScrolling is set, OnLayout skips UpdateScrollBars, so the bar ranges stay
                 // fixed during a drag. The ScrollPosition setter also leaves layout alone.
                 this.BeginScroll();
                 this.SuspendLayout();
-                bool flag2 = scrollBar.Orientation == System.Windows.Forms.Orientation.Horizontal;
-                if (flag2)
+                bool isHorizontal = scrollBar.Orientation == System.Windows.Forms.Orientation.Horizontal;
+                if (isHorizontal)
                 {
                     // The axis that is not being dragged uses mAppliedScrollPosition, not
                     // mScrollPosition. This keeps the offset used in ScrollTo the same as the
@@ -373,7 +365,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     this.ScrollTo(new System.Drawing.Point(mAppliedScrollPosition.X, this.mVerticalScrollBar.Value));
                 }
                 this.ResumeLayout();
-                if (flag2)
+                if (isHorizontal)
                 {
                     this.OnScroll(new System.Windows.Forms.ScrollEventArgs(ScrollEventType.ThumbTrack, this.mHorizontalScrollBar.Value, System.Windows.Forms.ScrollOrientation.HorizontalScroll));
                 }
@@ -391,8 +383,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 		{
             base.OnLayout(e);
             // This runs UpdateScrollBars on every layout, except during a drag.
-            bool scrollFlag = this.mScrolling;
-            if (!scrollFlag)
+            if (!this.mScrolling)
             {
                 this.UpdateScrollBars();
             }
@@ -405,19 +396,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         protected override void OnMouseWheel(System.Windows.Forms.MouseEventArgs e)
 		{
             base.OnMouseWheel(e);
-            bool flag0 = e.Delta == 0;
-            if (flag0)
+            if (e.Delta == 0)
             {
                 return;
             }
             // Vertical scrolling takes priority. The wheel scrolls horizontally only when no
             // vertical bar is visible. Each notch moves one SmallChange, whatever the size of
             // Delta.
-            bool flag3 = mVerticalScrollBar != null && mVerticalScrollBar.Visible;
-            if (flag3)
+            if (mVerticalScrollBar != null && mVerticalScrollBar.Visible)
             {
-                bool flag1 = e.Delta > 0;
-                if (flag1)
+                if (e.Delta > 0)
                 {
                     this.mVerticalScrollBar.Value -= this.mVerticalScrollBar.SmallChange;
                 }
@@ -428,11 +416,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             }
             else
             {
-                bool flag2 = mHorizontalScrollBar != null && mHorizontalScrollBar.Visible;
-                if (flag2)
+                if (mHorizontalScrollBar != null && mHorizontalScrollBar.Visible)
                 {
-                    bool flag4 = e.Delta > 0;
-                    if (flag4)
+                    if (e.Delta > 0)
                     {
                         this.mHorizontalScrollBar.Value -= this.mHorizontalScrollBar.SmallChange;
                     }
@@ -450,8 +436,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 		}
 		private void UpdateScrollBars()
         {
-            bool flag = this.mHorizontalScrollBar == null || this.mVerticalScrollBar == null;
-            if (flag)
+            if (this.mHorizontalScrollBar == null || this.mVerticalScrollBar == null)
             {
                 return;
             }
@@ -531,8 +516,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 		}
         private void ScrollTo(System.Drawing.Point scrollTo)
         {
-            bool panFlag = !this.mAutoScroll;
-            if (panFlag)
+            if (!this.mAutoScroll)
             {
                 this.mScrollPosition = scrollTo;
             }
@@ -592,16 +576,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 		{
             // Calling this more than once before EndScroll has no extra effect. One EndScroll ends
             // the whole drag.
-            bool flag = !this.mScrolling;
-            if (flag)
+            if (!this.mScrolling)
             {
                 this.mScrolling = true;
             }
         }
 		internal void EndScroll()
 		{
-			bool flag = !this.mScrolling;
-            if (!flag)
+            if (this.mScrolling)
             {
                 this.SuspendLayout();
                 // Scrolling to the current position only moves the children if the applied offset
