@@ -6,8 +6,9 @@ using System.Threading;
 
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
-    // The run-time fields that Weather.3 to Weather.8 use (current weather, forecasts, service,
-    // timer, cached layers, redraw flags); declared nowhere else.
+    // The run-time fields that the Service, Values, Paint, Layers, XmlData and Standby pieces
+    // use (current weather, forecasts, service, timer, cached layers, redraw flags); declared
+    // nowhere else.
     public partial class Weather
     {
         /// <summary>Lock of the current weather, the forecasts and the weather layers.</summary>

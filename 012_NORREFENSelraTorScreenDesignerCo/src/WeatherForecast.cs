@@ -1,8 +1,9 @@
 namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 {
     /// <summary>
-    /// Forecast slot of the WeatherForecast version of Weather (Weather.2.cs); that version keeps
-    /// only its empty start value, the data itself comes as WeatherData from the service.
+    /// Forecast slot of the WeatherForecast version of Weather (Weather.WebProperties.cs); that
+    /// version keeps only its empty start value, the data itself comes as WeatherData from the
+    /// service.
     /// </summary>
     internal sealed class WeatherForecast
     {
