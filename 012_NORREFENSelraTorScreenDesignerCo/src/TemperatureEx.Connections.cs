@@ -15,24 +15,24 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public partial class TemperatureEx
     {
-        // Redraw flags: background (aes), mode (aet), arrows (aeu), segment (aev), time switch (aew).
-        [NonSerialized] private Boolean aes = true;
-        [NonSerialized] private Boolean aet = true;
-        [NonSerialized] private Boolean aeu = true;
-        [NonSerialized] private Boolean aev = true;
-        [NonSerialized] private Boolean aew = true;
+        // Redraw flags of the background, mode, arrows, segment and time switch.
+        [NonSerialized] private Boolean redrawBackground = true;
+        [NonSerialized] private Boolean redrawMode = true;
+        [NonSerialized] private Boolean redrawArrows = true;
+        [NonSerialized] private Boolean redrawSegment = true;
+        [NonSerialized] private Boolean redrawTimeSwitch = true;
 
         /// <summary>Temperatures of the heater modes, one per mode separated by '#'.</summary>
-        [NonSerialized] private String aem = String.Empty;
+        [NonSerialized] private String heaterModesTemperature = String.Empty;
 
-        // Tiles: current (afk), target (afl), mode (afm), time switch (afn).
-        [NonSerialized] private Rectangle afk;
-        [NonSerialized] private Rectangle afl;
-        [NonSerialized] private Rectangle afm;
-        [NonSerialized] private Rectangle afn;
+        // Tiles of the current temperature, target, mode and time switch.
+        [NonSerialized] private Rectangle currentTemperatureArea;
+        [NonSerialized] private Rectangle targetTemperatureArea;
+        [NonSerialized] private Rectangle modeArea;
+        [NonSerialized] private Rectangle timeSwitchArea;
 
         /// <summary>Sorted copy of the colour segments.</summary>
-        [NonSerialized] private readonly List<ColorSegment> afo = new List<ColorSegment>();
+        [NonSerialized] private readonly List<ColorSegment> sortedColorSegments = new List<ColorSegment>();
 
         /// <summary>Location of the clock inside the time-switch tile.</summary>
         private static readonly Point ClockLocation = new Point(58, 20);
@@ -99,13 +99,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         }
 
         /// <summary>Sends the chosen heater mode.</summary>
-        private void afx(int mode) => SendValue(2, (long)mode);
+        private void SendHeaterMode(int mode) => SendValue(2, (long)mode);
 
         /// <summary>Sends the time-switch state.</summary>
-        private void afy(bool active) => SendValue(5, active);
+        private void SendTimeSwitch(bool active) => SendValue(5, active);
 
         /// <summary>Sends the temperatures of the heater modes.</summary>
-        private void afz(string temperatureOfModes) => SendValue(7, temperatureOfModes);
+        private void SendHeaterModesTemperature(string temperatureOfModes) => SendValue(7, temperatureOfModes);
 
         private void InitializeComponent()
         {
@@ -122,11 +122,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             if (disposing && !IsDisposed)
             {
                 ControlValueChanged = null;
-                afc?.Abort();
-                afd?.Abort();
-                afe?.Abort();
-                afc = afd = afe = null;
-                foreach (var image in new[] { aen, aeo, aep, aeq, aer })
+                updateEngineThread?.Abort();
+                selectModeThread?.Abort();
+                resetStateThread?.Abort();
+                updateEngineThread = selectModeThread = resetStateThread = null;
+                foreach (var image in new[] { segmentImage, backgroundImage, heaterModeImage, timeSwitchImage, arrowsImage })
                     image?.Dispose();
             }
 

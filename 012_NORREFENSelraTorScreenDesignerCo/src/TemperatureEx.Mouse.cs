@@ -16,9 +16,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			var clickLocation = PointToClient(new Point(MousePosition.X, MousePosition.Y));
 
 			// The popup opens for any click on an image skin, but on the tiled layout only for
-			// clicks inside the afk or afl tiles.
+			// clicks inside the currentTemperatureArea or targetTemperatureArea tiles.
 			var flag = mEnabledPopup
-				&& (mImage != null || afk.Contains(clickLocation) || afl.Contains(clickLocation));
+				&& (mImage != null || currentTemperatureArea.Contains(clickLocation) || targetTemperatureArea.Contains(clickLocation));
 
 			if (flag)
 				try
@@ -31,14 +31,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					PopupInstance.Owner = this;
 					PopupInstance.Minimum = mMinimum;
 					PopupInstance.Maximum = mMaximum;
-					PopupInstance.CurrentValue = aex;
-					PopupInstance.ActiveHeatingMode = afg;
+					PopupInstance.CurrentValue = currentTemperature;
+					PopupInstance.ActiveHeatingMode = selectedHeaterMode;
 					PopupInstance.IsCooling = IsCooling;
 					PopupInstance.IsHeating = IsHeating;
 
 					PopupInstance.Headline1 = mCaption;
 
-					PopupInstance.HeaterModesTemperature = aem;
+					PopupInstance.HeaterModesTemperature = heaterModesTemperature;
 
 
 					// Changes are only applied after OK; a cancelled popup leaves mode and
@@ -47,22 +47,22 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					if (dialogResult)
 					{
-						// The popup's mode is compared with afh, not with the afg value it was
-						// given.
-						if (PopupInstance.ActiveHeatingMode != afh)
-							afx(PopupInstance.ActiveHeatingMode);
+						// The popup's mode is compared with activeHeaterMode, not with the
+						// selectedHeaterMode value it was given.
+						if (PopupInstance.ActiveHeatingMode != activeHeaterMode)
+							SendHeaterMode(PopupInstance.ActiveHeatingMode);
 
 						// The setpoint strings are compared case-insensitively, so a change in
 						// letter case alone does not count as a new value.
-						if (string.Compare(aem, PopupInstance.HeaterModesTemperature, StringComparison.OrdinalIgnoreCase) != 0)
-							afz(PopupInstance.HeaterModesTemperature);
+						if (string.Compare(heaterModesTemperature, PopupInstance.HeaterModesTemperature, StringComparison.OrdinalIgnoreCase) != 0)
+							SendHeaterModesTemperature(PopupInstance.HeaterModesTemperature);
 					}
 				}
 				finally
 				{
 					// The press latch is released even if the popup throws, so later mouse-downs
 					// are not ignored.
-					afp = false;
+					isMousePressed = false;
 				}
 
 		}
@@ -72,23 +72,23 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			base.OnMouseDown(e);
 
 			var flag2 = e.Button == MouseButtons.Left;
-			// afp latches one press until the matching left-button release, so repeated mouse-down
-			// events are ignored in between.
-			if (!flag2 || afp)
+			// isMousePressed latches one press until the matching left-button release, so repeated
+			// mouse-down events are ignored in between.
+			if (!flag2 || isMousePressed)
 				return;
 
-			afp = true;
+			isMousePressed = true;
 
 			// With an image skin the arrows and clock are not hit-tested; only OnClick reacts.
 			var flag = mImage != null;
 			if (flag)
 				return;
 
-			if (!afm.IsEmpty)
+			if (!modeArea.IsEmpty)
 			{
 				var arrowUp = new Rectangle(
-					afm.Left + WebArrowUpLocation.X,
-					afm.Top + WebArrowUpLocation.Y,
+					modeArea.Left + WebArrowUpLocation.X,
+					modeArea.Top + WebArrowUpLocation.Y,
 					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Width,
 					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowUp.Height);
 
@@ -97,22 +97,22 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				{
 					// Any running hover thread is aborted before stepping the mode, so two threads
 					// never run at once.
-					var flag3 = afe != null;
+					var flag3 = resetStateThread != null;
 					if (flag3)
 					{
-						afe.Abort();
-						afe = null;
+						resetStateThread.Abort();
+						resetStateThread = null;
 					}
 
-					// The mode is stepped first and then passed through afv, which returns the
-					// value actually stored.
-					afg = WrapHeaterMode(++afg);
-					aff = true;
-					afa = true;
-					afb = false;
-					aeu = true;
-					aev = true;
-					aet = true;
+					// The mode is stepped first and then passed through WrapHeaterMode, which
+					// returns the value actually stored.
+					selectedHeaterMode = WrapHeaterMode(++selectedHeaterMode);
+					isSelectingMode = true;
+					arrowUpPressed = true;
+					arrowDownPressed = false;
+					redrawArrows = true;
+					redrawSegment = true;
+					redrawMode = true;
 
 					Invalidate();
 
@@ -126,28 +126,28 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				}
 
 				var arrowDown = new Rectangle(
-					afm.Left + WebArrowDownLocation.X,
-					afm.Top + WebArrowDownLocation.Y,
+					modeArea.Left + WebArrowDownLocation.X,
+					modeArea.Top + WebArrowDownLocation.Y,
 					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Width,
 					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_ArrowDown.Height);
 
 				var hasDown = arrowDown.Contains(e.Location);
 				if (hasDown)
 				{
-					var flag3 = afe != null;
+					var flag3 = resetStateThread != null;
 					if (flag3)
 					{
-						afe.Abort();
-						afe = null;
+						resetStateThread.Abort();
+						resetStateThread = null;
 					}
 
-					afg = WrapHeaterMode(--afg);
-					aff = true;
-					afa = false;
-					afb = true;
-					aeu = true;
-					aev = true;
-					aet = true;
+					selectedHeaterMode = WrapHeaterMode(--selectedHeaterMode);
+					isSelectingMode = true;
+					arrowUpPressed = false;
+					arrowDownPressed = true;
+					redrawArrows = true;
+					redrawSegment = true;
+					redrawMode = true;
 
 					Invalidate();
 
@@ -161,20 +161,20 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				}
 			}
 
-			bool flag10 = mShowTimeSwitch && !afn.IsEmpty;
+			bool flag10 = mShowTimeSwitch && !timeSwitchArea.IsEmpty;
 
 			if (flag10)
 			{
 				var clock = new Rectangle(
-					afn.Left + ClockLocation.X,
-					afn.Top + ClockLocation.Y,
+					timeSwitchArea.Left + ClockLocation.X,
+					timeSwitchArea.Top + ClockLocation.Y,
 					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Clock_64x64.Width,
 					NORREFEN.SelraTor.ScreenDesigner.Controls.Properties.Resources.Icon_Clock_64x64.Height);
 
 				if (clock.Contains(e.Location))
 				{
-					// The clock toggles the current aez state.
-					afy(!aez);
+					// The clock toggles the current timeSwitchActive state.
+					SendTimeSwitch(!timeSwitchActive);
 
 					var playAudioOnClick2 = base.PlayAudioOnClick;
 					if (playAudioOnClick2)
@@ -187,23 +187,23 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 		{
 			base.OnMouseUp(e);
 			var flag2 = e.Button == MouseButtons.Left;
-			if (flag2 && afp)
+			if (flag2 && isMousePressed)
 			{
-				afp = false;
+				isMousePressed = false;
 
-				if (afe != null)
+				if (resetStateThread != null)
 				{
-					afe.Abort();
-					afe = null;
+					resetStateThread.Abort();
+					resetStateThread = null;
 				}
 
 				// A new named thread starts on each left-button release that follows a latched
 				// press; OnMouseDown aborts it on the next arrow press.
-				afe = new Thread(ResetUpdateState)
+				resetStateThread = new Thread(ResetUpdateState)
 				{
 					Name = "Temperature_HoverTimer_" + Name
 				};
-				afe.Start();
+				resetStateThread.Start();
 			}
 		}
 
@@ -218,11 +218,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			var designMode = this.DesignMode;
 			if (designMode)
 			{
-				aes = true;
-				aew = true;
-				aet = true;
-				aeu = true;
-				aev = true;
+				redrawBackground = true;
+				redrawTimeSwitch = true;
+				redrawMode = true;
+				redrawArrows = true;
+				redrawSegment = true;
 
 				Invalidate();
 			}
@@ -273,31 +273,31 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					{
 						case 1:
 							rows = 4;
-							afk = new Rectangle(0, 0, SegmentWidth, BracketHeight);
-							afl = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
-							afm = new Rectangle(0, 260, SegmentWidth, BracketHeight);
-							afn = new Rectangle(0, 390, SegmentWidth, BracketHeight);
+							currentTemperatureArea = new Rectangle(0, 0, SegmentWidth, BracketHeight);
+							targetTemperatureArea = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
+							modeArea = new Rectangle(0, 260, SegmentWidth, BracketHeight);
+							timeSwitchArea = new Rectangle(0, 390, SegmentWidth, BracketHeight);
 							break;
 						case 2:
 							rows = 2;
-							afk = new Rectangle(0, 0, SegmentWidth, BracketHeight);
-							afl = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
-							afm = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
-							afn = new Rectangle(SegmentWidth, SegmentHeight, SegmentWidth, BracketHeight);
+							currentTemperatureArea = new Rectangle(0, 0, SegmentWidth, BracketHeight);
+							targetTemperatureArea = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
+							modeArea = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
+							timeSwitchArea = new Rectangle(SegmentWidth, SegmentHeight, SegmentWidth, BracketHeight);
 							break;
 						case 3:
 							rows = 2;
-							afk = new Rectangle(0, 0, SegmentWidth, BracketHeight);
-							afl = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
-							afm = new Rectangle(360, 0, SegmentWidth, BracketHeight);
-							afn = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
+							currentTemperatureArea = new Rectangle(0, 0, SegmentWidth, BracketHeight);
+							targetTemperatureArea = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
+							modeArea = new Rectangle(360, 0, SegmentWidth, BracketHeight);
+							timeSwitchArea = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
 							break;
 						case 4:
 							rows = 1;
-							afk = new Rectangle(0, 0, SegmentWidth, BracketHeight);
-							afl = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
-							afm = new Rectangle(360, 0, SegmentWidth, BracketHeight);
-							afn = new Rectangle(540, 0, SegmentWidth, BracketHeight);
+							currentTemperatureArea = new Rectangle(0, 0, SegmentWidth, BracketHeight);
+							targetTemperatureArea = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
+							modeArea = new Rectangle(360, 0, SegmentWidth, BracketHeight);
+							timeSwitchArea = new Rectangle(540, 0, SegmentWidth, BracketHeight);
 							break;
 					}
 				}
@@ -307,24 +307,24 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					{
 						case 1:
 							rows = 3;
-							afk = new Rectangle(0, 0, SegmentWidth, BracketHeight);
-							afl = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
-							afm = new Rectangle(0, 260, SegmentWidth, BracketHeight);
-							afn = new Rectangle(0, 390, SegmentWidth, BracketHeight);
+							currentTemperatureArea = new Rectangle(0, 0, SegmentWidth, BracketHeight);
+							targetTemperatureArea = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
+							modeArea = new Rectangle(0, 260, SegmentWidth, BracketHeight);
+							timeSwitchArea = new Rectangle(0, 390, SegmentWidth, BracketHeight);
 							break;
 						case 2:
 							rows = 2;
-							afk = new Rectangle(0, 0, SegmentWidth, BracketHeight);
-							afl = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
-							afm = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
-							afn = new Rectangle(SegmentWidth, SegmentHeight, SegmentWidth, BracketHeight);
+							currentTemperatureArea = new Rectangle(0, 0, SegmentWidth, BracketHeight);
+							targetTemperatureArea = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
+							modeArea = new Rectangle(0, SegmentHeight, SegmentWidth, BracketHeight);
+							timeSwitchArea = new Rectangle(SegmentWidth, SegmentHeight, SegmentWidth, BracketHeight);
 							break;
 						case 3:
 							rows = 1;
-							afk = new Rectangle(0, 0, SegmentWidth, BracketHeight);
-							afl = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
-							afm = new Rectangle(360, 0, SegmentWidth, BracketHeight);
-							afn = new Rectangle(3, SegmentHeight, SegmentWidth, BracketHeight);
+							currentTemperatureArea = new Rectangle(0, 0, SegmentWidth, BracketHeight);
+							targetTemperatureArea = new Rectangle(SegmentWidth, 0, SegmentWidth, BracketHeight);
+							modeArea = new Rectangle(360, 0, SegmentWidth, BracketHeight);
+							timeSwitchArea = new Rectangle(3, SegmentHeight, SegmentWidth, BracketHeight);
 							break;
 					}
 				}
@@ -338,13 +338,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				// tall whatever height was set.
 				Height = rows * SegmentHeight;
 
-				aet = true;
-				aeu = true;
-				aev = true;
-				aew = true;
+				redrawMode = true;
+				redrawArrows = true;
+				redrawSegment = true;
+				redrawTimeSwitch = true;
 			}
 
-			aes = true;
+			redrawBackground = true;
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 						grfx1.DrawImage(mImage, ClientRectangle);
 
 						// Draw Color
-						using (var brush = new SolidBrush(Color.FromArgb(byColorAlpha, GetColorForValue(afq ? aex : mMinimum))))
+						using (var brush = new SolidBrush(Color.FromArgb(byColorAlpha, GetColorForValue(hasValue ? currentTemperature : mMinimum))))
 						{
 							grfx1.FillRectangle(brush, ClientRectangle);
 						}
@@ -70,7 +70,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 						{
 							// The value is shown with one decimal place and the web temperature
 							// unit appended.
-							var sValue = NORREFEN.SelraTor.Data.Convert.ToDecimal(aex, 1) + WebTemperatureUnit;
+							var sValue = NORREFEN.SelraTor.Data.Convert.ToDecimal(currentTemperature, 1) + WebTemperatureUnit;
 
 							// Draw outline text
 							if (!mValueLocation.IsEmpty && !String.IsNullOrEmpty(sValue))
@@ -105,46 +105,47 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				// Cached layers are rebuilt only when missing or flagged dirty; otherwise the
 				// stored bitmap is reused on each paint.
-				if (aeo == null || aes)
+				if (backgroundImage == null || redrawBackground)
 				{
 					DrawHeaterMode();
 				}
 
-				if (aeo != null)
+				if (backgroundImage != null)
 				{
-					grfx.DrawImage(aeo, 0, 0, aeo.Width, aeo.Height);
+					grfx.DrawImage(backgroundImage, 0, 0, backgroundImage.Width, backgroundImage.Height);
 				}
 
 				#endregion
 
 				#region Draw Mode
 
-				// With aff set the mode image follows afg, otherwise afh.
-				if (aep == null || aet)
+				// With isSelectingMode set the mode image follows selectedHeaterMode, otherwise
+				// activeHeaterMode.
+				if (heaterModeImage == null || redrawMode)
 				{
-					if (aff)
+					if (isSelectingMode)
 					{
-						DrawAllSegments((HeaterTaskModes)afg);
+						DrawAllSegments((HeaterTaskModes)selectedHeaterMode);
 					}
 					else
 					{
-						DrawAllSegments((HeaterTaskModes)afh);
+						DrawAllSegments((HeaterTaskModes)activeHeaterMode);
 					}
 				}
 
-				if (aep != null)
+				if (heaterModeImage != null)
 				{
-					grfx.DrawImage(aep, afm.Left, afm.Top, aep.Width, aep.Height);
+					grfx.DrawImage(heaterModeImage, modeArea.Left, modeArea.Top, heaterModeImage.Width, heaterModeImage.Height);
 				}
 
-				if (aer == null || aeu)
+				if (arrowsImage == null || redrawArrows)
 				{
 					DrawArrows();
 				}
 
-				if (aer != null)
+				if (arrowsImage != null)
 				{
-					grfx.DrawImage(aer, afm.Left, afm.Top, aer.Width, aer.Height);
+					grfx.DrawImage(arrowsImage, modeArea.Left, modeArea.Top, arrowsImage.Width, arrowsImage.Height);
 				}
 
 				#endregion
@@ -153,19 +154,19 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				// The time-switch bitmap is rebuilt only while it is shown, though it stays cached
 				// when hidden.
-				if ((aeq == null || aew) && mShowTimeSwitch)
+				if ((timeSwitchImage == null || redrawTimeSwitch) && mShowTimeSwitch)
 				{
 					// Check Memory
-					if (aeq != null)
+					if (timeSwitchImage != null)
 					{
-						aeq.Dispose();
+						timeSwitchImage.Dispose();
 					}
 
-					aeq = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
+					timeSwitchImage = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
 
-					using (var grfx1 = Graphics.FromImage(aeq))
+					using (var grfx1 = Graphics.FromImage(timeSwitchImage))
 					{
-						DrawTimeSwitchIcon(grfx1, aez);
+						DrawTimeSwitchIcon(grfx1, timeSwitchActive);
 					}
 
 					// Check Disable Mode
@@ -173,29 +174,29 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					{
 						// The greyed copy replaces the cached bitmap, so it is built only once per
 						// rebuild.
-						aeq = Drawing.GetImageDisabled(aeq);
+						timeSwitchImage = Drawing.GetImageDisabled(timeSwitchImage);
 					}
 				}
 
-				if (aeq != null && mShowTimeSwitch && !afn.IsEmpty)
+				if (timeSwitchImage != null && mShowTimeSwitch && !timeSwitchArea.IsEmpty)
 				{
-					grfx.DrawImage(aeq, afn.Left, afn.Top, aeq.Width, aeq.Height);
+					grfx.DrawImage(timeSwitchImage, timeSwitchArea.Left, timeSwitchArea.Top, timeSwitchImage.Width, timeSwitchImage.Height);
 				}
 
 				#endregion
 
 				#region Draw Segment
 
-				// A mode change (aet) also rebuilds the segment, because the target value and its
-				// colours depend on aff.
-				if (aen == null || aev || aet)
+				// A mode change (redrawMode) also rebuilds the segment, because the target value
+				// and its colours depend on isSelectingMode.
+				if (segmentImage == null || redrawSegment || redrawMode)
 				{
 					DrawTemperatureSegment();
 				}
 
-				if (aen != null)
+				if (segmentImage != null)
 				{
-					grfx.DrawImage(aen, 0, 0, aen.Width, aen.Height);
+					grfx.DrawImage(segmentImage, 0, 0, segmentImage.Width, segmentImage.Height);
 				}
 
 				#endregion
@@ -203,11 +204,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			// Flags are cleared after every completed paint on either path, so a change is taken
 			// up by the next paint only.
-			aes = false;
-			aeu = false;
-			aew = false;
-			aet = false;
-			aev = false;
+			redrawBackground = false;
+			redrawArrows = false;
+			redrawTimeSwitch = false;
+			redrawMode = false;
+			redrawSegment = false;
 		}
 
 		#endregion
@@ -218,28 +219,28 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 		/// <summary>
 		/// Builds the cached segment bitmap holding the current value and thermometer on the left
-		/// and the target on the right, placed by afk and afl.
+		/// and the target on the right, placed by currentTemperatureArea and targetTemperatureArea.
 		/// </summary>
 		private void DrawTemperatureSegment()
 		{
 			// Check Size
-			if (afk.IsEmpty || afl.IsEmpty)
+			if (currentTemperatureArea.IsEmpty || targetTemperatureArea.IsEmpty)
 			{
-				// With either area empty the old aen stays as it is.
+				// With either area empty the old segmentImage stays as it is.
 				return;
 			}
 
 			// Check Memory
-			if (aen != null)
+			if (segmentImage != null)
 			{
-				aen.Dispose();
+				segmentImage.Dispose();
 			}
 
 			// Allocate Memory
-			aen = new Bitmap(afk.Width + afl.Left, afl.Top + afl.Height, PixelFormat.Format32bppPArgb);
+			segmentImage = new Bitmap(currentTemperatureArea.Width + targetTemperatureArea.Left, targetTemperatureArea.Top + targetTemperatureArea.Height, PixelFormat.Format32bppPArgb);
 
 			// My Graphics
-			using (var grfx1 = Graphics.FromImage(aen))
+			using (var grfx1 = Graphics.FromImage(segmentImage))
 			{
 				grfx1.SmoothingMode = DrawingMode;
 
@@ -253,28 +254,29 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				var color2 = GetCurrentForeColorOutline(this, isActive);
 				var color4 = GetCurrentBackColor(this);
 
-				Drawing.DrawNumberWithSubscriptDecimalPlaces(grfx1, aex, 1, WebTemperatureUnit, WebFontTemperature, color1, color2, WebRectangleTemperatureCurrent, ShowGlow);
+				Drawing.DrawNumberWithSubscriptDecimalPlaces(grfx1, currentTemperature, 1, WebTemperatureUnit, WebFontTemperature, color1, color2, WebRectangleTemperatureCurrent, ShowGlow);
 
-				Drawing.DrawThermometer(grfx1, aex, mMinimum, mMaximum, color4, DrawingSettings.TemperatureEx.Inactive, new Point(afk.Left + WebTemperatureFrameLocation.X, WebTemperatureFrameLocation.Y));
+				Drawing.DrawThermometer(grfx1, currentTemperature, mMinimum, mMaximum, color4, DrawingSettings.TemperatureEx.Inactive, new Point(currentTemperatureArea.Left + WebTemperatureFrameLocation.X, WebTemperatureFrameLocation.Y));
 
 				#endregion
 
 				#region Draw Temperature Target
 
-				var color5 = aff ? WebColorActive : ForeColor;
-				var color6 = GetCurrentForeColorOutline(this, aff);
-				var color7 = (afi && IsCooling) ? WebColorCooling : WebColorActive;
-				var dTarget = aey;
+				var color5 = isSelectingMode ? WebColorActive : ForeColor;
+				var color6 = GetCurrentForeColorOutline(this, isSelectingMode);
+				var color7 = (inTestMode && IsCooling) ? WebColorCooling : WebColorActive;
+				var dTarget = targetTemperature;
 
-				// With aff set, the target comes from aem via afg when age succeeds, passed
-				// through afw with the minimum and maximum; otherwise aey is used.
-				if (aff)
+				// With isSelectingMode set, the target comes from heaterModesTemperature via
+				// selectedHeaterMode when TryGetTemperatureOfMode succeeds, passed through
+				// LimitToRange with the minimum and maximum; otherwise targetTemperature is used.
+				if (isSelectingMode)
 				{
 					#region Mask
 
 					Double d;
 
-					if (TryGetTemperatureOfMode(aem, afg, out d))
+					if (TryGetTemperatureOfMode(heaterModesTemperature, selectedHeaterMode, out d))
 					{
 						dTarget = LimitToRange(mMinimum, mMaximum, d);
 					}
@@ -284,7 +286,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				Drawing.DrawNumberWithSubscriptDecimalPlaces(grfx1, dTarget, 1, WebTemperatureUnit, WebFontTemperature, color5, color6, WebRectangleTemperatureTarget, ShowGlow);
 
-				Drawing.DrawThermometer(grfx1, dTarget, mMinimum, mMaximum, color7, DrawingSettings.TemperatureEx.Inactive, new Point(afl.Left + WebTemperatureFrameLocation.X, afl.Top + WebTemperatureFrameLocation.Y));
+				Drawing.DrawThermometer(grfx1, dTarget, mMinimum, mMaximum, color7, DrawingSettings.TemperatureEx.Inactive, new Point(targetTemperatureArea.Left + WebTemperatureFrameLocation.X, targetTemperatureArea.Top + WebTemperatureFrameLocation.Y));
 
 				#endregion
 			}
@@ -292,7 +294,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// Check Disable Mode
 			if (!Enabled)
 			{
-				aen = Drawing.GetImageDisabled(aen);
+				segmentImage = Drawing.GetImageDisabled(segmentImage);
 			}
 		}
 

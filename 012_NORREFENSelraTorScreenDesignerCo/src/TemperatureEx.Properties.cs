@@ -34,9 +34,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (cLineColor != value)
                 {
                     cLineColor = value;
-                    // Only aes is set here, whereas Font and ForeColor set all four flags, because
-                    // the line color affects fewer of them.
-                    aes = true;
+                    // Only redrawBackground is set here, whereas Font and ForeColor set all four
+                    // flags, because the line color affects fewer of them.
+                    redrawBackground = true;
                     base.Invalidate();
                 }
             }
@@ -59,13 +59,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 if (base.Font != value)
                 {
-                    // Setting aes, aew, aet and aev together makes every text-dependent part
-                    // honour the new font on the next paint.
+                    // Setting redrawBackground, redrawTimeSwitch, redrawMode and redrawSegment
+                    // together makes every text-dependent part honour the new font on the next
+                    // paint.
                     base.Font = value;
-                    aes = true;
-                    aew = true;
-                    aet = true;
-                    aev = true;
+                    redrawBackground = true;
+                    redrawTimeSwitch = true;
+                    redrawMode = true;
+                    redrawSegment = true;
                     base.Invalidate();
                 }
             }
@@ -90,10 +91,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (base.ForeColor != value)
                 {
                     base.ForeColor = value;
-                    aet = true;
-                    aew = true;
-                    aes = true;
-                    aev = true;
+                    redrawMode = true;
+                    redrawTimeSwitch = true;
+                    redrawBackground = true;
+                    redrawSegment = true;
                     base.Invalidate();
                 }
             }
@@ -113,10 +114,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 if (base.ForeColorOutline != value)
                 {
-                    aes = true;
-                    aew = true;
-                    aet = true;
-                    aev = true;
+                    redrawBackground = true;
+                    redrawTimeSwitch = true;
+                    redrawMode = true;
+                    redrawSegment = true;
                     base.ForeColorOutline = value;
                 }
             }
@@ -148,7 +149,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         throw new ArgumentException("The maximum value can't be set to less than the minimum.");
                     }
                     this.mMaximum = value;
-                    aev = true;
+                    redrawSegment = true;
                     base.Invalidate();
                 }
             }
@@ -178,7 +179,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         throw new ArgumentException("The minimum value can't be set to bigger than the maximum.");
                     }
                     this.mMinimum = value;
-                    aev = true;
+                    redrawSegment = true;
                     base.Invalidate();
                 }
             }
@@ -198,7 +199,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 if (base.ShowGlow != value)
                 {
-                    aev = true;
+                    redrawSegment = true;
                     base.ShowGlow = value;
                 }
             }
@@ -266,17 +267,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             get
             {
                 // When mImage is set, no web image is offered here; WebImageRegion supplies that
-                // image instead. Otherwise aeo is built on first access and the same instance is
-                // returned afterwards.
+                // image instead. Otherwise backgroundImage is built on first access and the same
+                // instance is returned afterwards.
                 if (this.mImage != null)
                 {
                     return null;
                 }
-                if (this.aeo == null)
+                if (this.backgroundImage == null)
                 {
                     this.DrawHeaterMode();
                 }
-                return this.aeo;
+                return this.backgroundImage;
             }
         }
 

@@ -15,12 +15,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 		private void DrawAllSegments(HeaterTaskModes Mode)
 		{
 			// The previous cached bitmap is released before a new one is drawn in its place.
-			if (aep != null)
-				aep.Dispose();
+			if (heaterModeImage != null)
+				heaterModeImage.Dispose();
 
-			aep = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
+			heaterModeImage = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
 
-			var gw = Graphics.FromImage(aep);
+			var gw = Graphics.FromImage(heaterModeImage);
 			try
 			{
 				gw.SmoothingMode = DrawingMode;
@@ -39,7 +39,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			// and label together. The result replaces the cached segment.
 			if (!Enabled)
 			{
-				aep = Drawing.GetImageDisabled(aep);
+				heaterModeImage = Drawing.GetImageDisabled(heaterModeImage);
 			}
 		}
 
@@ -122,12 +122,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 		private void DrawHeaterMode()
 		{
-			if (aeo != null)
-				aeo.Dispose();
+			if (backgroundImage != null)
+				backgroundImage.Dispose();
 
-			aeo = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
+			backgroundImage = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
 
-			var g = Graphics.FromImage(aeo);
+			var g = Graphics.FromImage(backgroundImage);
 			try
 			{
 				g.SmoothingMode = DrawingMode;
@@ -135,18 +135,18 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				g.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
 				// An empty rectangle means no bracket is laid out, so that bracket is skipped.
-				if (!afk.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExCurrent, Font, ForeColor, ForeColorOutline, afk, cLineColor, 81);
+				if (!currentTemperatureArea.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExCurrent, Font, ForeColor, ForeColorOutline, currentTemperatureArea, cLineColor, 81);
 
-				if (!afl.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExTarget, Font, ForeColor, ForeColorOutline, afl, cLineColor, 81);
+				if (!targetTemperatureArea.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExTarget, Font, ForeColor, ForeColorOutline, targetTemperatureArea, cLineColor, 81);
 
-				if (!afm.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExMode, Font, ForeColor, ForeColorOutline, afm, cLineColor, 9);
+				if (!modeArea.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExMode, Font, ForeColor, ForeColorOutline, modeArea, cLineColor, 9);
 
 				// The time-switch bracket is drawn only while the time switch is shown.
-				if (mShowTimeSwitch && !afn.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExTimeSwitch, Font, ForeColor, ForeColorOutline, afn, cLineColor, 9);
+				if (mShowTimeSwitch && !timeSwitchArea.IsEmpty)
+					Drawing.DrawBracket(g, i.TemperatureExTimeSwitch, Font, ForeColor, ForeColorOutline, timeSwitchArea, cLineColor, 9);
 			}
 			finally
 			{
@@ -156,24 +156,24 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			if (!Enabled)
 			{
-				aeo = Drawing.GetImageDisabled(aeo);
+				backgroundImage = Drawing.GetImageDisabled(backgroundImage);
 			}
 		}
 
 		private void DrawArrows()
 		{
-			if (aer != null)
-				aer.Dispose();
+			if (arrowsImage != null)
+				arrowsImage.Dispose();
 
-			aer = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
+			arrowsImage = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
 
-			var g = Graphics.FromImage(aer);
+			var g = Graphics.FromImage(arrowsImage);
 			try
 			{
 				g.SmoothingMode = DrawingMode;
 				g.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-				if (afa)
+				if (arrowUpPressed)
 				{
 					using (var arrowImage = WebArrowUpActive)
 						g.DrawImage(arrowImage, WebArrowUpLocation);
@@ -184,7 +184,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 						g.DrawImage(WebArrowUp, WebArrowUpLocation);
 				}
 
-				if (afb)
+				if (arrowDownPressed)
 				{
 					using (var arrowImage = WebArrowDownActive)
 						g.DrawImage(WebArrowDownActive, WebArrowDownLocation);
@@ -212,7 +212,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			if (!Enabled)
 			{
-				aer = Drawing.GetImageDisabled(aer);
+				arrowsImage = Drawing.GetImageDisabled(arrowsImage);
 			}
 		}
 

@@ -16,60 +16,60 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
     private void StartUpdateEngine()
     {
-      bool selectModeThreadIsRunning = afd != null;
+      bool selectModeThreadIsRunning = selectModeThread != null;
 
       if (selectModeThreadIsRunning) //Stop last running Thread
       {
         // Only one select-mode thread may run; a new update cancels the pending one.
-        afd.Abort();
-        afd = null;
+        selectModeThread.Abort();
+        selectModeThread = null;
       }
 
-      if (afc != null)
-        afc.Abort();
+      if (updateEngineThread != null)
+        updateEngineThread.Abort();
 
-      afc = new Thread(UpdateEngine);
-      afc.Name = "TemperatureEx_updateEngine_" + Name;
-      afc.Start();
+      updateEngineThread = new Thread(UpdateEngine);
+      updateEngineThread.Name = "TemperatureEx_updateEngine_" + Name;
+      updateEngineThread.Start();
     }
 
     private void UpdateEngine()
     {
       // Waits before checking, so rapid value or mode changes settle into one refresh.
       Thread.Sleep(SelectModeWaitTime);
-      if (afh != afg) // if there is a change: start the select mode engine
+      if (activeHeaterMode != selectedHeaterMode) // if there is a change: start the select mode engine
       {
-        afx(afg);
-        bool selectModeThreadIsRunning = afd != null;
+        SendHeaterMode(selectedHeaterMode);
+        bool selectModeThreadIsRunning = selectModeThread != null;
         if (selectModeThreadIsRunning)
-          afd.Abort();
+          selectModeThread.Abort();
 
-        afd = new Thread(SelectModeEngine);
-        afd.Name = "TemperatureEx_selectModeEngine_" + Name;
-        afd.Start();
+        selectModeThread = new Thread(SelectModeEngine);
+        selectModeThread.Name = "TemperatureEx_selectModeEngine_" + Name;
+        selectModeThread.Start();
         return;
       }
 
-      aff = false;
-      aet = true;
+      isSelectingMode = false;
+      redrawMode = true;
       InvalidateControl();
     }
 
     private void SelectModeEngine()
     {
       Thread.Sleep(EngineResultWaitTime);
-      afg = afh;
-      aff = false;
-      aet = true;
+      selectedHeaterMode = activeHeaterMode;
+      isSelectingMode = false;
+      redrawMode = true;
       InvalidateControl();
     }
 
     private void ResetUpdateState()
     {
       Thread.Sleep(200);
-      afb = false;
-      afa = false;
-      aeu = true;
+      arrowDownPressed = false;
+      arrowUpPressed = false;
+      redrawArrows = true;
       InvalidateControl();
     }
 
@@ -126,20 +126,20 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         if (mColorSegments.Count == 0)
           return;
 
-        afo.Clear();
+        sortedColorSegments.Clear();
         foreach (var tempSeg in mColorSegments)
         {
           bool none = tempSeg == null;
           if (none)
             continue;
 
-          afo.Add(tempSeg.Clone());
+          sortedColorSegments.Add(tempSeg.Clone());
         }
-        afo.Sort();
+        sortedColorSegments.Sort();
       }
       finally
       {
-        aes = true;
+        redrawBackground = true;
         Invalidate();
       }
     }
@@ -149,16 +149,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
       Color tempColor = NORREFEN.SelraTor.Controls.ResourceManager.DrawingSettings.General.Active1;
 
       // The sorted clone is built lazily when segments exist but the clone is still empty.
-      if (mColorSegments.Count > 0 && afo.Count == 0)
+      if (mColorSegments.Count > 0 && sortedColorSegments.Count == 0)
         RebuildColorSegmentsClone();
 
-      if (afo.Count == 0)
+      if (sortedColorSegments.Count == 0)
         return tempColor;
 
       int index = 0;
-      ColorSegment nextSegment = afo[0];
+      ColorSegment nextSegment = sortedColorSegments[0];
       ColorSegment lastSegment = null;
-      foreach (var tempSeg in afo)
+      foreach (var tempSeg in sortedColorSegments)
       {
         try
         {
@@ -166,7 +166,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             continue;
 
           if (index > 1)
-            nextSegment = afo[index - 1];
+            nextSegment = sortedColorSegments[index - 1];
 
           lastSegment = tempSeg;
           break;
@@ -179,7 +179,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
       // A value at or above every segment falls back to the last segment.
       if (lastSegment == null)
-        lastSegment = afo[afo.Count - 1];
+        lastSegment = sortedColorSegments[sortedColorSegments.Count - 1];
 
       using (var image = new Bitmap(400, 1, PixelFormat.Format32bppPArgb))
       {

@@ -39,7 +39,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             if (!ConnectionPropertyExtension.HasValue(this, e))
                 return;
 
-            if (afi)
+            if (inTestMode)
             {
                 if ((e.Value is double) || (e.Value is int) || (e.Value is long) ||
                     (e.Value is short) || (e.Value is byte))
@@ -48,31 +48,31 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     // minimum 20, maximum 120 and a value 50, the result is 100 * 50 / 100 + 20 =
                     // 70, then clamped to the limits.
                     var newValue = LimitToRange(mMinimum, mMaximum, (mMaximum - mMinimum) * ToDouble(e.Value, CultureInfo.InvariantCulture) / 100d + mMinimum);
-                    if (aex != newValue)
+                    if (currentTemperature != newValue)
                     {
                         // Demo mode moves the target together with the measured value, so both
                         // readings show the same number.
-                        aey = aex = newValue;
-                        afq = true;
-                        aes = true;
-                        aev = true;
+                        targetTemperature = currentTemperature = newValue;
+                        hasValue = true;
+                        redrawBackground = true;
+                        redrawSegment = true;
                         Invalidate();
                     }
 
                     // Every tenth numeric update, starting with the first because the counter
                     // begins its cycle at a multiple of ten, flips heating, cooling and the extra
                     // state together.
-                    if (afj % 10 == 0)
+                    if (testUpdateCounter % 10 == 0)
                     {
                         IsHeating = !IsHeating;
                         IsCooling = !IsCooling;
-                        aez = !aez;
-                        aew = true;
-                        aev = true;
+                        timeSwitchActive = !timeSwitchActive;
+                        redrawTimeSwitch = true;
+                        redrawSegment = true;
                         Invalidate();
                     }
 
-                    afj++;
+                    testUpdateCounter++;
                 }
                 return;
             }
@@ -91,17 +91,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (string.Compare(mConnectionProperties[0].ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     var newValue = LimitToRange(mMinimum, mMaximum, ToDouble(e.Value, CultureInfo.InvariantCulture));
-                    if (aex != newValue)
+                    if (currentTemperature != newValue)
                     {
-                        aex = newValue;
-                        afq = true;
+                        currentTemperature = newValue;
+                        hasValue = true;
                         // Only the control that currently owns the shared popup pushes values into
                         // it, so a popup opened on another control is left untouched.
                         if (PopupInstance.Owner == this)
-                            PopupInstance.CurrentValue = aex;
+                            PopupInstance.CurrentValue = currentTemperature;
 
-                        aes = true;
-                        aev = true;
+                        redrawBackground = true;
+                        redrawSegment = true;
                         Invalidate();
                     }
                 }
@@ -110,29 +110,29 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     var targetValue = LimitToRange(mMinimum, mMaximum, ToDouble(e.Value, CultureInfo.InvariantCulture));
                     // An incoming target from the data source cancels any pending operation held
                     // here before the new target is applied.
-                    if (afd != null)
+                    if (selectModeThread != null)
                     {
-                        afd.Abort();
-                        afd = null;
+                        selectModeThread.Abort();
+                        selectModeThread = null;
                     }
 
-                    if (aey != targetValue)
+                    if (targetTemperature != targetValue)
                     {
-                        aey = targetValue;
-                        aev = true;
+                        targetTemperature = targetValue;
+                        redrawSegment = true;
                     }
 
                     // The redraw flag is set even when the target is unchanged, so the area is
                     // repainted on every target update.
-                    aet = true;
+                    redrawMode = true;
                     Invalidate();
                 }
                 else if (string.Compare(mConnectionProperties[2].ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     // Both mode fields are set to the received value, and the flag is cleared.
-                    afg = afh = Convert.ToInt32(e.Value, CultureInfo.InvariantCulture);
-                    aff = false;
-                    aet = true;
+                    selectedHeaterMode = activeHeaterMode = Convert.ToInt32(e.Value, CultureInfo.InvariantCulture);
+                    isSelectingMode = false;
+                    redrawMode = true;
                     Invalidate();
                 }
                 return;
@@ -146,7 +146,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     if (PopupInstance.Owner == this)
                         PopupInstance.IsHeating = IsHeating;
 
-                    aev = true;
+                    redrawSegment = true;
                     Invalidate();
                 }
                 else if (string.Compare(mConnectionProperties[4].ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) == 0)
@@ -155,13 +155,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     if (PopupInstance.Owner == this)
                         PopupInstance.IsCooling = IsCooling;
 
-                    aev = true;
+                    redrawSegment = true;
                     Invalidate();
                 }
                 else if (string.Compare(mConnectionProperties[5].ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) == 0)
                 {
-                    aez = boolValue;
-                    aew = true;
+                    timeSwitchActive = boolValue;
+                    redrawTimeSwitch = true;
                     Invalidate();
                 }
                 else if (string.Compare(mConnectionProperties[6].ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) == 0)
@@ -178,7 +178,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             if ((text = e.Value as string) != null &&
                 string.Compare(mConnectionProperties[7].ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) == 0)
             {
-                aem = text;
+                heaterModesTemperature = text;
             }
         }
 
@@ -224,22 +224,22 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// <summary>Resets the control to initial values.</summary>
         public void Reset()
         {
-            afg = afh = 0;
+            selectedHeaterMode = activeHeaterMode = 0;
             // Measured and target values return to the minimum rather than zero so they stay
             // inside the limits.
-            aex = mMinimum;
-            afq = false;
-            aey = mMinimum;
+            currentTemperature = mMinimum;
+            hasValue = false;
+            targetTemperature = mMinimum;
             IsHeating = false;
             IsCooling = false;
-            aez = false;
+            timeSwitchActive = false;
 
             // Every redraw flag is raised so all parts repaint from the reset state.
-            aes = true;
-            aeu = true;
-            aew = true;
-            aet = true;
-            aev = true;
+            redrawBackground = true;
+            redrawArrows = true;
+            redrawTimeSwitch = true;
+            redrawMode = true;
+            redrawSegment = true;
             Invalidate();
         }
     }

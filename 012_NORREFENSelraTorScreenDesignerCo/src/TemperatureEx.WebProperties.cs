@@ -407,9 +407,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // Returning early when the mode is unchanged makes repeated calls with the same value
             // cost nothing.
-            if (afi == isTestMode) return;
-            // The mode is stored in afi, so true means test mode and false means design mode.
-            afi = isTestMode;
+            if (inTestMode == isTestMode) return;
+            // The mode is stored in inTestMode, so true means test mode and false means design
+            // mode.
+            inTestMode = isTestMode;
         }
     }
 }

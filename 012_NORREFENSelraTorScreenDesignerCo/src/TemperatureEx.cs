@@ -60,46 +60,46 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// deserialization.
         /// </summary>
         [field: NonSerialized]
-        private Image aen;
+        private Image segmentImage;
         [field: NonSerialized]
-        private Image aeo;
+        private Image backgroundImage;
         [field: NonSerialized]
-        private Image aep;
+        private Image heaterModeImage;
         [field: NonSerialized]
-        private Image aeq;
+        private Image timeSwitchImage;
         [field: NonSerialized]
-        private Image aer;
+        private Image arrowsImage;
 
         [field: NonSerialized]
-        private Double aex;
+        private Double currentTemperature;
         [field: NonSerialized]
-        private Double aey;
+        private Double targetTemperature;
 
         [NonSerialized]
-        private Boolean aez;
+        private Boolean timeSwitchActive;
         [NonSerialized]
-        private Boolean afa;
+        private Boolean arrowUpPressed;
         [NonSerialized]
-        private Boolean afb;
+        private Boolean arrowDownPressed;
 
         [NonSerialized]
-        private Thread afc;
+        private Thread updateEngineThread;
         [NonSerialized]
-        private Thread afd;
+        private Thread selectModeThread;
         [NonSerialized]
-        private Thread afe;
+        private Thread resetStateThread;
         [NonSerialized]
-        private Boolean aff;
+        private Boolean isSelectingMode;
         [NonSerialized]
-        private Int32 afg;
+        private Int32 selectedHeaterMode;
         [NonSerialized]
-        private Int32 afh;
+        private Int32 activeHeaterMode;
         [NonSerialized]
-        private Boolean afi;
+        private Boolean inTestMode;
         [NonSerialized]
-        private Int32 afj;
+        private Int32 testUpdateCounter;
         [NonSerialized]
-        private Boolean afp;
+        private Boolean isMousePressed;
 
         /// <summary>
         /// The image is serializable here but carries XmlIgnore on its property, so it is left out
@@ -110,7 +110,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         private Single mMinimum;
         private Boolean mShowTimeSwitch;
         [NonSerialized]
-        private Boolean afq;
+        private Boolean hasValue;
         private ConnectionPropertyCollection mConnectionProperties;
 
         #endregion
@@ -136,7 +136,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 if (mValueLocation == value) return;
                 mValueLocation = value;
-                aes = true;
+                redrawBackground = true;
                 // Refresh repaints immediately, whereas the sibling setters only invalidate and
                 // wait for the next paint cycle.
                 Refresh();
@@ -158,7 +158,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 if (cForeColorValue == value) return;
                 cForeColorValue = value;
-                aes = true;
+                redrawBackground = true;
                 Invalidate();
             }
         }
@@ -180,7 +180,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (flag)
                     return;
                 cForeColorOutlineValue = value;
-                aes = true;
+                redrawBackground = true;
                 Invalidate();
             }
         }
@@ -202,7 +202,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (flag)
                     return;
                 mShowValue = value;
-                aes = true;
+                redrawBackground = true;
                 Invalidate();
             }
         }
@@ -234,7 +234,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 mImage = value;
                 // The flag follows whether an image is present, unlike the other setters, which
                 // always set it to true.
-                aes = mImage != null;
+                redrawBackground = mImage != null;
                 // The change is pushed through OnResize rather than Invalidate, so the control's
                 // size-dependent handling runs again for the new image.
                 OnResize(EventArgs.Empty);
@@ -279,8 +279,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 Boolean flag = mTransparencyKey == value;
                 if (flag) return;
                 mTransparencyKey = value;
-                // Unlike the other Region properties, this does not set aes. It relies on OnResize
-                // alone to apply the new key.
+                // Unlike the other Region properties, this does not set redrawBackground. It relies
+                // on OnResize alone to apply the new key.
                 OnResize(EventArgs.Empty);
             }
         }
@@ -302,7 +302,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (flag)
                     return;
                 byColorAlpha = value;
-                aes = true;
+                redrawBackground = true;
                 Invalidate();
             }
         }
@@ -338,9 +338,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     foreach (ColorSegment colorSegment in value)
                         mColorSegments.Add(colorSegment);
                 }
-                // afo is cleared whenever the segments are replaced, so nothing it holds outlives
-                // the segment set it came from.
-                afo.Clear();
+                // sortedColorSegments is cleared whenever the segments are replaced, so nothing it
+                // holds outlives the segment set it came from.
+                sortedColorSegments.Clear();
                 Invalidate();
             }
         }
@@ -401,14 +401,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (base.DrawingMode == value)
                     return;
                 base.DrawingMode = value;
-                // Every aet to aew flag is raised so all cached drawing is redone in the new
-                // smoothing mode. No repaint is requested here, so the change shows on the next
-                // paint.
-                aet = true;
-                aeu = true;
-                aev = true;
-                aes = true;
-                aew = true;
+                // Every redraw flag is raised so all cached drawing is redone in the new smoothing
+                // mode. No repaint is requested here, so the change shows on the next paint.
+                redrawMode = true;
+                redrawArrows = true;
+                redrawSegment = true;
+                redrawBackground = true;
+                redrawTimeSwitch = true;
             }
         }
 

@@ -22,8 +22,8 @@ using TabControl = NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.TabControl;
 /// Popup with two tabs. The mode tab shows the current and target temperature and a thermometer,
 /// and lets the user choose a heating mode. The settings tab lists every mode with its stored
 /// target and lets the user step it by WebIncrementValue or reset it. All targets live in the
-/// single string heaterModesTemperature, which is read and written per mode index through age and
-/// agf.
+/// single string heaterModesTemperature, which is read and written per mode index through
+/// TryGetTemperatureOfMode and SetTemperatureOfMode.
 /// </summary>
 internal class TemperaturePopup : PopupForm
 {
@@ -166,8 +166,8 @@ internal class TemperaturePopup : PopupForm
         var mItems = new MenuTileItemCollection();
 
         // The loop index is cast to HeaterTaskModes, so menu positions, list rows and the index
-        // given to age and agf all equal the enum value. This holds only while the enum values run
-        // from 0 to heaterModeCount - 1 without gaps.
+        // given to TryGetTemperatureOfMode and SetTemperatureOfMode all equal the enum value. This
+        // holds only while the enum values run from 0 to heaterModeCount - 1 without gaps.
         for (var index = 0; index < TemperaturePopup.heaterModeCount; index++)
         {
             mItems.Add(new MenuTileItem(DefaultResources.GetHeaterText((HeaterTaskModes)index),
@@ -330,9 +330,9 @@ internal class TemperaturePopup : PopupForm
     {
         this.InvalidateModeTab();
 
-        // targetColor switches to the active colour only when age yields a value for the chosen
-        // mode. The paint handler compares it with the inactive colour to pick the outline colour
-        // of the target number.
+        // targetColor switches to the active colour only when TryGetTemperatureOfMode yields a
+        // value for the chosen mode. The paint handler compares it with the inactive colour to pick
+        // the outline colour of the target number.
         if (TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, this.modeMenu.SelectedItemIndex, out var newValue))
         {
             this.targetColor = TemperatureEx.GetCurrentForeColor(this.Owner, true);
@@ -439,8 +439,8 @@ internal class TemperaturePopup : PopupForm
                 TemperaturePopup.modeFont, foreColor, foreColorOutline, ContentAlignment.MiddleLeft,
                 new Rectangle(85, 0, 170, tempimage.Height), false);
 
-            // A row shows a value only when age returns true. Otherwise only the icon and the name
-            // are drawn.
+            // A row shows a value only when TryGetTemperatureOfMode returns true. Otherwise only
+            // the icon and the name are drawn.
             var drawNumber = TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, index, out var number);
 
             if (drawNumber)
@@ -567,8 +567,8 @@ internal class TemperaturePopup : PopupForm
 
         if (!TemperatureEx.TryGetTemperatureOfMode(this.heaterModesTemperature, this.settingsList.SelectedItemIndex, out var result))
         {
-            // When age returns false, its out value is stored as it is, without the step or the
-            // rounding.
+            // When TryGetTemperatureOfMode returns false, its out value is stored as it is, without
+            // the step or the rounding.
             this.SetSelectedModeTemperature(result);
 
             return;
@@ -613,8 +613,8 @@ internal class TemperaturePopup : PopupForm
 
     private void SetSelectedModeTemperature(double value)
     {
-        // The value goes through afw with Minimum and Maximum before agf writes it into the mode
-        // string at the selected index.
+        // The value goes through LimitToRange with Minimum and Maximum before SetTemperatureOfMode
+        // writes it into the mode string at the selected index.
         this.heaterModesTemperature = TemperatureEx.SetTemperatureOfMode(this.heaterModesTemperature, this.settingsList.SelectedItemIndex,
             TemperatureEx.LimitToRange(this.Minimum, this.Maximum, value));
 
