@@ -12,36 +12,36 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     public partial class Weather
     {
         /// <summary>Lock of the current weather, the forecasts and the weather layers.</summary>
-        [NonSerialized] private readonly object avk = new object();
+        [NonSerialized] private readonly object dataLock = new object();
         /// <summary>Lock of the wind rose layer.</summary>
-        [NonSerialized] private readonly object avj = new object();
+        [NonSerialized] private readonly object windRoseLock = new object();
         /// <summary>Released on dispose.</summary>
         [NonSerialized] private object avh;
         [NonSerialized] private object avi;
         /// <summary>Last known connection state (the tick refreshes on reconnect).</summary>
-        [NonSerialized] private bool avl;
+        [NonSerialized] private bool wasConnected;
         /// <summary>Weather layer must be redrawn.</summary>
-        [NonSerialized] private bool avm = true;
+        [NonSerialized] private bool redrawWeather = true;
         /// <summary>Wind rose layer must be redrawn.</summary>
-        [NonSerialized] private bool avn = true;
+        [NonSerialized] private bool redrawWindRose = true;
         /// <summary>Time of the last refresh.</summary>
-        [NonSerialized] private DateTime avo = DateTime.Now;
-        [NonSerialized] private WeatherService avp;
-        [NonSerialized] private System.Windows.Forms.Timer avq;
+        [NonSerialized] private DateTime lastRefresh = DateTime.Now;
+        [NonSerialized] private WeatherService weatherService;
+        [NonSerialized] private System.Windows.Forms.Timer tickTimer;
         /// <summary>Current weather.</summary>
-        [NonSerialized] private WeatherData avr;
+        [NonSerialized] private WeatherData currentWeather;
         /// <summary>Forecast of the next days.</summary>
-        [NonSerialized] private List<WeatherData> avs = new List<WeatherData>();
+        [NonSerialized] private List<WeatherData> forecastWeather = new List<WeatherData>();
         /// <summary>Thread that turns the wind rose pointer.</summary>
-        [NonSerialized] private Thread avt;
+        [NonSerialized] private Thread pointerThread;
         /// <summary>Shown wind direction in degrees.</summary>
-        [NonSerialized] private int avu;
-        [NonSerialized] private Image avv;
-        [NonSerialized] private Image avw;
-        [NonSerialized] private Image avx;
+        [NonSerialized] private int windDirection;
+        [NonSerialized] private Image weatherImage;
+        [NonSerialized] private Image windRoseImage;
+        [NonSerialized] private Image forecastSeparatorImage;
         /// <summary>Wind direction set in test mode.</summary>
-        [NonSerialized] private int avy;
+        [NonSerialized] private int testWindDirection;
         /// <summary>Test mode.</summary>
-        [NonSerialized] private bool avz;
+        [NonSerialized] private bool inTestMode;
     }
 }

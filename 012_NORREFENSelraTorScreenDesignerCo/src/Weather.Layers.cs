@@ -32,24 +32,24 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // A bitmap cannot be created with a zero or negative size, so a collapsed control
                 // skips rendering and keeps the previous image.
                 if (Width <= 0 || Height <= 0) return;
-                // avv is replaced while holding avk, so code that takes the same lock never sees a
-                // disposed or half-drawn bitmap.
-                lock (avk)
+                // weatherImage is replaced while holding dataLock, so code that takes the same lock
+                // never sees a disposed or half-drawn bitmap.
+                lock (dataLock)
                 {
-                    if (avv != null) avv.Dispose();
+                    if (weatherImage != null) weatherImage.Dispose();
 
                     // Premultiplied ARGB is used so the finished layer composites with alpha over
                     // the background bitmap.
-                    avv = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
-                    using (var g = Graphics.FromImage(avv))
+                    weatherImage = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
+                    using (var g = Graphics.FromImage(weatherImage))
                     {
                         g.SmoothingMode = DrawingMode;
                         g.TextRenderingHint = TextRenderingHint.AntiAlias;
                         g.PixelOffsetMode = PixelOffsetMode.HighQuality;
                         // Draw the basics
-                        if (avr != null)
+                        if (currentWeather != null)
                         {
-                            var icon = awr(avr, mWeatherIconStyle, avr.Icon, false, true);
+                            var icon = GetWeatherIcon(currentWeather, mWeatherIconStyle, currentWeather.Icon, false, true);
                             if (icon != null)
                             {
                                 g.DrawImage(icon, WebLocationWeather.X, WebLocationWeather.Y, icon.Width, icon.Height);
@@ -57,16 +57,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                             // A Beaufort value of -1 or less means no wind data, and then neither
                             // the direction nor the strength is drawn.
-                            var isWind = avr.WindBeaufort > -1;
+                            var isWind = currentWeather.WindBeaufort > -1;
                             if (isWind)
                             {
-                                var size = Drawing.GetAutoSize(avr.WindBeaufort.ToString(CultureInfo.CurrentCulture), WebFontBeaufort);
-                                var sizeDirection = Drawing.GetAutoSize(avr.WindDirection, WebFontBeaufort);
+                                var size = Drawing.GetAutoSize(currentWeather.WindBeaufort.ToString(CultureInfo.CurrentCulture), WebFontBeaufort);
+                                var sizeDirection = Drawing.GetAutoSize(currentWeather.WindDirection, WebFontBeaufort);
                                 // The direction sits directly left of the Beaufort number: the two
                                 // measured widths are subtracted from the right edge, so a longer
                                 // number pushes the direction further left.
-                                Drawing.DrawStringOutline(g, avr.WindDirection, WebFontBeaufort, ForeColor, ForeColorOutline, ContentAlignment.MiddleRight, new RectangleF(Width + 2 - size.Width - sizeDirection.Width, 4, sizeDirection.Width, 20), false);
-                                Drawing.DrawStringOutline(g, avr.WindBeaufort.ToString(CultureInfo.CurrentCulture), WebFontBeaufort, WebColorActive, WebColorOutlineActive, ContentAlignment.MiddleRight, new RectangleF(Width - 7 - size.Width, 4, size.Width, 20), false);
+                                Drawing.DrawStringOutline(g, currentWeather.WindDirection, WebFontBeaufort, ForeColor, ForeColorOutline, ContentAlignment.MiddleRight, new RectangleF(Width + 2 - size.Width - sizeDirection.Width, 4, sizeDirection.Width, 20), false);
+                                Drawing.DrawStringOutline(g, currentWeather.WindBeaufort.ToString(CultureInfo.CurrentCulture), WebFontBeaufort, WebColorActive, WebColorOutlineActive, ContentAlignment.MiddleRight, new RectangleF(Width - 7 - size.Width, 4, size.Width, 20), false);
                             }
                         }
 
@@ -83,29 +83,29 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                 // active colours.
                                 Drawing.DrawStringOutline(g, bShowFullWeekday ? day.ToString("dddd", CultureInfo.CurrentCulture) : day.ToString("ddd", CultureInfo.CurrentCulture) + ".", bShowFullWeekday ? WebFontWeekDayFull : WebFontWeekDayShort, index == 0 ? WebColorActive : ForeColor, index == 0 ? WebColorOutlineActive : ForeColorOutline, ContentAlignment.MiddleCenter, new Rectangle(dayWidth * index, 121, dayWidth, ((bShowFullWeekday) ? WebFontWeekDayFull : WebFontWeekDayShort).Height), false);
 
-                                var showHighResult = (avs != null && avs.Count >= 4);
-                                // At least four forecast entries are needed to index avs[0..3];
-                                // with fewer, the loop stops after the first weekday label is
-                                // drawn.
+                                var showHighResult = (forecastWeather != null && forecastWeather.Count >= 4);
+                                // At least four forecast entries are needed to index
+                                // forecastWeather[0..3]; with fewer, the loop stops after the first
+                                // weekday label is drawn.
                                 if (!showHighResult) break;
 
-                                var imgForecast = awr(avr, mWeatherIconStyle, avs[index].Icon, true, false);
+                                var imgForecast = GetWeatherIcon(currentWeather, mWeatherIconStyle, forecastWeather[index].Icon, true, false);
                                 if (imgForecast != null)
                                 {
                                     Drawing.DrawImage(g, imgForecast, new Rectangle(dayWidth * index, 142, 64, 48), ContentAlignment.MiddleCenter);
                                 }
                                 // Minimum and maximum are right-aligned 16 pixels apart in the
                                 // same column, to the side of the centred icon.
-                                Drawing.DrawStringOutline(g, $"{avs[index].TemperatureMinimum}°", WebFontTemperatureForecast, ForeColor, ForeColorOutline, ContentAlignment.MiddleRight, new Rectangle(dayWidth * index, 148, dayWidth, 20), false);
-                                Drawing.DrawStringOutline(g, $"{avs[index].TemperatureMaximum}°", WebFontTemperatureForecast, ForeColor, ForeColorOutline, ContentAlignment.MiddleRight, new Rectangle(dayWidth * index, 164, dayWidth, 20), false);
+                                Drawing.DrawStringOutline(g, $"{forecastWeather[index].TemperatureMinimum}°", WebFontTemperatureForecast, ForeColor, ForeColorOutline, ContentAlignment.MiddleRight, new Rectangle(dayWidth * index, 148, dayWidth, 20), false);
+                                Drawing.DrawStringOutline(g, $"{forecastWeather[index].TemperatureMaximum}°", WebFontTemperatureForecast, ForeColor, ForeColorOutline, ContentAlignment.MiddleRight, new Rectangle(dayWidth * index, 164, dayWidth, 20), false);
                             }
                         }
-                        else if (avr != null)
+                        else if (currentWeather != null)
                         {
                             var rect = new RectangleF(114, 24, 152, WebFontTemperatureActual.Height);
                             // The return value is the drawn size of the temperature text and is
                             // used to place the degree sign beside it.
-                            var sizeTemperature = Drawing.DrawStringOutline(g, avr.TemperatureCurrent.ToString(CultureInfo.InvariantCulture), WebFontTemperatureActual, WebColorActive, WebColorOutlineActive, ContentAlignment.MiddleCenter, rect, ShowGlow, true, false, true);
+                            var sizeTemperature = Drawing.DrawStringOutline(g, currentWeather.TemperatureCurrent.ToString(CultureInfo.InvariantCulture), WebFontTemperatureActual, WebColorActive, WebColorOutlineActive, ContentAlignment.MiddleCenter, rect, ShowGlow, true, false, true);
                             var sizeUnit = Drawing.GetAutoSize("°", WebFontTemperatureActualUnit);
 
                             // The degree sign starts at the right edge of the centred number:
@@ -120,8 +120,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // If disabled, make grayscale
                 if (!Enabled)
                 {
-                    // The grayscale copy replaces avv outside the lock.
-                    avv = Drawing.GetImageDisabled(avv);
+                    // The grayscale copy replaces weatherImage outside the lock.
+                    weatherImage = Drawing.GetImageDisabled(weatherImage);
                 }
             }
             catch
@@ -138,10 +138,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             // Same guard as the foreground: a bitmap cannot be created with a non-positive size.
             if (Width <= 0 || Height <= 0) return;
-            if (avx != null) avx.Dispose();
+            if (forecastSeparatorImage != null) forecastSeparatorImage.Dispose();
 
-            avx = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
-            using (var g = Graphics.FromImage(avx))
+            forecastSeparatorImage = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
+            using (var g = Graphics.FromImage(forecastSeparatorImage))
             {
                 g.SmoothingMode = SmoothingMode.Default;
 
@@ -227,7 +227,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // outline colour.
             Drawing.DrawStringOutline(g, DateTime.Now.AddDays(day).ToString("dddd", CultureInfo.CurrentCulture), font, forecolor, Color.FromArgb(80, forecolor), ContentAlignment.MiddleCenter, position, false);
 
-            var icon = awr(avr, mWeatherIconStyle, wich.Icon, false, false);
+            var icon = GetWeatherIcon(currentWeather, mWeatherIconStyle, wich.Icon, false, false);
             if (icon == null) return;
 
             // The icon is scaled by the factor 60 before placement; the scaled copy is disposed

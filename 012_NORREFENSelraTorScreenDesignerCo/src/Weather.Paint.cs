@@ -33,51 +33,51 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     return;
                 }
 
-                lock (avk)
+                lock (dataLock)
                 {
                     // The weather picture is rebuilt when flagged or not built yet; the forecast
-                    // picture is only built once and is not rebuilt by the avm flag.
-                    if (avm || (avv == null))
+                    // picture is only built once and is not rebuilt by the redrawWeather flag.
+                    if (redrawWeather || (weatherImage == null))
                     {
                         DrawForeground();
                     }
-                    if ((avv != null))
+                    if ((weatherImage != null))
                     {
-                        graphics.DrawImage(avv, 0, 0, avv.Width, avv.Height);
+                        graphics.DrawImage(weatherImage, 0, 0, weatherImage.Width, weatherImage.Height);
                     }
-                    if (mShowForecast && (avx == null))
+                    if (mShowForecast && (forecastSeparatorImage == null))
                     {
                         DrawBackground();
                     }
-                    if ((avx != null))
+                    if ((forecastSeparatorImage != null))
                     {
                         if (Enabled)
                         {
-                            graphics.DrawImage(avx, 0, 0, avx.Width, avx.Height);
+                            graphics.DrawImage(forecastSeparatorImage, 0, 0, forecastSeparatorImage.Width, forecastSeparatorImage.Height);
                         }
                         else
                         {
                             // When the control is disabled the forecast picture is drawn greyed
                             // instead of as is.
-                            Drawing.DrawImageDisabled(graphics, avx);
+                            Drawing.DrawImageDisabled(graphics, forecastSeparatorImage);
                         }
                     }
                 }
-                lock (avj)
+                lock (windRoseLock)
                 {
-                    if (avn || (avw == null))
+                    if (redrawWindRose || (windRoseImage == null))
                     {
                         WeatherWindRose();
                     }
-                    if ((avw != null))
+                    if ((windRoseImage != null))
                     {
-                        graphics.DrawImage(avw, 0, 0, avw.Width, avw.Height);
+                        graphics.DrawImage(windRoseImage, 0, 0, windRoseImage.Width, windRoseImage.Height);
                     }
                 }
                 // The redraw flags are cleared only after both pictures were handled, so an
                 // exception above leaves them set and the next paint tries again.
-                avm = false;
-                avn = false;
+                redrawWeather = false;
+                redrawWindRose = false;
             }
             catch
             {
@@ -93,15 +93,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     return;
                 }
 
-                if ((avw != null))
+                if ((windRoseImage != null))
                 {
-                    avw.Dispose();
+                    windRoseImage.Dispose();
                 }
 
                 // The previous bitmap is disposed first so each rebuild does not leak a full
                 // control-sized bitmap.
-                avw = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
-                using (Graphics graphics = Graphics.FromImage(avw))
+                windRoseImage = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
+                using (Graphics graphics = Graphics.FromImage(windRoseImage))
                 {
                     graphics.SmoothingMode = DrawingMode;
                     graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
@@ -113,7 +113,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         {
                             // The rose image is turned by 180 degrees plus the chosen angle, so an
                             // angle of 90 draws it at 270.
-                            Drawing.DrawImageRotated(graphics, tmpImage, 180 + (avz ? avy : avu), WebLocationWindRose);
+                            Drawing.DrawImageRotated(graphics, tmpImage, 180 + (inTestMode ? testWindDirection : windDirection), WebLocationWindRose);
                         }
                     }
                 }
@@ -122,7 +122,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 {
                     // The disabled version replaces the painted bitmap, so the greying is baked in
                     // until the next rebuild.
-                    avw = Drawing.GetImageDisabled(avw);
+                    windRoseImage = Drawing.GetImageDisabled(windRoseImage);
                 }
             }
             catch

@@ -44,9 +44,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             RemoveObjects();
 
             //Create DataService
-            avp = new WeatherService(mCity, mZipCode, mCountry, mProxyServer, mProxyPort, mProxyUsername, mProxyPassword, mProxyDomain);
-            avp.DataInvalid += service_OnDataInvalid;
-            avp.DataChanged += objWeatherService_DataChanged;
+            weatherService = new WeatherService(mCity, mZipCode, mCountry, mProxyServer, mProxyPort, mProxyUsername, mProxyPassword, mProxyDomain);
+            weatherService.DataInvalid += service_OnDataInvalid;
+            weatherService.DataChanged += objWeatherService_DataChanged;
             CreateTimer();
         }
 
@@ -55,36 +55,36 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             DestroyTimer();
 
             //Create Timer
-            avq = new System.Windows.Forms.Timer();
-            avq.Interval = 10;
-            avq.Tick += OnTick;
-            avq.Enabled = true;
-            avq.Start();
+            tickTimer = new System.Windows.Forms.Timer();
+            tickTimer.Interval = 10;
+            tickTimer.Tick += OnTick;
+            tickTimer.Enabled = true;
+            tickTimer.Start();
         }
 
         private void objWeatherService_DataChanged(object sender, string e)
         {
-            aws(e);
+            ParseWeatherData(e);
         }
 
         private void service_OnDataInvalid(object sender, EventArgs e)
         {
             // Icons are cleared under the same lock used by the day rollover so both never change
             // the forecast list at once.
-            lock (avk)
+            lock (dataLock)
             {
-                for (var i = 0; i < avs.Count; i++)
+                for (var i = 0; i < forecastWeather.Count; i++)
                 {
-                    avs[i].Icon = string.Empty;
+                    forecastWeather[i].Icon = string.Empty;
                 }
             }
 
-            aws(string.Empty);
+            ParseWeatherData(string.Empty);
         }
 
         private void AnimatePointer()
         {
-            if (avr == null)
+            if (currentWeather == null)
             {
                 return;
             }
@@ -95,54 +95,54 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // and sleeping 15 ms per step, so a 90 degree swing takes about 1.35 seconds on the
             // calling thread. The pointer never wraps past 0 or 360, so a change from 350 to 10
             // sweeps back through 340 degrees.
-            while (avu != avr.WindDegrees)
+            while (windDirection != currentWeather.WindDegrees)
             {
-                if (avu < avr.WindDegrees)
+                if (windDirection < currentWeather.WindDegrees)
                 {
-                    avu++;
+                    windDirection++;
                     toRight = true;
                 }
                 else
                 {
-                    avu--;
+                    windDirection--;
                     toRight = false;
                 }
 
                 // Clamps the pointer to the 0 to 360 range; a target outside that range would stop
                 // at the bound instead of being reached.
-                if (avu < 0)
+                if (windDirection < 0)
                 {
-                    avu = 0;
+                    windDirection = 0;
                 }
-                else if (avu > 360)
+                else if (windDirection > 360)
                 {
-                    avu = 360;
+                    windDirection = 360;
                 }
 
                 // Guards against overshooting the target after a step, so the loop condition is
                 // met exactly and ends.
                 if (toRight)
                 {
-                    if (avu > avr.WindDegrees)
+                    if (windDirection > currentWeather.WindDegrees)
                     {
-                        avu = avr.WindDegrees;
+                        windDirection = currentWeather.WindDegrees;
                     }
                 }
-                else if (avu < avr.WindDegrees)
+                else if (windDirection < currentWeather.WindDegrees)
                 {
-                    avu = avr.WindDegrees;
+                    windDirection = currentWeather.WindDegrees;
                 }
 
-                avn = true;
+                redrawWindRose = true;
                 PerformUpdate();
                 Thread.Sleep(15);
             }
 
-            avn = true;
+            redrawWindRose = true;
             PerformUpdate();
             // Leaves the pointer on the target even if the loop never ran because the values were
             // already equal.
-            avu = avr.WindDegrees;
+            windDirection = currentWeather.WindDegrees;
         }
 
         private void OnTick(object sender, EventArgs e)
@@ -151,9 +151,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 // The timer is stopped while a tick runs so a slow refresh cannot overlap the next
                 // tick; the finally block restarts it.
-                avq.Stop();
+                tickTimer.Stop();
 
-                if (avp == null)
+                if (weatherService == null)
                 {
                     return;
                 }
@@ -163,48 +163,48 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 // A refresh is forced only on the change from offline to online, not on every tick
                 // while connected.
-                var isReconnected = !avl && isConnected;
+                var isReconnected = !wasConnected && isConnected;
 
                 if (isReconnected)
                 {
-                    avl = isConnected;
-                    avo = currentTime;
+                    wasConnected = isConnected;
+                    lastRefresh = currentTime;
                     RefreshData();
                 }
                 else
                 {
-                    var isDisconnected = avl && !isConnected;
+                    var isDisconnected = wasConnected && !isConnected;
 
                     if (isDisconnected)
                     {
-                        avl = false;
+                        wasConnected = false;
                     }
                 }
 
                 // Refreshes at most once every 20 minutes of elapsed time; every refresh path
-                // resets avo so the interval restarts.
-                var isTimeExpired = currentTime.Subtract(avo).TotalMilliseconds > 1200000; // 1200000 = 20 Minutes
+                // resets lastRefresh so the interval restarts.
+                var isTimeExpired = currentTime.Subtract(lastRefresh).TotalMilliseconds > 1200000; // 1200000 = 20 Minutes
 
                 if (isTimeExpired)
                 {
-                    avo = currentTime;
+                    lastRefresh = currentTime;
                     RefreshData();
                 }
-                else if (currentTime.Day != avo.Day)
+                else if (currentTime.Day != lastRefresh.Day)
                 {
-                    lock (avk)
+                    lock (dataLock)
                     {
-                        if (avs != null && avs.Count >= 4)
+                        if (forecastWeather != null && forecastWeather.Count >= 4)
                         {
-                            avs.RemoveAt(0);
+                            forecastWeather.RemoveAt(0);
                             var forecast = new WeatherData();
-                            avs.Add(forecast);
-                            avr.Icon = avs[0].Icon;
+                            forecastWeather.Add(forecast);
+                            currentWeather.Icon = forecastWeather[0].Icon;
                         }
                     }
 
-                    avo = currentTime;
-                    aws(string.Empty);
+                    lastRefresh = currentTime;
+                    ParseWeatherData(string.Empty);
                 }
             }
             catch
@@ -216,35 +216,35 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 // The first tick comes 10 ms after creation so data loads almost at once; later
                 // ticks run once a second.
-                avq.Interval = 1000;
-                avq.Start();
+                tickTimer.Interval = 1000;
+                tickTimer.Start();
             }
         }
 
         private void DestroyTimer()
         {
-            if (avq == null)
+            if (tickTimer == null)
             {
                 return;
             }
 
             // The handler is detached before disposal so a queued tick cannot run against a
             // disposed timer.
-            avq.Tick -= OnTick;
-            avq.Dispose();
-            avq = null;
+            tickTimer.Tick -= OnTick;
+            tickTimer.Dispose();
+            tickTimer = null;
         }
 
         private void RemoveObjects()
         {
-            var objectsCreated = avp == null;
+            var objectsCreated = weatherService == null;
 
             if (objectsCreated == false)
             {
-                avp.DataInvalid -= service_OnDataInvalid;
-                avp.DataChanged -= objWeatherService_DataChanged;
-                avp.Dispose();
-                avp = null;
+                weatherService.DataInvalid -= service_OnDataInvalid;
+                weatherService.DataChanged -= objWeatherService_DataChanged;
+                weatherService.Dispose();
+                weatherService = null;
             }
         }
 
@@ -255,8 +255,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // The control keeps a fixed size whatever the caller sets: 342 by 193 with the
             // forecast and 342 by 130 without.
             Size = mShowForecast ? new System.Drawing.Size(342, 193) : new System.Drawing.Size(342, 130);
-            avm = true;
-            avn = true;
+            redrawWeather = true;
+            redrawWindRose = true;
         }
 
         private static void CreateIconList()

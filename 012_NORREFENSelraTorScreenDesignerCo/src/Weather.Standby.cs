@@ -27,16 +27,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             // The lock is held through drawing so the forecast list cannot change between sizing
             // the bitmap and enumerating it.
-            lock (avk)
+            lock (dataLock)
             {
                 // With no forecasts, null is returned instead of an empty image, so callers must
                 // check for it.
-                if (avs.Count == 0) return null;
+                if (forecastWeather.Count == 0) return null;
 
                 // Caps the slot count at WeatherStandbyMaximumForecast. For example, with 7
                 // forecasts and horizontal layout the picture is 5 * WeatherStandbyForecastWidth
                 // wide and one forecast high.
-                int maxNumberOfForecasts = avs.Count > WeatherStandbyMaximumForecast ? WeatherStandbyMaximumForecast : avs.Count;
+                int maxNumberOfForecasts = forecastWeather.Count > WeatherStandbyMaximumForecast ? WeatherStandbyMaximumForecast : forecastWeather.Count;
                 int width = isVertical ? WeatherStandbyForecastWidth : maxNumberOfForecasts * WeatherStandbyForecastWidth;
                 int height = isVertical ? maxNumberOfForecasts * WeatherStandbyForecastHeight : WeatherStandbyForecastHeight;
 
@@ -50,7 +50,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     graph.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
                     int index = 0;
-                    foreach (WeatherData weatherUpdate in avs)
+                    foreach (WeatherData weatherUpdate in forecastWeather)
                     {
                         if (index > 5) break;
                         DrawStandbyForecast(graph, weatherUpdate, index, isVertical);
@@ -70,32 +70,32 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // Dispose calls.
             if (disposing && !IsDisposed)
             {
-                if (avw != null)
+                if (windRoseImage != null)
                 {
-                    avw.Dispose();
-                    avw = null;
+                    windRoseImage.Dispose();
+                    windRoseImage = null;
                 }
 
-                if (avx != null)
+                if (forecastSeparatorImage != null)
                 {
-                    avx.Dispose();
-                    avx = null;
+                    forecastSeparatorImage.Dispose();
+                    forecastSeparatorImage = null;
                 }
 
-                if (avv != null)
+                if (weatherImage != null)
                 {
-                    avv.Dispose();
-                    avv = null;
+                    weatherImage.Dispose();
+                    weatherImage = null;
                 }
 
-                avs.Clear();
+                forecastWeather.Clear();
                 avh = null;
                 avi = null;
 
-                if (avt != null)
+                if (pointerThread != null)
                 {
-                    avt.Abort();
-                    avt = null;
+                    pointerThread.Abort();
+                    pointerThread = null;
                 }
 
                 DestroyTimer();

@@ -16,19 +16,20 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
   {
     public void RefreshData()
     {
-      // The settings are copied onto avp before avp.azh() runs, so it works with the current
-      // location and proxy values; when avp is null nothing happens.
-      if (avp != null)
+      // The settings are copied onto weatherService before weatherService.RequestUpdate() runs, so
+      // it works with the current location and proxy values; when weatherService is null nothing
+      // happens.
+      if (weatherService != null)
       {
-        avp.Country = mCountry;
-        avp.City = mCity;
-        avp.ZipCode = mZipCode;
-        avp.ProxyServer = mProxyServer;
-        avp.ProxyPort = mProxyPort;
-        avp.ProxyDomain = mProxyDomain;
-        avp.ProxyUsername = mProxyUsername;
-        avp.ProxyPassword = mProxyPassword;
-        avp.azh();
+        weatherService.Country = mCountry;
+        weatherService.City = mCity;
+        weatherService.ZipCode = mZipCode;
+        weatherService.ProxyServer = mProxyServer;
+        weatherService.ProxyPort = mProxyPort;
+        weatherService.ProxyDomain = mProxyDomain;
+        weatherService.ProxyUsername = mProxyUsername;
+        weatherService.ProxyPassword = mProxyPassword;
+        weatherService.RequestUpdate();
       }
     }
 
@@ -52,9 +53,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     #region IControlInterface
     public void SetDesignAndTestMode(Boolean isTestMode)
     {
-      // avz holds the test-mode flag that SetValue checks first.
-      if (isTestMode != avz)
-        avz = isTestMode;
+      // inTestMode holds the test-mode flag that SetValue checks first.
+      if (isTestMode != inTestMode)
+        inTestMode = isTestMode;
     }
     // CONNECTIONS
     /// <summary>
@@ -72,15 +73,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
       #region Test Value
       // In test mode only numeric values are used, and any other value is dropped here without
       // touching Enabled or the city.
-      if (avz)
+      if (inTestMode)
       {
         if (e.Value is Byte || e.Value is Int16 || e.Value is Int32 || e.Value is Int64 || e.Value is Double)
         {
           Double val = Convert.ToDouble(e.Value, CultureInfo.InvariantCulture);
           // Maps a 0–100 test value onto 0–360 degrees, e.g. 25 becomes 90 and 50 becomes 180; the
           // cast truncates, so 33.4 gives 120.
-          avy = (int)((360.0 * val) / 100.0);
-          avn = true;
+          testWindDirection = (int)((360.0 * val) / 100.0);
+          redrawWindRose = true;
           Invalidate();
         }
         return;
@@ -118,7 +119,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         foreach (ConnectionProperty property in mConnectionProperties)
           if (!property.IsInput && String.Compare(property.ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) == 0)
           {
-            aws(dataAsString);
+            ParseWeatherData(dataAsString);
             break;
           }
       }
@@ -129,8 +130,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
     /// </summary>
     public void Reset()
     {
-      avm = true;
-      avn = true;
+      redrawWeather = true;
+      redrawWindRose = true;
       Invalidate();
     }
     // CONNECTIONS
@@ -194,8 +195,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
       // the new Enabled state.
       if (DesignMode)
       {
-        avm = true;
-        avn = true;
+        redrawWeather = true;
+        redrawWindRose = true;
         Invalidate();
       }
       base.OnEnabledChanged(e);

@@ -244,19 +244,19 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         /// <summary>
         /// Drop the cached separator image so the next read of WebImageForecastSeparator rebuilds
-        /// it with the new skin's colours; it is rebuilt only when avx is null.
+        /// it with the new skin's colours; it is rebuilt only when forecastSeparatorImage is null.
         /// </summary>
         protected override void OnSkinChangeFinished(object sender, EventArgs e)
         {
-            if (avx != null)
+            if (forecastSeparatorImage != null)
             {
-                avx.Dispose();
-                avx = null;
+                forecastSeparatorImage.Dispose();
+                forecastSeparatorImage = null;
             }
 
-            // Always true at this point, since avx was just cleared; the cached render must be
-            // redone after a skin change.
-            if (avx == null) forceRender = true;
+            // Always true at this point, since forecastSeparatorImage was just cleared; the cached
+            // render must be redone after a skin change.
+            if (forecastSeparatorImage == null) forceRender = true;
 
             forceLayout = true;
             // Only the skin-dependent Metro set is rebuilt here; the Normal and plain Metro sets
@@ -435,12 +435,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (!mShowForecast) return null;
 
                 // Created lazily and cached until a skin change clears it.
-                if (avx == null)
+                if (forecastSeparatorImage == null)
                 {
                     DrawBackground();
                 }
 
-                return this.avx;
+                return this.forecastSeparatorImage;
             }
         }
 

@@ -23,7 +23,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// chosen list. Style Metro uses the Metro skin list; every other style uses the normal
         /// list.
         /// </summary>
-        private static Image awr(WeatherData weather, WeatherIconStyle iconStyle, string iconName, bool small, bool useNightIcons)
+        private static Image GetWeatherIcon(WeatherData weather, WeatherIconStyle iconStyle, string iconName, bool small, bool useNightIcons)
         {
             if (string.IsNullOrWhiteSpace(iconName))
                 return (Image)null;
@@ -81,50 +81,51 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         }
 
         /// <summary>
-        /// Parses weather XML under the avk lock: the first matching element becomes avr and every
-        /// forecast element is added to avs. Any exception, including malformed XML, is swallowed.
+        /// Parses weather XML under dataLock: the first matching element becomes currentWeather and
+        /// every forecast element is added to forecastWeather. Any exception, including malformed
+        /// XML, is swallowed.
         /// </summary>
-        private void aws(string e)
+        private void ParseWeatherData(string data)
         {
             try
             {
-                object syncRoot = this.avk;
+                object syncRoot = this.dataLock;
                 bool lockTaken = false;
                 try
                 {
                     Monitor.Enter(syncRoot, ref lockTaken);
-                    // Blank input leaves avr and avs as they were, but the redraw and a new worker
-                    // thread below still run.
-                    if (!string.IsNullOrWhiteSpace(e))
+                    // Blank input leaves currentWeather and forecastWeather as they were, but the
+                    // redraw and a new worker thread below still run.
+                    if (!string.IsNullOrWhiteSpace(data))
                     {
                         XmlDocument document = new XmlDocument();
-                        document.LoadXml(e);
+                        document.LoadXml(data);
                         XmlNodeList elementsByTagName1 = document.GetElementsByTagName(Module.ap<string>(782354450U));
                         bool flag1 = elementsByTagName1 != null && elementsByTagName1.Count > 0;
                         if (flag1)
                         {
-                            this.avr = new WeatherData(awt(elementsByTagName1[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, awu(elementsByTagName1[0], Module.am<string>(3292739235U)), awu(elementsByTagName1[0], Module.ao<string>(1871913305U)), awu(elementsByTagName1[0], Module.aq<string>(654881782U)), awt(elementsByTagName1[0], Module.am<string>(596386340U)), awt(elementsByTagName1[0], Module.ap<string>(3117162608U)), awt(elementsByTagName1[0], Module.am<string>(1407910030U)), awt(elementsByTagName1[0], Module.ao<string>(196829117U)), awv(elementsByTagName1[0], Module.am<string>(310171536U)), awv(elementsByTagName1[0], Module.an<string>(301342331U)), awv(elementsByTagName1[0], Module.ap<string>(1505137995U)), awv(elementsByTagName1[0], Module.ap<string>(2420893558U)));
+                            this.currentWeather = new WeatherData(ReadChildValue(elementsByTagName1[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, ReadWrappedValue(elementsByTagName1[0], Module.am<string>(3292739235U)), ReadWrappedValue(elementsByTagName1[0], Module.ao<string>(1871913305U)), ReadWrappedValue(elementsByTagName1[0], Module.aq<string>(654881782U)), ReadChildValue(elementsByTagName1[0], Module.am<string>(596386340U)), ReadChildValue(elementsByTagName1[0], Module.ap<string>(3117162608U)), ReadChildValue(elementsByTagName1[0], Module.am<string>(1407910030U)), ReadChildValue(elementsByTagName1[0], Module.ao<string>(196829117U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.am<string>(310171536U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.an<string>(301342331U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.ap<string>(1505137995U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.ap<string>(2420893558U)));
                         }
 
-                        // avs is cleared only after LoadXml succeeds, so bad XML keeps the old
-                        // forecasts. A current-conditions element that is missing keeps the old
-                        // avr.
-                        this.avs.Clear();
+                        // forecastWeather is cleared only after LoadXml succeeds, so bad XML keeps
+                        // the old forecasts. A current-conditions element that is missing keeps the
+                        // old currentWeather.
+                        this.forecastWeather.Clear();
                         XmlNodeList elementsByTagName2 = document.GetElementsByTagName(Module.aq<string>(3607190344U));
                         bool flag2 = elementsByTagName2 != null && elementsByTagName2.Count > 0;
                         if (flag2)
                         {
                             foreach (XmlNode forecastNode in elementsByTagName2)
                             {
-                                this.avs.Add(new WeatherData(string.Empty, awt(forecastNode, Module.ao<string>(2816712225U)), awt(forecastNode, Module.ao<string>(3937693995U)), awu(forecastNode, Module.ap<string>(1349975488U)), awu(forecastNode, Module.an<string>(3607334200U)), awu(forecastNode, Module.am<string>(3507400338U)), awt(forecastNode, Module.an<string>(84705718U)), awt(forecastNode, Module.ao<string>(1594862096U)), awt(forecastNode, Module.aq<string>(2981643370U)), awt(forecastNode, Module.ap<string>(2769028083U)), awv(forecastNode, Module.am<string>(310171536U)), awv(forecastNode, Module.aq<string>(234541531U)), awv(forecastNode, Module.aq<string>(439748254U)), awv(forecastNode, Module.ap<string>(2420893558U))));
+                                this.forecastWeather.Add(new WeatherData(string.Empty, ReadChildValue(forecastNode, Module.ao<string>(2816712225U)), ReadChildValue(forecastNode, Module.ao<string>(3937693995U)), ReadWrappedValue(forecastNode, Module.ap<string>(1349975488U)), ReadWrappedValue(forecastNode, Module.an<string>(3607334200U)), ReadWrappedValue(forecastNode, Module.am<string>(3507400338U)), ReadChildValue(forecastNode, Module.an<string>(84705718U)), ReadChildValue(forecastNode, Module.ao<string>(1594862096U)), ReadChildValue(forecastNode, Module.aq<string>(2981643370U)), ReadChildValue(forecastNode, Module.ap<string>(2769028083U)), ReadOtherWrappedValue(forecastNode, Module.am<string>(310171536U)), ReadOtherWrappedValue(forecastNode, Module.aq<string>(234541531U)), ReadOtherWrappedValue(forecastNode, Module.aq<string>(439748254U)), ReadOtherWrappedValue(forecastNode, Module.ap<string>(2420893558U))));
                             }
                         }
                     }
                 }
                 finally
                 {
-                    // The lock is released before the UI work, so awi on the new thread can take
-                    // avk without waiting on this call.
+                    // The lock is released before the UI work, so the paints that AnimatePointer
+                    // starts on the new thread can take dataLock without waiting on this call.
                     if (lockTaken)
                         Monitor.Exit(syncRoot);
                 }
@@ -132,12 +133,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 this.Invalidate();
                 this.InvokeWeatherDataChanged();
                 // A new worker thread is started on every call; the earlier one is only replaced
-                // in avt, not joined here.
-                this.avt = new Thread(new ThreadStart(AnimatePointer));
+                // in pointerThread, not joined here.
+                this.pointerThread = new Thread(new ThreadStart(AnimatePointer));
                 // The control's Name is added to the thread name so each control's worker can be
                 // told apart.
-                avt.Name = Module.aq<string>(583170606U) + this.Name;
-                avt.Start();
+                pointerThread.Name = Module.aq<string>(583170606U) + this.Name;
+                pointerThread.Start();
             }
             catch
             {
@@ -145,34 +146,34 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         }
 
         /// <summary>
-        /// Returns the attribute value of child m, or empty when the node, the child or the
-        /// attribute is missing.
+        /// Returns the attribute value of the child <paramref name="name"/>, or empty when the
+        /// node, the child or the attribute is missing.
         /// </summary>
-        private string awt(XmlNode e, string m)
+        private string ReadChildValue(XmlNode node, string name)
         {
-            if (e == null || string.IsNullOrWhiteSpace(m) || e[m] == null)
+            if (node == null || string.IsNullOrWhiteSpace(name) || node[name] == null)
                 return string.Empty;
             // The null check and the value read use different keys, so the read can still throw;
-            // aws catches it.
-            return e[m].Attributes[Module.ao<string>(1418679246U)] == null ? string.Empty : e[m].Attributes[Module.ap<string>(3556135634U)].Value.ToString();
+            // ParseWeatherData catches it.
+            return node[name].Attributes[Module.ao<string>(1418679246U)] == null ? string.Empty : node[name].Attributes[Module.ap<string>(3556135634U)].Value.ToString();
         }
 
-        private string awu(XmlNode e, string m)
+        private string ReadWrappedValue(XmlNode node, string name)
         {
-            // Reads attribute values from child m under a fixed wrapper child and gives empty when
-            // any part is missing.
-            if (e == null || e[Module.an<string>(1042278599U)] == null || string.IsNullOrWhiteSpace(m))
+            // Reads attribute values from the child named by name under a fixed wrapper child and
+            // gives empty when any part is missing.
+            if (node == null || node[Module.an<string>(1042278599U)] == null || string.IsNullOrWhiteSpace(name))
                 return string.Empty;
 
             string s = string.Empty;
             // The existence check and the read may use different wrapper keys, so the read sits in
             // its own try and falls back to empty.
-            bool hasValue = e[Module.am<string>(907034123U)][m] != null && e[Module.an<string>(1042278599U)][m].Attributes[Module.ap<string>(3556135634U)] != null;
+            bool hasValue = node[Module.am<string>(907034123U)][name] != null && node[Module.an<string>(1042278599U)][name].Attributes[Module.ap<string>(3556135634U)] != null;
             if (hasValue)
             {
                 try
                 {
-                    s = e[Module.an<string>(1042278599U)][m].Attributes[Module.ap<string>(3556135634U)].Value.ToString();
+                    s = node[Module.an<string>(1042278599U)][name].Attributes[Module.ap<string>(3556135634U)].Value.ToString();
                 }
                 catch
                 {
@@ -181,19 +182,20 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             return s;
         }
 
-        private string awv(XmlNode e, string m)
+        private string ReadOtherWrappedValue(XmlNode node, string name)
         {
-            // Same pattern as awu, under another wrapper child; a failed read gives empty.
-            if (e == null || e[Module.aq<string>(3678901520U)] == null || string.IsNullOrWhiteSpace(m))
+            // Same pattern as ReadWrappedValue, under another wrapper child; a failed read gives
+            // empty.
+            if (node == null || node[Module.aq<string>(3678901520U)] == null || string.IsNullOrWhiteSpace(name))
                 return string.Empty;
 
             string str = string.Empty;
-            bool hasValue = e[Module.an<string>(3575931654U)][m] != null && e[Module.ap<string>(3208001109U)][m].Attributes[Module.ap<string>(3556135634U)] != null;
+            bool hasValue = node[Module.an<string>(3575931654U)][name] != null && node[Module.ap<string>(3208001109U)][name].Attributes[Module.ap<string>(3556135634U)] != null;
             if (hasValue)
             {
                 try
                 {
-                    str = e[Module.an<string>(3575931654U)][m].Attributes[Module.am<string>(3531833317U)].Value.ToString();
+                    str = node[Module.an<string>(3575931654U)][name].Attributes[Module.am<string>(3531833317U)].Value.ToString();
                 }
                 catch
                 {

@@ -148,8 +148,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (mWeatherIconStyle != value)
                 {
                     mWeatherIconStyle = value;
-                    // avm is set so the next paint takes the new icon style into account.
-                    avm = true;
+                    // redrawWeather is set so the next paint takes the new icon style into account.
+                    redrawWeather = true;
 
                     Invalidate();
                 }
@@ -265,17 +265,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             get { return base.DrawingMode; }
             set
             {
-                // An unchanged mode returns before avm is set, so assigning the current value
-                // causes no extra work.
+                // An unchanged mode returns before redrawWeather is set, so assigning the current
+                // value causes no extra work.
                 var changeDrawingMode = base.DrawingMode != value;
                 if (!changeDrawingMode)
                 {
                     return;
                 }
 
-                // avm is set before the base setter runs, so the flag is already in place for
-                // anything the base class triggers.
-                avm = true;
+                // redrawWeather is set before the base setter runs, so the flag is already in place
+                // for anything the base class triggers.
+                redrawWeather = true;
                 base.DrawingMode = value;
             }
         }
@@ -407,7 +407,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 // Invalidate runs before base.Font is assigned, but the repaint it queues happens
                 // later on the message loop, so it still draws with the new font.
-                avm = true;
+                redrawWeather = true;
                 Invalidate();
                 base.Font = value;
             }

@@ -48,7 +48,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         internal string ProxyDomain { get => request.ProxyDomain; set => request.ProxyDomain = value; }
 
         /// <summary>Starts a request in the background unless one is running.</summary>
-        internal void azh()
+        internal void RequestUpdate()
         {
             lock (requestLock)
             {
