@@ -1,4 +1,4 @@
-using i = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
+using StandardResources = global::SelraTor.ScreenDesigner.ControlsStandard.Properties.Resources;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -43,14 +43,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			}
 		}
 
-		private void DrawTimeSwitchIcon(Graphics e, bool active)
+		private void DrawTimeSwitchIcon(Graphics graphics, bool active)
 		{
-			if (e == null)
+			if (graphics == null)
 				return;
 
-			e.SmoothingMode = DrawingMode;
-			e.PixelOffsetMode = PixelOffsetMode.HighQuality;
-			e.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+			graphics.SmoothingMode = DrawingMode;
+			graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+			graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
 			#region Clock Image
 			// The clock image is a colour-substituted copy, tinted with the active or inactive
@@ -59,7 +59,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				active ? DrawingSettings.TemperatureEx.Active : DrawingSettings.TemperatureEx.Inactive);
 			try
 			{
-				e.DrawImage(clockImage, ClockLocation.X, ClockLocation.Y);
+				graphics.DrawImage(clockImage, ClockLocation.X, ClockLocation.Y);
 			}
 			finally
 			{
@@ -71,53 +71,53 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			#region Label
 			if (active)
 			{
-				var text = i.TemperatureExTimeSwitchOn;
-				var fSize = e.MeasureString(text, Font);
+				var text = StandardResources.TemperatureExTimeSwitchOn;
+				var fSize = graphics.MeasureString(text, Font);
 
 				// The text box is anchored so its top sits one text height above y=122 and it is
 				// two text heights tall. For a 15 px font height the box is y=107, height 30.
-				Drawing.DrawStringOutline(e, text, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft,  new Rectangle(16, 122 - (int)fSize.Height, 164, (int)fSize.Height*2));
+				Drawing.DrawStringOutline(graphics, text, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft,  new Rectangle(16, 122 - (int)fSize.Height, 164, (int)fSize.Height*2));
 			}
 			else
 			{
-				var text = i.TemperatureExTimeSwitchOff;
-				var fSize = e.MeasureString(text, Font);
+				var text = StandardResources.TemperatureExTimeSwitchOff;
+				var fSize = graphics.MeasureString(text, Font);
 
-				Drawing.DrawStringOutline(e, text, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft, new Rectangle(16, 122 - (int)fSize.Height, 164, (int)fSize.Height * 2));
+				Drawing.DrawStringOutline(graphics, text, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft, new Rectangle(16, 122 - (int)fSize.Height, 164, (int)fSize.Height * 2));
 			}
 			#endregion
 		}
 
-		private void DrawSegment(Graphics e, HeaterTaskModes Mode, int XOffset)
+		private void DrawSegment(Graphics graphics, HeaterTaskModes Mode, int XOffset)
 		{
-			if (e == null)
+			if (graphics == null)
 				return;
 
 			//Saving CurrentState
-			var drawingMode = e.SmoothingMode;
+			var drawingMode = graphics.SmoothingMode;
 
 			var modeImage = DefaultResources.GetHeaterImage(Mode, false, DrawingSettings.TemperatureEx.Active);
 			if (modeImage != null)
 			{
 				// The icon area leaves room for the down arrow plus a 25 px gap, so the icon never
 				// overlaps the arrow column.
-				Drawing.DrawImage(e, modeImage, new Rectangle(XOffset, 0, SegmentWidth - WebArrowDown.Width - 25, BracketHeight), ContentAlignment.MiddleCenter);
+				Drawing.DrawImage(graphics, modeImage, new Rectangle(XOffset, 0, SegmentWidth - WebArrowDown.Width - 25, BracketHeight), ContentAlignment.MiddleCenter);
 			}
 
 			var modeText = DefaultResources.GetHeaterText(Mode);
 			if (string.IsNullOrEmpty(modeText) == false)
 			{
-				e.SmoothingMode = SmoothingMode.AntiAlias;
-				e.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+				graphics.SmoothingMode = SmoothingMode.AntiAlias;
+				graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
-				var fSize = e.MeasureString(modeText, Font);
+				var fSize = graphics.MeasureString(modeText, Font);
 
 				// The label sits at the same offset and baseline as the time-switch label, shifted
 				// by XOffset.
-				Drawing.DrawStringOutline(e, modeText, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft, new Rectangle(XOffset + 16, 122 - (int)fSize.Height, 164, (int)fSize.Height * 2));
+				Drawing.DrawStringOutline(graphics, modeText, Font, ForeColor, ForeColorOutline, ContentAlignment.TopLeft, new Rectangle(XOffset + 16, 122 - (int)fSize.Height, 164, (int)fSize.Height * 2));
 			}
 
-			e.SmoothingMode = drawingMode;
+			graphics.SmoothingMode = drawingMode;
 		}
 
 		private void DrawHeaterMode()
@@ -136,17 +136,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 				// An empty rectangle means no bracket is laid out, so that bracket is skipped.
 				if (!currentTemperatureArea.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExCurrent, Font, ForeColor, ForeColorOutline, currentTemperatureArea, cLineColor, 81);
+					Drawing.DrawBracket(g, StandardResources.TemperatureExCurrent, Font, ForeColor, ForeColorOutline, currentTemperatureArea, cLineColor, 81);
 
 				if (!targetTemperatureArea.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExTarget, Font, ForeColor, ForeColorOutline, targetTemperatureArea, cLineColor, 81);
+					Drawing.DrawBracket(g, StandardResources.TemperatureExTarget, Font, ForeColor, ForeColorOutline, targetTemperatureArea, cLineColor, 81);
 
 				if (!modeArea.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExMode, Font, ForeColor, ForeColorOutline, modeArea, cLineColor, 9);
+					Drawing.DrawBracket(g, StandardResources.TemperatureExMode, Font, ForeColor, ForeColorOutline, modeArea, cLineColor, 9);
 
 				// The time-switch bracket is drawn only while the time switch is shown.
 				if (mShowTimeSwitch && !timeSwitchArea.IsEmpty)
-					Drawing.DrawBracket(g, i.TemperatureExTimeSwitch, Font, ForeColor, ForeColorOutline, timeSwitchArea, cLineColor, 9);
+					Drawing.DrawBracket(g, StandardResources.TemperatureExTimeSwitch, Font, ForeColor, ForeColorOutline, timeSwitchArea, cLineColor, 9);
 			}
 			finally
 			{
