@@ -71,10 +71,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 		{
 			base.OnMouseDown(e);
 
-			var flag2 = e.Button == MouseButtons.Left;
+			var isLeftButton = e.Button == MouseButtons.Left;
 			// isMousePressed latches one press until the matching left-button release, so repeated
 			// mouse-down events are ignored in between.
-			if (!flag2 || isMousePressed)
+			if (!isLeftButton || isMousePressed)
 				return;
 
 			isMousePressed = true;
@@ -97,8 +97,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				{
 					// Any running hover thread is aborted before stepping the mode, so two threads
 					// never run at once.
-					var flag3 = resetStateThread != null;
-					if (flag3)
+					var isResetThreadRunning = resetStateThread != null;
+					if (isResetThreadRunning)
 					{
 						resetStateThread.Abort();
 						resetStateThread = null;
@@ -134,8 +134,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				var hasDown = arrowDown.Contains(e.Location);
 				if (hasDown)
 				{
-					var flag3 = resetStateThread != null;
-					if (flag3)
+					var isResetThreadRunning = resetStateThread != null;
+					if (isResetThreadRunning)
 					{
 						resetStateThread.Abort();
 						resetStateThread = null;
@@ -161,9 +161,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				}
 			}
 
-			bool flag10 = mShowTimeSwitch && !timeSwitchArea.IsEmpty;
+			bool hasTimeSwitch = mShowTimeSwitch && !timeSwitchArea.IsEmpty;
 
-			if (flag10)
+			if (hasTimeSwitch)
 			{
 				var clock = new Rectangle(
 					timeSwitchArea.Left + ClockLocation.X,
@@ -186,8 +186,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			var flag2 = e.Button == MouseButtons.Left;
-			if (flag2 && isMousePressed)
+			var isLeftButton = e.Button == MouseButtons.Left;
+			if (isLeftButton && isMousePressed)
 			{
 				isMousePressed = false;
 
@@ -248,8 +248,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				Region = null;
 			}
 
-			var flag2 = mImage != null;
-			if (flag2)
+			var hasImage = mImage != null;
+			if (hasImage)
 			{
 				// An image skin takes its shape and size from the image, and the tile layout below
 				// does not apply.

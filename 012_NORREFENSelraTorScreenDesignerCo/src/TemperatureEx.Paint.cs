@@ -45,26 +45,26 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				{
 					#region My Graphics
 
-					using (var grfx1 = Graphics.FromImage(bitmap))
+					using (var bitmapGraphics = Graphics.FromImage(bitmap))
 					{
 						#region Draw Background
 
 						// Draw Image
-						grfx1.DrawImage(mImage, ClientRectangle);
+						bitmapGraphics.DrawImage(mImage, ClientRectangle);
 
 						// Draw Color
 						using (var brush = new SolidBrush(Color.FromArgb(byColorAlpha, GetColorForValue(hasValue ? currentTemperature : mMinimum))))
 						{
-							grfx1.FillRectangle(brush, ClientRectangle);
+							bitmapGraphics.FillRectangle(brush, ClientRectangle);
 						}
 
 						#endregion
 
 						#region Draw Overlay
 
-						grfx1.SmoothingMode = DrawingMode;
-						grfx1.PixelOffsetMode = PixelOffsetMode.HighQuality;
-						grfx1.TextRenderingHint = TextRenderingHint.AntiAlias;
+						bitmapGraphics.SmoothingMode = DrawingMode;
+						bitmapGraphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+						bitmapGraphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 
 						if (mShowValue)
 						{
@@ -75,7 +75,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 							// Draw outline text
 							if (!mValueLocation.IsEmpty && !String.IsNullOrEmpty(sValue))
 							{
-								Drawing.DrawStringOutline(grfx1, sValue, Font, cForeColorValue, cForeColorOutlineValue, ContentAlignment.TopLeft, new Rectangle(mValueLocation.X, mValueLocation.Y, Width, Height), ShowGlow);
+								Drawing.DrawStringOutline(bitmapGraphics, sValue, Font, cForeColorValue, cForeColorOutlineValue, ContentAlignment.TopLeft, new Rectangle(mValueLocation.X, mValueLocation.Y, Width, Height), ShowGlow);
 							}
 						}
 
@@ -164,9 +164,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					timeSwitchImage = new Bitmap(SegmentWidth, SegmentHeight, PixelFormat.Format32bppPArgb);
 
-					using (var grfx1 = Graphics.FromImage(timeSwitchImage))
+					using (var timeSwitchGraphics = Graphics.FromImage(timeSwitchImage))
 					{
-						DrawTimeSwitchIcon(grfx1, timeSwitchActive);
+						DrawTimeSwitchIcon(timeSwitchGraphics, timeSwitchActive);
 					}
 
 					// Check Disable Mode
@@ -240,31 +240,31 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			segmentImage = new Bitmap(currentTemperatureArea.Width + targetTemperatureArea.Left, targetTemperatureArea.Top + targetTemperatureArea.Height, PixelFormat.Format32bppPArgb);
 
 			// My Graphics
-			using (var grfx1 = Graphics.FromImage(segmentImage))
+			using (var segmentGraphics = Graphics.FromImage(segmentImage))
 			{
-				grfx1.SmoothingMode = DrawingMode;
+				segmentGraphics.SmoothingMode = DrawingMode;
 
 				#region Draw Temperature Ambiente
 
-				grfx1.TextRenderingHint = TextRenderingHint.AntiAlias;
-				grfx1.PixelOffsetMode = PixelOffsetMode.HighQuality;
+				segmentGraphics.TextRenderingHint = TextRenderingHint.AntiAlias;
+				segmentGraphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
 				var isActive = (IsHeating || IsCooling);
-				var color1 = GetCurrentForeColor(this, isActive);
-				var color2 = GetCurrentForeColorOutline(this, isActive);
-				var color4 = GetCurrentBackColor(this);
+				var currentForeColor = GetCurrentForeColor(this, isActive);
+				var currentOutlineColor = GetCurrentForeColorOutline(this, isActive);
+				var currentThermometerColor = GetCurrentBackColor(this);
 
-				Drawing.DrawNumberWithSubscriptDecimalPlaces(grfx1, currentTemperature, 1, WebTemperatureUnit, WebFontTemperature, color1, color2, WebRectangleTemperatureCurrent, ShowGlow);
+				Drawing.DrawNumberWithSubscriptDecimalPlaces(segmentGraphics, currentTemperature, 1, WebTemperatureUnit, WebFontTemperature, currentForeColor, currentOutlineColor, WebRectangleTemperatureCurrent, ShowGlow);
 
-				Drawing.DrawThermometer(grfx1, currentTemperature, mMinimum, mMaximum, color4, DrawingSettings.TemperatureEx.Inactive, new Point(currentTemperatureArea.Left + WebTemperatureFrameLocation.X, WebTemperatureFrameLocation.Y));
+				Drawing.DrawThermometer(segmentGraphics, currentTemperature, mMinimum, mMaximum, currentThermometerColor, DrawingSettings.TemperatureEx.Inactive, new Point(currentTemperatureArea.Left + WebTemperatureFrameLocation.X, WebTemperatureFrameLocation.Y));
 
 				#endregion
 
 				#region Draw Temperature Target
 
-				var color5 = isSelectingMode ? WebColorActive : ForeColor;
-				var color6 = GetCurrentForeColorOutline(this, isSelectingMode);
-				var color7 = (inTestMode && IsCooling) ? WebColorCooling : WebColorActive;
+				var targetForeColor = isSelectingMode ? WebColorActive : ForeColor;
+				var targetOutlineColor = GetCurrentForeColorOutline(this, isSelectingMode);
+				var targetThermometerColor = (inTestMode && IsCooling) ? WebColorCooling : WebColorActive;
 				var dTarget = targetTemperature;
 
 				// With isSelectingMode set, the target comes from heaterModesTemperature via
@@ -284,9 +284,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					#endregion
 				}
 
-				Drawing.DrawNumberWithSubscriptDecimalPlaces(grfx1, dTarget, 1, WebTemperatureUnit, WebFontTemperature, color5, color6, WebRectangleTemperatureTarget, ShowGlow);
+				Drawing.DrawNumberWithSubscriptDecimalPlaces(segmentGraphics, dTarget, 1, WebTemperatureUnit, WebFontTemperature, targetForeColor, targetOutlineColor, WebRectangleTemperatureTarget, ShowGlow);
 
-				Drawing.DrawThermometer(grfx1, dTarget, mMinimum, mMaximum, color7, DrawingSettings.TemperatureEx.Inactive, new Point(targetTemperatureArea.Left + WebTemperatureFrameLocation.X, targetTemperatureArea.Top + WebTemperatureFrameLocation.Y));
+				Drawing.DrawThermometer(segmentGraphics, dTarget, mMinimum, mMaximum, targetThermometerColor, DrawingSettings.TemperatureEx.Inactive, new Point(targetTemperatureArea.Left + WebTemperatureFrameLocation.X, targetTemperatureArea.Top + WebTemperatureFrameLocation.Y));
 
 				#endregion
 			}

@@ -326,11 +326,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 Boolean flag = (Object)mColorSegments == (Object)value;
                 // Captured before the clear. A null value leaves the control with an empty segment
                 // collection, never a null one.
-                Boolean flag1 = value != null;
+                Boolean hasNewSegments = value != null;
                 if (flag)
                     return;
                 mColorSegments.Clear();
-                if (flag1)
+                if (hasNewSegments)
                 {
                     // The segment objects are added one by one into the existing collection rather
                     // than replacing it, so mColorSegments keeps its identity for anyone holding a

@@ -101,8 +101,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         XmlDocument document = new XmlDocument();
                         document.LoadXml(data);
                         XmlNodeList elementsByTagName1 = document.GetElementsByTagName(Module.ap<string>(782354450U));
-                        bool flag1 = elementsByTagName1 != null && elementsByTagName1.Count > 0;
-                        if (flag1)
+                        bool hasCurrentWeather = elementsByTagName1 != null && elementsByTagName1.Count > 0;
+                        if (hasCurrentWeather)
                         {
                             this.currentWeather = new WeatherData(ReadChildValue(elementsByTagName1[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, ReadWrappedValue(elementsByTagName1[0], Module.am<string>(3292739235U)), ReadWrappedValue(elementsByTagName1[0], Module.ao<string>(1871913305U)), ReadWrappedValue(elementsByTagName1[0], Module.aq<string>(654881782U)), ReadChildValue(elementsByTagName1[0], Module.am<string>(596386340U)), ReadChildValue(elementsByTagName1[0], Module.ap<string>(3117162608U)), ReadChildValue(elementsByTagName1[0], Module.am<string>(1407910030U)), ReadChildValue(elementsByTagName1[0], Module.ao<string>(196829117U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.am<string>(310171536U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.an<string>(301342331U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.ap<string>(1505137995U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.ap<string>(2420893558U)));
                         }
@@ -112,8 +112,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         // old currentWeather.
                         this.forecastWeather.Clear();
                         XmlNodeList elementsByTagName2 = document.GetElementsByTagName(Module.aq<string>(3607190344U));
-                        bool flag2 = elementsByTagName2 != null && elementsByTagName2.Count > 0;
-                        if (flag2)
+                        bool hasForecasts = elementsByTagName2 != null && elementsByTagName2.Count > 0;
+                        if (hasForecasts)
                         {
                             foreach (XmlNode forecastNode in elementsByTagName2)
                             {
