@@ -267,7 +267,7 @@ internal class FrmProgress : FrmWorker
         cancelButton.Text = "Cancel";
         cancelButton.Click += new System.EventHandler(OnCancelButtonClick);
         // 
-        // ProgressDialog
+        // FrmProgress
         // 
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
