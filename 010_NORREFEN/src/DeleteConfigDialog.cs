@@ -66,7 +66,7 @@ internal class DeleteConfigDialog : ConfigListFormBase {
     /// entry matches, FirstOrDefault yields a default pair and Remove finds nothing, so the list is
     /// unchanged.
     /// </summary>
-    protected override List <KeyValuePair <ConfigEntry, string>> __n7b53c64d226e06dbef6ef5ef() {
+    protected override List <KeyValuePair <ConfigEntry, string>> GetDisplayEntries() {
         List <KeyValuePair <ConfigEntry, string>> result = ConfigurationHelper.ListEntriesWithClient(this.entries);
         if (((IEngineState)this.clusterNode.Identification).EngineState == EngineStates.Unknown || ((IEngineState)this.clusterNode.Identification).EngineState == EngineStates.Mixed) {
             result.Remove(result.FirstOrDefault(IsActiveConfiguration));

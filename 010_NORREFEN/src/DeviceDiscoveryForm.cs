@@ -16,7 +16,7 @@ using System.Linq;
 internal class DeviceDiscoveryForm : System.Windows.Forms.Form
 {
     private System.Data.DataTable dtDevices;
-    private DeviceDiscovery pbm;
+    private DeviceDiscovery discovery;
     private PBXInformation boxInformation;
     private ValueList ddList;
     private bool devicesChanged = false;
@@ -46,9 +46,9 @@ internal class DeviceDiscoveryForm : System.Windows.Forms.Form
         InitializeComponent();
 
         boxInformation = GetDefaultBoxInformation();
-        pbm = new DeviceDiscovery();
-        pbm.DiscoveryFinished += new EventHandler<DiscoveryFinishedEventArgs>(PowerboxManager_DiscoveryFinished);
-        pbm.SetLocationFinished += new EventHandler<DeviceEventArgs>(PowerboxManager_SetLocationFinished);
+        discovery = new DeviceDiscovery();
+        discovery.DiscoveryFinished += new EventHandler<DiscoveryFinishedEventArgs>(PowerboxManager_DiscoveryFinished);
+        discovery.SetLocationFinished += new EventHandler<DeviceEventArgs>(PowerboxManager_SetLocationFinished);
     }
 
     // *************************************************
@@ -187,7 +187,7 @@ internal class DeviceDiscoveryForm : System.Windows.Forms.Form
             return;
 
         //  Stop the discovery while the locations are set
-        pbm.StopDiscovery();
+        discovery.StopDiscovery();
         ultraGridDevices.Enabled = false;
         this.locationStatus = new Dictionary<DiscoveredDevice, bool>();
 
@@ -206,7 +206,7 @@ internal class DeviceDiscoveryForm : System.Windows.Forms.Form
                 device.PID = boxInfo.PID;
                 device.IP = boxInfo.IP;
                 discoveryFinishedSignal.Reset();
-                pbm.SetLocation(device);
+                discovery.SetLocation(device);
                 // Blocks until SetLocationFinished sets the signal, so devices are updated one at
                 // a time and locationStatus is complete when the loop ends. Reset just before the
                 // call drops any earlier Set that was left pending.
@@ -325,9 +325,9 @@ internal class DeviceDiscoveryForm : System.Windows.Forms.Form
 
     private void StartDiscovery()
     {
-        if (pbm != null && !pbm.Discovering)
+        if (discovery != null && !discovery.Discovering)
         {
-            pbm.StartDiscovery();
+            discovery.StartDiscovery();
         }
     }
 
@@ -369,13 +369,13 @@ internal class DeviceDiscoveryForm : System.Windows.Forms.Form
                 this.dtDevices = null;
             }
 
-            if (this.pbm != null)
+            if (this.discovery != null)
             {
-                // Only DiscoveryFinished is unhooked before pbm is disposed. SetLocationFinished
+                // Only DiscoveryFinished is unhooked before discovery is disposed. SetLocationFinished
                 // stays subscribed.
-                this.pbm.DiscoveryFinished -= new EventHandler<DiscoveryFinishedEventArgs>(PowerboxManager_DiscoveryFinished);
-                this.pbm.Dispose();
-                this.pbm = null;
+                this.discovery.DiscoveryFinished -= new EventHandler<DiscoveryFinishedEventArgs>(PowerboxManager_DiscoveryFinished);
+                this.discovery.Dispose();
+                this.discovery = null;
             }
 
             if (this.ultraGridDevices != null)
