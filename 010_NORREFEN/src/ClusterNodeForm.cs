@@ -260,7 +260,7 @@ internal class ClusterNodeForm : BusyForm
 		{
 			this.BeginAction();
 			string text = null;
-			string text2 = null;
+			string details = null;
 			try
 			{
 				if (!FtpFileManagement.DownloadFile(host, "fleet", orgPath, dstPath))
@@ -271,14 +271,14 @@ internal class ClusterNodeForm : BusyForm
 			catch (System.Exception ex)
 			{
 				text = "The operation failed.";
-				text2 = ex.ToString();
+				details = ex.ToString();
 			}
 			// The busy state ends before any message is shown, so the box does not appear under
 			// the busy display.
 			this.EndAction();
 			if (text != null)
 			{
-				this.Invoke(new Action(() => CustomMessageBox.Show(WindowType.Detailed, HeaderImage.Error, text, text2, false, (text2 != null) ? true : false)));
+				this.Invoke(new Action(() => CustomMessageBox.Show(WindowType.Detailed, HeaderImage.Error, text, details, false, (details != null) ? true : false)));
 				return;
 			}
 			this.Invoke(new Action(() =>
@@ -348,17 +348,17 @@ internal class ClusterNodeForm : BusyForm
 		}
 		// Removals are collected first. Removing from Rows while enumerating it would invalidate
 		// the enumerator.
-		List<DataRow> list2 = new List<DataRow>();
-		foreach (DataRow dataRow2 in this.errorLogTable.Rows)
+		List<DataRow> rowsToRemove = new List<DataRow>();
+		foreach (DataRow row in this.errorLogTable.Rows)
 		{
-			if (!list.Contains(dataRow2))
+			if (!list.Contains(row))
 			{
-				list2.Add(dataRow2);
+				rowsToRemove.Add(row);
 			}
 		}
-		foreach (DataRow dataRow3 in list2)
+		foreach (DataRow row in rowsToRemove)
 		{
-			this.errorLogTable.Rows.Remove(dataRow3);
+			this.errorLogTable.Rows.Remove(row);
 		}
 		// Bound only once. Rebinding would reset the grid layout every second.
 		if (this.errorLogGrid.DataSource == null)
@@ -392,20 +392,20 @@ internal class ClusterNodeForm : BusyForm
 			dataRow["Active"] = a.Active;
 			return dataRow;
 		}
-		string text = this.faultMemoryLookup.GetLocationText(a.LocationId);
-		string text2 = this.faultMemoryLookup.GetTypeText(a.TypeId);
-		string text3 = this.faultMemoryLookup.GetErrorText(a.TypeId, a.LocationId);
+		string locationText = this.faultMemoryLookup.GetLocationText(a.LocationId);
+		string typeText = this.faultMemoryLookup.GetTypeText(a.TypeId);
+		string errorText = this.faultMemoryLookup.GetErrorText(a.TypeId, a.LocationId);
 		return this.errorLogTable.Rows.Add(new object[]
 		{
 			a.LocationId,
 			a.TypeId,
-			text,
-			text2,
+			locationText,
+			typeText,
 			a.FirstOccurrenceTime,
 			this.ToSeconds(a.Duration),
 			a.Occurrences,
 			a.Active,
-			text3
+			errorText
 		});
 	}
 

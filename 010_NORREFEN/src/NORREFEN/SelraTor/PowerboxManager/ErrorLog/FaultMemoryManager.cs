@@ -32,32 +32,32 @@ internal class FaultMemoryManager
       return;
     FaultMemoryLocationsErrorLocationDefinition[] errorLocationDefinition = _FaultMemoryXML.Locations.ErrorLocationDefinition;
     _FaultLocations = new Dictionary<ushort, string>();
-    int index1 = 0;
-    while (index1 < errorLocationDefinition.Length)
+    int locationIndex = 0;
+    while (locationIndex < errorLocationDefinition.Length)
     {
-      FaultMemoryLocationsErrorLocationDefinition locationDefinition = errorLocationDefinition[index1];
+      FaultMemoryLocationsErrorLocationDefinition locationDefinition = errorLocationDefinition[locationIndex];
       // Uses the indexer, not Add, so a duplicate Value replaces the earlier entry instead of
       // throwing. The last definition in the file wins.
       _FaultLocations[locationDefinition.Value] = locationDefinition.Desc;
-      checked { ++index1; }
+      checked { ++locationIndex; }
     }
     FaultMemoryTypesErrorTypeDefinition[] errorTypeDefinitions = _FaultMemoryXML.Types.ErrorTypeDefinition;
     _Types = new Dictionary<ushort, string>();
-    int index2 = 0;
-    while (index2 < errorTypeDefinitions.Length)
+    int typeIndex = 0;
+    while (typeIndex < errorTypeDefinitions.Length)
     {
-      FaultMemoryTypesErrorTypeDefinition errorTypeDefinition = errorTypeDefinitions[index2];
+      FaultMemoryTypesErrorTypeDefinition errorTypeDefinition = errorTypeDefinitions[typeIndex];
       _Types[errorTypeDefinition.Value] = errorTypeDefinition.Desc;
-      checked { ++index2; }
+      checked { ++typeIndex; }
     }
     FaultMemoryInformationErrorType[] errorType = _FaultMemoryXML.Information.ErrorType;
     _Information = new Dictionary<ushort, NORREFEN.SelraTor.Data.PBXCommon.PST.FaultMemoryInformationErrorTypeErrorLocations[]>();
-    int index3 = 0;
-    while (index3 < errorType.Length)
+    int informationIndex = 0;
+    while (informationIndex < errorType.Length)
     {
-      FaultMemoryInformationErrorType faultMemoryInformationErrorType = errorType[index3];
+      FaultMemoryInformationErrorType faultMemoryInformationErrorType = errorType[informationIndex];
       _Information[faultMemoryInformationErrorType.Value] = faultMemoryInformationErrorType.ErrorLocations;
-      checked { ++index3; }
+      checked { ++informationIndex; }
     }
     if (_FaultMemoryXML.Locations.Default != null)
     {
@@ -120,14 +120,14 @@ internal class FaultMemoryManager
       while (index < errorLocationsArray.Length)
       {
         NORREFEN.SelraTor.Data.PBXCommon.PST.FaultMemoryInformationErrorTypeErrorLocations errorLocations = errorLocationsArray[index];
-        NORREFEN.SelraTor.Data.PBXCommon.PST.FaultMemoryInformationErrorTypeErrorLocationsErrorLocation[] location1 = errorLocations.ErrorLocation;
-        int index2 = 0;
-        while (index2 < location1.Length)
+        NORREFEN.SelraTor.Data.PBXCommon.PST.FaultMemoryInformationErrorTypeErrorLocationsErrorLocation[] ranges = errorLocations.ErrorLocation;
+        int rangeIndex = 0;
+        while (rangeIndex < ranges.Length)
         {
-          NORREFEN.SelraTor.Data.PBXCommon.PST.FaultMemoryInformationErrorTypeErrorLocationsErrorLocation locationsErrorLocation = location1[index2];
+          NORREFEN.SelraTor.Data.PBXCommon.PST.FaultMemoryInformationErrorTypeErrorLocationsErrorLocation locationsErrorLocation = ranges[rangeIndex];
           if (locationsErrorLocation.Start <= location && locationsErrorLocation.End >= location)
             return errorLocations.ErrorText;
-          checked { ++index2; }
+          checked { ++rangeIndex; }
         }
         checked { ++index; }
       }
