@@ -17,8 +17,7 @@ public class VariableCreationInformation
     {
         // The source must be an output. An input connector throws ArgumentException.
         Source = source ?? throw new ArgumentNullException(Module1.bq<string>(3716645614u), Module1.br<string>(3163435558u));
-        bool flag2 = Source.IsInput;
-        if (flag2)
+        if (Source.IsInput)
         {
             throw new ArgumentException(Module1.br<string>(3061351104u));
         }

@@ -694,14 +694,14 @@ namespace NORREFEN.SelraTor.Data.Elements
             throw new FormatException("Format is invalid.");
          }
 
-         var text = 0;
-         var text2 = 0;
-         if (!int.TryParse(array[0], out text) || !int.TryParse(array[1], out text2))
+         var beforeDot = 0;
+         var afterDot = 0;
+         if (!int.TryParse(array[0], out beforeDot) || !int.TryParse(array[1], out afterDot))
          {
             throw new FormatException("Cannot parse the Format to integer.");
          }
 
-         if (text < 0 || text2 < 0 || text2 > text)
+         if (beforeDot < 0 || afterDot < 0 || afterDot > beforeDot)
          {
             throw new FormatException("Format is invalid.");
          }

@@ -144,12 +144,12 @@ namespace NORREFEN.SelraTor.Data.Elements
                     var itemContainer = item as SelraTorContainer;
                     if (itemContainer != null)
                     {
-                        foreach (var item2 in itemContainer.DesignItems)
+                        foreach (var grandchild in itemContainer.DesignItems)
                         {
                             // The recursion always passes false, so every deeper level is
                             // expanded. AddRange does not check for duplicates; the Distinct at
                             // the return removes them.
-                            items.AddRange(SelraTorElements.GetDesignItems(item2, false));
+                            items.AddRange(SelraTorElements.GetDesignItems(grandchild, false));
                         }
                     }
                 }

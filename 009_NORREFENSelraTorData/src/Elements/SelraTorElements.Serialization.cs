@@ -74,7 +74,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         public static int GetEventEnabledConnectors(params SelraTorFunctionBlock[] functionBlocks)
         {
             int num;
-            int num1;
+            int index;
             SelraTorFunctionBlock[] selraTorFunctionBlockArray;
             SelraTorFunctionBlock selraTorFunctionBlock;
 
@@ -86,11 +86,11 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
 
             num = 0;
-            for (selraTorFunctionBlockArray = functionBlocks, num1 = 0;
-                num1 < selraTorFunctionBlockArray.Length;
-                num1++)
+            for (selraTorFunctionBlockArray = functionBlocks, index = 0;
+                index < selraTorFunctionBlockArray.Length;
+                index++)
             {
-                selraTorFunctionBlock = selraTorFunctionBlockArray[num1];
+                selraTorFunctionBlock = selraTorFunctionBlockArray[index];
                 num = num + DesignBlock.GetEventEnabledConnectors(selraTorFunctionBlock);
             }
 

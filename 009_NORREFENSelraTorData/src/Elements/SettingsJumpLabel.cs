@@ -66,8 +66,7 @@ public sealed class SettingsJumpLabel : SettingsBase
             {
                 // Transparent or empty colours are not stored; they are replaced by the default
                 // white.
-                bool flag2 = value == Color.Transparent | value.IsEmpty;
-                if (flag2)
+                if (value == Color.Transparent | value.IsEmpty)
                 {
                     value = DefaultBackColor;
                 }
@@ -91,8 +90,7 @@ public sealed class SettingsJumpLabel : SettingsBase
             if (flag)
             {
                 // Same rule as the background: transparent or empty becomes the default black.
-                bool flag2 = value == Color.Transparent | value.IsEmpty;
-                if (flag2)
+                if (value == Color.Transparent | value.IsEmpty)
                 {
                     value = DefaultForeColor;
                 }
@@ -129,8 +127,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         foreach (DesignBlock item in blocks)
         {
             JumpLabelBase jumpLabel = item.GetJumpLabel(Connector, Target);
-            bool flag2 = jumpLabel != null;
-            if (flag2)
+            if (jumpLabel != null)
             {
                 // This goes through the setter, so transparent or empty becomes white in every
                 // matched label.
@@ -155,8 +152,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         foreach (DesignBlock item in blocks)
         {
             JumpLabelBase jumpLabel = item.GetJumpLabel(Connector, Target);
-            bool flag2 = jumpLabel == null;
-            if (!flag2)
+            if (jumpLabel != null)
             {
                 jumpLabel.Settings.ForeColor = color;
             }
