@@ -163,16 +163,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                     }
                 }
                 if (image != null) {
-                    int num2 = (this.Width - image.Width) / 2;
-                    int num3 = (this.Height - image.Height) / 2;
+                    int imageLeft = (this.Width - image.Width) / 2;
+                    int imageTop = (this.Height - image.Height) / 2;
                     // In active mode the mode colour fills a disc behind the centre artwork;
                     // Color.Empty means no fill.
                     if (this.mActiveMode && this.mModeColor != Color.Empty) {
                         using (SolidBrush brush = new SolidBrush(this.mModeColor)) {
-                            graphics.FillEllipse(brush, new Rectangle(num2, num3, image.Width, image.Height));
+                            graphics.FillEllipse(brush, new Rectangle(imageLeft, imageTop, image.Width, image.Height));
                         }
                     }
-                    graphics.DrawImage(image, num2, num3, image.Width, image.Height);
+                    graphics.DrawImage(image, imageLeft, imageTop, image.Width, image.Height);
                     // The images from DrawingSettings are disposed after one use here, so each
                     // access is treated as handing back a fresh copy.
                     image.Dispose();
@@ -232,9 +232,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
             using (Graphics graphics = Graphics.FromImage(this.mTrackerImage)) {
                 graphics.SmoothingMode = this.mDrawingMode;
                 graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                int num2 = this.Width / 2;
-                int num3 = this.Height / 2;
-                graphics.TranslateTransform((float)num2, (float)num3);
+                int centerX = this.Width / 2;
+                int centerY = this.Height / 2;
+                graphics.TranslateTransform((float)centerX, (float)centerY);
                 if (this.mTrackerOpacity > 0f) {
                     // The image is drawn pointing up from the centre, and rotating by angle - 180
                     // turns it so that angle 180 stays at the top and 0 at the bottom.
@@ -242,7 +242,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                     using (Image image = Drawing.SetImageOpacity(rgbTracker, this.mTrackerOpacity)) {
                         // Places the tracker at the top edge of the control, one pixel in, centred
                         // horizontally on the rotated axis.
-                        graphics.DrawImage(image, -image.Width / 2, -num3 + 1, image.Width, image.Height);
+                        graphics.DrawImage(image, -image.Width / 2, -centerY + 1, image.Width, image.Height);
                     }
                     graphics.ResetTransform();
                 }
@@ -464,8 +464,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
             if (s < 0 || m == Point.Empty) {
                 return false;
             }
-            Point point2 = new Point(m.X - (e.Width / 2), m.Y - (e.Height / 2));
-            return ((point2.X * point2.X) + (point2.Y * point2.Y)) <= (s * s);
+            Point fromCenter = new Point(m.X - (e.Width / 2), m.Y - (e.Height / 2));
+            return ((fromCenter.X * fromCenter.X) + (fromCenter.Y * fromCenter.Y)) <= (s * s);
         }
 
         public void HideTracker() {

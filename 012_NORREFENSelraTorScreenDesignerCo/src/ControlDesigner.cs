@@ -62,7 +62,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         protected override bool GetHitTest(Point point)
         {
-            var point1 = Control.PointToClient(point);
+            var clientPoint = Control.PointToClient(point);
             Rectangle rectangle;
             bool flag;
 
@@ -73,7 +73,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 rectangle = menuList.DisplayRectangle;
                 // Links and enables menu pages at every nesting level before the hit is decided.
                 FindDesignerControlls(menuList.Items);
-                return rectangle.Contains(point1);
+                return rectangle.Contains(clientPoint);
             }
 
             if (Control is MenuListEx)
@@ -82,16 +82,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 foreach (var menuListExItem in menuListEx.Items)
                 {
-                    var flag1 = menuListExItem != null;
-
-                    if (flag1)
+                    if (menuListExItem != null)
                     {
                         EnableDesignMode(menuListExItem, menuListExItem.Name);
                     }
                 }
 
                 rectangle = menuListEx.DisplayRectangle;
-                flag = rectangle.Contains(point1);
+                flag = rectangle.Contains(clientPoint);
                 return flag;
             }
 
@@ -112,7 +110,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     }
 
                     rectangle = tabControl.DisplayRectangle;
-                    flag = rectangle.Contains(point1);
+                    flag = rectangle.Contains(clientPoint);
                     return flag;
                 }
             }
@@ -133,8 +131,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 // A page that is not yet linked is found among the child controls by a key equal
                 // to the item's GUID. Items with no matching child stay unlinked.
-                bool flag4 = menuListItem.MenuListPage == null && Control.Controls.ContainsKey(menuListItem.GUID);
-                if (flag4)
+                if (menuListItem.MenuListPage == null && Control.Controls.ContainsKey(menuListItem.GUID))
                 {
                     menuListItem.MenuListPage = Control.Controls[menuListItem.GUID] as Panel;
                     // A newly linked page starts hidden, so it does not show on top of the page
@@ -142,29 +139,25 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     menuListItem.MenuListPage.Visible = false;
                 }
 
-                bool flag6 = menuListItem.MenuListPage != null;
-
-                if (flag6)
+                if (menuListItem.MenuListPage != null)
                 {
                     // Makes the page's child controls selectable and editable in the designer
                     // under the page's own name.
                     EnableDesignMode(menuListItem.MenuListPage, menuListItem.MenuListPage.Name);
                 }
 
-                bool flag7;
+                bool hasChildItems;
 
                 if (menuListItem.Items != null)
                 {
-                    flag7 = menuListItem.Items.Count > 0;
+                    hasChildItems = menuListItem.Items.Count > 0;
                 }
                 else
                 {
-                    flag7 = false;
+                    hasChildItems = false;
                 }
 
-                bool flag9 = flag7;
-
-                if (flag9)
+                if (hasChildItems)
                 {
                     FindDesignerControlls(menuListItem.Items);
                 }
@@ -183,9 +176,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         void OnInvokeMethod(object sender, EventArgs e)
         {
             var designerVerb = sender as DesignerVerb;
-            bool flag1 = designerVerb == null;
             // Senders that are not a DesignerVerb are ignored.
-            if (flag1)
+            if (designerVerb == null)
             {
                 return;
             }
@@ -199,8 +191,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 MethodInfo methodInfo = methodInfos[i];
 
-                bool flag2 = string.Compare(designerVerb.Text, methodInfo.Name, StringComparison.Ordinal) != 0;
-                if (flag2)
+                if (string.Compare(designerVerb.Text, methodInfo.Name, StringComparison.Ordinal) != 0)
                 {
                     continue;
                 }
@@ -210,21 +201,18 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // A method with no BrowsableAttribute counts as browsable. Methods marked
                 // Browsable(false) are skipped, and the search moves on to the next method with
                 // the same name.
-                var flag4 = customAttributes == null || customAttributes.Length == 0;
-                bool flag5;
+                bool isBrowsable;
 
-                if (flag4)
+                if (customAttributes == null || customAttributes.Length == 0)
                 {
-                    flag5 = true;
+                    isBrowsable = true;
                 }
                 else
                 {
-                    flag5 = ((System.ComponentModel.BrowsableAttribute)customAttributes[0]).Browsable;
+                    isBrowsable = ((System.ComponentModel.BrowsableAttribute)customAttributes[0]).Browsable;
                 }
 
-                bool flag3 = flag5;
-
-                if (flag3)
+                if (isBrowsable)
                 {
                     methodInfo.Invoke(base.Component, null);
                     // Only the first matching browsable method runs.

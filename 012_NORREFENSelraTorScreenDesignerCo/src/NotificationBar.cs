@@ -944,9 +944,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             using (GraphicsPath path = Drawing.GetRoundedRect((RectangleF)point, 10f))
             {
-                bool flag2 = background != null;
-
-                if (flag2)
+                if (background != null)
                 {
                     g.FillPath(background, path);
                 }

@@ -1496,14 +1496,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 pen.DashStyle = series.DashStyle;
 
-                foreach (var list2 in list)
+                foreach (var linePoints in list)
                 {
                     var useSpline = series.UseSpline;
 
                     if (useSpline)
                     {
-                        if (list2.Count > 1)
-                            e.DrawCurve(pen, list2.ToArray());
+                        if (linePoints.Count > 1)
+                            e.DrawCurve(pen, linePoints.ToArray());
 
                         continue;
                     }
@@ -1512,7 +1512,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                     try
                     {
-                        path.AddLines(list2.ToArray());
+                        path.AddLines(linePoints.ToArray());
                         e.DrawPath(pen, path);
                     }
                     finally
@@ -1551,9 +1551,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 try
                 {
-                    foreach (var list2 in list)
+                    foreach (var linePoints in list)
                     {
-                        foreach (var pointF in list2)
+                        foreach (var pointF in linePoints)
                         {
                             if (double.IsNaN(pointF.X) || double.IsNaN(pointF.Y))
                                 continue;

@@ -259,9 +259,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 				// Caption
 				int width = 120;
 				// The caption box is at least 120 px wide and grows to the measured text width.
-				Size size2 = size.ToSize();
-				if(size2.Width > width) 
-					width = size2.Width;
+				Size captionSize = size.ToSize();
+				if(captionSize.Width > width) 
+					width = captionSize.Width;
 
 				// Prevent out of range rendering errors
 				if(width > 164) 

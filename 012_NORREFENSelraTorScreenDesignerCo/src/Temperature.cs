@@ -920,7 +920,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 var color = base.ForeColor;
                 var colorOutline = base.ForeColorOutline;
-                var color2 = WebColorActive;
+                var thermometerColor = WebColorActive;
                 double number;
 
                 // In active mode the set point is shown in the active colours. Otherwise the
@@ -938,7 +938,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     {
                         color = WebColorActive;
                         colorOutline = cForeColorOutlineActive;
-                        color2 = WebColorHeating;
+                        thermometerColor = WebColorHeating;
                     }
 
                     number = m_Value;
@@ -948,7 +948,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 Drawing.DrawNumberWithSubscriptDecimalPlaces(graphics, number, 1U, "°C", this.WebFontTemperature, color, colorOutline, this.WebRectangleTemperature, base.ShowGlow);
 
                 // The thermometer fill is scaled between Minimum and Maximum.
-                Drawing.DrawThermometer(graphics, number, this.mMinimum, this.mMaximum, color2, ResourceManager.DrawingSettings.Temperature.Inactive, this.WebTemperatureFrameLocation);
+                Drawing.DrawThermometer(graphics, number, this.mMinimum, this.mMaximum, thermometerColor, ResourceManager.DrawingSettings.Temperature.Inactive, this.WebTemperatureFrameLocation);
 
                 #endregion
             }

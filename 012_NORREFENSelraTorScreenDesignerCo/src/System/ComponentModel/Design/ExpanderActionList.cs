@@ -91,8 +91,7 @@ namespace System.ComponentModel.Design
                 // Other selected controls get the value only if they expose a property of the same
                 // name; the rest are left unchanged.
                 descriptor = TypeDescriptor.GetProperties(component)[propertyName];
-                bool flag2 = descriptor != null;
-                if (flag2)
+                if (descriptor != null)
                 {
                     descriptor.SetValue(component, value);
                 }
