@@ -412,10 +412,10 @@ namespace NORREFEN.SelraTor.StructureEditor
 
         private void grid_KeyPress(object sender, KeyPressEventArgs e)
         {
-            var flag1 = ultraGridConfig.ActiveCell != null && !ultraGridConfig.ActiveCell.IsFilterRowCell && string.Compare(ultraGridConfig.ActiveCell.Column.Header.Caption, "Value", StringComparison.OrdinalIgnoreCase) == 0;
+            var isValueCell = ultraGridConfig.ActiveCell != null && !ultraGridConfig.ActiveCell.IsFilterRowCell && string.Compare(ultraGridConfig.ActiveCell.Column.Header.Caption, "Value", StringComparison.OrdinalIgnoreCase) == 0;
             // A key pressed outside the Value column moves the focus to the Value cell of the
             // active row instead of being handled.
-            if (!flag1)
+            if (!isValueCell)
             {
                 if (ultraGridConfig.ActiveRow == null)
                     return;
@@ -550,9 +550,9 @@ namespace NORREFEN.SelraTor.StructureEditor
         {
             if (e.Cell.IsFilterRowCell || !e.Cell.Row.Cells.Exists("DataType") || !e.Cell.Row.Cells.Exists("Minimum") || !e.Cell.Row.Cells.Exists("Maximum"))
                 return;
-            var str1 = e.NewValue.ToString();
+            var valueText = e.NewValue.ToString();
             // '|' is refused as a reserved character before the type and limit validation runs.
-            if (str1.Contains('|'))
+            if (valueText.Contains('|'))
             {
                 CustomMessageBox.Show(WindowType.OkOnly, HeaderImage.Exclamation, string.Format(Resources.MessageReservedSystemIdentifier, '|'), string.Empty, false, false);
                 e.Cancel = true;
@@ -562,15 +562,15 @@ namespace NORREFEN.SelraTor.StructureEditor
             // A double is converted with the invariant culture, so the validator always sees '.'
             // as the decimal separator.
             if (newValue is double)
-                str1 = ((double)newValue).ToString(CultureInfo.InvariantCulture);
-            if (StringTool.ValidateLimits((SelraTorDataType)e.Cell.Row.Cells["DataType"].Value, str1, (double)e.Cell.Row.Cells["Minimum"].Value, (double)e.Cell.Row.Cells["Maximum"].Value))
+                valueText = ((double)newValue).ToString(CultureInfo.InvariantCulture);
+            if (StringTool.ValidateLimits((SelraTorDataType)e.Cell.Row.Cells["DataType"].Value, valueText, (double)e.Cell.Row.Cells["Minimum"].Value, (double)e.Cell.Row.Cells["Maximum"].Value))
                 return;
-            var str2 = "Invalid Character: " + e.NewValue;
+            var problemText = "Invalid Character: " + e.NewValue;
             // For strings, the limits apply to the length. For example, "abcd" is reported as
             // "Length of 4".
             if ((SelraTorDataType)e.Cell.Row.Cells["DataType"].Value == SelraTorDataType.String)
-                str2 = string.Format("Length of {0}", e.NewValue.ToString().Length);
-            CustomMessageBox.Show(WindowType.OkOnly, HeaderImage.Exclamation, "Value " + e.Cell.Row.Cells["Name"].Value + " is invalid." + Environment.NewLine + Environment.NewLine + str2 + Environment.NewLine + "The minimum value is " + e.Cell.Row.Cells["Minimum"].Value + Environment.NewLine + "The maximum value is " + e.Cell.Row.Cells["Maximum"].Value, string.Empty, false, false);
+                problemText = string.Format("Length of {0}", e.NewValue.ToString().Length);
+            CustomMessageBox.Show(WindowType.OkOnly, HeaderImage.Exclamation, "Value " + e.Cell.Row.Cells["Name"].Value + " is invalid." + Environment.NewLine + Environment.NewLine + problemText + Environment.NewLine + "The minimum value is " + e.Cell.Row.Cells["Minimum"].Value + Environment.NewLine + "The maximum value is " + e.Cell.Row.Cells["Maximum"].Value, string.Empty, false, false);
             e.Cancel = true;
         }
 

@@ -41,9 +41,9 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             var lineList = default(List<string>);
 
             var tooManyLines = false;
-            foreach (var item1 in linked)
+            foreach (var linkedVariable in linked)
             {
-                lineList1.Add(Module.ac<string>(441225861u) + FormattedName(item1.Destination, true));
+                lineList1.Add(Module.ac<string>(441225861u) + FormattedName(linkedVariable.Destination, true));
 
                 // The cap is on both lists combined. The 21st entry makes the count exceed 20, a
                 // marker line is added, and the loop stops, so the list ends with 22 lines.
@@ -61,9 +61,9 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             // lines.
             if (!(lineList1.Count > 20))
             {
-                foreach (var item2 in items)
+                foreach (var unlinkedVariable in items)
                 {
-                    lineList2.Add(Module.ad<string>(1466821697u) + FormattedName(item2.Destination, true));
+                    lineList2.Add(Module.ad<string>(1466821697u) + FormattedName(unlinkedVariable.Destination, true));
 
                     tooManyLines = (lineList1.Count + lineList2.Count > 20);
 
