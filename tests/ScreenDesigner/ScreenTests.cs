@@ -211,7 +211,7 @@ namespace NORREFEN.Tests.ScreenDesigner
             series.SetValues(5, 1, double.NaN);
 
             // The paint draws the single sample's series without throwing.
-            Ui.Render(chart).Dispose();
+            Assert.Null(Record.Exception(() => Ui.Render(chart).Dispose()));
         }
     }
 }
