@@ -16,22 +16,22 @@ namespace NORREFEN.Common.IO
         /// <returns>Relative path from a full path.</returns>
         public static string CreateRelativePath(string fullPath, string relativeRoot)
         {
-            Uri f;
-            string g;
+            Uri fullUri;
+            string relativePath;
 
             // Uri with UriKind.Absolute throws UriFormatException when fullPath is not rooted, so
             // both arguments must be absolute.
-            f = new Uri(fullPath, UriKind.Absolute);
+            fullUri = new Uri(fullPath, UriKind.Absolute);
             // MakeRelativeUri treats a root without a trailing separator as a file, so the result
             // is relative to its parent folder; AddTraiilingDirectorySeparator can be applied to
             // the root first.
-            g = new Uri(relativeRoot, UriKind.Absolute).MakeRelativeUri(f).ToString();
+            relativePath = new Uri(relativeRoot, UriKind.Absolute).MakeRelativeUri(fullUri).ToString();
             // MakeRelativeUri percent-escapes characters such as spaces ("%20"), which must be
             // undone to get a usable file path.
-            g = Uri.UnescapeDataString(g);
+            relativePath = Uri.UnescapeDataString(relativePath);
             // Uri results always use '/', so they are turned back into the platform separator.
-            g = g.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
-            return g;
+            relativePath = relativePath.Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            return relativePath;
         }
 
         /// <summary>
@@ -42,17 +42,17 @@ namespace NORREFEN.Common.IO
         /// <returns>Absolute path from a relative path.</returns>
         public static string CreateAbsolutePath(string relativePath, string relativeRoot)
         {
-            string r;
+            string absolutePath;
 
             // relativeRoot is taken as a file path and only its directory is kept, so a folder
             // root needs a trailing separator or its last segment is dropped.
             relativeRoot = Path.GetDirectoryName(relativeRoot);
-            r = Path.Combine(relativeRoot, relativePath);
+            absolutePath = Path.Combine(relativeRoot, relativePath);
 
             // GetFullPath resolves ".." and "." segments, e.g. "C:\a\b" + "..\c.txt" gives
             // "C:\a\c.txt".
-            r = Path.GetFullPath(new Uri(r).LocalPath);
-            return r;
+            absolutePath = Path.GetFullPath(new Uri(absolutePath).LocalPath);
+            return absolutePath;
         }
 
         /// <summary>
@@ -62,36 +62,36 @@ namespace NORREFEN.Common.IO
         /// <returns>Path having a trailing directory separator character.</returns>
         public static string AddTraiilingDirectorySeparator(string path)
         {
-            string s;
-            string z;
+            string altSeparator;
+            string separator;
 
-            char b;
+            char separatorChar;
 
-            b = Path.DirectorySeparatorChar;
+            separatorChar = Path.DirectorySeparatorChar;
 
-            z = b.ToString();
+            separator = separatorChar.ToString();
 
-            b = Path.AltDirectorySeparatorChar;
+            separatorChar = Path.AltDirectorySeparatorChar;
 
-            s = b.ToString();
+            altSeparator = separatorChar.ToString();
 
             // Trailing whitespace is removed first so "C:\dir\ " is seen as already ending in a
             // separator.
             path = path.TrimEnd();
             // A path that already ends in either separator is returned unchanged, so the call is
             // idempotent.
-            if (path.EndsWith(z) || path.EndsWith(s))
+            if (path.EndsWith(separator) || path.EndsWith(altSeparator))
             {
                 return path;
             }
 
             // Use AltDirectorySeparatorChar as well, e.g., in Uri hrefs
-            if (path.Contains(s))
+            if (path.Contains(altSeparator))
             {
-                return path + s;
+                return path + altSeparator;
             }
 
-            return path + z;
+            return path + separator;
         }
 
         /// <summary>
@@ -112,46 +112,42 @@ namespace NORREFEN.Common.IO
         /// <exception cref="FileNotFoundException"/>
         public static string GetEightPointThreeFileName(this string fullPath)
         {
-            System.Text.StringBuilder z;
-            int h;
-            bool s;
-            bool t;
-            string xd;
+            System.Text.StringBuilder shortPath;
+            int shortPathLength;
+            string fileName;
 
-            s = !File.Exists(fullPath);
-            if (s)
+            if (!File.Exists(fullPath))
             {
                 throw new FileNotFoundException();
             }
 
             // 260 is the classic MAX_PATH length; longer short names do not fit the buffer.
-            z = new System.Text.StringBuilder(260);
+            shortPath = new System.Text.StringBuilder(260);
 
             // A return of 0 means the call failed, and the method then returns null instead of
             // throwing.
             try
             {
-                h = NativeMethods.GetShortPathName(fullPath, z, z.Capacity);
+                shortPathLength = NativeMethods.GetShortPathName(fullPath, shortPath, shortPath.Capacity);
             }
             catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
             {
                 // No kernel32 (Mono on Unix): such file systems keep no 8.3 aliases, and for a
                 // name without one GetShortPathName hands the path back unchanged.
-                z.Append(fullPath);
-                h = z.Length;
+                shortPath.Append(fullPath);
+                shortPathLength = shortPath.Length;
             }
 
-            t = h == 0;
-            if (!t)
+            if (shortPathLength != 0)
             {
                 // Only the last segment is returned, e.g. "PROGRA~1" from a full short path.
-                xd = Path.GetFileName(z.ToString());
-                return xd;
+                fileName = Path.GetFileName(shortPath.ToString());
+                return fileName;
             }
 
-            xd = null;
+            fileName = null;
 
-            return xd;
+            return fileName;
         }
     }
 }
