@@ -32,8 +32,8 @@ internal sealed class WindowsScriptExecutor : ScriptExecutor
         var results = result.Split(Delimiters, StringSplitOptions.RemoveEmptyEntries);
 
         // Empty output leaves an empty array and this index throws.
-        var id = results[results.Length - 1];
+        var lastLine = results[results.Length - 1];
 
-        return id;
+        return lastLine;
     }
 }

@@ -84,14 +84,12 @@ namespace NORREFEN.Common.Hardware
         /// <returns>The device name.</returns>
         public override string ToString()
         {
-            string r = this.Name;
-
-            return r;
+            return this.Name;
         }
 
         private void ComputeTotalPhysicalMemory()
         {
-            PlatformID i = Environment.OSVersion.Platform;
+            PlatformID platform = Environment.OSVersion.Platform;
 
             // Reset first so a failed lookup leaves 0 rather than a stale total.
             this.TotalPhysicalMemory = 0L;
@@ -100,11 +98,11 @@ namespace NORREFEN.Common.Hardware
             {
                 string arguments = string.Empty;
 
-                if (i == PlatformID.Win32NT)
+                if (platform == PlatformID.Win32NT)
                 {
                     arguments = HardwareInfoResources.MemoryInfoTotalPhysicalMemoryWindows;
                 }
-                else if (i == PlatformID.Unix)
+                else if (platform == PlatformID.Unix)
                 {
                     arguments = HardwareInfoResources.MemoryInfoTotalPhysicalMemoryUnix;
                 }
@@ -116,10 +114,10 @@ namespace NORREFEN.Common.Hardware
                 string command = "/bin/sh";
                 // Both platforms run the script through "/bin/sh", so a Windows host needs a shell
                 // at that path.
-                string s = CommonProcessAssistant.RunShellScriptAndGetResult(command, arguments);
+                string totalMemoryText = CommonProcessAssistant.RunShellScriptAndGetResult(command, arguments);
                 // long.Parse throws on empty or non-numeric output; the exception is logged and
                 // rethrown to InitRefreshThread.
-                this.TotalPhysicalMemory = long.Parse(s);
+                this.TotalPhysicalMemory = long.Parse(totalMemoryText);
             }
             catch (Exception x)
             {
@@ -146,12 +144,12 @@ namespace NORREFEN.Common.Hardware
         {
             try
             {
-                PlatformID i = Environment.OSVersion.Platform;
-                if (i == PlatformID.Unix)
+                PlatformID platform = Environment.OSVersion.Platform;
+                if (platform == PlatformID.Unix)
                 {
                     this.memoryInfoRetriever = new UnixMemoryProbe();
                 }
-                else if (i == PlatformID.Win32NT)
+                else if (platform == PlatformID.Win32NT)
                 {
                     this.memoryInfoRetriever = new WindowsMemoryProbe();
                 }

@@ -133,9 +133,9 @@ namespace NORREFEN.Common.Hardware
         {
             // Speed is in bits per second, so bytes are multiplied by 8, e.g. 1,250,000 bytes on a
             // 100,000,000 link give 10. A Speed of 0 or -1 yields infinity or a negative value.
-            float r = ((100f / this.Speed) * bytes) * 8;
+            float percentage = ((100f / this.Speed) * bytes) * 8;
 
-            return r;
+            return percentage;
         }
 
         private void InitNetworkInterfaceChange()
