@@ -47,7 +47,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
           return false;
         // Id 65535 marks the end entry. An entry without an index entry never counts as a
         // terminator.
-        return m_IndexEntry.Id == (ushort) 65535;
+        return m_IndexEntry.Id == TERMINATOR_ID;
       }
     }
 
@@ -133,7 +133,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
         m_Data = new byte[0],
         m_IndexEntry = new FileIndexEntry()
         {
-          Id = (ushort) 65535
+          Id = TERMINATOR_ID
         }
       };
     }
