@@ -85,7 +85,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
         throw new InvalidOperationException("Unable to save file without file data");
 
       // Data and header must agree on length before anything is written.
-      if (Data.Length != (long) IndexEntry.Length)
+      if (Data.Length != IndexEntry.Length)
         throw new InvalidOperationException("FileData length differs from IndexEntry length");
       if (IsTerminator)
         throw new InvalidOperationException("This is a terminator file entry");
@@ -152,10 +152,10 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
       if (startPosition + formatInfo.FileEntrySize > data.Length)
       {
         endPosition = startPosition;
-        return (FileEntry) null;
+        return null;
       }
 
-      Buffer.BlockCopy((Array)data, startPosition, (Array)destinationArray, 0, formatInfo.FileEntrySize);
+      Buffer.BlockCopy(data, startPosition, destinationArray, 0, formatInfo.FileEntrySize);
 
       FileEntry fileEntry = new FileEntry();
       fileEntry.IndexEntry = formatInfo.ParseEntry(destinationArray);
@@ -167,7 +167,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
 
       // Set before the range check, so index-only reads still advance to the next header.
       endPosition = startPosition + formatInfo.FileEntrySize;
-      if ((long) (fileEntry.IndexEntry.Offset + fileEntry.IndexEntry.Length) > (long) data.Length)
+      if (fileEntry.IndexEntry.Offset + fileEntry.IndexEntry.Length > data.Length)
         throw new Exception("File entry range is no within file container");
 
       // With indexOnly, Data stays null and the file checksum is not checked, so SaveFile would
@@ -175,7 +175,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
       if (!indexOnly)
       {
         fileEntry.Data = new byte[(int) fileEntry.IndexEntry.Length];
-        Buffer.BlockCopy((Array) data, (int) fileEntry.IndexEntry.Offset, (Array) fileEntry.Data, 0, (int) fileEntry.IndexEntry.Length);
+        Buffer.BlockCopy(data, (int) fileEntry.IndexEntry.Offset, fileEntry.Data, 0, (int) fileEntry.IndexEntry.Length);
 
         uint fileChecksum = (uint) NORREFEN.Common.Security.Cryptography.CRC32.Calculate(fileEntry.Data, 0, fileEntry.Data.Length);
         if (fileEntry.IndexEntry.FileChecksum != fileChecksum)
