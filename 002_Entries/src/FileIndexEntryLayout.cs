@@ -119,10 +119,10 @@
             continue;
           // MarshalAsAttribute constructors take exactly one argument, so First() has one to
           // return.
-          var ConstructorArguments0 = CustomAttributeData.ConstructorArguments.First();
-          if (ConstructorArguments0.ArgumentType != typeof(UnmanagedType))
+          var ConstructorArgument = CustomAttributeData.ConstructorArguments.First();
+          if (ConstructorArgument.ArgumentType != typeof(UnmanagedType))
             continue;
-          if ((UnmanagedType)ConstructorArguments0.Value != UnmanagedType.ByValTStr)
+          if ((UnmanagedType)ConstructorArgument.Value != UnmanagedType.ByValTStr)
             continue;
           // Only SizeConst is carried over, because ByValTStr needs it to fix the inline string
           // length. It is read from the attribute itself, because Mono's CustomAttributeData of
@@ -168,11 +168,11 @@
     /// LocalEncoding is declared above magicIdentifierDataLength, so it is set before this runs
     /// during static initialization.
     /// </summary>
-    private static byte[] GenerateMagicIdentifierData(int x)
+    private static byte[] GenerateMagicIdentifierData(int version)
     {
       // The result is the prefix followed by the formatted version. MagicIdentifierDataLength is
       // taken from version 0, so it only holds for versions that format to the same length.
-      return LocalEncoding.GetBytes(MagicIdentifierPrefix + x.ToString(Module.p2));
+      return LocalEncoding.GetBytes(MagicIdentifierPrefix + version.ToString(Module.p2));
     }
 
   }

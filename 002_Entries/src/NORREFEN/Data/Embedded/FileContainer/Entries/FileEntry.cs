@@ -68,12 +68,12 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
       m_IndexEntry.Name = fileName.GetEightPointThreeFileName();
       m_IndexEntry.Length = (uint) m_Data.Length;
 
-      ushort Time;
-      ushort Date;
+      ushort fatTime;
+      ushort fatDate;
 
-      fileInfo.LastWriteTime.GetFATDateTimeFromDateTime(out Time, out Date);
-      m_IndexEntry.LastWriteTime = Time;
-      m_IndexEntry.LastWriteDate = Date;
+      fileInfo.LastWriteTime.GetFATDateTimeFromDateTime(out fatTime, out fatDate);
+      m_IndexEntry.LastWriteTime = fatTime;
+      m_IndexEntry.LastWriteDate = fatDate;
       m_IndexEntry.FileChecksum = (uint) NORREFEN.Common.Security.Cryptography.CRC32.Calculate(m_Data, 0, m_Data.Length);
     }
 
