@@ -79,7 +79,7 @@ namespace NORREFEN.Data.VCCCommunication
         /// <summary>
         /// Example: container "ab" and config "xyz" give 4 + 2 + 3 = 9.
         /// </summary>
-        internal int EntryDataLength => 4 + (_containerName != null ? _containerName.Length : 0) + ConfigNameLength;
+        internal int EntryDataLength => FixedHeaderLength + (_containerName != null ? _containerName.Length : 0) + ConfigNameLength;
 
         public ConfigEntry(ushort clusterNodeId, string containerName, string configName)
         {
@@ -90,7 +90,7 @@ namespace NORREFEN.Data.VCCCommunication
 
         internal byte[] Serialize(byte protocolVersion)
         {
-            var answer = new byte[4 + (_containerName != null ? _containerName.Length : 0) + ConfigNameLength];
+            var answer = new byte[FixedHeaderLength + (_containerName != null ? _containerName.Length : 0) + ConfigNameLength];
 
             // Version 0 writes the id in machine byte order; any other version writes the high
             // byte first.
@@ -138,7 +138,7 @@ namespace NORREFEN.Data.VCCCommunication
                 return null;
 
             // Too short for the id and both length bytes.
-            if (data.Length - offset < 4)
+            if (data.Length - offset < FixedHeaderLength)
                 return null;
 
             ushort clusterNodeId;

@@ -77,7 +77,7 @@ namespace NORREFEN.Data.VCCCommunication {
 
 			// Fewer than 2 bytes after offset, or null data, yields null rather than an empty
 			// frame.
-			if (data != null && ((data.Length - offset) >= 2)) {
+			if (data != null && ((data.Length - offset) >= FrameHeaderLength)) {
 				retVal = new GetConfigsReplyFrame();
 
 				if (protocolVersion != 0) {
@@ -86,7 +86,7 @@ namespace NORREFEN.Data.VCCCommunication {
 					// Must mirror the version 0 byte order used in GetBytes.
 					retVal.SynchronizationSequenceNumber = (ushort)((data[offset] << 8) + data[offset + 1]);
 				}
-				offset += 2;
+				offset += FrameHeaderLength;
 
 				// An entry is only tried while more than 4 bytes remain after offset, so a tail of
 				// 4 bytes or fewer is ignored.

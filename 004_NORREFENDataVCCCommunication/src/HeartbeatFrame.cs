@@ -43,7 +43,7 @@ namespace NORREFEN.Data.VCCCommunication
 
         internal static HeartbeatFrame FromRawDataFrame(byte[] data, int offset, byte protocolVersion)
         {
-            if (data == null || data.Length - offset < 2)
+            if (data == null || data.Length - offset < Length)
             {
                 return null;
             }

@@ -38,12 +38,12 @@ namespace NORREFEN.Data.VCCCommunication
                 var deviceName = Encoding.UTF8.GetBytes(DeviceType);
                 // At most 31 bytes are copied, so the 32-byte field always ends in a zero byte.
                 // Longer UTF-8 text is cut, possibly in the middle of a character.
-                Buffer.BlockCopy(deviceName, 0, bytes, offset, Math.Min(deviceName.Length, 32 - 1));
-                offset += 32;
+                Buffer.BlockCopy(deviceName, 0, bytes, offset, Math.Min(deviceName.Length, DeviceTypeLength - 1));
+                offset += DeviceTypeLength;
 
                 var operatingSystem = Encoding.UTF8.GetBytes(OperatingSystem);
-                Buffer.BlockCopy(operatingSystem, 0, bytes, offset, Math.Min(operatingSystem.Length, 64 - 1));
-                offset += 64;
+                Buffer.BlockCopy(operatingSystem, 0, bytes, offset, Math.Min(operatingSystem.Length, OperatingSystemLength - 1));
+                offset += OperatingSystemLength;
 
                 // The base block starts at byte 96, after both text fields.
                 Buffer.BlockCopy(baseBytes, 0, bytes, offset, baseBytes.Length);
@@ -78,11 +78,11 @@ namespace NORREFEN.Data.VCCCommunication
                 retVal = new IdentifyReplyFrame();
                 
                 // Only trailing zero padding is trimmed. Zero bytes inside the text remain.
-                retVal.DeviceType = Encoding.UTF8.GetString(data, offset, 32).TrimEnd('\0');
-                offset += 32;
+                retVal.DeviceType = Encoding.UTF8.GetString(data, offset, DeviceTypeLength).TrimEnd('\0');
+                offset += DeviceTypeLength;
 
-                retVal.OperatingSystem = Encoding.UTF8.GetString(data, offset, 64).TrimEnd('\0');
-                offset += 64;
+                retVal.OperatingSystem = Encoding.UTF8.GetString(data, offset, OperatingSystemLength).TrimEnd('\0');
+                offset += OperatingSystemLength;
             }
             else throw new NotImplementedException("Implement me");
 

@@ -77,7 +77,7 @@ namespace NORREFEN.Data.VCCCommunication
 
             // The body after the 4-byte header is parsed first, so a malformed body rejects the
             // frame before any header field is read.
-            var transferFrameData = DataTransferFrame.FromRawDataFrame(data, offset + 4, protocolVersion);
+            var transferFrameData = DataTransferFrame.FromRawDataFrame(data, offset + FrameHeaderLength, protocolVersion);
             if (transferFrameData == null)
             {
                 return null;

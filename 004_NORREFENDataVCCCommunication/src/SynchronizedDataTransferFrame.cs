@@ -18,7 +18,7 @@ namespace NORREFEN.Data.VCCCommunication
             byte[] rawData = base.ToBytes(protocolVersion);
 
             // Get data
-            int count = 2 + rawData.Length;
+            int count = HeaderLength + rawData.Length;
             byte[] data = new byte[count];
             {
                 // header
@@ -37,7 +37,7 @@ namespace NORREFEN.Data.VCCCommunication
                 }
 
                 // raw data
-                Buffer.BlockCopy(rawData, 0, data, 2, rawData.Length);
+                Buffer.BlockCopy(rawData, 0, data, HeaderLength, rawData.Length);
             }
 
             return data;
@@ -55,14 +55,14 @@ namespace NORREFEN.Data.VCCCommunication
         /// </summary>
         internal static new SynchronizedDataTransferFrame FromRawDataFrame(byte[] data, int offset, byte protocolVersion)
         {
-            if (data == null || data.Length - offset < 2)
+            if (data == null || data.Length - offset < HeaderLength)
             {
                 return null;
             }
 
             // Entries are parsed before the sequence number is read, so a null result here drops
             // the whole frame.
-            DataTransferFrame pushFrame = DataTransferFrame.FromRawDataFrame(data, offset + 2, protocolVersion);
+            DataTransferFrame pushFrame = DataTransferFrame.FromRawDataFrame(data, offset + HeaderLength, protocolVersion);
             if (pushFrame == null)
             {
                 return null;

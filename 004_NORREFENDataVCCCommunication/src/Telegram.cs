@@ -50,8 +50,8 @@ namespace NORREFEN.Data.VCCCommunication
         public static Telegram Parse(byte[] data, IPAddress senderAddress)
         {
             Telegram telegram = null;
-            // 12 is the header size here; the frame begins at that offset.
-            if (data == null || data.Length < 12)
+            // The frame begins right after the header.
+            if (data == null || data.Length < Header.Length)
             {
                 return null;
             }
@@ -64,7 +64,7 @@ namespace NORREFEN.Data.VCCCommunication
 
             // The frame type and its byte order are decided from the parsed header; the result may
             // be null while the telegram is still returned.
-            telegram.Frame = Frame.Decode(telegram.Header, data, 12);
+            telegram.Frame = Frame.Decode(telegram.Header, data, Header.Length);
             return telegram;
         }
     }
