@@ -13,8 +13,6 @@ namespace NORREFEN.Data.VCCCommunication {
 		/// </summary>
 		public const int FrameHeaderLength = 2;
 
-		private const int FrameHeaderLengthV1 = FrameHeaderLength;
-
 		/// <summary>
 		/// Gets or sets the synchronization sequence number.
 		/// </summary>
@@ -115,7 +113,7 @@ namespace NORREFEN.Data.VCCCommunication {
 		///   <c>true</c> if [is termination telegram] [the specified telegram]; otherwise, <c>false</c>.
 		/// </returns>
 		public static bool GetIsTerminationTelegram(Telegram telegram) {
-			bool hasCGrValues = false;
+			bool isTerminationTelegram = false;
 
 			if (telegram.Header.CommandGroup == CommandGroups.Management) {
 				if (telegram.Header.Command == Commands.DataTransferOrGetConfigs) {
@@ -124,12 +122,12 @@ namespace NORREFEN.Data.VCCCommunication {
 					if (isConfigReply) {
 						// A reply whose frame is only the 2-byte header, with no entries, counts
 						// as the termination telegram.
-						hasCGrValues = telegram.Header.FrameLength == GetConfigsReplyFrame.FrameHeaderLengthV1;
+						isTerminationTelegram = telegram.Header.FrameLength == GetConfigsReplyFrame.FrameHeaderLength;
 					}
 				}
 			}
 
-			return hasCGrValues;
+			return isTerminationTelegram;
 		}
 
 	}
