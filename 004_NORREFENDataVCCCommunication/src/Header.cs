@@ -55,12 +55,12 @@ namespace NORREFEN.Data.VCCCommunication
 		}
 		public ClusterNodeId ClusterNodeIdTarget { get; set; }
 		/// <summary>
-		/// A target of ClusterIdUnassigned means broadcast; with no target set, neither property is
-		/// true.
+		/// A target id of ClusterNodeId.BroadcastId means broadcast; with no target set, neither
+		/// property is true.
 		/// </summary>
 		public bool IsBroadcastTelegram {
 			get {
-				return ClusterNodeIdTarget != null && ClusterNodeIdTarget.Id == ClusterIdUnassigned;
+				return ClusterNodeIdTarget != null && ClusterNodeIdTarget.Id == ClusterNodeId.BroadcastId;
 			}
 		}
 
@@ -68,7 +68,7 @@ namespace NORREFEN.Data.VCCCommunication
 		{
 			get
 			{
-				return ClusterNodeIdTarget != null && ClusterNodeIdTarget.Id != ClusterIdUnassigned;
+				return ClusterNodeIdTarget != null && ClusterNodeIdTarget.Id != ClusterNodeId.BroadcastId;
 			}
 		}
 
