@@ -31,7 +31,7 @@ namespace NORREFEN.EcuFlasher
         /// <summary>
         /// The SID directory.
         /// </summary>
-        private string nSid;
+        private string sidFolder;
 
         /// <summary>
         /// The empty.
@@ -61,7 +61,7 @@ namespace NORREFEN.EcuFlasher
             // A random folder name keeps parsers running at the same time from extracting into the
             // same place, and Dispose deletes this whole folder.
             this.tempDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            this.nSid = "S60";
+            this.sidFolder = "S60";
             this.empty = string.Empty;
             this.sidName = "SID.xml";
         }
@@ -111,7 +111,7 @@ namespace NORREFEN.EcuFlasher
         {
             // The manifest is expected under the S60 folder of the package, for example
             // tempDir\S60\SID.xml.
-            var sidpath = Path.Combine(this.nSid, this.sidName);
+            var sidpath = Path.Combine(this.sidFolder, this.sidName);
             var sid = Path.Combine(this.tempDir, sidpath);
             // The manifest itself is always the first entry in the list, with no software part or
             // target directory.
@@ -169,15 +169,15 @@ namespace NORREFEN.EcuFlasher
             // The target path keeps the name relative to the package, while the source path is
             // rebuilt under tempDir\S60.
             var targetPath = Path.Combine(this.empty, filePath);
-            filePath = Path.Combine(this.nSid, filePath);
+            filePath = Path.Combine(this.sidFolder, filePath);
             reader.MoveToAttribute("Directory");
-            var fileName = reader.Value;
+            var directory = reader.Value;
             filePath = Path.Combine(this.tempDir, filePath);
             // A Name holding ".." or a rooted path could resolve outside the extracted folder;
             // such entries throw instead of being listed.
             this.EnsureInTempDir(filePath);
             files.Add(
-                new FileInformation(filePath, targetPath, nodeName, fileName));
+                new FileInformation(filePath, targetPath, nodeName, directory));
         }
 
         /// <summary>
