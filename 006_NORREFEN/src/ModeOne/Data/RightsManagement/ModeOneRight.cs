@@ -91,9 +91,9 @@ namespace NORREFEN.ModeOne.Data.RightsManagement
 				return 1;
 			}
 
-			ModeOneRight Item2 = (ModeOneRight)obj;
+			ModeOneRight Other = (ModeOneRight)obj;
 
-			return string.Compare(this.SourceName + this.RightName, Item2.SourceName + Item2.RightName);
+			return string.Compare(this.SourceName + this.RightName, Other.SourceName + Other.RightName);
 		}
 		#endregion
 
@@ -111,9 +111,9 @@ namespace NORREFEN.ModeOne.Data.RightsManagement
 				return false;
 			}
 
-			ModeOneRight Item2 = (ModeOneRight)obj;
+			ModeOneRight Other = (ModeOneRight)obj;
 
-			return (string.Compare(this.SourceName + this.RightName, Item2.SourceName + Item2.RightName) == 0);
+			return (string.Compare(this.SourceName + this.RightName, Other.SourceName + Other.RightName) == 0);
 		}
 
 		public override int GetHashCode()

@@ -391,9 +391,9 @@ namespace NORREFEN.ModeOne.Data.RightsManagement
 				return 1;
 			}
 
-			ModeOneUser Item2 = (ModeOneUser)obj;
+			ModeOneUser Other = (ModeOneUser)obj;
 
-			return string.Compare(this.Name, Item2.Name);
+			return string.Compare(this.Name, Other.Name);
 		}
 		#endregion
 
@@ -411,9 +411,9 @@ namespace NORREFEN.ModeOne.Data.RightsManagement
 				return false;
 			}
 
-			ModeOneUser Item2 = (ModeOneUser)obj;
+			ModeOneUser Other = (ModeOneUser)obj;
 
-			return (string.Compare(this.Name, Item2.Name) == 0);
+			return (string.Compare(this.Name, Other.Name) == 0);
 		}
 
 		public override int GetHashCode()
