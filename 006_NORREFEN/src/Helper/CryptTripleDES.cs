@@ -33,7 +33,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            return Decrypt(input, key, GetKey());
+            return Decrypt(input, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace NORREFEN.Helper
             input.Position = 0;
             input.Read(inputBytes, 0, inputBytes.Length);
 
-            return Decrypt(inputBytes, key, GetKey());
+            return Decrypt(inputBytes, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace NORREFEN.Helper
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             // Use encoder to maintain extended ASCII characters that code < 256
-            return Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetKey());
+            return Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            DecryptFile(fileNameSource, fileNameDestination, key, GetKey());
+            DecryptFile(fileNameSource, fileNameDestination, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            return DecryptFileToDataSet(fileName, key, GetKey());
+            return DecryptFileToDataSet(fileName, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            return DecryptFileToStream(fileName, key, GetKey());
+            return DecryptFileToStream(fileName, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -371,7 +371,7 @@ namespace NORREFEN.Helper
                 .Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
-                (Decrypt(Convert.FromBase64String(ss), key, GetKey()));
+                (Decrypt(Convert.FromBase64String(ss), key, GetDefaultInitVector()));
         }
 
         /// <summary>
@@ -426,7 +426,7 @@ namespace NORREFEN.Helper
                 .Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(Convert.FromBase64String(ss),
-                key, GetKey()));
+                key, GetDefaultInitVector()));
         }
 
         /// <summary>
@@ -472,7 +472,7 @@ namespace NORREFEN.Helper
             input = input.Replace(CryptTripleDESResources.StringReplacerOld2, CryptTripleDESResources.StringReplacerNew2);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(Convert.FromBase64String(input),
-                key, GetKey()));
+                key, GetDefaultInitVector()));
         }
 
         public static String DecryptFromBase64String(String input, String key, String initVector)
@@ -508,7 +508,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(input, key, GetKey()));
+            return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(input, key, GetDefaultInitVector()));
         }
 
         public static String DecryptToString(byte[] input, String key, String initVector)
@@ -541,7 +541,7 @@ namespace NORREFEN.Helper
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(input.ToArray(), key,
-                GetKey()));
+                GetDefaultInitVector()));
         }
 
         public static String DecryptToString(MemoryStream input, String key, String initVector)
@@ -573,7 +573,7 @@ namespace NORREFEN.Helper
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             // Use encoder to maintain extended ASCII characters that code < 256
-            return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetKey()));
+            return System.Text.Encoding.GetEncoding(1252).GetString(Decrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetDefaultInitVector()));
         }
 
         public static String DecryptToString(String input, String key, String initVector)
@@ -616,7 +616,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            return Encrypt(input, key, GetKey());
+            return Encrypt(input, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -685,7 +685,7 @@ namespace NORREFEN.Helper
             input.Position = 0;
             input.Read(inputBytes, 0, inputBytes.Length);
 
-            return Encrypt(inputBytes, key, GetKey());
+            return Encrypt(inputBytes, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -736,7 +736,7 @@ namespace NORREFEN.Helper
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             // Use encoder to maintain extended ASCII characters that code < 256
-            return Encrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetKey());
+            return Encrypt(System.Text.Encoding.GetEncoding(1252).GetBytes(input), key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -785,7 +785,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            EncryptFile(fileNameSource, fileNameDestination, key, GetKey());
+            EncryptFile(fileNameSource, fileNameDestination, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -847,7 +847,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            EncryptStreamToFile(input, fileName, key, GetKey());
+            EncryptStreamToFile(input, fileName, key, GetDefaultInitVector());
         }
 
         /// <summary>
@@ -901,7 +901,7 @@ namespace NORREFEN.Helper
             try
             {
                 input.WriteXml(mStream, XmlWriteMode.WriteSchema);
-                EncryptStreamToFile(mStream, fileName, key, GetKey());
+                EncryptStreamToFile(mStream, fileName, key, GetDefaultInitVector());
             }
             finally
             {
@@ -961,7 +961,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            string ss = Convert.ToBase64String(Encrypt(input, key, GetKey()));
+            string ss = Convert.ToBase64String(Encrypt(input, key, GetDefaultInitVector()));
             return ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1)
                 .Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
@@ -1010,7 +1010,7 @@ namespace NORREFEN.Helper
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
 
-            string ss = Convert.ToBase64String(Encrypt(input.ToArray(), key, GetKey()));
+            string ss = Convert.ToBase64String(Encrypt(input.ToArray(), key, GetDefaultInitVector()));
             return ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1).Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
 
@@ -1051,7 +1051,7 @@ namespace NORREFEN.Helper
             if (!IsValidKey(key))
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
-            string ss = Convert.ToBase64String(Encrypt(input, key, GetKey()));
+            string ss = Convert.ToBase64String(Encrypt(input, key, GetDefaultInitVector()));
             ss = ss.Replace(CryptTripleDESResources.StringReplacerNew1, CryptTripleDESResources.StringReplacerOld1);
             return ss.Replace(CryptTripleDESResources.StringReplacerNew2, CryptTripleDESResources.StringReplacerOld2);
         }
@@ -1095,7 +1095,7 @@ namespace NORREFEN.Helper
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
-                (Encrypt(input, key, GetKey()));
+                (Encrypt(input, key, GetDefaultInitVector()));
         }
 
         public static String EncryptToString(byte[] input, String key, String initVector)
@@ -1129,7 +1129,7 @@ namespace NORREFEN.Helper
                 throw new CryptographicException(CryptTripleDESResources.CryptographicExceptionInvalidKey);
 
             return System.Text.Encoding.GetEncoding(1252).GetString
-                (Encrypt(input.ToArray(), key, GetKey()));
+                (Encrypt(input.ToArray(), key, GetDefaultInitVector()));
         }
 
         public static String EncryptToString(MemoryStream input, String key, String initVector)
@@ -1162,7 +1162,7 @@ namespace NORREFEN.Helper
 
             // Use encoder to maintain extended ASCII characters that code < 256
             return System.Text.Encoding.GetEncoding(1252).GetString
-                (Encrypt(input, key, GetKey()));
+                (Encrypt(input, key, GetDefaultInitVector()));
         }
 
         public static String EncryptToString(String input, String key, String initVector)
@@ -1234,24 +1234,24 @@ namespace NORREFEN.Helper
 
         #region private data & method
 
-        private static SecureString _key = null;
+        private static SecureString _defaultInitVector = null;
 
-        private static string GetKey()
+        private static string GetDefaultInitVector()
         {
             IntPtr unmanagedString = IntPtr.Zero;
-            if (_key == null)
+            if (_defaultInitVector == null)
             {
-                _key = new SecureString();
-                string stringToReplace = "B,S*%f-p=BX:(A^A";
-                foreach (var c in stringToReplace)
+                _defaultInitVector = new SecureString();
+                string initVector = "B,S*%f-p=BX:(A^A";
+                foreach (var c in initVector)
                 {
-                    _key.AppendChar(c);
+                    _defaultInitVector.AppendChar(c);
                 }
-                _key.MakeReadOnly();
+                _defaultInitVector.MakeReadOnly();
             }
             try
             {
-                unmanagedString = System.Runtime.InteropServices.Marshal.SecureStringToBSTR(_key);
+                unmanagedString = System.Runtime.InteropServices.Marshal.SecureStringToBSTR(_defaultInitVector);
                 string readString = System.Runtime.InteropServices.Marshal.PtrToStringBSTR(unmanagedString);
                 return readString;
             }
