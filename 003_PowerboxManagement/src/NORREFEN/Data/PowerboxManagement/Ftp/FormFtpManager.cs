@@ -17,7 +17,7 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
     public partial class FormFtpManager : Form
     {
         private string[] files;
-        private Thread _bw;
+        private Thread _workerThread;
         private bool _isBusy;
         private Dictionary<string, Image> _fileIcons = new Dictionary<string, Image>();
         private PopupMenuTool contextMenu;
@@ -98,7 +98,7 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
 
         private void FormFtpManager_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (_bw != null)
+            if (_workerThread != null)
             {
                 // Closing while idle goes ahead without a prompt. While a task is running, only a
                 // Yes answer stops the thread; any other answer keeps the dialog open.
@@ -107,8 +107,8 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
                 {
                     // Aborting ends the worker wherever it is, so an upload, download or delete
                     // can stop part way through the list.
-                    _bw.Abort();
-                    _bw = null;
+                    _workerThread.Abort();
+                    _workerThread = null;
                 }
                 else
                 {
@@ -320,8 +320,8 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
         {
             // Each call replaces the stored thread reference, so only the most recent worker can
             // be aborted when the form closes.
-            _bw = new Thread(() => action());
-            _bw.Start();
+            _workerThread = new Thread(() => action());
+            _workerThread.Start();
         }
 
         /// <summary>
