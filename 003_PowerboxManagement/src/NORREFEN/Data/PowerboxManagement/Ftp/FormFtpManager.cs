@@ -605,7 +605,7 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
 
                 // Query the small icon associated with the file type
                 shfilInfo = new ShellNative.SHFILEINFO();
-                hIcon = ShellNative.SHGetFileInfo(fileName, 128, ref shfilInfo, (uint)System.Runtime.InteropServices.Marshal.SizeOf(shfilInfo), 0x000000100 | 0x000000111);
+                hIcon = ShellNative.SHGetFileInfo(fileName, ShellNative.NormalAttribute, ref shfilInfo, (uint)System.Runtime.InteropServices.Marshal.SizeOf(shfilInfo), ShellNative.IconFlag | 0x000000111);
 
                 // A zero return means the shell found no information, so the fallback image is
                 // kept.
