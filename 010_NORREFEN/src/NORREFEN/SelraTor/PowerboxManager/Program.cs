@@ -17,29 +17,29 @@ namespace NORREFEN.SelraTor.PowerboxManager
     {
       // Entries whose names match collapse to one pair, and the first one in list order is kept.
       // The rest are sorted by name with ordinal, case-sensitive comparison.
-      return configEntries.Select<VCCCommunication.ConfigEntry, KeyValuePair<VCCCommunication.ConfigEntry, string>>((Func<VCCCommunication.ConfigEntry, KeyValuePair<VCCCommunication.ConfigEntry, string>>) (x => new KeyValuePair<VCCCommunication.ConfigEntry, string>(x, DisplayHelper.GetConfigEntryDisplayValue(x, false)))).DistinctBy<KeyValuePair<VCCCommunication.ConfigEntry, string>, string>((Func<KeyValuePair<VCCCommunication.ConfigEntry, string>, string>) (x => x.Value), (IEqualityComparer<string>) StringComparer.Ordinal).OrderBy<KeyValuePair<VCCCommunication.ConfigEntry, string>, string>((Func<KeyValuePair<VCCCommunication.ConfigEntry, string>, string>) (x => x.Value), (IComparer<string>) StringComparer.Ordinal).ToList<KeyValuePair<VCCCommunication.ConfigEntry, string>>();
+      return configEntries.Select(x => new KeyValuePair<VCCCommunication.ConfigEntry, string>(x, DisplayHelper.GetConfigEntryDisplayValue(x, false))).DistinctBy(x => x.Value, StringComparer.Ordinal).OrderBy(x => x.Value, StringComparer.Ordinal).ToList();
     }
 
     public static List<KeyValuePair<VCCCommunication.ConfigEntry, string>> GetConfigEntriesDisplayValuesWithClient(List<VCCCommunication.ConfigEntry> configEntries)
     {
       // No duplicates are removed here, so every entry stays even if two show the same text.
       // Sorting is ordinal.
-      return configEntries.Select<VCCCommunication.ConfigEntry, KeyValuePair<VCCCommunication.ConfigEntry, string>>((Func<VCCCommunication.ConfigEntry, KeyValuePair<VCCCommunication.ConfigEntry, string>>) (x => new KeyValuePair<VCCCommunication.ConfigEntry, string>(x, DisplayHelper.GetConfigEntryDisplayValue(x, true)))).OrderBy<KeyValuePair<VCCCommunication.ConfigEntry, string>, string>((Func<KeyValuePair<VCCCommunication.ConfigEntry, string>, string>) (x => x.Value), (IComparer<string>) StringComparer.Ordinal).ToList<KeyValuePair<VCCCommunication.ConfigEntry, string>>();
+      return configEntries.Select(x => new KeyValuePair<VCCCommunication.ConfigEntry, string>(x, DisplayHelper.GetConfigEntryDisplayValue(x, true))).OrderBy(x => x.Value, StringComparer.Ordinal).ToList();
     }
 
     public static string GetConfigEntryDisplayValue(VCCCommunication.ConfigEntry configEntry, bool includeClient)
     {
-      string str = configEntry.ConfigName;
+      string displayValue = configEntry.ConfigName;
       if (includeClient)
-        str = str + " (Client " + Globals.ConvertClusterId(unchecked ((int) configEntry.ClusterNodeId)) + ")";
-      return str;
+        displayValue = displayValue + " (Client " + Globals.ConvertClusterId(configEntry.ClusterNodeId) + ")";
+      return displayValue;
     }
 
     public static string GetDisplayMachineName(IPAddress address)
     {
       // A known machine name is matched by value equality on the address. When several infos share
       // an address, the first one wins.
-      PBXInformation pbxInformation = PBXInformation.Infos.Where<PBXInformation>((Func<PBXInformation, bool>) (x => x.IP.Equals((object) address))).FirstOrDefault<PBXInformation>();
+      PBXInformation pbxInformation = PBXInformation.Infos.Where(x => x.IP.Equals(address)).FirstOrDefault();
       if (pbxInformation == null)
         return address.ToString();
       return pbxInformation.Name;
@@ -61,15 +61,15 @@ namespace NORREFEN.SelraTor.PowerboxManager
     /// </summary>
     public static string RequestFileFromUser(IWin32Window owner, string filter)
     {
-      string str = (string) null;
+      string fileName = null;
       // Disposing releases the dialog, and the file name is read before that happens.
       using (OpenFileDialog openFileDialog = new OpenFileDialog())
       {
         openFileDialog.Filter = filter;
         if (openFileDialog.ShowDialog(owner) == DialogResult.OK)
-          str = openFileDialog.FileName;
+          fileName = openFileDialog.FileName;
       }
-      return str;
+      return fileName;
     }
 
     /// <summary>
@@ -80,7 +80,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
       using (FormConnectionDetails connectionDetails = new FormConnectionDetails())
       {
         if (connectionDetails.ShowDialog(owner) != DialogResult.OK)
-          return (string) null;
+          return null;
         return connectionDetails.DeviceAddress;
       }
     }
