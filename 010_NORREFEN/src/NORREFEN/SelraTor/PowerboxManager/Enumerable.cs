@@ -24,12 +24,12 @@ namespace NORREFEN.SelraTor.PowerboxManager
     {
       // The set is created lazily on each enumeration, so enumerating twice starts fresh.
       HashSet<TKey> seenKeys = new HashSet<TKey>(comparer);
-      foreach (TSource source1 in source)
+      foreach (TSource item in source)
       {
         // Add returns false for a key already seen, so only the first item per key is yielded, in
         // source order.
-        if (seenKeys.Add(keySelector(source1)))
-          yield return source1;
+        if (seenKeys.Add(keySelector(item)))
+          yield return item;
       }
     }
   }
