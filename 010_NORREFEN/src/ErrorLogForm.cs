@@ -171,8 +171,7 @@ internal class ErrorLogForm : BaseForm
 		// updates are ignored.
 		ConfigEntry configEntry = this.ConfigEntries.FirstOrDefault(configEntryCand => configEntryCand.ConfigName == this.configFilename);
 
-		bool configEntryNull = configEntry == null;
-		if (configEntryNull)
+		if (configEntry == null)
 		{
 			return;
 		}
@@ -305,8 +304,7 @@ internal class ErrorLogForm : BaseForm
 
 	public void OnClearErrorLogResult(ClearErrorLogResultReceivedEventArgs e)
 	{
-		bool fail = !e.Success;
-		if (fail)
+		if (!e.Success)
 		{
 			CustomMessageBox.Show(WindowType.MainframeSizeable, HeaderImage.Exclamations, "Error log could not be cleared!", null, false, false);
 			return;
@@ -346,8 +344,7 @@ internal class ErrorLogForm : BaseForm
 	/// </summary>
 	private void updateErrorsTable()
 	{
-		bool tableNull = this.errorsTable == null;
-		if (tableNull)
+		if (this.errorsTable == null)
 		{
 			this.createErrorsTable();
 		}

@@ -108,8 +108,7 @@ internal class ProgressForm : BaseForm
 		base.OnLoad(e);
 		// Reads st from BaseForm; when it is false the cancel button is hidden and both bars
 		// stretch to the button's right edge, 330+75-95 = 310 wide.
-		bool flag = !st;
-		if (flag)
+		if (!st)
 		{
 			cancelButton.Visible = false;
 			progressBar.Width = marqueeProgressBar.Width = cancelButton.Right - marqueeProgressBar.Left;
@@ -169,8 +168,7 @@ internal class ProgressForm : BaseForm
 
 	private void SetMessage(string message)
 	{
-		bool invokeRequired = InvokeRequired;
-		if (invokeRequired)
+		if (InvokeRequired)
 		{
 			Invoke((Action)delegate
 			{
