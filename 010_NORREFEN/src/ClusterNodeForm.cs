@@ -293,7 +293,7 @@ internal class ClusterNodeForm : BusyForm
 	private void LoadConfiguration()
 	{
 		// For this id the texts are read from the client with id 1 instead of the node's own id.
-		if (this.node.ClusterNodeId.Id != 4095)
+		if (this.node.ClusterNodeId.Id != ClusterNodeId.UnassignedId)
 		{
 			SelraTorClient configuration = (from x in SelraTorElements.Deserialize(this.localConfigPath).ElementClients
 			where x.Id == this.node.ClusterNodeId.Id

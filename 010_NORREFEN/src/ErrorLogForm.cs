@@ -288,7 +288,7 @@ internal class ErrorLogForm : BaseForm
 		SelraTor.Elements.SelraTorClient client;
 
 		// Node id 4095 is looked up as client 1. Every other node is looked up by its own id.
-		bool useFirstClient = this.node.ClusterNodeId.Id == 4095;
+		bool useFirstClient = this.node.ClusterNodeId.Id == ClusterNodeId.UnassignedId;
 		if (useFirstClient)
 		{
 			client = SelraTor.Elements.SelraTorElements.Deserialize(this.tempFilename).ElementClients.FirstOrDefault(clientCandidate => clientCandidate.Id == 1);

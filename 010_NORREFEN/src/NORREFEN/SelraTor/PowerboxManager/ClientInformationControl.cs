@@ -731,7 +731,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
                 ultraLabelMachineNameValue.Text = MachineName;
 
                 ultraLabelOSValue.Text = mNode.Identification.OperatingSystem;
-                if (mNode.ClusterNodeId.Id == 4095)
+                if (mNode.ClusterNodeId.Id == ClusterNodeId.UnassignedId)
                     ultraLabelClientIDValue.Text = Properties.Resources.NotDefined;
                 else
                     ultraLabelClientIDValue.Text = Globals.ConvertClusterId((int)mNode.ClusterNodeId.Id);

@@ -22,8 +22,8 @@ namespace NORREFEN.SelraTor.PowerboxManager
         /// units see this PC as a management client and as a separate visualization client.
         /// </summary>
         private const ushort ClusterId = 0;
-        private static readonly ClusterNodeId LocalClusterNodeId_Management = new ClusterNodeId(DeviceTypes.ManagementClient, DeviceClasses.PC, 4095);
-        private static readonly ClusterNodeId LocalClusterNodeId_Visualization = new ClusterNodeId(DeviceTypes.VisualizationClient, DeviceClasses.PC, 4095);
+        private static readonly ClusterNodeId LocalClusterNodeId_Management = new ClusterNodeId(DeviceTypes.ManagementClient, DeviceClasses.PC, ClusterNodeId.UnassignedId);
+        private static readonly ClusterNodeId LocalClusterNodeId_Visualization = new ClusterNodeId(DeviceTypes.VisualizationClient, DeviceClasses.PC, ClusterNodeId.UnassignedId);
 
         public static bool LicenseToUsePlugin
         {

@@ -392,7 +392,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
             // A node id of 4095 is looked up in the configuration as element client 1; every other
             // id is looked up directly. If no client matches, PowerBox is null when it is passed
             // to Initialize.
-            if (Node.ClusterNodeId.Id == 4095)
+            if (Node.ClusterNodeId.Id == ClusterNodeId.UnassignedId)
             {
                 var PowerBoxs = SelraTorElements.Deserialize(ConfigFilePath);
                 PowerBox = PowerBoxs.ElementClients.FirstOrDefault(x => x.Id == 1);
