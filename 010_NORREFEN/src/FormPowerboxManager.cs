@@ -75,7 +75,7 @@ internal class ConfigurationHelper
     {
         var result = configEntry.ConfigName;
         if (includeClient)
-            result = result + " (" + NORREFEN.SelraTor.Data.Globals.ConvertClusterId((int)configEntry.ClusterNodeId) + ")";
+            result = result + " (" + NORREFEN.SelraTor.Data.Globals.ConvertClusterId(configEntry.ClusterNodeId) + ")";
         return result;
     }
 

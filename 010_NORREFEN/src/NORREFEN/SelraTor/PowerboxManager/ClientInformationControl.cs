@@ -734,7 +734,7 @@ namespace NORREFEN.SelraTor.PowerboxManager
                 if (mNode.ClusterNodeId.Id == ClusterNodeId.UnassignedId)
                     ultraLabelClientIDValue.Text = Properties.Resources.NotDefined;
                 else
-                    ultraLabelClientIDValue.Text = Globals.ConvertClusterId((int)mNode.ClusterNodeId.Id);
+                    ultraLabelClientIDValue.Text = Globals.ConvertClusterId(mNode.ClusterNodeId.Id);
                 ultraLabelCurrentEngineStateValue.Text = mNode.Identification.EngineState.ToString();
                 ultraLabelCommunicationGroupValue.Text = mManagementCommunication.ClusterId.ToString();
 
