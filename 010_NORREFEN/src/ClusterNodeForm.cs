@@ -302,10 +302,10 @@ internal class ClusterNodeForm : BusyForm
 		}
 		else
 		{
-			SelraTorClient configuration2 = (from x in SelraTorElements.Deserialize(this.localConfigPath).ElementClients
+			SelraTorClient configuration = (from x in SelraTorElements.Deserialize(this.localConfigPath).ElementClients
 			where x.Id == 1
 			select x).FirstOrDefault<SelraTorClient>();
-			this.faultMemoryLookup.Load(configuration2);
+			this.faultMemoryLookup.Load(configuration);
 		}
 		// Set only after the lookup is loaded. From then on, every ErrorLogEntries assignment
 		// rebuilds the grid.

@@ -31,17 +31,17 @@ internal class ControlNameComparer : IComparer<Control>
     /// </summary>
     public int Compare(Control x, Control y)
     {
-        var configEntry1 = x as ClusterNodeControl;
-        var configEntry2 = y as ClusterNodeControl;
-        if (configEntry1 != null && configEntry2 != null)
+        var nodeX = x as ClusterNodeControl;
+        var nodeY = y as ClusterNodeControl;
+        if (nodeX != null && nodeY != null)
         {
             switch (sortOrder)
             {
                 case ToggleState.Ascending:
-                    return string.Compare(configEntry1.ClientName, configEntry2.ClientName, StringComparison.Ordinal);
+                    return string.Compare(nodeX.ClientName, nodeY.ClientName, StringComparison.Ordinal);
                 case ToggleState.Descending:
                     // Swapping the arguments reverses the order instead of negating the result.
-                    return string.Compare(configEntry2.ClientName, configEntry1.ClientName, StringComparison.Ordinal);
+                    return string.Compare(nodeY.ClientName, nodeX.ClientName, StringComparison.Ordinal);
             }
         }
         return string.Compare(x.Name, y.Name, StringComparison.Ordinal);
