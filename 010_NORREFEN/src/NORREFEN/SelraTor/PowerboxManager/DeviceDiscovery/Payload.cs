@@ -8,7 +8,7 @@ namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery;
 /// Two fixed 16-byte fields, part number then serial number, zero-padded on the wire.
 /// </summary>
 internal class Payload {
-	protected const int RecordSize = 16 + 16;
+	protected const int RecordSize = FNumberLength + SerialNumberLength;
 	private const int FNumberLength = 16;
 	private const int SerialNumberLength = 16;
 
@@ -18,7 +18,7 @@ internal class Payload {
 			if( value == null ) {
 				throw new ArgumentNullException( "value" );
 			}
-			if( value.Length > 16 ) {
+			if( value.Length > FNumberLength ) {
 				throw new ArgumentOutOfRangeException( "SerialNumber" );
 			}
 
@@ -31,7 +31,7 @@ internal class Payload {
 			if( value == null ) {
 				throw new ArgumentNullException( "value" );
 			}
-			if( value.Length > 16 ) {
+			if( value.Length > SerialNumberLength ) {
 				throw new ArgumentOutOfRangeException( "SerialNumber" );
 			}
 
@@ -49,7 +49,7 @@ internal class Payload {
 		System.Buffer.BlockCopy( fnumberBytes, 0, buffer, 0, fnumberBytes.Length );
 
 		byte[] serialBytes = Encoding.UTF8.GetBytes( this.serial_number );
-		System.Buffer.BlockCopy( serialBytes, 0, buffer, 16, serialBytes.Length );
+		System.Buffer.BlockCopy( serialBytes, 0, buffer, FNumberLength, serialBytes.Length );
 
 		return buffer;
 	}
@@ -68,11 +68,11 @@ internal class Payload {
 
 		Payload result = new Payload();
 
-		result.f_number = Encoding.UTF8.GetString( buffer, position, 16 ).TrimEnd( '\x00' );
-		position += 16;
+		result.f_number = Encoding.UTF8.GetString( buffer, position, FNumberLength ).TrimEnd( '\x00' );
+		position += FNumberLength;
 
-		result.serial_number = Encoding.UTF8.GetString( buffer, position, 16 ).TrimEnd( '\x00' );
-		position += 16;
+		result.serial_number = Encoding.UTF8.GetString( buffer, position, SerialNumberLength ).TrimEnd( '\x00' );
+		position += SerialNumberLength;
 
 		return result;
 	}
