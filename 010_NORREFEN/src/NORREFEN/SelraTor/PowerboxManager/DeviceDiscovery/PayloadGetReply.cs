@@ -110,7 +110,7 @@ namespace NORREFEN.SelraTor.PowerboxManager.DeviceDiscovery
             if (payload == null)
                 return null;
             // Skips the fixed-size base payload that was just parsed.
-            offset += 32;
+            offset += RecordSize;
 
             PayloadGetReply result = new PayloadGetReply()
             {
