@@ -317,9 +317,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 if (valueChanged != null) {
                     valueChanged(this, this.mValue);
                 }
-                EventHandler<bool> eventHandler2 = this.TrackerStateChanged;
-                if (eventHandler2 != null) {
-                    eventHandler2(this, false);
+                EventHandler<bool> trackerStateChanged = this.TrackerStateChanged;
+                if (trackerStateChanged != null) {
+                    trackerStateChanged(this, false);
                 }
                 // The fade waits 400 ticks of 50 ms (about 20 s) and then lowers opacity by 0.05
                 // per tick, so it disappears after about one more second.

@@ -63,31 +63,31 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             add
             {
-                EventHandler<SelectedIndexChangedEventArgs> value1;
-                EventHandler<SelectedIndexChangedEventArgs> eventHandler1 = SelectedIndexChangedEvent;
+                EventHandler<SelectedIndexChangedEventArgs> original;
+                EventHandler<SelectedIndexChangedEventArgs> current = SelectedIndexChangedEvent;
                 do
                 {
-                    value1 = eventHandler1;
+                    original = current;
 
-                    var value2 = (EventHandler<SelectedIndexChangedEventArgs>)Delegate.Combine(value1, value);
+                    var updated = (EventHandler<SelectedIndexChangedEventArgs>)Delegate.Combine(original, value);
 
-                    eventHandler1 = System.Threading.Interlocked.CompareExchange(ref SelectedIndexChangedEvent, value2, value1);
+                    current = System.Threading.Interlocked.CompareExchange(ref SelectedIndexChangedEvent, updated, original);
                 }
-                while (eventHandler1 != value1);
+                while (current != original);
             }
             remove
             {
-                EventHandler<SelectedIndexChangedEventArgs> value1;
-                EventHandler<SelectedIndexChangedEventArgs> eventHandler1 = SelectedIndexChangedEvent;
+                EventHandler<SelectedIndexChangedEventArgs> original;
+                EventHandler<SelectedIndexChangedEventArgs> current = SelectedIndexChangedEvent;
                 do
                 {
-                    value1 = eventHandler1;
+                    original = current;
 
-                    var value2 = (EventHandler<SelectedIndexChangedEventArgs>)Delegate.Remove(value1, value);
+                    var updated = (EventHandler<SelectedIndexChangedEventArgs>)Delegate.Remove(original, value);
 
-                    eventHandler1 = System.Threading.Interlocked.CompareExchange(ref SelectedIndexChangedEvent, value2, value1);
+                    current = System.Threading.Interlocked.CompareExchange(ref SelectedIndexChangedEvent, updated, original);
                 }
-                while (eventHandler1 != value1);
+                while (current != original);
             }
         }
 
