@@ -92,12 +92,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                             img = bmp;
                             return img;
                         }
-                        Rectangle rectangle2 = imgRectangle;
-                        rectangle2.Intersect(clipRect);
+                        Rectangle visibleArea = imgRectangle;
+                        visibleArea.Intersect(clipRect);
                         // The source rectangle starts where the visible area begins inside the
                         // image; e.g. image at X = -30 clipped at 0 gives source X = 30.
-                        Rectangle rectangle3 = new Rectangle(new Point(rectangle2.X - imgRectangle.X, rectangle2.Y - imgRectangle.Y), rectangle2.Size);
-                        g.DrawImage(image, rectangle2, rectangle3.X, rectangle3.Y, rectangle3.Width, rectangle3.Height, GraphicsUnit.Pixel);
+                        Rectangle sourceArea = new Rectangle(new Point(visibleArea.X - imgRectangle.X, visibleArea.Y - imgRectangle.Y), visibleArea.Size);
+                        g.DrawImage(image, visibleArea, sourceArea.X, sourceArea.Y, sourceArea.Width, sourceArea.Height, GraphicsUnit.Pixel);
                         img = bmp;
                         return img;
                     }

@@ -169,14 +169,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                         PropertyDescriptor PD = TypeDescriptor.GetProperties(c)[propName];
                         if (PD == null) continue;
 
-                        Image i0 = PD.GetValue(c) as Image;
-                        if (i0 == null) continue;
+                        Image image = PD.GetValue(c) as Image;
+                        if (image == null) continue;
 
                         // A sited control is saved under its site name, an unsited one under a new
                         // GUID. Two controls with the same site name write the same file, and the
                         // second overwrites the first.
                         string fileName = c.Site == null ? Guid.NewGuid().ToString() : c.Site.Name;
-                        i0.Save(Path.Combine(fbd.SelectedPath, fileName + ".png"), ImageFormat.Png);
+                        image.Save(Path.Combine(fbd.SelectedPath, fileName + ".png"), ImageFormat.Png);
                     }
                 }
             }

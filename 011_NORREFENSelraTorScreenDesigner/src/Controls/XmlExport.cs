@@ -645,37 +645,37 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                 return null;
             }
 
-            foreach (var element1 in col)
+            foreach (var item in col)
             {
-                if (element1 == null)
+                if (item == null)
                 {
                     continue;
                 }
 
-                XmlElement currentValueElement = doc.CreateElement(XmlConvert.EncodeLocalName(element1.GetType().Name));
+                XmlElement currentValueElement = doc.CreateElement(XmlConvert.EncodeLocalName(item.GetType().Name));
 
-                var assemblyQualifiedName = element1 as string;
+                var stringValue = item as string;
                 // Strings and types without properties are written whole. The Namespace attribute
                 // carries the assembly-qualified type name so the reader can restore the value.
-                if (element1.GetType().GetProperties().Length == 0 || assemblyQualifiedName != null)
+                if (item.GetType().GetProperties().Length == 0 || stringValue != null)
                 {
-                    var type1 = doc.CreateAttribute("Namespace");
+                    var namespaceAttribute = doc.CreateAttribute("Namespace");
 
-                    type1.InnerText = element1.GetType().AssemblyQualifiedName;
+                    namespaceAttribute.InnerText = item.GetType().AssemblyQualifiedName;
 
-                    currentValueElement.Attributes.Append(type1);
+                    currentValueElement.Attributes.Append(namespaceAttribute);
 
-                    if (assemblyQualifiedName != null)
+                    if (stringValue != null)
                     {
                         // The string is HTML-encoded and then parsed as XML, so entities such as
                         // &nbsp; that are valid only in HTML would fail here.
-                        currentValueElement.InnerXml = HttpUtility.HtmlEncode(assemblyQualifiedName);
+                        currentValueElement.InnerXml = HttpUtility.HtmlEncode(stringValue);
                     }
                     else
                     {
                         // Raw ToString() text is parsed as markup, so a value that contains "<" or
                         // "&" throws.
-                        currentValueElement.InnerXml = element1.ToString();
+                        currentValueElement.InnerXml = item.ToString();
                     }
 
                     element.AppendChild(currentValueElement);
@@ -683,7 +683,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     continue;
                 }
 
-                var values = element1.GetType().GetProperties();
+                var values = item.GetType().GetProperties();
 
                 var listOfValues = values.OrderBy(info => info.Name);
 
@@ -702,7 +702,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     }
                     // Indexers throw when read without arguments, and the error travels to the
                     // enclosing handler.
-                    var val = value.GetValue(element1, null);
+                    var val = value.GetValue(item, null);
 
                     if (val == null)
                     {
