@@ -485,10 +485,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 {
                     using (Bitmap frameCenterElement = new Bitmap(10, m_imageFrame.Height, System.Drawing.Imaging.PixelFormat.Format32bppPArgb))
                     {
-                        using (Graphics g2 = Graphics.FromImage(frameCenterElement))
+                        using (Graphics frameGraphics = Graphics.FromImage(frameCenterElement))
                         {
-                            g2.InterpolationMode = InterpolationMode.NearestNeighbor;
-                            g2.DrawImage(m_imageFrame, new Rectangle(0, 0, frameCenterElement.Width, frameCenterElement.Height), new Rectangle(11, 0, 1, m_imageFrame.Height), GraphicsUnit.Pixel);
+                            frameGraphics.InterpolationMode = InterpolationMode.NearestNeighbor;
+                            frameGraphics.DrawImage(m_imageFrame, new Rectangle(0, 0, frameCenterElement.Width, frameCenterElement.Height), new Rectangle(11, 0, 1, m_imageFrame.Height), GraphicsUnit.Pixel);
                         }
 
                         int presetX = 0;

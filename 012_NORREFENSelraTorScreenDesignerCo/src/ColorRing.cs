@@ -459,13 +459,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
             }
         }
 
-        private static bool IsInCircle(Rectangle e, Point m, int s) {
+        private static bool IsInCircle(Rectangle bounds, Point location, int radius) {
             // A point at 0,0 is treated as outside the circle.
-            if (s < 0 || m == Point.Empty) {
+            if (radius < 0 || location == Point.Empty) {
                 return false;
             }
-            Point fromCenter = new Point(m.X - (e.Width / 2), m.Y - (e.Height / 2));
-            return ((fromCenter.X * fromCenter.X) + (fromCenter.Y * fromCenter.Y)) <= (s * s);
+            Point fromCenter = new Point(location.X - (bounds.Width / 2), location.Y - (bounds.Height / 2));
+            return ((fromCenter.X * fromCenter.X) + (fromCenter.Y * fromCenter.Y)) <= (radius * radius);
         }
 
         public void HideTracker() {

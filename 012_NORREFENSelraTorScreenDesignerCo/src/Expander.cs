@@ -616,9 +616,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 return;
             }
 
-            var s = e.Graphics;
-            var SmoothMode = s.SmoothingMode;
-            s.SmoothingMode = DrawingSettings.General.DrawingMode;
+            var graphics = e.Graphics;
+            var smoothingMode = graphics.SmoothingMode;
+            graphics.SmoothingMode = DrawingSettings.General.DrawingMode;
             using (var gp = new GraphicsPath())
             {
                 var R = HeaderRectangle;
@@ -631,20 +631,20 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                                HeaderStateColors2[(int)mHeaderState],
                                                LinearGradientMode.Vertical))
                 {
-                    s.FillPath(br, gp);
+                    graphics.FillPath(br, gp);
                 }
-                using (var gp2 = new System.Drawing.Drawing2D.GraphicsPath())
+                using (var borderPath = new System.Drawing.Drawing2D.GraphicsPath())
                 {
-                    gp2.AddRectangle(R);
+                    borderPath.AddRectangle(R);
                     using (var pn = new Pen(HeaderStateColorsShine[(int)mHeaderState]))
                     {
-                        s.DrawPath(pn, gp2);
+                        graphics.DrawPath(pn, borderPath);
                     }
                 }
             }
             // Restores the caller's smoothing mode so that later header painting is not affected
             // by the skin's drawing mode.
-            s.SmoothingMode = SmoothMode;
+            graphics.SmoothingMode = smoothingMode;
         }
 
         protected override void OnPaintHeaderText(PaintEventArgs e)

@@ -168,9 +168,9 @@ internal class MotionDetector
 			{
 				int number = 1;
 				int motionArea = 0;
-				using (SolidBrush solidBrush = new SolidBrush(Color.FromArgb(100, _motionDetectionFillColor)))
-				using (SolidBrush solidBrush2 = new SolidBrush(ColorHelper.GetInvertColor(pen.Color)))
-				using (SolidBrush solidBrush3 = new SolidBrush(pen.Color))
+				using (SolidBrush areaBrush = new SolidBrush(Color.FromArgb(100, _motionDetectionFillColor)))
+				using (SolidBrush numberBrush = new SolidBrush(ColorHelper.GetInvertColor(pen.Color)))
+				using (SolidBrush numberBackBrush = new SolidBrush(pen.Color))
 				{
 					foreach (Rectangle rectangle in rectangleArr)
 					{
@@ -180,13 +180,13 @@ internal class MotionDetector
 						{
 							continue;
 						}
-						graphics.FillRectangle(solidBrush, rectangle);
+						graphics.FillRectangle(areaBrush, rectangle);
 						graphics.DrawRectangle(pen, rectangle);
 						string text = number.ToString(CultureInfo.InvariantCulture);
 						SizeF sizeF = graphics.MeasureString(text, LabelFont);
 						Size size = sizeF.ToSize();
-						graphics.FillRectangle(solidBrush3, rectangle.Left, rectangle.Top, size.Width + 4, size.Height + 4);
-						graphics.DrawString(text, LabelFont, solidBrush2, (float)(rectangle.Left + 2), (float)(rectangle.Top + 2));
+						graphics.FillRectangle(numberBackBrush, rectangle.Left, rectangle.Top, size.Width + 4, size.Height + 4);
+						graphics.DrawString(text, LabelFont, numberBrush, (float)(rectangle.Left + 2), (float)(rectangle.Top + 2));
 						if (_motionAlarmActivate)
 						{
 							motionArea += rectangle.Width * rectangle.Height;

@@ -965,10 +965,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         internal static void DrawIndexImage(Graphics gr, Image image, PointF location, bool useActiveSkinColor, bool active)
         {
-            bool condition;
-            int width1;
-            int height1;
-            bool flag;
+            bool nothingToDraw;
+            int drawWidth;
+            int drawHeight;
+            bool hasImage;
 
             while (true)
             {
@@ -977,14 +977,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 if (gr == null)
                 {
-                    condition = true;
+                    nothingToDraw = true;
                 }
                 else
                 {
-                    condition = image == null;
+                    nothingToDraw = image == null;
                 }
 
-                if (condition)
+                if (nothingToDraw)
                 {
                     return;
                 }
@@ -996,20 +996,20 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // scaled to the full 57 x 50 cell.
                 if (width > image.Width)
                 {
-                    width1 = image.Width;
+                    drawWidth = image.Width;
                 }
                 else
                 {
-                    width1 = ItemWidth;
+                    drawWidth = ItemWidth;
                 }
 
                 if (height > image.Height)
                 {
-                    height1 = image.Height;
+                    drawHeight = image.Height;
                 }
                 else
                 {
-                    height1 = ItemHeight;
+                    drawHeight = ItemHeight;
                 }
 
                 if (useActiveSkinColor)
@@ -1028,19 +1028,19 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 if (image != null)
                 {
-                    flag = image != null;
+                    hasImage = image != null;
                 }
                 else
                 {
-                    flag = false;
+                    hasImage = false;
                 }
 
-                if (flag == false)
+                if (hasImage == false)
                 {
                     return;
                 }
 
-                gr.DrawImage(image, (float)(location.X + (ItemWidth / 2) - (width1 / 2)), (float)(location.Y + (ItemHeight / 2) - (height1 / 2)), width1, height1);
+                gr.DrawImage(image, (float)(location.X + (ItemWidth / 2) - (drawWidth / 2)), (float)(location.Y + (ItemHeight / 2) - (drawHeight / 2)), drawWidth, drawHeight);
 
                 break;
             }

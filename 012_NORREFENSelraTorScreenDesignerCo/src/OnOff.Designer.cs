@@ -46,9 +46,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 mBuffer = new Bitmap(Width, Height, PixelFormat.Format32bppPArgb);
 
-                using (var g2 = Graphics.FromImage(mBuffer))
+                using (var bufferGraphics = Graphics.FromImage(mBuffer))
                 {
-                    DrawControl(g2, mValue, true);
+                    DrawControl(bufferGraphics, mValue, true);
                 }
             }
 

@@ -1287,13 +1287,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// Renders the legend
         /// </summary>
         /// <param name="e"></param>
-        private void RenderBackgroundStatic(Graphics e)
+        private void RenderBackgroundStatic(Graphics graphics)
         {
             float offsetX, offsetY;
 
             // The legend is positioned relative to the graph area, so nothing is drawn before that
             // area exists.
-            if ((e == null) || (mSeries.Count == 0) || mRectangleGraph.IsEmpty)
+            if ((graphics == null) || (mSeries.Count == 0) || mRectangleGraph.IsEmpty)
                 return;
 
             // The legend holds three entries per row, each a third of the graph width wide. For a
@@ -1339,17 +1339,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         if (!color.IsEmpty)
                         {
                             brush.Color = item.Color;
-                            e.FillEllipse(brush, rect);
+                            graphics.FillEllipse(brush, rect);
                         }
 
-                        e.DrawEllipse(pen, rect);
+                        graphics.DrawEllipse(pen, rect);
 
                         isLegendValid = !string.IsNullOrWhiteSpace(item.Name);
 
                         if (isLegendValid)
                         {
                             rect = new RectangleF(mRectangleGraph.Left + (pos * offsetX) + WebFontLegend.SizeInPoints + 2f, offsetY, offsetX - WebFontLegend.SizeInPoints - 5f, WebFontLegend.SizeInPoints);
-                            DrawingHelper.DrawStringOutline(e, item.Name, WebFontLegend, ForeColor, ForeColorOutline, ContentAlignment.MiddleLeft, rect, ShowGlow, false, false, false);
+                            DrawingHelper.DrawStringOutline(graphics, item.Name, WebFontLegend, ForeColor, ForeColorOutline, ContentAlignment.MiddleLeft, rect, ShowGlow, false, false, false);
                         }
 
                         pos++;
@@ -1402,10 +1402,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 // Both pairs include history and current values, so bars and lines share one
                 // scale. A fixed Minimum or Maximum replaces the computed value.
-                var minimum = GetMinimum(true, true);
-                var maximum = GetMaximum(true, true);
-                var minimum2 = GetMinimum(true, true);
-                var maximum2 = GetMaximum(true, true);
+                var barMinimum = GetMinimum(true, true);
+                var barMaximum = GetMaximum(true, true);
+                var lineMinimum = GetMinimum(true, true);
+                var lineMaximum = GetMaximum(true, true);
 
                 foreach (var item in mSeries)
                 {
@@ -1413,9 +1413,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                         continue;
 
                     if (mShowBarGraph)
-                        RenderGraphBar(graphics, item, minimum, maximum);
+                        RenderGraphBar(graphics, item, barMinimum, barMaximum);
 
-                    RenderGraphLine(graphics, item, minimum2, maximum2);
+                    RenderGraphLine(graphics, item, lineMinimum, lineMaximum);
                 }
             }
         }
@@ -1423,11 +1423,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// <summary>
         /// Renders the Curved points of the chart
         /// </summary>
-        /// <param name="e"></param>
+        /// <param name="graphics"></param>
         /// <param name="series"></param>
         /// <param name="minimumValue"></param>
         /// <param name="maximumValue"></param>
-        private void RenderGraphLine(Graphics e, OverviewChartSeries series, double minimumValue, double maximumValue)
+        private void RenderGraphLine(Graphics graphics, OverviewChartSeries series, double minimumValue, double maximumValue)
         {
             Rectangle rectGraph;
             double[] historyValues;
@@ -1435,7 +1435,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             // A flat or reversed range, for example when all values are equal, would divide by
             // zero below, so no line is drawn.
-            if ((e == null) || (series == null) || !series.Visible || (minimumValue >= maximumValue))
+            if ((graphics == null) || (series == null) || !series.Visible || (minimumValue >= maximumValue))
                 return;
 
             rectGraph = WebRectangleGraphLine;
@@ -1503,7 +1503,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     if (useSpline)
                     {
                         if (linePoints.Count > 1)
-                            e.DrawCurve(pen, linePoints.ToArray());
+                            graphics.DrawCurve(pen, linePoints.ToArray());
 
                         continue;
                     }
@@ -1513,7 +1513,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     try
                     {
                         path.AddLines(linePoints.ToArray());
-                        e.DrawPath(pen, path);
+                        graphics.DrawPath(pen, path);
                     }
                     finally
                     {
@@ -1547,7 +1547,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             try
             {
-                var pen2 = new Pen(WebColorChartMarkerBorder, 1f);
+                var markerPen = new Pen(WebColorChartMarkerBorder, 1f);
 
                 try
                 {
@@ -1562,15 +1562,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                 continue;
 
                             previousPoint = pointF;
-                            e.FillEllipse(recGraph, pointF.X - MarkerSize / 2f, pointF.Y - MarkerSize / 2f, MarkerSize, MarkerSize);
-                            e.DrawEllipse(pen2, pointF.X - MarkerSize / 2f, pointF.Y - MarkerSize / 2f, MarkerSize, MarkerSize);
+                            graphics.FillEllipse(recGraph, pointF.X - MarkerSize / 2f, pointF.Y - MarkerSize / 2f, MarkerSize, MarkerSize);
+                            graphics.DrawEllipse(markerPen, pointF.X - MarkerSize / 2f, pointF.Y - MarkerSize / 2f, MarkerSize, MarkerSize);
                         }
                     }
                 }
                 finally
                 {
-                    if (pen2 != null)
-                        pen2.Dispose();
+                    if (markerPen != null)
+                        markerPen.Dispose();
                 }
             }
             finally
@@ -1583,17 +1583,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// <summary>
         /// Renders the BarGraph points of the chart
         /// </summary>
-        /// <param name="e"></param>
+        /// <param name="graphics"></param>
         /// <param name="series"></param>
         /// <param name="minimumValue"></param>
         /// <param name="maximumValue"></param>
-        private void RenderGraphBar(Graphics e, OverviewChartSeries series, double minimumValue, double maximumValue)
+        private void RenderGraphBar(Graphics graphics, OverviewChartSeries series, double minimumValue, double maximumValue)
         {
             Rectangle rectGraph;
             float y, top;
             double length;
             
-            if ((e == null) || (series == null) || !series.Visible)
+            if ((graphics == null) || (series == null) || !series.Visible)
                 return;
 
             rectGraph = WebRectangleGraphBar;
@@ -1614,7 +1614,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 using (var solidBrush = new SolidBrush(series.Color))
                 {
-                    e.FillRectangle(solidBrush, new RectangleF(rectGraph.Left, y, (float) length, top));
+                    graphics.FillRectangle(solidBrush, new RectangleF(rectGraph.Left, y, (float) length, top));
                 }
             }
 
@@ -1626,7 +1626,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             // The value text sits right of the bar, in the mBarGraphValueWidth column, and shows
             // the unclamped current value.
-            DrawingHelper.DrawStringOutline(e, DataConvert.ToDecimal(series.GetCurrentValue(), mDecimalPlaces) + GetUnit(series), WebFontBarGraphValue, ForeColor, ForeColorOutline, DrawingHelper.ContentAlignmentFromStringAlignment(mBarGraphValueAlignment), new RectangleF(rectGraph.Right, y, mBarGraphValueWidth, top), ShowGlow, false, false, false);
+            DrawingHelper.DrawStringOutline(graphics, DataConvert.ToDecimal(series.GetCurrentValue(), mDecimalPlaces) + GetUnit(series), WebFontBarGraphValue, ForeColor, ForeColorOutline, DrawingHelper.ContentAlignmentFromStringAlignment(mBarGraphValueAlignment), new RectangleF(rectGraph.Right, y, mBarGraphValueWidth, top), ShowGlow, false, false, false);
         }
 
         /// <summary>

@@ -262,14 +262,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 // No separator line below the last skin
                 if (SkinManager.Skins.ToList().IndexOf(skin) < SkinManager.Skins.Count() - 1)
                 {
-                    using (var lightpen1 = new Pen(DrawingSettings.Popup.Line, 1))
+                    using (var separatorPen = new Pen(DrawingSettings.Popup.Line, 1))
                     {
                         graphics.SmoothingMode = SmoothingMode.Default;
                         // Two adjacent 1 px lines form the separator: the bottom row in the line
                         // colour, the row above in a darker shade at alpha 100.
-                        graphics.DrawLine(lightpen1, 0, bitmap.Height - 1, bitmap.Width, bitmap.Height - 1);
-                        lightpen1.Color = Color.FromArgb(100, ControlPaint.Dark(lightpen1.Color));
-                        graphics.DrawLine(lightpen1, 0, bitmap.Height - 2, bitmap.Width, bitmap.Height - 2);
+                        graphics.DrawLine(separatorPen, 0, bitmap.Height - 1, bitmap.Width, bitmap.Height - 1);
+                        separatorPen.Color = Color.FromArgb(100, ControlPaint.Dark(separatorPen.Color));
+                        graphics.DrawLine(separatorPen, 0, bitmap.Height - 2, bitmap.Width, bitmap.Height - 2);
                     }
                 }
                 #endregion

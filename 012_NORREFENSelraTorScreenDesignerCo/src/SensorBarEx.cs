@@ -317,11 +317,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
                 // An empty history segment splits into one element, giving a single point, which
                 // CreateChart does not draw.
-                string[] source2 = source[1].Split('~');
-                cHistories = new Single[source2.Length];
+                string[] historyParts = source[1].Split('~');
+                cHistories = new Single[historyParts.Length];
 
                 int nIndex = 0;
-                foreach (string val in source2)
+                foreach (string val in historyParts)
                 {
                     Single dVal;
                     if (Single.TryParse(val, NumberStyles.Any, CultureInfo.InvariantCulture, out dVal))

@@ -100,22 +100,22 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     {
                         XmlDocument document = new XmlDocument();
                         document.LoadXml(data);
-                        XmlNodeList elementsByTagName1 = document.GetElementsByTagName(Module.ap<string>(782354450U));
-                        bool hasCurrentWeather = elementsByTagName1 != null && elementsByTagName1.Count > 0;
+                        XmlNodeList currentNodes = document.GetElementsByTagName(Module.ap<string>(782354450U));
+                        bool hasCurrentWeather = currentNodes != null && currentNodes.Count > 0;
                         if (hasCurrentWeather)
                         {
-                            this.currentWeather = new WeatherData(ReadChildValue(elementsByTagName1[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, ReadWrappedValue(elementsByTagName1[0], Module.am<string>(3292739235U)), ReadWrappedValue(elementsByTagName1[0], Module.ao<string>(1871913305U)), ReadWrappedValue(elementsByTagName1[0], Module.aq<string>(654881782U)), ReadChildValue(elementsByTagName1[0], Module.am<string>(596386340U)), ReadChildValue(elementsByTagName1[0], Module.ap<string>(3117162608U)), ReadChildValue(elementsByTagName1[0], Module.am<string>(1407910030U)), ReadChildValue(elementsByTagName1[0], Module.ao<string>(196829117U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.am<string>(310171536U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.an<string>(301342331U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.ap<string>(1505137995U)), ReadOtherWrappedValue(elementsByTagName1[0], Module.ap<string>(2420893558U)));
+                            this.currentWeather = new WeatherData(ReadChildValue(currentNodes[0], Module.ap<string>(1981920532U)), string.Empty, string.Empty, ReadWrappedValue(currentNodes[0], Module.am<string>(3292739235U)), ReadWrappedValue(currentNodes[0], Module.ao<string>(1871913305U)), ReadWrappedValue(currentNodes[0], Module.aq<string>(654881782U)), ReadChildValue(currentNodes[0], Module.am<string>(596386340U)), ReadChildValue(currentNodes[0], Module.ap<string>(3117162608U)), ReadChildValue(currentNodes[0], Module.am<string>(1407910030U)), ReadChildValue(currentNodes[0], Module.ao<string>(196829117U)), ReadOtherWrappedValue(currentNodes[0], Module.am<string>(310171536U)), ReadOtherWrappedValue(currentNodes[0], Module.an<string>(301342331U)), ReadOtherWrappedValue(currentNodes[0], Module.ap<string>(1505137995U)), ReadOtherWrappedValue(currentNodes[0], Module.ap<string>(2420893558U)));
                         }
 
                         // forecastWeather is cleared only after LoadXml succeeds, so bad XML keeps
                         // the old forecasts. A current-conditions element that is missing keeps the
                         // old currentWeather.
                         this.forecastWeather.Clear();
-                        XmlNodeList elementsByTagName2 = document.GetElementsByTagName(Module.aq<string>(3607190344U));
-                        bool hasForecasts = elementsByTagName2 != null && elementsByTagName2.Count > 0;
+                        XmlNodeList forecastNodes = document.GetElementsByTagName(Module.aq<string>(3607190344U));
+                        bool hasForecasts = forecastNodes != null && forecastNodes.Count > 0;
                         if (hasForecasts)
                         {
-                            foreach (XmlNode forecastNode in elementsByTagName2)
+                            foreach (XmlNode forecastNode in forecastNodes)
                             {
                                 this.forecastWeather.Add(new WeatherData(string.Empty, ReadChildValue(forecastNode, Module.ao<string>(2816712225U)), ReadChildValue(forecastNode, Module.ao<string>(3937693995U)), ReadWrappedValue(forecastNode, Module.ap<string>(1349975488U)), ReadWrappedValue(forecastNode, Module.an<string>(3607334200U)), ReadWrappedValue(forecastNode, Module.am<string>(3507400338U)), ReadChildValue(forecastNode, Module.an<string>(84705718U)), ReadChildValue(forecastNode, Module.ao<string>(1594862096U)), ReadChildValue(forecastNode, Module.aq<string>(2981643370U)), ReadChildValue(forecastNode, Module.ap<string>(2769028083U)), ReadOtherWrappedValue(forecastNode, Module.am<string>(310171536U)), ReadOtherWrappedValue(forecastNode, Module.aq<string>(234541531U)), ReadOtherWrappedValue(forecastNode, Module.aq<string>(439748254U)), ReadOtherWrappedValue(forecastNode, Module.ap<string>(2420893558U))));
                             }

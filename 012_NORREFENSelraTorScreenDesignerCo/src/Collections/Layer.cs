@@ -295,15 +295,15 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
                         Color? thisInactiveColor = this[i].OverrideInactiveSkinColor;
                         this[i].OverrideInactiveSkinColor = this[j].OverrideInactiveSkinColor;
                         this[j].OverrideInactiveSkinColor = thisInactiveColor;
-                        Image img = this[i].ImageOn;
-                        Image img2 = this[i].ImageOff;
-                        Image img3 = this[i].ImageBackground;
+                        Image imageOn = this[i].ImageOn;
+                        Image imageOff = this[i].ImageOff;
+                        Image imageBackground = this[i].ImageBackground;
                         this[i].ImageOn = this[j].ImageOn;
                         this[i].ImageOff = this[j].ImageOff;
                         this[i].ImageBackground = this[j].ImageBackground;
-                        this[j].ImageOn = img;
-                        this[j].ImageOff = img2;
-                        this[j].ImageBackground = img3;
+                        this[j].ImageOn = imageOn;
+                        this[j].ImageOff = imageOff;
+                        this[j].ImageBackground = imageBackground;
                     }
                 }
             }
