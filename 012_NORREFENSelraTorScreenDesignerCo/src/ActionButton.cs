@@ -979,11 +979,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             set
             {
                 var current = cOverrideSurfacePressedSkinColor;
-                var current1 = value;
 
                 // A change is detected when only one side has a value, or when both have values
                 // and they differ. Setting the same colour again does nothing.
-                var set = current.HasValue != current1.HasValue || (current.HasValue && !current.GetValueOrDefault().Equals(current1.GetValueOrDefault()));
+                var set = current.HasValue != value.HasValue || (current.HasValue && !current.GetValueOrDefault().Equals(value.GetValueOrDefault()));
                 if (!set)
                     return;
 
@@ -1024,9 +1023,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             set
             {
                 var current = cOverrideFrameSkinColor;
-                var current1 = value;
 
-                var set = current.HasValue != current1.HasValue || (current.HasValue && !current.GetValueOrDefault().Equals(current1.GetValueOrDefault()));
+                var set = current.HasValue != value.HasValue || (current.HasValue && !current.GetValueOrDefault().Equals(value.GetValueOrDefault()));
                 if (!set)
                     return;
 
@@ -1067,9 +1065,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             set
             {
                 var current = cOverrideFramePressedSkinColor;
-                var current1 = value;
 
-                var set = current.HasValue != current1.HasValue || (current.HasValue && !current.GetValueOrDefault().Equals(current1.GetValueOrDefault()));
+                var set = current.HasValue != value.HasValue || (current.HasValue && !current.GetValueOrDefault().Equals(value.GetValueOrDefault()));
                 if (!set)
                     return;
 

@@ -982,11 +982,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             try
             {
                 graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
-                var isActive2 = isActive;
                 graphics.SmoothingMode = base.DrawingMode;
                 graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 
-                if (isActive2)
+                if (isActive)
                 {
                     Drawing.DrawBracket(graphics, this.Caption, this.Font, base.ForeColor, base.ForeColorOutline, new Rectangle(0, 0, 180, 125), ResourceManager.DrawingSettings.General.Active1, 81, false);
                 }

@@ -118,8 +118,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					StartUpdateEngine();
 
-					var playAudioOnClick2 = base.PlayAudioOnClick;
-					if (playAudioOnClick2)
+					if (base.PlayAudioOnClick)
 						Sound.PlaySound();
 
 					return;
@@ -153,8 +152,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 					StartUpdateEngine();
 
-					var playAudioOnClick2 = base.PlayAudioOnClick;
-					if (playAudioOnClick2)
+					if (base.PlayAudioOnClick)
 						Sound.PlaySound();
 
 					return;
@@ -176,8 +174,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 					// The clock toggles the current timeSwitchActive state.
 					SendTimeSwitch(!timeSwitchActive);
 
-					var playAudioOnClick2 = base.PlayAudioOnClick;
-					if (playAudioOnClick2)
+					if (base.PlayAudioOnClick)
 						Sound.PlaySound();
 				}
 			}
