@@ -568,9 +568,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 return this.mActiveMode;
             }
             set {
-                bool flag = !(this.mActiveMode == value);
+                bool changed = !(this.mActiveMode == value);
                 this.mActiveMode = value;
-                if (!flag) {
+                if (!changed) {
                     return;
                 }
                 this.mControlChanged = true;
@@ -626,8 +626,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 return this.mPlayAudioOnClick;
             }
             set {
-                bool flag = this.mPlayAudioOnClick == value;
-                if (!flag) {
+                if (this.mPlayAudioOnClick != value) {
                     this.mPlayAudioOnClick = value;
                 }
             }

@@ -64,7 +64,6 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             var clientPoint = Control.PointToClient(point);
             Rectangle rectangle;
-            bool flag;
 
             if (Control is MenuList)
             {
@@ -89,8 +88,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 }
 
                 rectangle = menuListEx.DisplayRectangle;
-                flag = rectangle.Contains(clientPoint);
-                return flag;
+                return rectangle.Contains(clientPoint);
             }
 
             {
@@ -110,8 +108,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                     }
 
                     rectangle = tabControl.DisplayRectangle;
-                    flag = rectangle.Contains(clientPoint);
-                    return flag;
+                    return rectangle.Contains(clientPoint);
                 }
             }
 
@@ -124,8 +121,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         /// </summary>
         private void FindDesignerControlls(MenuListItemCollection itemCollection)
         {
-            bool flag = itemCollection == null || itemCollection.Count == 0;
-            if (flag) return;
+            if (itemCollection == null || itemCollection.Count == 0) return;
 
             foreach (MenuListItem menuListItem in itemCollection)
             {

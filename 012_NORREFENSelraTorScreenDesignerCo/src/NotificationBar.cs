@@ -1212,9 +1212,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         protected override void Dispose(bool disposing)
         {
-            bool flag = IsDisposed;
-
-            if (disposing && flag == false)
+            if (disposing && IsDisposed == false)
             {
                 // Clearing raises CollectionChanged, so the items are cleared while the handler is
                 // still attached and the bar is rebuilt one last time before detaching.

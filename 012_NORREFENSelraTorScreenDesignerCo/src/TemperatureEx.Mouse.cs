@@ -17,15 +17,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			// The popup opens for any click on an image skin, but on the tiled layout only for
 			// clicks inside the currentTemperatureArea or targetTemperatureArea tiles.
-			var flag = mEnabledPopup
-				&& (mImage != null || currentTemperatureArea.Contains(clickLocation) || targetTemperatureArea.Contains(clickLocation));
-
-			if (flag)
+			if (mEnabledPopup
+				&& (mImage != null || currentTemperatureArea.Contains(clickLocation) || targetTemperatureArea.Contains(clickLocation)))
 				try
 				{
-					bool playAudioOnClick = base.PlayAudioOnClick;
-
-					if (playAudioOnClick)
+					if (base.PlayAudioOnClick)
 						Sound.PlaySound();
 
 					PopupInstance.Owner = this;
@@ -80,8 +76,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 			isMousePressed = true;
 
 			// With an image skin the arrows and clock are not hit-tested; only OnClick reacts.
-			var flag = mImage != null;
-			if (flag)
+			if (mImage != null)
 				return;
 
 			if (!modeArea.IsEmpty)
@@ -238,8 +233,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			// The old region is shaped for the old size or image, so it is disposed before it is
 			// replaced or dropped.
-			var flag = Region != null;
-			if (flag)
+			if (Region != null)
 			{
 				Region.Dispose();
 				Region = null;

@@ -24,8 +24,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
       object value,
       Type destinationType)
     {
-      bool flag = destinationType == typeof(InstanceDescriptor) && value is MenuListExItem;
-      if (flag)
+      if (destinationType == typeof(InstanceDescriptor) && value is MenuListExItem)
       {
         // With no parameterless constructor this lookup returns null and conversion falls back to
         // the base converter.

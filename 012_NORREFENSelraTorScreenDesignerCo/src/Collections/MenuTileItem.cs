@@ -95,8 +95,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
       {
         // Null and empty values are stored unchanged; any other value has surrounding whitespace
         // removed first, so "  Main " is stored as "Main".
-        bool flag = !string.IsNullOrEmpty(value);
-        if (flag)
+        if (!string.IsNullOrEmpty(value))
           value = value.Trim();
         // True when the trimmed value equals the current one, in which case nothing is assigned.
         bool changed = string.Compare(this.mDestinationScreen, value, StringComparison.Ordinal) == 0;

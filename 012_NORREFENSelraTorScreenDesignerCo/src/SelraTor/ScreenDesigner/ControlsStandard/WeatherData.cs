@@ -157,9 +157,8 @@ namespace SelraTor.ScreenDesigner.ControlsStandard
 		{
 			// Missing direction text falls back to 225 rather than 0, so blank input and
 			// unrecognised input give different bearings.
-			bool flag = string.IsNullOrWhiteSpace(windDirection);
 			int result;
-			if (flag)
+			if (string.IsNullOrWhiteSpace(windDirection))
 			{
 				result = 225;
 			}

@@ -83,8 +83,7 @@ namespace System.ComponentModel.Design
             {
                 // The edited control was already set above, so it is skipped to avoid setting the
                 // value twice.
-                bool flag = component == this.Component;
-                if (flag)
+                if (component == this.Component)
                 {
                     continue;
                 }
