@@ -618,7 +618,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         public void SetConnectionParameters(ConnectionProperty property, DragDropItem dragDropItem)
         {
             int index;
-            bool flag;
+            bool isItemConnection;
 
             if (property == null || dragDropItem == null)
             {
@@ -631,16 +631,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
             if (index == -1)
             {
-                flag = false;
+                isItemConnection = false;
             }
             else
             {
                 // The last entry is the control-wide Boolean connection, which belongs to no item,
                 // so a drop on it only sets its parameters and never writes into mItems.
-                flag = index + 1 < mConnectionProperties.Count;
+                isItemConnection = index + 1 < mConnectionProperties.Count;
             }
 
-            if (flag == false)
+            if (isItemConnection == false)
             {
                 return;
             }
@@ -708,13 +708,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
         protected override void OnSkinChangeFinished(object sender, EventArgs e)
         {
-            bool flag;
+            bool hasSelectionImage;
 
             if (CreateItemSelection)
             {
-                flag = ImageItemSelection != null;
+                hasSelectionImage = ImageItemSelection != null;
                 CreateItemSelection = false;
-                if (flag)
+                if (hasSelectionImage)
                 {
                     ImageItemSelection.Dispose();
                     ImageItemSelection = null;

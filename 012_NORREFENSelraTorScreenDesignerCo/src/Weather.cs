@@ -399,8 +399,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             {
                 // The variable holds true when the font is unchanged, so this returns early only
                 // for equal values; any different font falls through and redraws.
-                var changed = base.Font == value;
-                if (changed)
+                var unchanged = base.Font == value;
+                if (unchanged)
                 {
                     return;
                 }

@@ -98,8 +98,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
         if (!string.IsNullOrEmpty(value))
           value = value.Trim();
         // True when the trimmed value equals the current one, in which case nothing is assigned.
-        bool changed = string.Compare(this.mDestinationScreen, value, StringComparison.Ordinal) == 0;
-        if (changed)
+        bool unchanged = string.Compare(this.mDestinationScreen, value, StringComparison.Ordinal) == 0;
+        if (unchanged)
           return;
         this.mDestinationScreen = value;
       }
@@ -213,8 +213,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Collections
       }
       set
       {
-        bool changed = this.mSelected == value;
-        if (changed)
+        bool unchanged = this.mSelected == value;
+        if (unchanged)
           return;
         this.mSelected = value;
       }
