@@ -571,15 +571,15 @@ namespace Infragistics.Controls.Grids.Core
 									{
 										// Get the merged cell value.
 										int rowIndex = mergedInfo.StartRowIndex;
-										short columnIndex2 = mergedInfo.ColumnIndexForValue;
+										short valueColumnIndex = mergedInfo.ColumnIndexForValue;
 
 										// The format comes from the region's value cell, which may
 										// be in a row other than the one being scanned.
-										WorksheetRow row2 = rowIndex == rowPositionIndex
+										WorksheetRow valueRow = rowIndex == rowPositionIndex
 											? row
 										    : this._worksheet.Rows.GetIfCreated(rowIndex);
 										// Get the background of the value.
-										targetFormat = GetResolvedRenderFormat(GetCellFormatElementReadOnly(row2, rowIndex, columnIndex2), resolvedCache);
+										targetFormat = GetResolvedRenderFormat(GetCellFormatElementReadOnly(valueRow, rowIndex, valueColumnIndex), resolvedCache);
 									}
 								}
 
