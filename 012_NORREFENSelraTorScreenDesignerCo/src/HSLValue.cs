@@ -58,8 +58,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (frmt && double.TryParse( itms[ 0 ], NumberStyles.Any, CultureInfo.InvariantCulture, out hue ))
                 {
                     double brgt;
-                    var brok = double.TryParse( itms[ 1 ], NumberStyles.Any, CultureInfo.InvariantCulture, out brgt );
-                    if (brok)
+                    if (double.TryParse( itms[ 1 ], NumberStyles.Any, CultureInfo.InvariantCulture, out brgt ))
                         result = new HSLValue( ( int )hue, brgt );
                 }
             }

@@ -72,8 +72,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         /// </summary>
         public static void PlaySound()
         {
-            bool fInvalid = SoundData == null || SoundData.Length == 0;
-            if (!fInvalid)
+            if (SoundData != null && SoundData.Length != 0)
             {
 #pragma warning disable SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
                 // With the async flag the call returns at once while the native side keeps reading

@@ -37,18 +37,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls.Editor
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             // get the editor service that provides the popup control
-            bool okService = context != null && provider != null;
-            bool noService = !okService;
-            if (noService)
+            if (context == null || provider == null)
             {
                 // Without a context or provider the edit yields null rather than the incoming
                 // value.
                 return null;
             }
             _editorService = provider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
-            bool okEditor = _editorService != null;
-            bool noEditor = !okEditor;
-            if (noEditor)
+            if (_editorService == null)
             {
                 return null;
             }
@@ -87,8 +83,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls.Editor
         private void c_SelectedValueChanged(object sender, EventArgs e)
         {
             // hide the (popup) edit form
-            bool okService = _editorService != null;
-            if (okService == true)
+            if (_editorService != null)
             {
                 _editorService.CloseDropDown();
             }
