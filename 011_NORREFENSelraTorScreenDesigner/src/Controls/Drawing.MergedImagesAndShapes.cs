@@ -277,36 +277,34 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         public static StringFormat ContentAlignmentToStringAlignment(this ContentAlignment contentAlignment)
         {
             StringFormat retValue = new StringFormat();
-            var alignment = contentAlignment;
-
             // The first three checks set the vertical placement (LineAlignment). The last three
             // set the horizontal placement (Alignment).
-            if (alignment == ContentAlignment.BottomCenter || alignment == ContentAlignment.BottomLeft || alignment == ContentAlignment.BottomRight)
+            if (contentAlignment == ContentAlignment.BottomCenter || contentAlignment == ContentAlignment.BottomLeft || contentAlignment == ContentAlignment.BottomRight)
             {
                 retValue.LineAlignment = StringAlignment.Far;
             }
 
-            if (alignment == ContentAlignment.MiddleCenter || alignment == ContentAlignment.MiddleLeft || alignment == ContentAlignment.MiddleRight)
+            if (contentAlignment == ContentAlignment.MiddleCenter || contentAlignment == ContentAlignment.MiddleLeft || contentAlignment == ContentAlignment.MiddleRight)
             {
                 retValue.LineAlignment = StringAlignment.Center;
             }
 
-            if (alignment == ContentAlignment.TopLeft || alignment == ContentAlignment.TopCenter || alignment == ContentAlignment.TopRight)
+            if (contentAlignment == ContentAlignment.TopLeft || contentAlignment == ContentAlignment.TopCenter || contentAlignment == ContentAlignment.TopRight)
             {
                 retValue.LineAlignment = StringAlignment.Near;
             }
 
-            if (alignment == ContentAlignment.BottomCenter || alignment == ContentAlignment.MiddleCenter || alignment == ContentAlignment.TopCenter)
+            if (contentAlignment == ContentAlignment.BottomCenter || contentAlignment == ContentAlignment.MiddleCenter || contentAlignment == ContentAlignment.TopCenter)
             {
                 retValue.Alignment = StringAlignment.Center;
             }
 
-            if (alignment == ContentAlignment.BottomLeft || alignment == ContentAlignment.MiddleLeft || alignment == ContentAlignment.TopLeft)
+            if (contentAlignment == ContentAlignment.BottomLeft || contentAlignment == ContentAlignment.MiddleLeft || contentAlignment == ContentAlignment.TopLeft)
             {
                 retValue.Alignment = StringAlignment.Near;
             }
 
-            if (alignment == ContentAlignment.BottomRight || alignment == ContentAlignment.MiddleRight || alignment == ContentAlignment.TopRight)
+            if (contentAlignment == ContentAlignment.BottomRight || contentAlignment == ContentAlignment.MiddleRight || contentAlignment == ContentAlignment.TopRight)
             {
                 retValue.Alignment = StringAlignment.Far;
             }

@@ -47,9 +47,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                     // for example, 12 pt at 96 dpi gives 16 px.
                     path.AddString(value, font.FontFamily, (int)font.Style, graph.DpiX * font.Size / 72, rect, strFormat);
                     var newPoint = PointF.Empty;
-                    var fixDiff = fixAlignment;
-
-                    if (fixDiff)
+                    if (fixAlignment)
                     {
                         // The path bounds are the glyph ink box, which differs from the line box
                         // StringFormat aligns by.
@@ -112,7 +110,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 
                     #endregion
 
-                    if (fixDiff)
+                    if (fixAlignment)
                     {
                         // This undoes the shift above and has to mirror it exactly.
                         graph.TranslateTransform(-newPoint.X, -newPoint.Y);

@@ -587,17 +587,16 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 
             foreach (var arrayValue in array)
             {
-                var current = arrayValue;
                 // Each array entry is named after its runtime type. A null entry throws here and
                 // is wrapped by the caller's handler.
-                XmlElement currentElement = doc.CreateElement(XmlConvert.EncodeLocalName(current.GetType().Name));
+                XmlElement currentElement = doc.CreateElement(XmlConvert.EncodeLocalName(arrayValue.GetType().Name));
 
                 XmlAttribute type = doc.CreateAttribute("Type");
-                type.InnerText = current.GetType().ToString();
+                type.InnerText = arrayValue.GetType().ToString();
                 currentElement.Attributes.Append(type);
                 element.AppendChild(currentElement);
 
-                WriteValueInto(doc, currentElement, current);
+                WriteValueInto(doc, currentElement, arrayValue);
             }
         }
 
