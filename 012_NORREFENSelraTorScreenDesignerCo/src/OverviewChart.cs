@@ -1457,7 +1457,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             // The samples are spread evenly over the width minus a 3-pixel inset. With 303 pixels
             // and 11 samples the step is (303 - 3) / 10 = 30.
             widthSegment = (rectGraph.Width - startX) / (historyValues.Length - 1);
-            var num = 0;
+            var sampleIndex = 0;
             var list = new List<List<PointF>>();
 
             foreach (var d in historyValues)
@@ -1465,29 +1465,29 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (double.IsNaN(d))
                 {
                     // A NaN sample still uses up its x position but adds no point.
-                    num++;
+                    sampleIndex++;
                     continue;
                 }
 
                 if (list.Count == 0)
                     list.Add(new List<PointF>());
 
-                var temp = d;
+                var sample = d;
 
                 // Values outside the range are clamped so the line stays inside the graph.
-                if (temp < minimumValue)
-                    temp = minimumValue;
+                if (sample < minimumValue)
+                    sample = minimumValue;
 
-                if (temp > maximumValue)
-                    temp = maximumValue;
+                if (sample > maximumValue)
+                    sample = maximumValue;
 
-                temp -= minimumValue;
+                sample -= minimumValue;
 
                 // y runs downward. With top 10, height 57 and a range of 0..100, the value 50
                 // lands at 10 + 57 - 28.5 = 38.5.
-                list[list.Count - 1].Add(new PointF(rectGraph.Left + startX + (num * widthSegment), (float)(top + height - height / (maximumValue - minimumValue) * temp)));
+                list[list.Count - 1].Add(new PointF(rectGraph.Left + startX + (sampleIndex * widthSegment), (float)(top + height - height / (maximumValue - minimumValue) * sample)));
 
-                num++;
+                sampleIndex++;
             }
 
             var pen = new Pen(series.Color, series.LineWidth);
