@@ -926,8 +926,7 @@ internal class TemperaturePopup : PopupForm
             return;
         }
 
-        var disposingFlag = disposing;
-        if (disposingFlag)
+        if (disposing)
         {
             // This must be read before the tab control is disposed. The field is static, so the
             // next popup of any instance opens on the tab last shown here.
