@@ -144,17 +144,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
                 // scroll bar's events. Layout is suspended around the writes unless a drag is
                 // already running.
                 bool shouldLayout = !this.mScrolling;
-                bool scrollXFlag = this.mHorizontalScrollBar != null;
-                bool scrollYFlag = this.mVerticalScrollBar != null;
+                bool hasHorizontalBar = this.mHorizontalScrollBar != null;
+                bool hasVerticalBar = this.mVerticalScrollBar != null;
                 if (shouldLayout)
                 {
                     this.SuspendLayout();
                 }
-                if (scrollXFlag)
+                if (hasHorizontalBar)
                 {
                     this.mHorizontalScrollBar.Value = value.X;
                 }
-                if (scrollYFlag)
+                if (hasVerticalBar)
                 {
                     this.mVerticalScrollBar.Value = value.Y;
                 }
