@@ -96,16 +96,16 @@ namespace NORREFEN.SelraTor.Data
                     ast = new AssemblyData(baseAssemblies[i], true, false);
 
                     // seek all of the dependencies and load them aswell
-                    foreach (Assembly ast2 in ast.TryGetReferences())
+                    foreach (Assembly referencedAssembly in ast.TryGetReferences())
                     {
-                        if (!baseAssemblies.Contains(ast2))
+                        if (!baseAssemblies.Contains(referencedAssembly))
                         {
                             // The loop bound is read again on every pass, so dependencies appended
                             // here are visited too and their own references get added in turn.
                             // Contains keeps each assembly to a single entry, which is what lets
                             // the loop end.
                             Array.Resize(ref baseAssemblies, baseAssemblies.Length + 1);
-                            baseAssemblies[baseAssemblies.Length - 1] = ast2;
+                            baseAssemblies[baseAssemblies.Length - 1] = referencedAssembly;
                         }
                     }
 
@@ -196,14 +196,14 @@ namespace NORREFEN.SelraTor.Data
                         Boolean b7;
                         String buildFileName;
                         FileVersionInfo fvi;
-                        AssemblyData ad2;
+                        AssemblyData cachedData;
 
                         // The loop runs backwards because RemoveAt shifts the entries that follow
                         // it.
                         for (i = allData.Count - 1; i >= 0; i--)
                         {
-                            ad2 = allData[allData.Keys[i]];
-                            buildFileName = Path.Combine(buildPath, ad2.Name + ".dll");
+                            cachedData = allData[allData.Keys[i]];
+                            buildFileName = Path.Combine(buildPath, cachedData.Name + ".dll");
                             b5 = !File.Exists(buildFileName);
                             if (b5) continue;
 
@@ -213,7 +213,7 @@ namespace NORREFEN.SelraTor.Data
                             if (b6) continue;
 
                             // Built assembly is up to date, no need to compile it again
-                            b7 = String.Compare(fvi.FileVersion, ad2.Version, StringComparison.OrdinalIgnoreCase) == 0;
+                            b7 = String.Compare(fvi.FileVersion, cachedData.Version, StringComparison.OrdinalIgnoreCase) == 0;
                             // A removed entry is neither compiled nor deleted by ValidateData
                             // below.
                             if (b7)

@@ -389,13 +389,13 @@ namespace NORREFEN.SelraTor.Data
         File.Copy(Path.Combine(active, file), Path.Combine(folder, file));
       }
       
-      ExeConfigurationFileMap source2;
+      ExeConfigurationFileMap fileMap;
 
-      source2 = new ExeConfigurationFileMap();
+      fileMap = new ExeConfigurationFileMap();
 
-      source2.ExeConfigFilename = Path.Combine(folder, file);
+      fileMap.ExeConfigFilename = Path.Combine(folder, file);
 
-      configuration = ConfigurationManager.OpenMappedExeConfiguration(source2, ConfigurationUserLevel.None);
+      configuration = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
 
       foreach (KeyValueConfigurationElement element in configuration.AppSettings.Settings)
       {

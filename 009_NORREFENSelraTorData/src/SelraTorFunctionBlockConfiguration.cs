@@ -760,16 +760,16 @@ namespace NORREFEN.SelraTor.Data
             var dataTables = new Dictionary<SelraTorFunctionBlockCatalogue, DataTable>();
 
             // Define buffer of compatible settings
-            var buffer1 = new Dictionary<string, DataRow>(StringComparer.Ordinal);
+            var compatibleSettings = new Dictionary<string, DataRow>(StringComparer.Ordinal);
 
             #endregion Prepare conditions and data sets
 
             // Check whether something has to be done at all
             if (catalogues.Any() == false)
-                return buffer1.Values;
+                return compatibleSettings.Values;
 
             // The finally block disposes the cached tables and clears the name buffer. The result
-            // survives because it is held in the separate buffer2 list.
+            // survives because it is held in the separate settingsInRange list.
             try
             {
                 #region Prepare local variables
@@ -797,7 +797,7 @@ namespace NORREFEN.SelraTor.Data
                         // name replaces an earlier one.
                         if (catalogues.Count() == 1)
                         {
-                            buffer1[row[ColumnName].ToString()] = row;
+                            compatibleSettings[row[ColumnName].ToString()] = row;
                             continue;
                         }
 
@@ -854,8 +854,8 @@ namespace NORREFEN.SelraTor.Data
 
                             // Setting has to be present in all remaining catalogues
                             if ((matches.Count == catalogues.Count() - 1) &&
-                                (buffer1.ContainsKey(row[ColumnName].ToString()) == false))
-                                buffer1.Add(row[ColumnName].ToString(), row);
+                                (compatibleSettings.ContainsKey(row[ColumnName].ToString()) == false))
+                                compatibleSettings.Add(row[ColumnName].ToString(), row);
 
                             #endregion Matching setting
                         }
@@ -866,9 +866,9 @@ namespace NORREFEN.SelraTor.Data
 
                 #region Populate settings in range of security levels
 
-                var buffer2 = new List<DataRow>();
+                var settingsInRange = new List<DataRow>();
 
-                foreach (var entry in buffer1)
+                foreach (var entry in compatibleSettings)
                 {
                     // A row qualifies when the requested level is at or below its stored level.
                     // For example, a request at level 5 admits a row with the default level 10,
@@ -877,13 +877,13 @@ namespace NORREFEN.SelraTor.Data
                     if (long.TryParse(entry.Value[ColumnSecurityLevel].ToString(), NumberStyles.Any,
                             CultureInfo.InvariantCulture, out var securityLevelWithinData) &&
                         (securityLevel <= securityLevelWithinData))
-                        buffer2.Add(entry.Value);
+                        settingsInRange.Add(entry.Value);
                 }
 
                 #endregion Populate settings in range of security levels
 
                 // Return result
-                return buffer2;
+                return settingsInRange;
             }
             finally
             {
@@ -900,7 +900,7 @@ namespace NORREFEN.SelraTor.Data
 
                 #region Clean up local buffers and processing data
 
-                buffer1.Clear();
+                compatibleSettings.Clear();
 
                 #endregion Clean up local buffers and processing data
             }

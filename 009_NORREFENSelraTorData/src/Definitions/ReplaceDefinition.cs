@@ -129,17 +129,17 @@ namespace NORREFEN.SelraTor.Data.Definitions
         public static ReplaceDefinition Create(string name, string description, RelationItem<SelraTorConnectorCatalogue>[] catalogues, RelationItem<DataRow>[] settings)
         {
 
-            SelraTorFunctionBlockCatalogue b1 = null, b2 = null;
+            SelraTorFunctionBlockCatalogue originalCatalogue = null, replaceCatalogue = null;
             var cconnector = new List<SelraTorConnectorCatalogue>();
             foreach (var connectorCatalogue in catalogues)
             {
                 if (connectorCatalogue.Item1 == null || connectorCatalogue.Item2 == null)
                     continue;
-                if (b1 == null)
-                    b1 = connectorCatalogue.Item1.FunctionBlockCatalogue;
-                if (b2 == null)
-                    b2 = connectorCatalogue.Item2.FunctionBlockCatalogue;
-                if (!ReferenceEquals(b1, connectorCatalogue.Item1.FunctionBlockCatalogue) || !ReferenceEquals(b2, connectorCatalogue.Item2.FunctionBlockCatalogue))
+                if (originalCatalogue == null)
+                    originalCatalogue = connectorCatalogue.Item1.FunctionBlockCatalogue;
+                if (replaceCatalogue == null)
+                    replaceCatalogue = connectorCatalogue.Item2.FunctionBlockCatalogue;
+                if (!ReferenceEquals(originalCatalogue, connectorCatalogue.Item1.FunctionBlockCatalogue) || !ReferenceEquals(replaceCatalogue, connectorCatalogue.Item2.FunctionBlockCatalogue))
                     throw new ArgumentException("All connectors form the same block catalog are not used to replace function blocks.");
                 if (cconnector.Contains(connectorCatalogue.Item1))
                     throw new ArgumentException("Duplicate item");
@@ -151,7 +151,7 @@ namespace NORREFEN.SelraTor.Data.Definitions
                     throw new ArgumentException("Inputs and outputs are connected");
                 SelraTorElements.CompatibilityOfDataType(connectorCatalogue.Item1, connectorCatalogue.Item2);
             }
-            using (var setting1 = SelraTorFunctionBlockConfiguration.CreateSettingDataTable())
+            using (var settingTable = SelraTorFunctionBlockConfiguration.CreateSettingDataTable())
             {
                 foreach (var setting in settings)
                 {
@@ -161,14 +161,14 @@ namespace NORREFEN.SelraTor.Data.Definitions
                         throw new ArgumentException("setting.Item1.Table == null || setting.Item2.Table == null");
                     if (setting.Item1.Table.Columns.Count != setting.Item2.Table.Columns.Count)
                         throw new ArgumentException("setting.Item1.Table.Columns.Count != setting.Item2.Table.Columns.Count");
-                    if (setting1.Columns.Count != setting.Item1.Table.Columns.Count)
+                    if (settingTable.Columns.Count != setting.Item1.Table.Columns.Count)
                         throw new ArgumentException("setting.Item1.Table.Columns.Count != mSetting1.Columns.Count");
-                    var row = setting1.NewRow();
+                    var row = settingTable.NewRow();
                     row.ItemArray = setting.Item1.ItemArray;
                     row.ItemArray = setting.Item2.ItemArray;
                 }
             }
-            var od = new ReplaceDefinition(name, description, b1, b2);
+            var od = new ReplaceDefinition(name, description, originalCatalogue, replaceCatalogue);
             foreach (var connectorCatalogue in catalogues)
                 od.AddRead(connectorCatalogue.Item1, connectorCatalogue.Item2);
             foreach (var setting in settings)

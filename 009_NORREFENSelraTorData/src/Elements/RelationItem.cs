@@ -74,10 +74,10 @@ namespace NORREFEN.SelraTor.Data.Elements {
 				RelationItem<T> relationItem = items[i];
 
 				//test if it's the item which is wanted
-				bool result1 = (object.ReferenceEquals(relationItem.Item1, item));
+				bool matchesItem1 = (object.ReferenceEquals(relationItem.Item1, item));
 
 				//find relation type
-				switch (result1) {
+				switch (matchesItem1) {
 					// it is
 					case true:
 						// Item1 is tested first, so a pair that holds the item on both sides
@@ -86,10 +86,10 @@ namespace NORREFEN.SelraTor.Data.Elements {
 						break;
 					default:
 						// No, try it at Item2
-						bool result2 = (object.ReferenceEquals(relationItem.Item2, item));
+						bool matchesItem2 = (object.ReferenceEquals(relationItem.Item2, item));
 
 						// test Item2
-						switch (result2) {
+						switch (matchesItem2) {
 							// it is
 							case true:
 								returnValue = relationItem.Item1;
@@ -99,7 +99,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
 				}
 
 				// break when found
-				if (result1 || object.ReferenceEquals(relationItem.Item2, item)) break;
+				if (matchesItem1 || object.ReferenceEquals(relationItem.Item2, item)) break;
 			}
 
 			// The first matching pair in array order wins, and later pairs are never examined.

@@ -154,18 +154,18 @@ namespace NORREFEN.SelraTor.Data.Elements
 			foreach (var xAdditionalPath in AdditionalAutomaticAssemblyResolvePaths)
 			{
 				var xFiles = Directory.GetFiles(xAdditionalPath, AssemblyDescriptor.WildcardDLL);
-				var xIndex1 = 0;
+				var xFileIndex = 0;
 
-				while (xIndex1 < xFiles.Length)
+				while (xFileIndex < xFiles.Length)
 				{
-					var xFile = xFiles[xIndex1];
+					var xFile = xFiles[xFileIndex];
 
 					if (xFile.EndsWith(AssemblyDescriptor.BackSlash + xFullName + AssemblyDescriptor.WildcardDLL.Substring(1)))
 					{
 						return Assembly.LoadFrom(xFile);
 					}
 
-					xIndex1++;
+					xFileIndex++;
 				}
 
 			}

@@ -49,8 +49,8 @@ namespace NORREFEN.SelraTor.Data.Elements
 			{
 				parent = mRootContainer;
 			}
-			List<SelraTorVariable> list2 = new List<SelraTorVariable>();
-			List<RelationItem<DesignItem>> list3 = new List<RelationItem<DesignItem>>();
+			List<SelraTorVariable> pastedVariables = new List<SelraTorVariable>();
+			List<RelationItem<DesignItem>> pastedItems = new List<RelationItem<DesignItem>>();
 			foreach (DesignItem designItem in orderedItems)
 			{
 				RelationItem<DesignItem> relationItem = null;
@@ -58,28 +58,28 @@ namespace NORREFEN.SelraTor.Data.Elements
 				if (selraTorFunctionBlock != null)
 				{
 					// Layers are carried over only when cloneLayers is set.
-					SelraTorFunctionBlock selraTorFunctionBlock2 = CreateFunctionBlock(selraTorFunctionBlock.Catalogue, selraTorFunctionBlock.Name, parent, selraTorFunctionBlock.Client, selraTorFunctionBlock.Location, false, cloneLayers ? selraTorFunctionBlock.Layers.ToArray() : null);
-					selraTorFunctionBlock2.Clone(selraTorFunctionBlock, false);
-					dictionary[selraTorFunctionBlock.Name] = selraTorFunctionBlock2;
-					relationItem = new RelationItem<DesignItem>(selraTorFunctionBlock, selraTorFunctionBlock2);
+					SelraTorFunctionBlock copiedFunctionBlock = CreateFunctionBlock(selraTorFunctionBlock.Catalogue, selraTorFunctionBlock.Name, parent, selraTorFunctionBlock.Client, selraTorFunctionBlock.Location, false, cloneLayers ? selraTorFunctionBlock.Layers.ToArray() : null);
+					copiedFunctionBlock.Clone(selraTorFunctionBlock, false);
+					dictionary[selraTorFunctionBlock.Name] = copiedFunctionBlock;
+					relationItem = new RelationItem<DesignItem>(selraTorFunctionBlock, copiedFunctionBlock);
 				}
 				else
 				{
 					SelraTorTextLabel selraTorTextLabel = designItem as SelraTorTextLabel;
 					if (selraTorTextLabel != null)
 					{
-						SelraTorTextLabel selraTorTextLabel2 = AddTextLabelCore(string.Empty, System.Drawing.RectangleF.Empty, parent, false);
-						selraTorTextLabel2.Clone(selraTorTextLabel);
-						relationItem = new RelationItem<DesignItem>(selraTorTextLabel, selraTorTextLabel2);
+						SelraTorTextLabel copiedTextLabel = AddTextLabelCore(string.Empty, System.Drawing.RectangleF.Empty, parent, false);
+						copiedTextLabel.Clone(selraTorTextLabel);
+						relationItem = new RelationItem<DesignItem>(selraTorTextLabel, copiedTextLabel);
 					}
 					else
 					{
 						SelraTorContainer selraTorContainer = designItem as SelraTorContainer;
 						if (selraTorContainer != null)
 						{
-							SelraTorContainer selraTorContainer2 = new SelraTorContainer(selraTorContainer.Name, this);
-							mElementContainers.Add(selraTorContainer2);
-							PasteResult pasteResult = selraTorContainer2.Clone(selraTorContainer, cloneLayers);
+							SelraTorContainer copiedContainer = new SelraTorContainer(selraTorContainer.Name, this);
+							mElementContainers.Add(copiedContainer);
+							PasteResult pasteResult = copiedContainer.Clone(selraTorContainer, cloneLayers);
 							if (pasteResult != null)
 							{
 								if (pasteResult.DesignItems.Any())
@@ -94,18 +94,18 @@ namespace NORREFEN.SelraTor.Data.Elements
 											dictionary[childBlock.Name] = childItem.Item2 as SelraTorFunctionBlock;
 										}
 									}
-									list3.AddRange(pasteResult.DesignItems);
+									pastedItems.AddRange(pasteResult.DesignItems);
 								}
-								list2.AddRange(pasteResult.Variables);
+								pastedVariables.AddRange(pasteResult.Variables);
 							}
-							parent.AddDesignItems(selraTorContainer2);
-							relationItem = new RelationItem<DesignItem>(selraTorContainer, selraTorContainer2);
+							parent.AddDesignItems(copiedContainer);
+							relationItem = new RelationItem<DesignItem>(selraTorContainer, copiedContainer);
 						}
 					}
 				}
 				if (relationItem != null)
 				{
-					list3.Add(relationItem);
+					pastedItems.Add(relationItem);
 				}
 			}
 			// An endpoint whose block was pasted uses the copy, and any other endpoint keeps the
@@ -135,41 +135,41 @@ namespace NORREFEN.SelraTor.Data.Elements
 					{
 						destinationBlock = variable.Destination.FunctionBlock;
 					}
-					SelraTorConnector selraTorConnector = sourceBlock[variable.Source.Catalogue.Name, false];
-					SelraTorConnector selraTorConnector2 = destinationBlock[variable.Destination.Catalogue.Name, true];
+					SelraTorConnector sourceConnector = sourceBlock[variable.Source.Catalogue.Name, false];
+					SelraTorConnector destinationConnector = destinationBlock[variable.Destination.Catalogue.Name, true];
 					// A connector that no longer exists on the block drops this connection.
-					if (selraTorConnector == null || selraTorConnector2 == null)
+					if (sourceConnector == null || destinationConnector == null)
 					{
 						continue;
 					}
 					// Both blocks must belong to this instance, and an existing connection is not
 					// created again.
-					bool skip = !mElementFunctionBlocks.Contains(selraTorConnector.FunctionBlock) || !mElementFunctionBlocks.Contains(selraTorConnector2.FunctionBlock) || ValidateVariableExist(selraTorConnector, selraTorConnector2);
+					bool skip = !mElementFunctionBlocks.Contains(sourceConnector.FunctionBlock) || !mElementFunctionBlocks.Contains(destinationConnector.FunctionBlock) || ValidateVariableExist(sourceConnector, destinationConnector);
 					if (!skip)
 					{
-						list2.Add(CreateVariable(selraTorConnector, selraTorConnector2, variable.Hidden, variable, false));
+						pastedVariables.Add(CreateVariable(sourceConnector, destinationConnector, variable.Hidden, variable, false));
 					}
 				}
 			}
 			// This runs only after all connections exist, only when jump-label references are to
 			// be filled, and only for pairs where both the original and the copy are blocks.
-			foreach (RelationItem<DesignItem> item2 in list3)
+			foreach (RelationItem<DesignItem> pastedPair in pastedItems)
 			{
-				DesignBlock designBlock = item2.Item1 as DesignBlock;
+				DesignBlock designBlock = pastedPair.Item1 as DesignBlock;
 				if (designBlock == null || !fillJumpLabelReference)
 				{
 					continue;
 				}
-				DesignBlock designBlock2 = item2.Item2 as DesignBlock;
-				if (designBlock2 != null)
+				DesignBlock copiedBlock = pastedPair.Item2 as DesignBlock;
+				if (copiedBlock != null)
 				{
-					designBlock2.CloneJumpLabels(designBlock);
+					copiedBlock.CloneJumpLabels(designBlock);
 				}
 			}
 			orderedItems = null;
 			dictionary = null;
 			// Distinct removes variables reported both by nested containers and by this level.
-			return new PasteResult(list3, list2.Distinct());
+			return new PasteResult(pastedItems, pastedVariables.Distinct());
 		}
 
 		/// <summary>

@@ -28,10 +28,10 @@ namespace NORREFEN.SelraTor.Data.Elements
             }
 
             list = new List<DesignBlock>();
-            SelraTorContainer item = designBlock as SelraTorContainer;
-            if (item != null)
+            SelraTorContainer container = designBlock as SelraTorContainer;
+            if (container != null)
             {
-                foreach (DesignItem designItem in item.DesignItems)
+                foreach (DesignItem designItem in container.DesignItems)
                 {
                     try
                     {
@@ -41,23 +41,23 @@ namespace NORREFEN.SelraTor.Data.Elements
                             selraTorContainer = designItem as SelraTorContainer;
                             if (selraTorContainer != null)
                             {
-                                foreach (DesignBlock designBlock1 in selraTorContainer.DesignItems.OfType<DesignBlock>())
+                                foreach (DesignBlock childBlock in selraTorContainer.DesignItems.OfType<DesignBlock>())
                                 {
-                                    if (!list.Contains(designBlock1))
+                                    if (!list.Contains(childBlock))
                                     {
-                                        list.Add(designBlock1);
+                                        list.Add(childBlock);
                                     }
-                                    list.AddRange(GetDesignBlocks(designBlock1, false));
+                                    list.AddRange(GetDesignBlocks(childBlock, false));
                                 }
                             }
                         }
                     }
                     finally
                     {
-                        DesignBlock item1 = designItem as DesignBlock;
-                        if (item1 != null)
+                        DesignBlock block = designItem as DesignBlock;
+                        if (block != null)
                         {
-                            list.Add(item1);
+                            list.Add(block);
                         }
                     }
                 }
@@ -172,17 +172,17 @@ namespace NORREFEN.SelraTor.Data.Elements
             bool flag;
 
             value = string.Empty;
-            foreach (SelraTorFunctionBlock selraTorFunctionBlock1 in designBlocks.OfType<SelraTorFunctionBlock>())
+            foreach (SelraTorFunctionBlock functionBlock in designBlocks.OfType<SelraTorFunctionBlock>())
             {
                 flag = string.IsNullOrWhiteSpace(value);
 
                 if (flag)
                 {
-                    value = selraTorFunctionBlock1.Catalogue.DllWizard;
+                    value = functionBlock.Catalogue.DllWizard;
                 }
                 else
                 {
-                    if (string.Compare(value, selraTorFunctionBlock1.Catalogue.DllWizard,
+                    if (string.Compare(value, functionBlock.Catalogue.DllWizard,
                             StringComparison.OrdinalIgnoreCase) == 0)
                     {
                         continue;
