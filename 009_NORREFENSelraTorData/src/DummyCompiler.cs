@@ -56,15 +56,12 @@ namespace NORREFEN.SelraTor.Data
         /// <returns>True when found, false otherwise</returns>
         private static Boolean SeekAssembly(List<AssemblyData> assemblies, String path)
         {
-            Boolean res = false;
-
             // Only the file name without extension is compared, so the directory and extension are
             // ignored.
             path = Path.GetFileNameWithoutExtension(path);
             foreach (AssemblyData d in assemblies)
             {
-                res = String.Compare(d.Name, path, StringComparison.OrdinalIgnoreCase) == 0;
-                if (res) return true;
+                if (String.Compare(d.Name, path, StringComparison.OrdinalIgnoreCase) == 0) return true;
             }
 
             return false;
@@ -82,7 +79,6 @@ namespace NORREFEN.SelraTor.Data
             StringCollection sc = null;
             String FileName;
             Int32 i;
-            Boolean b;
             Int32 indx, indx2;
 
             try
@@ -156,8 +152,7 @@ namespace NORREFEN.SelraTor.Data
 
                         foreach (String reference in sc)
                         {
-                            b = Path.GetFileNameWithoutExtension(reference).ToLowerInvariant() == ad[indx2].Name.ToLowerInvariant();
-                            if (b)
+                            if (Path.GetFileNameWithoutExtension(reference).ToLowerInvariant() == ad[indx2].Name.ToLowerInvariant())
                                 ad[indx].CompilePosition++;
                         }
                     }
@@ -191,9 +186,6 @@ namespace NORREFEN.SelraTor.Data
                     // Dummy compile exists, working on it
                     if (reuseAssemblies == true)
                     {
-                        Boolean b5;
-                        Boolean b6;
-                        Boolean b7;
                         String buildFileName;
                         FileVersionInfo fvi;
                         AssemblyData cachedData;
@@ -204,19 +196,16 @@ namespace NORREFEN.SelraTor.Data
                         {
                             cachedData = allData[allData.Keys[i]];
                             buildFileName = Path.Combine(buildPath, cachedData.Name + ".dll");
-                            b5 = !File.Exists(buildFileName);
-                            if (b5) continue;
+                            if (!File.Exists(buildFileName)) continue;
 
                             fvi = FileVersionInfo.GetVersionInfo(buildFileName);
                             // A build whose FileVersion equals this literal is always rebuilt.
-                            b6 = String.Compare(fvi.FileVersion, "<file version>", StringComparison.OrdinalIgnoreCase) == 0;
-                            if (b6) continue;
+                            if (String.Compare(fvi.FileVersion, "<file version>", StringComparison.OrdinalIgnoreCase) == 0) continue;
 
                             // Built assembly is up to date, no need to compile it again
-                            b7 = String.Compare(fvi.FileVersion, cachedData.Version, StringComparison.OrdinalIgnoreCase) == 0;
                             // A removed entry is neither compiled nor deleted by ValidateData
                             // below.
-                            if (b7)
+                            if (String.Compare(fvi.FileVersion, cachedData.Version, StringComparison.OrdinalIgnoreCase) == 0)
                                 allData.RemoveAt(i);
                         }
                     }

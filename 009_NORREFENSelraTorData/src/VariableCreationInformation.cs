@@ -23,8 +23,7 @@ public class VariableCreationInformation
         }
         Destination = destination ?? throw new ArgumentNullException(Module1.bs<string>(751523437u), Module1.bq<string>(620906955u));
         // The destination must be an input. Hidden and Clone are stored without checks.
-        bool flag = !Destination.IsInput;
-        if (flag)
+        if (!Destination.IsInput)
         {
             throw new ArgumentException(Module1.bq<string>(2281060232u));
         }

@@ -348,30 +348,23 @@ namespace NORREFEN.SelraTor.Data.Elements
             if(!designBlock.ConnectorInputs.Any())
                 return false;
 
-            var res = false;
-
             // The loop goes over this block's outputs and looks for a variable whose Destination
             // is one of the inputs of designBlock.
             foreach(var input in mConnectorOutputs)
             {
                 // Null connectors and connectors with no variables are skipped.
-                var vars = input == null || !input.Variables.Any();
-                res = vars;
-                if(res)
+                if(input == null || !input.Variables.Any())
                     continue;
 
                 foreach(var variable in input.Variables)
                 {
                     if(variable == null)
                         continue;
-                    var val = variable.Destination == null;
-                    if(val)
+                    if(variable.Destination == null)
                         continue;
-                    var val1 = designBlock.ConnectorInputs.Contains(variable.Destination);
-                    if(!val1)
+                    if(!designBlock.ConnectorInputs.Contains(variable.Destination))
                         continue;
-                    res = true;
-                    return res;
+                    return true;
                 }
             }
 
@@ -387,29 +380,22 @@ namespace NORREFEN.SelraTor.Data.Elements
             if(!designBlock.ConnectorOutputs.Any())
                 return false;
 
-            var res = false;
-
             // This mirrors IsConnectedToOutput: it goes over this block's inputs and looks for a
             // variable whose Source is one of the outputs of designBlock.
             foreach(var output in mConnectorInputs)
             {
-                var vars = output == null || !output.Variables.Any();
-                res = vars;
-                if(res)
+                if(output == null || !output.Variables.Any())
                     continue;
 
                 foreach(var variable in output.Variables)
                 {
                     if(variable == null)
                         continue;
-                    var val = variable.Source == null;
-                    if(val)
+                    if(variable.Source == null)
                         continue;
-                    var val1 = designBlock.ConnectorOutputs.Contains(variable.Source);
-                    if(!val1)
+                    if(!designBlock.ConnectorOutputs.Contains(variable.Source))
                         continue;
-                    res = true;
-                    return res;
+                    return true;
                 }
             }
 

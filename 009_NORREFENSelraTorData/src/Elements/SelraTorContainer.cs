@@ -658,11 +658,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             {
                 SelraTorConnector value = connectors[i];
 
-                bool send;
-
-                send = RemoveExternalConnector(value, keepVariables, sendEvents);
-
-                if (send)
+                if (RemoveExternalConnector(value, keepVariables, sendEvents))
                 {
                     changes.Add(value);
                 }
@@ -1065,15 +1061,11 @@ namespace NORREFEN.SelraTor.Data.Elements
         {
             SelraTorContainerFlag value;
 
-            bool local;
-
             if (connector == null)
                 throw new ArgumentException(Resources.ArgumentCannotBeNull);
 
             // Returns null for a connector not flagged here; only a null argument throws.
-            local = mFlags.TryGetValue(connector, out value);
-
-            if (local)
+            if (mFlags.TryGetValue(connector, out value))
                 return value;
 
             return null;
@@ -1124,20 +1116,12 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// <returns/>
         public bool Contains(DesignItem designItem)
         {
-            bool local;
-
-            local = designItem == null;
-
-            if (local)
+            if (designItem == null)
                 throw new ArgumentException(Resources.ContainsCantCheckOnNull);
 
             foreach (var item in mDesignItems)
             {
-                bool single;
-
-                single = item == designItem;
-
-                if (single)
+                if (item == designItem)
                     return true;
 
                 var container = item as SelraTorContainer;
@@ -1149,9 +1133,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                     if (container == null)
                         continue;
 
-                    var designBlock = container.Contains(designItem);
-
-                    if (!designBlock)
+                    if (!container.Contains(designItem))
                         continue;
 
                     return true;
@@ -1208,9 +1190,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// <returns/>
         public DesignBlock GetDesignBlock(SelraTorConnector connector)
         {
-            var value = connector == null;
-
-            if (value)
+            if (connector == null)
                 throw new ArgumentException(Resources.ArgumentCannotBeNull);
 
             // Returns the first block from GetDesignBlocks(true) that holds the connector, or null

@@ -20,9 +20,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         {
             List<DesignBlock> list;
 
-            var flag = designBlock == null;
-
-            if (flag)
+            if (designBlock == null)
             {
                 return Enumerable.Empty<DesignBlock>();
             }
@@ -78,9 +76,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             SelraTorFunctionBlock[] selraTorFunctionBlockArray;
             SelraTorFunctionBlock selraTorFunctionBlock;
 
-            var flag = functionBlocks.Length == 0;
-
-            if (flag)
+            if (functionBlocks.Length == 0)
             {
                 return 0;
             }
@@ -137,9 +133,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         public static void CompatibilityOfClientTargetType
             (ClientTypes clientType, params SelraTorFunctionBlockCatalogue[] catalogues)
         {
-            var flag = !SelraTorClient.CompatibilityOfClientTargetType(clientType, catalogues);
-
-            if (flag)
+            if (!SelraTorClient.CompatibilityOfClientTargetType(clientType, catalogues))
             {
                 throw new InvalidOperationException
                     (string.Format(ErrorMessage.MessageFbNotCompatibleWithTargetType,
@@ -157,9 +151,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         public static void CompatibilityOfFbConfig
             (SelraTorConnectorCatalogue source, SelraTorConnectorCatalogue destination)
         {
-            var flag = !SelraTorConnectorCatalogue.CompatibilityOfFbConfig(source, destination);
-
-            if (flag)
+            if (!SelraTorConnectorCatalogue.CompatibilityOfFbConfig(source, destination))
             {
                 throw new InvalidOperationException(ErrorMessage.MessageFbSettingsIncompatible);
             }
@@ -169,14 +161,11 @@ namespace NORREFEN.SelraTor.Data.Elements
         public static void CompatibilityOfFunctionBlockWizards(params DesignBlock[] designBlocks)
         {
             string value;
-            bool flag;
 
             value = string.Empty;
             foreach (SelraTorFunctionBlock functionBlock in designBlocks.OfType<SelraTorFunctionBlock>())
             {
-                flag = string.IsNullOrWhiteSpace(value);
-
-                if (flag)
+                if (string.IsNullOrWhiteSpace(value))
                 {
                     value = functionBlock.Catalogue.DllWizard;
                 }
@@ -219,15 +208,12 @@ namespace NORREFEN.SelraTor.Data.Elements
             CancelEventArgs cancelEventArg;
             bool cancel;
             FileStream fileStream;
-            FileStream fileStream1;
             BinaryFormatter binaryFormatter;
             GZipStream gZipStream;
             byte[] str;
             MemoryStream memoryStream;
 
-            var flag = string.IsNullOrWhiteSpace(fileName);
-
-            if (flag)
+            if (string.IsNullOrWhiteSpace(fileName))
             {
                 throw new ArgumentException(ErrorMessage.MessageEmptyFileName);
             }
@@ -236,21 +222,16 @@ namespace NORREFEN.SelraTor.Data.Elements
             elements.OnFileSaving(cancelEventArg);
             cancel = cancelEventArg.Cancel;
 
-            flag = !cancel;
-
-            if (flag)
+            if (!cancel)
             {
                 elements.PrepareForSerialization();
                 elements.FileVersion = ActualFileVersion;
                 elements.Information.AddUserInformation();
-                fileStream1 = new FileStream(fileName, FileMode.Create);
-                using (fileStream = fileStream1)
+                using (fileStream = new FileStream(fileName, FileMode.Create))
                 {
                     binaryFormatter = GetBinaryFormatter();
 
-                    flag = compressed;
-
-                    if (flag == false)
+                    if (compressed == false)
                     {
                         binaryFormatter.Serialize(fileStream, elements);
                     }
@@ -299,9 +280,7 @@ namespace NORREFEN.SelraTor.Data.Elements
             MemoryStream memoryStream;
             SelraTorElements obj;
 
-            var flag = input.Length == 0;
-
-            if (flag)
+            if (input.Length == 0)
             {
                 throw new ArgumentException(ErrorMessage.MessageEmptyInput);
             }

@@ -219,9 +219,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 designBlock.AddLayers(sendEvent, new[] { this });
             }
 
-            bool bList = entryList.Count > 0;
-
-            if (bList)
+            if (entryList.Count > 0)
                 mElements.OnBlocksAdded(this, entryList.ToArray());
 
             bool any = mList.Count > 0 && mElements.NotAssignedLayer != null;
@@ -323,9 +321,7 @@ namespace NORREFEN.SelraTor.Data.Elements
         /// </summary>
         public static string FormatNamespace(string name)
         {
-            var flag = string.IsNullOrWhiteSpace(name);
-
-            if (flag)
+            if (string.IsNullOrWhiteSpace(name))
                 return string.Empty;
 
             name = name.Trim();
@@ -336,9 +332,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         public static string FormatName(string name)
         {
-            var flag = string.IsNullOrWhiteSpace(name);
-
-            if (flag)
+            if (string.IsNullOrWhiteSpace(name))
                 return string.Empty;
 
             return name.Trim();
@@ -346,9 +340,7 @@ namespace NORREFEN.SelraTor.Data.Elements
 
         void IDeserializationCallback.OnDeserialization(object sender)
         {
-            bool flag = mDesignBlocks != null;
-
-            if (flag)
+            if (mDesignBlocks != null)
                 return;
 
             // mDesignBlocks is readonly and can come back null from deserialization, so an empty

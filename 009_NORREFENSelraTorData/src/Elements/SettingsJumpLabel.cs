@@ -45,9 +45,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         {
             // Only a JumpLabelTarget has a target. Any other kind of label reports null here.
             JumpLabelTarget jumpLabelTarget = mParent as JumpLabelTarget;
-            bool flag = jumpLabelTarget != null;
-            SelraTorConnector result = ((!flag) ? null : jumpLabelTarget.Target);
-            return result;
+            return ((jumpLabelTarget == null) ? null : jumpLabelTarget.Target);
         }
     }
 
@@ -61,8 +59,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         }
         set
         {
-            bool flag = mBackColor != value;
-            if (flag)
+            if (mBackColor != value)
             {
                 // Transparent or empty colours are not stored; they are replaced by the default
                 // white.
@@ -86,8 +83,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         }
         set
         {
-            bool flag = mForeColor != value;
-            if (flag)
+            if (mForeColor != value)
             {
                 // Same rule as the background: transparent or empty becomes the default black.
                 if (value == Color.Transparent | value.IsEmpty)
@@ -118,8 +114,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         }
         // The own block goes first and the function block last. Both are added only when the
         // parent walk did not already include the own block.
-        bool flag = !blocks.Contains(mParent.Parent);
-        if (flag)
+        if (!blocks.Contains(mParent.Parent))
         {
             blocks.Insert(0, mParent.Parent);
             blocks.Add((DesignBlock)Connector.FunctionBlock);
@@ -143,8 +138,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         {
             blocks.AddRange((IEnumerable<DesignBlock>)Connector.FunctionBlock.GetParents());
         }
-        bool flag = blocks.Contains(mParent.Parent);
-        if (!flag)
+        if (!blocks.Contains(mParent.Parent))
         {
             blocks.Insert(0, mParent.Parent);
             blocks.Add((DesignBlock)Connector.FunctionBlock);
@@ -176,8 +170,7 @@ public sealed class SettingsJumpLabel : SettingsBase
         RectangleF bounds = original.Bounds;
         mBounds = new RectangleF(location, bounds.Size);
         // Control points are taken over only when not resetting and this label has none yet.
-        bool flag = !resetLocation && mControlPoints == null;
-        if (flag)
+        if (!resetLocation && mControlPoints == null)
         {
             mControlPoints = original.ControlPoints;
         }
