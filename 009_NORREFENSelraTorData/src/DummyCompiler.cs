@@ -253,8 +253,8 @@ namespace NORREFEN.SelraTor.Data
                         // The value is true when the compiler reported anything.
                         // CompilerResults.Errors also holds warnings, so a warning counts as a
                         // failure here too.
-                        Boolean buildOk = compilerResults.Errors.Count > 0;
-                        if (!buildOk)
+                        Boolean hasErrors = compilerResults.Errors.Count > 0;
+                        if (!hasErrors)
                             break;
 
                         String errTxt = String.Empty;

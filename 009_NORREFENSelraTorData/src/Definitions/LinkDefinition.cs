@@ -256,20 +256,20 @@ namespace NORREFEN.SelraTor.Data.Definitions
 
 
 
-            foreach (var source in functionBlock1.ConnectorOutputs)
+            foreach (var output in functionBlock1.ConnectorOutputs)
             {
-                foreach (var source2 in source.Variables)
+                foreach (var variable in output.Variables)
                 {
 
                     // Hidden variables never become part of the definition.
-                    if (source2.Hidden)
+                    if (variable.Hidden)
                     {
                         continue;
                     }
 
-                    if (source2.Destination.FunctionBlock == functionBlock2)
+                    if (variable.Destination.FunctionBlock == functionBlock2)
                     {
-                        link.AddLink(source2.Source.Catalogue, source2.Destination.Catalogue);
+                        link.AddLink(variable.Source.Catalogue, variable.Destination.Catalogue);
                     }
                 }
             }
@@ -280,20 +280,20 @@ namespace NORREFEN.SelraTor.Data.Definitions
 
             // Links running from functionBlock2 back to functionBlock1 go into the same
             // definition, after those from functionBlock1.
-            foreach (var destination in functionBlock2.ConnectorOutputs)
+            foreach (var output in functionBlock2.ConnectorOutputs)
             {
-                foreach (var destination2 in destination.Variables)
+                foreach (var variable in output.Variables)
                 {
-                    if (destination2.Hidden)
+                    if (variable.Hidden)
                     {
                         continue;
                     }
 
 
 
-                    if (destination2.Destination.FunctionBlock == functionBlock1)
+                    if (variable.Destination.FunctionBlock == functionBlock1)
                     {
-                        link.AddLink(destination2.Source.Catalogue, destination2.Destination.Catalogue);
+                        link.AddLink(variable.Source.Catalogue, variable.Destination.Catalogue);
                     }
                 }
             }

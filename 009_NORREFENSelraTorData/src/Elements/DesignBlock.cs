@@ -350,13 +350,13 @@ namespace NORREFEN.SelraTor.Data.Elements
 
             // The loop goes over this block's outputs and looks for a variable whose Destination
             // is one of the inputs of designBlock.
-            foreach(var input in mConnectorOutputs)
+            foreach(var output in mConnectorOutputs)
             {
                 // Null connectors and connectors with no variables are skipped.
-                if(input == null || !input.Variables.Any())
+                if(output == null || !output.Variables.Any())
                     continue;
 
-                foreach(var variable in input.Variables)
+                foreach(var variable in output.Variables)
                 {
                     if(variable == null)
                         continue;
@@ -382,12 +382,12 @@ namespace NORREFEN.SelraTor.Data.Elements
 
             // This mirrors IsConnectedToOutput: it goes over this block's inputs and looks for a
             // variable whose Source is one of the outputs of designBlock.
-            foreach(var output in mConnectorInputs)
+            foreach(var input in mConnectorInputs)
             {
-                if(output == null || !output.Variables.Any())
+                if(input == null || !input.Variables.Any())
                     continue;
 
-                foreach(var variable in output.Variables)
+                foreach(var variable in input.Variables)
                 {
                     if(variable == null)
                         continue;

@@ -32,7 +32,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			bool newCatalogueNameSelected;
 			bool generalCatalogueSelected;
 			bool customCatalogue2EqualsPassedFBCatalogue;
-			bool noFBInFbCatalogue2;
+			bool noBlocksPassed;
 			SelraTorFunctionBlock[] ofbs;
 			int p;
 			SelraTorFunctionBlock passedFb;
@@ -82,9 +82,9 @@ namespace NORREFEN.SelraTor.Data.Elements {
 
 			fbs = new List<SelraTorFunctionBlock>();
 
-			noFBInFbCatalogue2 = functionBlocks == null || functionBlocks.Length == 0;
+			noBlocksPassed = functionBlocks == null || functionBlocks.Length == 0;
 
-			if (!noFBInFbCatalogue2) {
+			if (!noBlocksPassed) {
 				ofbs = functionBlocks;
 
 				for (p = 0; p < ofbs.Length; p++) {
