@@ -152,8 +152,7 @@ namespace NORREFEN.SelraTor.Data.Definitions
                 }
 
 
-                var direction = SelraTorConnector.CompatibilityOfDataType(source, destination);
-                if (!direction)
+                if (!SelraTorConnector.CompatibilityOfDataType(source, destination))
                 {
                     return false;
                 }
@@ -205,8 +204,7 @@ namespace NORREFEN.SelraTor.Data.Definitions
                         return false;
                     }
 
-                    var destinationDatatype = SelraTorConnectorCatalogue.CompatibilityOfDataType(relDestination, destination.Catalogue);
-                    if (destinationDatatype == false)
+                    if (SelraTorConnectorCatalogue.CompatibilityOfDataType(relDestination, destination.Catalogue) == false)
                     {
                         return false;
                     }

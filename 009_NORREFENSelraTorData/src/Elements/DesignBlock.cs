@@ -656,9 +656,7 @@ namespace NORREFEN.SelraTor.Data.Elements
                 {
                     // An ordinal comparison is used here, so a change of case alone still raises
                     // the name events even though the uniqueness lookup was skipped.
-                    var oldName = string.Compare(oldTitle, name, StringComparison.Ordinal) != 0;
-
-                    if (oldName)
+                    if (string.Compare(oldTitle, name, StringComparison.Ordinal) != 0)
                     {
                         var functionBlock = this as SelraTorFunctionBlock;
                         var containerBlock = this as SelraTorContainer;

@@ -28,16 +28,12 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			Dictionary<SelraTorContainer, List<SelraTorContainerFlag>> containerFlags;
 			Dictionary<SelraTorFunctionBlock, List<SelraTorLayer>> fbLayers;
 			SelraTorFunctionBlockCatalogue catalogue2;
-			bool customCatalogue1Selected;
-			bool newCatalogueNameSelected;
 			bool generalCatalogueSelected;
 			bool customCatalogue2EqualsPassedFBCatalogue;
 			bool noBlocksPassed;
 			SelraTorFunctionBlock[] ofbs;
 			int p;
 			SelraTorFunctionBlock passedFb;
-			bool equal;
-			bool catalogueExist;
 
 			generalCatalogueSelected = false;
 			// The duplicate check only runs when the first passed block already belongs to the
@@ -55,15 +51,11 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			// the definition, the call is rejected.
 			catalogue = GetCatalogueByName(definition.FunctionBlockCatalogue1.ToStringWithNamespace());
 
-			customCatalogue1Selected = !definition.FunctionBlockCatalogue1.IsSameCatalogue(catalogue);
-
-			if (customCatalogue1Selected) {
+			if (!definition.FunctionBlockCatalogue1.IsSameCatalogue(catalogue)) {
 				throw new ArgumentException("If the called FB is linked with other FBs.");
 			}
 
-			newCatalogueNameSelected = definition.FunctionBlockCatalogue2 == null;
-
-			if (newCatalogueNameSelected) {
+			if (definition.FunctionBlockCatalogue2 == null) {
 				throw new ArgumentException("Same catalogue selected!  - FbCatalogue2");
 			}
 
@@ -92,15 +84,11 @@ namespace NORREFEN.SelraTor.Data.Elements {
 
 					// Duplicate entries in the passed array are skipped, and so are blocks that
 					// fail ValidateFunctionBlockExist or belong to another catalogue.
-					catalogueExist = fbs.Contains(passedFb);
-
-					if (catalogueExist) {
+					if (fbs.Contains(passedFb)) {
 						continue;
 					}
 
-					equal = !ValidateFunctionBlockExist(passedFb);
-
-					if (equal) {
+					if (!ValidateFunctionBlockExist(passedFb)) {
 						continue;
 					}
 
@@ -135,9 +123,7 @@ namespace NORREFEN.SelraTor.Data.Elements {
 				labels[fb].AddRange(fb.GetJumpLabels());
 
 				if (fb.Layers != null && Enumerable.Any<SelraTorLayer>(fb.Layers)) {
-					bool dontEnterIfGuidNotContainedInGuidDict = !fbLayers.ContainsKey(fb);
-
-					if (dontEnterIfGuidNotContainedInGuidDict) {
+					if (!fbLayers.ContainsKey(fb)) {
 						fbLayers.Add(fb, new List<SelraTorLayer>());
 					}
 
