@@ -281,16 +281,16 @@ namespace NORREFEN.SelraTor.Data.Elements
 
 			// A copy of Layers is looped over, so the loop does not enumerate the live collection
 			// while each layer removes the block.
-			var connectorCatalogues = designBlock.Layers.ToArray();
-			for (var i = 0; i < connectorCatalogues.Length; i++)
+			var layers = designBlock.Layers.ToArray();
+			for (var i = 0; i < layers.Length; i++)
 			{
-				var connectorCatalogue = connectorCatalogues[i];
+				var layer = layers[i];
 
-				var nullLayer = connectorCatalogue == null;
+				var nullLayer = layer == null;
 
 				if (!nullLayer)
 				{
-					connectorCatalogue.RemoveDesignBlocks(designBlock);
+					layer.RemoveDesignBlocks(designBlock);
 				}
 			}
 		}

@@ -21,15 +21,15 @@ namespace NORREFEN.SelraTor.Data.Elements
                 var isDesignBlock = item is DesignBlock;
                 if (!isDesignBlock) continue;
 
-                var isSelraTorFunctionBlock = item as SelraTorFunctionBlock;
-                var isSelraTorContainer = item as SelraTorContainer;
+                var selraTorFunctionBlock = item as SelraTorFunctionBlock;
+                var selraTorContainer = item as SelraTorContainer;
 
-                if (isSelraTorFunctionBlock != null)
+                if (selraTorFunctionBlock != null)
                 {
-                    var ifExists = items.Contains(isSelraTorFunctionBlock);
+                    var ifExists = items.Contains(selraTorFunctionBlock);
                     if (!ifExists)
                     {
-                        items.Add(isSelraTorFunctionBlock);
+                        items.Add(selraTorFunctionBlock);
                     }
 
                     continue;
@@ -38,17 +38,17 @@ namespace NORREFEN.SelraTor.Data.Elements
                 // With ignoreChildrens set, a container adds only its direct function block
                 // children and none of its deeper levels. These adds skip the Contains check, so
                 // the Distinct at the return removes any repeats.
-                var isEnabled = (isSelraTorContainer != null && ignoreChildrens);
+                var isEnabled = (selraTorContainer != null && ignoreChildrens);
                 if (isEnabled)
                 {
-                    var isValid = isSelraTorContainer.DesignItems.Any();
-                    if (!isValid) continue;
+                    var hasItems = selraTorContainer.DesignItems.Any();
+                    if (!hasItems) continue;
 
-                    foreach (var isSubItem in isSelraTorContainer.DesignItems)
+                    foreach (var subItem in selraTorContainer.DesignItems)
                     {
-                        var isSelraTorFunctionBlockSub = isSubItem as SelraTorFunctionBlock;
-                        if (isSelraTorFunctionBlockSub == null) continue;
-                        items.Add(isSelraTorFunctionBlockSub);
+                        var subFunctionBlock = subItem as SelraTorFunctionBlock;
+                        if (subFunctionBlock == null) continue;
+                        items.Add(subFunctionBlock);
                     }
 
                     continue;
@@ -83,9 +83,9 @@ namespace NORREFEN.SelraTor.Data.Elements
             var items = new List<SelraTorContainer>();
             // This is true when there is nothing to process, so null and empty input both give an
             // empty result.
-            var isValid = designItems == null || !designItems.Any();
+            var isEmpty = designItems == null || !designItems.Any();
 
-            if (isValid)
+            if (isEmpty)
             {
                 return Enumerable.Empty<SelraTorContainer>();
             }

@@ -284,9 +284,9 @@ namespace NORREFEN.SelraTor.Data.Elements
                 .GetField("mElements", BindingFlags.NonPublic | BindingFlags.Instance)
                 ?.SetValue(this, elements);
 
-            bool designItemsValid = mFunctionBlocks == null || !mFunctionBlocks.Any();
+            bool noFunctionBlocks = mFunctionBlocks == null || !mFunctionBlocks.Any();
 
-            if (designItemsValid)
+            if (noFunctionBlocks)
                 return;
 
             try

@@ -98,10 +98,10 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			set {
 				// RectangleF equality compares X, Y, Width and Height exactly. An unchanged value
 				// leaves both fields untouched.
-				bool hasValue = mBounds == value;
+				bool unchanged = mBounds == value;
 
 				//change if differ
-				if (!hasValue) {
+				if (!unchanged) {
 					mBounds = value;
 					// Location always mirrors the upper-left corner of Bounds. For example, Bounds
 					// (10, 20, 100, 50) gives Location (10, 20).
@@ -118,10 +118,10 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			get { return mLocation; }
 			set {
 				// PointF equality compares X and Y exactly, so a repeated value causes no write.
-				bool hasValue = mLocation == value;
+				bool unchanged = mLocation == value;
 
 				//change if differ
-				if (!hasValue) {
+				if (!unchanged) {
 					mLocation = value;
 					// Moving keeps the size. For example, Bounds (10, 20, 100, 50) with Location
 					// set to (5, 5) becomes (5, 5, 100, 50). Derived classes that write mBounds or
@@ -152,10 +152,10 @@ namespace NORREFEN.SelraTor.Data.Elements {
 			set {
 				// == on object compares references, so assigning the same instance again is
 				// skipped, but an equal separate object replaces it.
-				bool exists = mTag == value;
+				bool unchanged = mTag == value;
 
-				// test if exists
-				if (exists) return;
+				// test if unchanged
+				if (unchanged) return;
 
 				//set new value
 				mTag = value;
