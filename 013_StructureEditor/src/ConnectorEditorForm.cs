@@ -122,7 +122,7 @@ internal partial class ConnectorEditorForm : Form
     /// <param name="e">Data when activating the form.</param>
     protected override void OnLoad(EventArgs e)
     {
-        bool b1; bool b2;
+        bool hasSeveralCatalogues; bool isConfigFile;
         base.OnLoad(e);
 
 
@@ -143,17 +143,17 @@ internal partial class ConnectorEditorForm : Form
                     SelraTorElements functionBlockExportIn = SelraTorElements.LoadFile(dialog.FileName);
 
                     // Determine, if the file has the config extension
-                    b2 = string.Compare(Path.GetExtension(dialog.FileName), UiResources.SelraTorConfigFileExtension_, StringComparison.OrdinalIgnoreCase) == 0;
+                    isConfigFile = string.Compare(Path.GetExtension(dialog.FileName), UiResources.SelraTorConfigFileExtension_, StringComparison.OrdinalIgnoreCase) == 0;
 
                     // Test the structure library on empty collections
                     if (!functionBlockExportIn.ElementFunctionBlockCatalogues.Any())
                         throw new ArgumentException(UiResources.MessageCatalogueFileEmpty + Environment.NewLine + dialog.FileName);
 
                     // Verify count of FBs within the export
-                    b1 = functionBlockExportIn.ElementFunctionBlockCatalogues.Count() > 1;
+                    hasSeveralCatalogues = functionBlockExportIn.ElementFunctionBlockCatalogues.Count() > 1;
 
                     // Multiple functions blocks - We need to do the selection
-                    if (b1)
+                    if (hasSeveralCatalogues)
                         using (InstancePickerForm<SelraTorFunctionBlockCatalogue> selection = new InstancePickerForm<SelraTorFunctionBlockCatalogue>(UiResources.NameListSelectFunctionBlock, CreatePrimitives.FormattedName, functionBlockExportIn.ElementFunctionBlockCatalogues.ToArray()))
                         {
                             // Check the selection feedback
@@ -170,7 +170,7 @@ internal partial class ConnectorEditorForm : Form
                         }
 
                     // Single function block - No selection, use default behaviour
-                    else if (!b1)
+                    else if (!hasSeveralCatalogues)
                         selectedCatalogue = functionBlockExportIn.ElementFunctionBlockCatalogues.First();
                 }
 
@@ -221,13 +221,11 @@ internal partial class ConnectorEditorForm : Form
     /// <param name="settingListbox">Setting catalogues to the listbox.</param>
     private static void PopulateConnectorLists(SelraTorFunctionBlockCatalogue functionBlock, ListBox connectorListbox, ListBox settingListbox)
     {
-        bool bo;
-
         // Loop through all the connectors related to the transmitted definition
-        foreach (SelraTorConnectorCatalogue vm in functionBlock.ConnectorInputs.Concat(functionBlock.ConnectorOutputs))
+        foreach (SelraTorConnectorCatalogue connector in functionBlock.ConnectorInputs.Concat(functionBlock.ConnectorOutputs))
         {
             // Test if the connector is an input
-            if ((bo = vm.IsInput)) connectorListbox.Items.Add(vm); else settingListbox.Items.Add(vm);
+            if (connector.IsInput) connectorListbox.Items.Add(connector); else settingListbox.Items.Add(connector);
         }
     }
 
@@ -238,16 +236,15 @@ internal partial class ConnectorEditorForm : Form
     /// <param name="e">The event data.</param>
     private void OnSaveClicked(object sender, EventArgs e)
     {
-        System.Collections.Generic.IEnumerable<RelationItem<SelraTorConnectorCatalogue>> re;
-        System.Collections.Generic.IEnumerable<RelationItem<System.Data.DataRow>> dr;
-        bool bo;
+        System.Collections.Generic.IEnumerable<RelationItem<SelraTorConnectorCatalogue>> connectorRelations;
+        System.Collections.Generic.IEnumerable<RelationItem<System.Data.DataRow>> settingRelations;
 
         // Test connectors made by user first
-        re = GetConnectorRelations();
+        connectorRelations = GetConnectorRelations();
         // A null result means at least one connector pairing has incompatible data types.
         // Switching back to the list view puts the connector lists in front of the user so the
         // pairing can be corrected.
-        if (re == null)
+        if (connectorRelations == null)
         {
             CustomMessageBox.Show(WindowType.Error, HeaderImage.MessageBoxError, UiResources.MessageConnectorDataTypesIncompatible, string.Empty, false, false);
             ShowListView();
@@ -255,8 +252,8 @@ internal partial class ConnectorEditorForm : Form
         }
 
         // Test settings
-        dr = GetMismatchedRelations();
-        if (dr == null)
+        settingRelations = GetMismatchedRelations();
+        if (settingRelations == null)
         {
             CustomMessageBox.Show(WindowType.Error, HeaderImage.MessageBoxError, UiResources.MessageSettingDataTypesIncompatible, string.Empty, false, false);
             // The form stays open so the user can adjust the setting pairings and save again.
@@ -266,7 +263,7 @@ internal partial class ConnectorEditorForm : Form
         try
         {
             // Create a new registration
-            ReplaceDefinition replaceDefinition = ReplaceDefinition.Create("Definition", string.Empty, re.ToArray(), dr.ToArray());
+            ReplaceDefinition replaceDefinition = ReplaceDefinition.Create("Definition", string.Empty, connectorRelations.ToArray(), settingRelations.ToArray());
             // The catalogue replacement in the library happens before the user is asked about
             // saving, so it stays in effect even if the user answers no or cancels the file
             // dialog.
@@ -283,7 +280,7 @@ internal partial class ConnectorEditorForm : Form
                     definitionFilename.LoadReplaceDefinition(replaceDefinition);
 
                     // Ask the file destination
-                    if ((bo = definitionFilename.ShowDialog() == DialogResult.OK))
+                    if (definitionFilename.ShowDialog() == DialogResult.OK)
                     {
                         // Create a new instance
                         using (FileStream fileStream = new FileStream(definitionFilename.Filename, FileMode.Create, FileAccess.Write))
