@@ -26,7 +26,7 @@ internal partial class ConnectorEditorForm
     /// defined target type differs from its source type, so callers must treat null as "reject all
     /// pairs", not as an empty list.
     /// </summary>
-    private IEnumerable<RelationItem<DataRow>> GetMismatchedRelations()
+    private IEnumerable<RelationItem<DataRow>> GetSettingRelations()
     {
         List<RelationItem<DataRow>> relations;
         SelraTorDataType sourceType, targetType;
@@ -252,7 +252,7 @@ internal partial class ConnectorEditorForm
         UltraGridRow row;
 
         row = this.originalSettingsGrid.DisplayLayout.Bands[0].AddNew();
-        // New rows start with the enum default (0), which GetMismatchedRelations treats as
+        // New rows start with the enum default (0), which GetSettingRelations treats as
         // undefined, so a fresh row never blocks the pairing.
         row.Cells[bs.bt(2700275630U)].Value = default(SelraTorDataType);
         row.Cells[bq.br(839572671U)].Value = bq.br(486043321U);

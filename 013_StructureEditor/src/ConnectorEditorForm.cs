@@ -252,7 +252,7 @@ internal partial class ConnectorEditorForm : Form
         }
 
         // Test settings
-        settingRelations = GetMismatchedRelations();
+        settingRelations = GetSettingRelations();
         if (settingRelations == null)
         {
             CustomMessageBox.Show(WindowType.Error, HeaderImage.MessageBoxError, UiResources.MessageSettingDataTypesIncompatible, string.Empty, false, false);

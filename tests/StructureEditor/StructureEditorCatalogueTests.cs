@@ -283,7 +283,7 @@ namespace NORREFEN.Tests.StructureEditor
             Assert.IsType<ArgumentException>(commitError);
             Assert.Contains("bu4278939173", commitError.Message);
             var frames = new StackTrace(commitError).GetFrames().Select(f => f.GetMethod()).Where(m => m.DeclaringType?.Name == "ConnectorEditorForm").Select(m => m.Name);
-            Assert.Equal(new[] { "GetMismatchedRelations", "OnSaveClicked" }, frames.Take(2));
+            Assert.Equal(new[] { "GetSettingRelations", "OnSaveClicked" }, frames.Take(2));
 
             // The question about saving never came; the project is as it was.
             Assert.Empty(watcher.Texts);
