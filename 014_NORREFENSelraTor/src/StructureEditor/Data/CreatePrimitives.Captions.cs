@@ -200,30 +200,30 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
       if (designBlockNode == null || designBlockNode.Parent == null)
         return;
 
-      var connector = selraTorFunctionBlock.GetConnectorInputByName(Constants.C_RunAfter2);
-      var connector2 = selraTorFunctionBlock.GetConnectorInputByName(Constants.C_RunAfter);
-      if (connector == null && connector2 == null)
+      var runAfter2Connector = selraTorFunctionBlock.GetConnectorInputByName(Constants.C_RunAfter2);
+      var runAfterConnector = selraTorFunctionBlock.GetConnectorInputByName(Constants.C_RunAfter);
+      if (runAfter2Connector == null && runAfterConnector == null)
         return;
 
       // A missing connector counts as required, so only a connector present with another default
       // value can deactivate the run-after input.
-      var runAfterInputRequired = true;
-      if (connector != null)
+      var runAfter2Required = true;
+      if (runAfter2Connector != null)
       {
-        runAfterInputRequired = String.Compare(connector.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
+        runAfter2Required = String.Compare(runAfter2Connector.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
       }
 
-      var runAfterInputRequired2 = true;
-      if (connector2 != null)
+      var runAfterRequired = true;
+      if (runAfterConnector != null)
       {
-        runAfterInputRequired2 = String.Compare(connector2.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
+        runAfterRequired = String.Compare(runAfterConnector.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
       }
 
       // The last row holds either the deactivated marker, a connector, or nothing, and the
       // branches below decide from that which row to remove.
       var lastTag = designBlockNode[0, designBlockNode.RowCount - 1].Tag;
 
-      if (runAfterInputRequired && runAfterInputRequired2)
+      if (runAfter2Required && runAfterRequired)
       {
         // Both inputs are required, so a trailing deactivated-marker row is removed before the
         // input is added again.

@@ -56,14 +56,14 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
             if (designBlockNode == null || designBlockNode.Parent == null || designBlockNode.RowCount == 0)
                 return;
 
-            var connector = functionBlock.GetConnectorInputByName(Constants.C_RunAfter2);
-            var connector2 = functionBlock.GetConnectorInputByName(Constants.C_RunAfter);
-            if (connector == null && connector2 == null)
+            var runAfter2Connector = functionBlock.GetConnectorInputByName(Constants.C_RunAfter2);
+            var runAfterConnector = functionBlock.GetConnectorInputByName(Constants.C_RunAfter);
+            if (runAfter2Connector == null && runAfterConnector == null)
                 return;
 
-            var required = connector == null || string.Compare(connector.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
-            var required2 = connector2 == null || string.Compare(connector2.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
-            if (required && required2)
+            var runAfter2Required = runAfter2Connector == null || string.Compare(runAfter2Connector.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
+            var runAfterRequired = runAfterConnector == null || string.Compare(runAfterConnector.DefaultValue, DrawingSettings.DefaultRunAfterRequired, StringComparison.OrdinalIgnoreCase) == 0;
+            if (runAfter2Required && runAfterRequired)
                 return;
 
             if (IsDeactivatedRow(designBlockNode, designBlockNode.RowCount - 1))
