@@ -286,15 +286,15 @@ namespace NORREFEN.SelraTor.StructureEditor
             var settingDataTable = SelraTorFunctionBlockConfiguration.GetSettingDataTable(parameterBlocks_.First().Catalogue);
             try
             {
-                foreach (DataRow row1 in configDataTable_.Rows)
+                foreach (DataRow configRow in configDataTable_.Rows)
                 {
-                    foreach (DataRow row2 in settingDataTable.Rows)
+                    foreach (DataRow settingRow in settingDataTable.Rows)
                     {
-                        if (string.Compare(row1["Name"].ToString(), row2["Name"].ToString(), StringComparison.Ordinal) != 0)
+                        if (string.Compare(configRow["Name"].ToString(), settingRow["Name"].ToString(), StringComparison.Ordinal) != 0)
                             continue;
-                        if (string.Compare(row1["Value"].ToString(), row2["Value"].ToString(), StringComparison.Ordinal) == 0)
+                        if (string.Compare(configRow["Value"].ToString(), settingRow["Value"].ToString(), StringComparison.Ordinal) == 0)
                             break;
-                        row1["Value"] = row2["Value"];
+                        configRow["Value"] = settingRow["Value"];
                         // Writing to the DataRow directly does not go through the grid's edit
                         // path. Calling the handler marks the cell green and sets dataChanged_ as
                         // a user edit would.
@@ -391,17 +391,17 @@ namespace NORREFEN.SelraTor.StructureEditor
                 // A block without a setting table is skipped and left unchanged.
                 if (settingDataTable == null)
                     continue;
-                foreach (DataRow row1 in configDataTable_.Rows)
+                foreach (DataRow configRow in configDataTable_.Rows)
                 {
                     // Only rows edited in this dialog are written to each block. A block's other
                     // values stay as they were, which matters when the selected blocks differ.
-                    if (row1.RowState == DataRowState.Unchanged)
+                    if (configRow.RowState == DataRowState.Unchanged)
                         continue;
-                    foreach (DataRow row2 in settingDataTable.Rows)
+                    foreach (DataRow settingRow in settingDataTable.Rows)
                     {
-                        if (string.Compare(row2["Name"].ToString(), row1["Name"].ToString(), StringComparison.Ordinal) != 0)
+                        if (string.Compare(settingRow["Name"].ToString(), configRow["Name"].ToString(), StringComparison.Ordinal) != 0)
                             continue;
-                        row2["Value"] = row1["Value"];
+                        settingRow["Value"] = configRow["Value"];
                         break;
                     }
                 }
