@@ -34,80 +34,80 @@ namespace NORREFEN.SelraTor.StructureEditor
         /// </param>
         public void SelectCatalogueFunctionBlocks(params SelraTorFunctionBlockCatalogue[] catalogues)
         {
-            Diagram n = diagramView.Diagram;
+            Diagram diagram = diagramView.Diagram;
 
             // Check whether there is anything to select on the diagram
-            if (n.Nodes.Count == 0)
+            if (diagram.Nodes.Count == 0)
                 return;
 
             // The diagram is hidden while the selection is being made
             DiagramVisible = false;
-            // nodecoll is a lazy query over the node collection, so the Count() below and the
+            // designBlockNodes is a lazy query over the node collection, so the Count() below and the
             // foreach each enumerate it again; the node collection must not change between the two
             // or the progress figures no longer match.
-            IEnumerable<DesignBlockNode> nodecoll = n.Nodes.OfType<DesignBlockNode>();
+            IEnumerable<DesignBlockNode> designBlockNodes = diagram.Nodes.OfType<DesignBlockNode>();
             // For editing it is essential that the right nodes are selected by default this is the start..
             ClearSelection();
 
-            int numvisual = 0,
-                numall = nodecoll.Count(),
-                fr = GetProgressInterval(numall);
-            DiagramItem x = null;
+            int counter = 0,
+                count = designBlockNodes.Count(),
+                step = GetProgressInterval(count);
+            DiagramItem topCorner = null;
 
-            foreach (DesignBlockNode nd in nodecoll)
+            foreach (DesignBlockNode node in designBlockNodes)
             {
                 // A null catalogues array means no filter, so cataloguefound starts true and every
                 // function block is selected; an empty array is not null and therefore selects
                 // nothing.
-                bool hascatalogues1 = catalogues != null;
-                SelraTorFunctionBlock block = nd.DesignBlock as SelraTorFunctionBlock;
+                bool hasCatalogues = catalogues != null;
+                SelraTorFunctionBlock block = node.DesignBlock as SelraTorFunctionBlock;
 
                 // Nodes whose design block is not a SelraTorFunctionBlock are skipped, but they
                 // still count towards the progress.
                 if (block != null)
                 {
-                    bool cataloguefound = !hascatalogues1;
+                    bool cataloguefound = !hasCatalogues;
 
                     // Check if there are any catalogues given to filter
-                    if (hascatalogues1)
+                    if (hasCatalogues)
                     {
-                        int a = 0;
-                        while (a < catalogues.Length)
+                        int index = 0;
+                        while (index < catalogues.Length)
                         {
-                            SelraTorFunctionBlockCatalogue catalogue = catalogues[a];
+                            SelraTorFunctionBlockCatalogue catalogue = catalogues[index];
                             if (SelraTorFunctionBlock.IsSameCatalogue(block, catalogue))
                             {
                                 cataloguefound = true;
                                 break;
                             }
-                            a++;
+                            index++;
                         }
                     }
 
                     if (cataloguefound)
                     {
-                        nd.Selected = true;
-                        // x is carried through the loop so that FindTopCorner receives the corner
+                        node.Selected = true;
+                        // topCorner is carried through the loop so that FindTopCorner receives the corner
                         // found so far for all selected nodes.
-                        x = CreatePrimitives.FindTopCorner(nd, x);
+                        topCorner = CreatePrimitives.FindTopCorner(node, topCorner);
                     }
                 }
 
-                // fr comes from GetProgressInterval(numall) and is used as a modulus, so GetProgressInterval must
+                // step comes from GetProgressInterval(count) and is used as a modulus, so GetProgressInterval must
                 // never return 0 or this line throws DivideByZeroException. The bar is updated
-                // only every fr-th node to keep redraws few.
-                if (numvisual % fr == 0)
-                    SetProgressBar(100.0f * numvisual / numall);
-                numvisual++;
+                // only every step-th node to keep redraws few.
+                if (counter % step == 0)
+                    SetProgressBar(100.0f * counter / count);
+                counter++;
             }
             DiagramVisible = true;
 
-            // The check uses the selection held by the view rather than x, so the information
+            // The check uses the selection held by the view rather than topCorner, so the information
             // message appears exactly when no block was selected.
             if (diagramView.SelectedDesignBlocks.Count == 0)
                 NORREFEN.Helper.GUI.CustomMessageBox.Show(NORREFEN.Helper.GUI.WindowType.Information, NORREFEN.Helper.GUI.HeaderImage.Information, UiResources.MessageNoElementsFound, string.Empty, false, false);
-            else if (x != null)
-                diagramView.BringIntoView(x);
+            else if (topCorner != null)
+                diagramView.BringIntoView(topCorner);
 
             // Focus is returned to the diagram even when the message box has been shown.
             diagramView.SetFocus();
@@ -120,19 +120,19 @@ namespace NORREFEN.SelraTor.StructureEditor
         ///         into view
         ///     </para>
         /// </summary>
-        /// <param name="settings">
+        /// <param name="catalogues">
         ///     <para>
         ///         The catalogues of the function blocks that must be selected
         ///     </para>
         /// </param>
-        private void SelectBlocksOfCatalogues(params SelraTorFunctionBlockCatalogue[] settings)
+        private void SelectBlocksOfCatalogues(params SelraTorFunctionBlockCatalogue[] catalogues)
         {
             // Unlike the public method, a null or empty catalogue list here means there is nothing
             // to look for, so the method returns before the diagram is hidden.
-            if (settings == null || settings.Length == 0)
+            if (catalogues == null || catalogues.Length == 0)
                 return;
 
-            DiagramItem x = null;
+            DiagramItem topCorner = null;
 
             // The finally block always restores visibility, the progress bar and the command
             // states, even if the selection throws.
@@ -141,32 +141,32 @@ namespace NORREFEN.SelraTor.StructureEditor
                 DiagramVisible = false;
 
                 PrepareContainerSelection(diagramView.ActiveContainer);
-                IEnumerable<SelraTorFunctionBlock> fblocks =
+                IEnumerable<SelraTorFunctionBlock> functionBlocks =
                     diagramView.ActiveContainer.DesignItems.OfType<SelraTorFunctionBlock>();
-                int fblockscount = fblocks.Count(),
-                    numvisual = 0,
-                    progrvis = GetProgressInterval(fblockscount);
+                int count = functionBlocks.Count(),
+                    counter = 0,
+                    step = GetProgressInterval(count);
 
                 // Loop through all function blocks and look for the ones that belong to one of the catalogues
-                foreach (SelraTorFunctionBlock block in fblocks)
+                foreach (SelraTorFunctionBlock block in functionBlocks)
                 {
-                    for (int a = 0; a < settings.Length; a++)
+                    for (int index = 0; index < catalogues.Length; index++)
                     {
-                        SelraTorFunctionBlockCatalogue catalogue = settings[a];
+                        SelraTorFunctionBlockCatalogue catalogue = catalogues[index];
                         if (SelraTorFunctionBlock.IsSameCatalogue(block, catalogue))
                         {
-                            // Matching blocks are not marked here; x only records the top corner
+                            // Matching blocks are not marked here; topCorner only records the top corner
                             // for the matching nodes, and the selection itself is left to
                             // PrepareContainerSelection and CompleteSelection.
-                            x = CreatePrimitives.FindTopCorner(getNode(block), x);
+                            topCorner = CreatePrimitives.FindTopCorner(getNode(block), topCorner);
                             break;
                         }
                     }
 
-                    // progrvis is a modulus as above and must be greater than zero.
-                    if (numvisual % progrvis == 0)
-                        SetProgressBar(100.0f * numvisual / fblockscount);
-                    numvisual++;
+                    // step is a modulus as above and must be greater than zero.
+                    if (counter % step == 0)
+                        SetProgressBar(100.0f * counter / count);
+                    counter++;
                 }
 
                 CompleteSelection();
@@ -175,8 +175,8 @@ namespace NORREFEN.SelraTor.StructureEditor
             {
                 // Because this runs in finally, the "no elements found" message is also shown
                 // after an exception raised before any match was found.
-                if (x != null)
-                    diagramView.BringIntoView(x);
+                if (topCorner != null)
+                    diagramView.BringIntoView(topCorner);
                 else
                     NORREFEN.Helper.GUI.CustomMessageBox.Show(NORREFEN.Helper.GUI.WindowType.Information, NORREFEN.Helper.GUI.HeaderImage.Information, UiResources.MessageNoElementsFound, string.Empty, false, false);
 
@@ -217,17 +217,17 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             // Only the first control of the group's container is considered, and only when it is
             // an UltraTree.
-            UltraTree f = explorerBar.SelectedGroup.Container.Controls[0] as UltraTree;
+            UltraTree tree = explorerBar.SelectedGroup.Container.Controls[0] as UltraTree;
 
-            if (f == null)
+            if (tree == null)
                 return;
 
-            if (f.SelectedNodes == null || f.SelectedNodes.Count == 0)
+            if (tree.SelectedNodes == null || tree.SelectedNodes.Count == 0)
                 return;
 
             // With several nodes selected, only the first one is used; a node whose Tag is not a
             // catalogue is turned into null, and EditCatalogue then ignores it.
-            EditCatalogue(f.SelectedNodes[0].Tag as SelraTorFunctionBlockCatalogue);
+            EditCatalogue(tree.SelectedNodes[0].Tag as SelraTorFunctionBlockCatalogue);
         }
 
         /// <summary>
@@ -310,9 +310,9 @@ namespace NORREFEN.SelraTor.StructureEditor
 
             SelraTorFunctionBlockCatalogue catalogue = null;
 
-            foreach (DesignBlock block1 in blocks)
+            foreach (DesignBlock designBlock in blocks)
             {
-                SelraTorFunctionBlock block = block1 as SelraTorFunctionBlock;
+                SelraTorFunctionBlock block = designBlock as SelraTorFunctionBlock;
 
                 if (block == null)
                     return false;

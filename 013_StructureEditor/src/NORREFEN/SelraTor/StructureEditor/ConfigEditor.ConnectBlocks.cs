@@ -40,7 +40,7 @@ namespace NORREFEN.SelraTor.StructureEditor
     /// <summary>
     ///   Moves the connectors of the function blocks inside the selected container up to that container
     /// </summary>
-    private void ConnectSelectedBlocks(object obj, EventArgs ea)
+    private void ConnectSelectedBlocks(object sender, EventArgs e)
     {
       SelraTorContainer selraTorContainer = diagramView.SelectedDesignBlocks.FirstOrDefault() as SelraTorContainer;
       if (selraTorContainer == null)
@@ -71,16 +71,16 @@ namespace NORREFEN.SelraTor.StructureEditor
     ///   Recursively adds the connector to the containers up to the target block
     /// </summary>
     private void PropagateConnector(
-      SelraTorConnector con,
-      SelraTorContainer con_par,
-      SelraTorContainer nb)
+      SelraTorConnector connector,
+      SelraTorContainer container,
+      SelraTorContainer targetContainer)
     {
-      IEnumerable<SelraTorFunctionBlock> structureItems = con_par.GetFunctionBlocks(false);
+      IEnumerable<SelraTorFunctionBlock> structureItems = container.GetFunctionBlocks(false);
       // Only variables with FaultActionID 0 and SIL 4 are considered; the first one that crosses
       // the border ends the loop through the return or the recursive call.
-      foreach (SelraTorVariable variable in con.Variables.Where(vv => vv.FaultActionID == 0 && vv.SIL == 4))
+      foreach (SelraTorVariable variable in connector.Variables.Where(vv => vv.FaultActionID == 0 && vv.SIL == 4))
       {
-        SelraTorFunctionBlock selraTorFunctionBlock = con.IsInput ? variable.Source.FunctionBlock : variable.Destination.FunctionBlock;
+        SelraTorFunctionBlock selraTorFunctionBlock = connector.IsInput ? variable.Source.FunctionBlock : variable.Destination.FunctionBlock;
         // A variable linked to a block in this same container does not cross its border, so it
         // needs no connector here.
         if (structureItems.Contains(selraTorFunctionBlock))
@@ -88,15 +88,15 @@ namespace NORREFEN.SelraTor.StructureEditor
 
         // Add the connector to this level only once, so repeated variables or repeated calls do
         // not add it twice.
-        if (!con_par.Contains(con))
-          con_par.AddConnector(con, -1);
+        if (!container.Contains(connector))
+          container.AddConnector(connector, -1);
 
         // Stop once the connector has reached the selected container; the recursion climbs one
-        // parent per call until con_par equals nb.
-        if (con_par == nb)
+        // parent per call until container equals targetContainer.
+        if (container == targetContainer)
           return;
 
-        PropagateConnector(con, con_par.Parent, nb);
+        PropagateConnector(connector, container.Parent, targetContainer);
       }
     }
   }

@@ -114,29 +114,29 @@ namespace NORREFEN.SelraTor.StructureEditor
                 {
                     var designBlock = db[dbIdx];
 
-                    List<UltraTreeNode> nn;
-                    if (!BlockNodes.TryGetValue(designBlock, out nn)) continue;
+                    List<UltraTreeNode> blockNodes;
+                    if (!BlockNodes.TryGetValue(designBlock, out blockNodes)) continue;
 
                     // Iterates backwards because matching nodes are removed from the same list
                     // during the loop.
-                    for (int lc = nn.Count - 1; lc >= 0; lc--)
+                    for (int index = blockNodes.Count - 1; index >= 0; index--)
                     {
-                        var n = nn[lc];
-                        var p = n.Parent;
-                        if (p == null) continue;
+                        var treeNode = blockNodes[index];
+                        var parentNode = treeNode.Parent;
+                        if (parentNode == null) continue;
 
-                        var parentLayer = p.Tag as SelraTorLayer;
+                        var parentLayer = parentNode.Tag as SelraTorLayer;
                         // A block can appear under several layers; only its node under the given
                         // layer is removed, and its nodes under other layers stay in the list.
                         if (parentLayer == null || !ReferenceEquals(parentLayer, layer)) continue;
 
                         // old occurrence of data block must be set free
-                        nn.Remove(n);
+                        blockNodes.Remove(treeNode);
                         try
                         {
                             // Failures while detaching the tree node are ignored, since the node
                             // has already been taken out of the block's node list.
-                            p.Nodes.Remove(n);
+                            parentNode.Nodes.Remove(treeNode);
                         }
                         catch
                         {

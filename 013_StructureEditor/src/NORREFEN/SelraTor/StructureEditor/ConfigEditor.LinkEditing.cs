@@ -21,7 +21,7 @@ namespace NORREFEN.SelraTor.StructureEditor
         {
 
             // sender is the diagram and e the link event data; only a DiagramEx is handled.
-            if (sender is DiagramEx v)
+            if (sender is DiagramEx diagram)
             {
                 bool changed = false;
 
@@ -179,7 +179,7 @@ namespace NORREFEN.SelraTor.StructureEditor
                         {
                             // The drawn link is removed first. The variable is either drawn again
                             // or deleted below, so no stale link is left behind.
-                            v.Links.Remove(desLink);
+                            diagram.Links.Remove(desLink);
                         }
 
                         if (variable != null)
@@ -255,10 +255,10 @@ namespace NORREFEN.SelraTor.StructureEditor
                                     // points lying exactly one grid step away inside, because
                                     // Contains excludes the right edge.
                                     RectangleF area = new RectangleF(
-                                        guideRoute.StartPoint.X - v.GridSizeX - 0.1f,
-                                        link.ControlPoints[i].Y - v.GridSizeY,
-                                        2f * v.GridSizeX + 0.2f,
-                                        2f * v.GridSizeY);
+                                        guideRoute.StartPoint.X - diagram.GridSizeX - 0.1f,
+                                        link.ControlPoints[i].Y - diagram.GridSizeY,
+                                        2f * diagram.GridSizeX + 0.2f,
+                                        2f * diagram.GridSizeY);
 
                                     if (area.Contains(link.ControlPoints[i]))
                                     {
@@ -272,10 +272,10 @@ namespace NORREFEN.SelraTor.StructureEditor
                                 else
                                 {
                                     RectangleF area = new RectangleF(
-                                        link.ControlPoints[i].X - v.GridSizeX,
-                                        guideRoute.StartPoint.Y - v.GridSizeY - 0.1f,
-                                        2f * v.GridSizeX,
-                                        2f * v.GridSizeY + 0.2f);
+                                        link.ControlPoints[i].X - diagram.GridSizeX,
+                                        guideRoute.StartPoint.Y - diagram.GridSizeY - 0.1f,
+                                        2f * diagram.GridSizeX,
+                                        2f * diagram.GridSizeY + 0.2f);
 
                                     if (area.Contains(link.ControlPoints[i]))
                                     {

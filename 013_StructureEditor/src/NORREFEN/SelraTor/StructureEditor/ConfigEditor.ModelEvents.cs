@@ -112,18 +112,18 @@ namespace NORREFEN.SelraTor.StructureEditor
         /// <summary>
         /// Adding and deleting a catalogue both rebuild the whole catalogue list.
         /// </summary>
-        private void OnCatalogueChanged(object sender, SelraTorFunctionBlockCatalogue s)
+        private void OnCatalogueChanged(object sender, SelraTorFunctionBlockCatalogue catalogue)
         {
             FillCatalogues();
         }
 
-        private void OnDesignItemsDeleted(object sender, DesignItem[] s)
+        private void OnDesignItemsDeleted(object sender, DesignItem[] designItems)
         {
             // A null or empty batch changes nothing and skips the repaint.
-            if (s == null || s.Length == 0)
+            if (designItems == null || designItems.Length == 0)
                 return;
 
-            foreach (var designItem in s)
+            foreach (var designItem in designItems)
             {
                 // A cut that is still pending is dropped once one of its cut items is deleted
                 // elsewhere, so a later paste cannot bring back an item that no longer exists.
@@ -146,26 +146,26 @@ namespace NORREFEN.SelraTor.StructureEditor
             diagramView.Invalidate();
         }
 
-        private void OnPublishedConnectorsAdded(object sender, System.Collections.Generic.IEnumerable<SelraTorConnector> s)
+        private void OnPublishedConnectorsAdded(object sender, System.Collections.Generic.IEnumerable<SelraTorConnector> connectors)
         {
-            if (s == null || !s.Any())
+            if (connectors == null || !connectors.Any())
                 return;
 
             // Nodes are created before ConnectorsChanged runs, so that refresh can find the new
             // nodes. The sequence is enumerated again for each call.
-            CreateConnectorNodes(s.ToArray());
+            CreateConnectorNodes(connectors.ToArray());
 
-            ConnectorsChanged(s.ToArray());
+            ConnectorsChanged(connectors.ToArray());
         }
 
-        private void OnPublishedConnectorsRemoved(object sender, System.Collections.Generic.IEnumerable<SelraTorConnector> s)
+        private void OnPublishedConnectorsRemoved(object sender, System.Collections.Generic.IEnumerable<SelraTorConnector> connectors)
         {
-            if (s == null || !s.Any())
+            if (connectors == null || !connectors.Any())
                 return;
 
             // The connector state is refreshed before any node or grid row is removed; the removal
             // steps below come after it.
-            ConnectorsChanged(s.ToArray());
+            ConnectorsChanged(connectors.ToArray());
 
             try
             {
@@ -175,13 +175,13 @@ namespace NORREFEN.SelraTor.StructureEditor
                 // removed, so it is not redrawn once per removal. Example: 21 connectors hides it,
                 // 20 keeps it visible. The finally block always shows it again, even when fewer
                 // were removed or a step throws.
-                if (s.Count() > 20)
+                if (connectors.Count() > 20)
                     DiagramVisible = false;
 
                 // The flag nodes are copied into a list first, because RemoveNode changes
                 // Diagram.Nodes while the loop runs.
                 var flagNodes =
-                    diagramView.Diagram.Nodes.OfType<FlagNodeJumpLabel>().Where(f => s.Contains(f.Connector)).ToList();
+                    diagramView.Diagram.Nodes.OfType<FlagNodeJumpLabel>().Where(f => connectors.Contains(f.Connector)).ToList();
 
                 foreach (var flagNode in flagNodes)
                 {
@@ -197,7 +197,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 
                 // Each removed connector's grid relation row is deleted too. A connector with no
                 // matching row is skipped.
-                foreach (var connector in s)
+                foreach (var connector in connectors)
                 {
                     DataRow relation = FindRelationById(connector);
 
@@ -216,13 +216,13 @@ namespace NORREFEN.SelraTor.StructureEditor
         }
 
 
-        private void OnTextLabelAdded(object sender, SelraTorTextLabel s)
+        private void OnTextLabelAdded(object sender, SelraTorTextLabel textLabel)
         {
             // A label is drawn only when it belongs to the container being shown; labels of other
             // containers appear when that container is opened.
-            if (s.Parent == diagramView.ActiveContainer)
+            if (textLabel.Parent == diagramView.ActiveContainer)
             {
-                var node = CreatePrimitives.CreateTextLabel(diagramView, s, true);
+                var node = CreatePrimitives.CreateTextLabel(diagramView, textLabel, true);
 
                 // The new label is unlocked so the user can move and edit it right away.
                 if (node != null)

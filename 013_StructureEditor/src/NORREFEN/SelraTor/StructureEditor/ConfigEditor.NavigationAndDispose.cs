@@ -20,8 +20,7 @@ namespace NORREFEN.SelraTor.StructureEditor
     {
       // Button keys are compared ordinally and case-insensitively; a key that matches no button
       // leaves the view unchanged.
-      Boolean p = String.Compare(e.Button.Key, global::Module.bs<string>(2543230824u), StringComparison.OrdinalIgnoreCase) == 0;
-      if (p)
+      if (String.Compare(e.Button.Key, global::Module.bs<string>(2543230824u), StringComparison.OrdinalIgnoreCase) == 0)
       { ViewStyle = View.Diagram; return; }
       // The list, notes and tasks buttons toggle: pressing the button of the current view returns
       // to the diagram view.
@@ -38,16 +37,16 @@ namespace NORREFEN.SelraTor.StructureEditor
       // Locations without a container tag are ignored, so only container locations change the
       // diagram.
       if ((e == null) || (e.SelectedLocation == null)) return;
-      var c = e.SelectedLocation.Tag as SelraTorContainer;
-      if (c == null) return;
+      var container = e.SelectedLocation.Tag as SelraTorContainer;
+      if (container == null) return;
       try
       {
-        ShowStatus(global::Module.bt<string>(305614459u) + ((DesignBlock)c).Name);
+        ShowStatus(global::Module.bt<string>(305614459u) + ((DesignBlock)container).Name);
         var noContainer = diagramView.ActiveContainer == null;
-        diagramView.ActiveContainer = c;
+        diagramView.ActiveContainer = container;
         // A full draw is needed when no container was active before or the new container has no
         // cached diagram; otherwise the cached diagram is only shown.
-        var diagramChange = noContainer || !ContainerDiagrams.ContainsKey(c);
+        var diagramChange = noContainer || !ContainerDiagrams.ContainsKey(container);
         // A negative zoom factor in the container settings is passed on as the second argument of
         // DrawElements.
         DrawElements(diagramChange ? DrawStyles.Draw : DrawStyles.Show, diagramView.ActiveContainer.Settings.ZoomFactor < 0);
@@ -67,27 +66,23 @@ namespace NORREFEN.SelraTor.StructureEditor
     {
       // Escape is handled only in the list, notes and tasks views; returning true marks the key as
       // consumed so the form does not process it further.
-      var e = (IsListView || IsNotesView || IsTasksView) && (keyData == Keys.Escape);
-      if (e)
+      if ((IsListView || IsNotesView || IsTasksView) && (keyData == Keys.Escape))
       {
         // When a list cell is being edited, the first Escape only ends the edit and keeps the list
         // view; a second Escape returns to the diagram.
-        var s = IsListView && (grid2.ActiveCell != null) && grid2.ActiveCell.IsInEditMode;
-        if (s)
+        if (IsListView && (grid2.ActiveCell != null) && grid2.ActiveCell.IsInEditMode)
           grid2.PerformAction(Infragistics.Win.UltraWinGrid.UltraGridAction.ExitEditMode);
         else
           ViewStyle = View.Diagram;
         return true;
       }
 
-      var x = (keyData == (Keys.Back | Keys.Shift)) || (keyData == (Keys.Escape | Keys.Shift));
-      if (!x)
+      if (!((keyData == (Keys.Back | Keys.Shift)) || (keyData == (Keys.Escape | Keys.Shift))))
         return base.ProcessCmdKey(ref msg, keyData);
 
       // Shift+Back and Shift+Escape are always consumed, even when nothing is pending and no
       // navigation happens.
-      var t = (PendingSelection?.Item1 != null);
-      if (t)
+      if (PendingSelection?.Item1 != null)
       {
         NavigateTo(PendingSelection.Item1.Parent);
       }

@@ -137,20 +137,20 @@ namespace NORREFEN.SelraTor.StructureEditor
                 {
                     // Uses the stored mouse-down point, not the current position, to find links
                     // stacked under the cursor.
-                    var cs = view.GetLinksAt(view.View.StoragedLocationMouseDown);
+                    var stackedLinks = view.GetLinksAt(view.View.StoragedLocationMouseDown);
 
-                    foreach (var l in cs)
+                    foreach (var diagramLink in stackedLinks)
                     {
-                        var xs = l.Tag as SelraTorVariable;
-                        if (xs == null) continue;
+                        var variable = diagramLink.Tag as SelraTorVariable;
+                        if (variable == null) continue;
 
                         // Skips the hovered link already added and any duplicate variables among
                         // stacked links.
-                        if (links.Contains(xs)) continue;
+                        if (links.Contains(variable)) continue;
 
-                        links.Add(xs);
+                        links.Add(variable);
 
-                        if (!l.Selected) l.Selected = true;
+                        if (!diagramLink.Selected) diagramLink.Selected = true;
                     }
                 }
             }
@@ -177,8 +177,7 @@ namespace NORREFEN.SelraTor.StructureEditor
             diagramView.SelectedLinks.Remove(link);
 
             // A variable still listed in Variables keeps its highlight when the cursor leaves it.
-            var f = Variables.Contains(link);
-            if (f) return;
+            if (Variables.Contains(link)) return;
 
             CreatePrimitives.SetLink(false, new[] { link });
         }

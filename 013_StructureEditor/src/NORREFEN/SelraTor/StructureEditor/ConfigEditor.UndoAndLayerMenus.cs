@@ -21,9 +21,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 			{
 				// The undo history holds at most 20 snapshots. The newest sits at index 0, so when
 				// the list is full the oldest one, at the end, is dropped first.
-				var boRemoveStates = UndoSnapshots.Count == 20;
-
-				if (boRemoveStates)
+				if (UndoSnapshots.Count == 20)
 				{
 					UndoSnapshots.RemoveAt(UndoSnapshots.Count - 1);
 				}
@@ -189,68 +187,68 @@ namespace NORREFEN.SelraTor.StructureEditor
 
 		private void AddLayerMenuItems(SelraTorLayer layer)
 		{
-			string s;
-			ToolStripMenuItem v;
+			string layerPath;
+			ToolStripMenuItem menuItem;
 
 			// Layers without a namespace are grouped under the root namespace prefix.
 			var sNamespace = layer != null && !string.IsNullOrWhiteSpace(layer.Namespace)
 				? layer.Namespace
 				: RootNamespacePrefix;
 
-			s = sNamespace + LayerNamespaceSeparators.PrimaryAttributeNamespaceSeparator + layer.Name;
+			layerPath = sNamespace + LayerNamespaceSeparators.PrimaryAttributeNamespaceSeparator + layer.Name;
 
-			v = null;
+			menuItem = null;
 			// Each dotted segment of "namespace + separator + name" becomes one submenu level. The
 			// first segment hangs under the root menu item.
-			foreach (var sPart in s.Split('.'))
+			foreach (var sPart in layerPath.Split('.'))
 			{
-				v = FindOrAddMenuItem(v ?? addLayerMenuItem, sPart);
+				menuItem = FindOrAddMenuItem(menuItem ?? addLayerMenuItem, sPart);
 			}
 
-			if (v != null)
+			if (menuItem != null)
 			{
-				v.Tag = layer;
-				v.Image = GetImage(layer);
-				v.Click += OnAddPrimitivesClicked;
+				menuItem.Tag = layer;
+				menuItem.Image = GetImage(layer);
+				menuItem.Click += OnAddPrimitivesClicked;
 			}
 
-			v = null;
-			foreach (var sPart in s.Split('.'))
+			menuItem = null;
+			foreach (var sPart in layerPath.Split('.'))
 			{
-				v = FindOrAddMenuItem(v ?? middleMenuItem, sPart);
+				menuItem = FindOrAddMenuItem(menuItem ?? middleMenuItem, sPart);
 			}
 
-			if (v != null)
+			if (menuItem != null)
 			{
-				v.Tag = layer;
-				v.Image = GetImage(layer);
-				v.Click += OnPopulateLayerClicked;
+				menuItem.Tag = layer;
+				menuItem.Image = GetImage(layer);
+				menuItem.Click += OnPopulateLayerClicked;
 			}
 
-			v = null;
-			foreach (var sPart in s.Split('.'))
+			menuItem = null;
+			foreach (var sPart in layerPath.Split('.'))
 			{
-				v = FindOrAddMenuItem(v ?? leafMenuItem, sPart);
+				menuItem = FindOrAddMenuItem(menuItem ?? leafMenuItem, sPart);
 			}
 
-			if (v != null)
+			if (menuItem != null)
 			{
-				v.Tag = layer;
-				v.Image = GetImage(layer);
-				v.Click += OnAddDesignBlocksClicked;
+				menuItem.Tag = layer;
+				menuItem.Image = GetImage(layer);
+				menuItem.Click += OnAddDesignBlocksClicked;
 			}
 
-			v = null;
-			foreach (var sPart in s.Split('.'))
+			menuItem = null;
+			foreach (var sPart in layerPath.Split('.'))
 			{
-				v = FindOrAddMenuItem(v ?? elementsMenuItem, sPart);
+				menuItem = FindOrAddMenuItem(menuItem ?? elementsMenuItem, sPart);
 			}
 
-			if (v != null)
+			if (menuItem != null)
 			{
-				v.Tag = layer;
-				v.Image = GetImage(layer);
-				v.Click += OnPopulateDiagramLayerClicked;
+				menuItem.Tag = layer;
+				menuItem.Image = GetImage(layer);
+				menuItem.Click += OnPopulateDiagramLayerClicked;
 			}
 		}
 
