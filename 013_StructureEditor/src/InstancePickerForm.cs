@@ -150,9 +150,8 @@ internal class InstancePickerForm<T> : Form where T : class
         {
             // 'to return the correct type (i.e. [instance])
             // 'the data should be obtained from the key [instanceColumn].
-            var flag = grid.ActiveRow == null || !grid.ActiveRow.IsDataRow;
             var result = default(T);
-            if (flag)
+            if (grid.ActiveRow == null || !grid.ActiveRow.IsDataRow)
             {
                 return result;
             }
@@ -172,8 +171,7 @@ internal class InstancePickerForm<T> : Form where T : class
         {
             // Without checkboxes there is no Select column, so callers must read SelectedInstance
             // instead.
-            var flag = !showCheckBoxes;
-            if (flag)
+            if (!showCheckBoxes)
             {
                 return Enumerable.Empty<T>();
             }
@@ -334,8 +332,7 @@ internal class InstancePickerForm<T> : Form where T : class
             e.Row.Cells[nmeColumn].Activation = Activation.NoEdit;
         }
 
-        var flag = !e.Row.Cells.Exists(checkBoxColumn);
-        if (!flag)
+        if (e.Row.Cells.Exists(checkBoxColumn))
         {
             // The checkbox cell stays editable, and CellClickAction.Edit lets a single click
             // toggle it.

@@ -488,8 +488,7 @@ namespace NORREFEN.SelraTor.Design
                 m_isLoading = true;
                 try
                 {
-                bool flag = string.IsNullOrWhiteSpace(text);
-                if (flag)
+                if (string.IsNullOrWhiteSpace(text))
                 {
                     text = string.Empty;
                 }
@@ -1169,9 +1168,7 @@ namespace NORREFEN.SelraTor.Design
         /// </summary>
         public void DoPaste()
         {
-            bool un = m_richTextBox == null;
-
-            if (un)
+            if (m_richTextBox == null)
             {
                 return;
             }
@@ -1192,8 +1189,7 @@ namespace NORREFEN.SelraTor.Design
         /// </summary>
         public void DoCopy()
         {
-            bool flag = m_richTextBox == null;
-            if (!flag)
+            if (m_richTextBox != null)
             {
                 m_richTextBox.Copy();
             }
@@ -1266,8 +1262,7 @@ namespace NORREFEN.SelraTor.Design
         /// <param name="color">The Color.X object to use, for RGB color.</param>
         public void SetTextForeColor(System.Drawing.Color color)
         {
-            bool un = m_richTextBox == null;
-            if (un)
+            if (m_richTextBox == null)
             {
                 return;
             }
@@ -1283,8 +1278,7 @@ namespace NORREFEN.SelraTor.Design
         /// <param name="color">The Color.X object to use, for RGB color.</param>
         public void SetTextBackColor(System.Drawing.Color color)
         {
-            bool un = m_richTextBox == null;
-            if (un)
+            if (m_richTextBox == null)
             {
                 return;
             }
@@ -1296,8 +1290,7 @@ namespace NORREFEN.SelraTor.Design
         /// </summary>
         public void SetFontStyleUnderline()
         {
-            var flag = m_richTextBox != null;
-            if (flag)
+            if (m_richTextBox != null)
             {
                 System.Windows.Documents.EditingCommands.ToggleUnderline.Execute(null, m_richTextBox);
             }
@@ -1339,8 +1332,7 @@ namespace NORREFEN.SelraTor.Design
         {
             // Undo and Redo change content through TextChanged, which updates the history buttons
             // and raises RtfChanged.
-            bool un = m_richTextBox == null;
-            if (!un)
+            if (m_richTextBox != null)
             {
                 m_richTextBox.Undo();
             }

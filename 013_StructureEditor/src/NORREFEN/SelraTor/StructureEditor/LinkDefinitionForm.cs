@@ -114,8 +114,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 		/// <param name="functionBlock2">The second input function block.</param>
 		public void LoadLinkBlocks(SelraTorFunctionBlock functionBlock1, SelraTorFunctionBlock functionBlock2)
 		{
-			bool flag = functionBlock1.GetVariableOutputs().Count(link => link.Destination.FunctionBlock == functionBlock2) < functionBlock2.GetVariableOutputs().Count(link => link.Destination.FunctionBlock == functionBlock1);
-			if (flag)
+			if (functionBlock1.GetVariableOutputs().Count(link => link.Destination.FunctionBlock == functionBlock2) < functionBlock2.GetVariableOutputs().Count(link => link.Destination.FunctionBlock == functionBlock1))
 			{
 				SelraTorFunctionBlock functionBlock3 = functionBlock2;
 				functionBlock2 = functionBlock1;
@@ -140,16 +139,14 @@ namespace NORREFEN.SelraTor.StructureEditor
 		private void SetDefinitionName(string textContent)
 		{
 			nameTextEditor.Text = textContent;
-			bool flag = System.IO.File.Exists(Filename);
-			if (flag)
+			if (System.IO.File.Exists(Filename))
 				nameTextEditor.SelectAll();
 		}
 
 		private void OkButton_Click(object sender, EventArgs e)
 		{
 
-			bool flag = string.IsNullOrWhiteSpace(DefinitionName);
-			if (flag)
+			if (string.IsNullOrWhiteSpace(DefinitionName))
 			{
 				CustomMessageBox.Show(WindowType.a, HeaderImage.a, Resources.ANTRAG_FPA_HEADER, Resources.ANTRAG_NAME_MANDATORY, false, false);
 			}
@@ -167,8 +164,7 @@ namespace NORREFEN.SelraTor.StructureEditor
 		}
 		protected override void Dispose(bool disposing)
 		{
-			bool flag = disposing && components != null;
-			if (flag)
+			if (disposing && components != null)
 			{
 				components.Dispose();
 				components = null;

@@ -127,11 +127,9 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 			int slot;
 			int fileIndex;
 			int index;
-			bool flag;
 
 			slot = 1;
-			flag = slot <= Limit;
-			while (flag)
+			while (slot <= Limit)
 			{
 				// Clears every slot from 1 to Limit first, detaching the click handler so that the
 				// re-attach below never subscribes it twice and slots beyond the current list stay
@@ -140,7 +138,6 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 				toolbarsManager.Tools["RecentFile" + slot.ToString()].SharedProps.Visible = false;
 				toolbarsManager.Tools["RecentFile" + slot.ToString()].SharedProps.Enabled = false;
 				slot++;
-				flag = slot <= Limit;
 			}
 
 			recentFiles = Settings.Default.RecentFiles;
@@ -207,25 +204,21 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 		private void AddRecentFile(string filename)
 		{
 			StringCollection stringCollection;
-			bool flag;
 			if (!string.IsNullOrWhiteSpace(filename))
 			{
 				try
 				{
 					stringCollection = Settings.Default.RecentFiles;
-					flag = stringCollection == null;
-					if (flag)
+					if (stringCollection == null)
 						stringCollection = new StringCollection();
 					// Removing the path before appending moves a reopened file to the newest end
 					// instead of listing it twice.
-					flag = stringCollection.Contains(filename);
-					if (flag)
+					if (stringCollection.Contains(filename))
 						stringCollection.Remove(filename);
 					stringCollection.Add(filename);
-					flag = stringCollection.Count > Limit;
 					// Only one entry is dropped per call, and index 0 is the oldest. This keeps
 					// the count at Limit only while each call adds at most one new path.
-					if (flag)
+					if (stringCollection.Count > Limit)
 						stringCollection.RemoveAt(0);
 					Settings.Default.RecentFiles = stringCollection;
 					Settings.Default.Save();

@@ -370,9 +370,7 @@ namespace NORREFEN.SelraTor.StructureEditorMain
 
                     // Cancel is read after every tab. If it is set, the form close is cancelled
                     // and the remaining tabs stay open.
-                    var EditorCancel = Cancel;
-
-                    if (EditorCancel)
+                    if (Cancel)
                     {
                         e.Cancel = true;
                         return;
