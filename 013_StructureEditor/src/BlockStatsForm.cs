@@ -95,14 +95,14 @@ internal class BlockStatsForm : Form
     }
   }
 
-  private void AddBlocks(params SelraTorFunctionBlock[] e)
+  private void AddBlocks(params SelraTorFunctionBlock[] blocks)
   {
     // An empty array adds no rows, which leaves the grid empty with zero totals.
-    bool isEmpty = e.Length == 0;
+    bool isEmpty = blocks.Length == 0;
     if (isEmpty)
       return;
     Dictionary<string, DataRow> rowsByCatalogue = new Dictionary<string, DataRow>();
-    foreach (SelraTorFunctionBlock block in e)
+    foreach (SelraTorFunctionBlock block in blocks)
     {
       // Blocks are grouped by their namespace-qualified catalogue name, so catalogues with the
       // same name in different namespaces get separate rows, while every block of one catalogue

@@ -243,42 +243,42 @@ using NORREFEN.SelraTor.StructureEditor.Data;
 
             for (var i = 0; i < originalInputs.Items.Count && i < LeftConnectorList.Items.Count; i++)
             {
-                var a = LeftConnectorList.Items[i] as SelraTorConnectorCatalogue;
-                var z = originalInputs.Items[i] as SelraTorConnectorCatalogue;
+                var newConnector = LeftConnectorList.Items[i] as SelraTorConnectorCatalogue;
+                var originalConnector = originalInputs.Items[i] as SelraTorConnectorCatalogue;
 
                 // A slot where both sides are non-connectors (such as placeholders) is skipped. A
                 // connector paired with a placeholder is still added, with null on that side.
-                if (a == null && z == null)
+                if (newConnector == null && originalConnector == null)
                 {
                     continue;
                 }
 
                 // A single data type mismatch rejects the whole wiring. The caller gets null
                 // rather than a partial list.
-                if (z != null && a != null && !SelraTorConnectorCatalogue.CompatibilityOfDataType(z, a))
+                if (originalConnector != null && newConnector != null && !SelraTorConnectorCatalogue.CompatibilityOfDataType(originalConnector, newConnector))
                 {
                     return null;
                 }
 
-                result.Add(new RelationItem<SelraTorConnectorCatalogue>(z, a));
+                result.Add(new RelationItem<SelraTorConnectorCatalogue>(originalConnector, newConnector));
             }
 
             for (var i = 0; i < lowerTargetBox.Items.Count && i < RightConnectorList.Items.Count; i++)
             {
-                var a = RightConnectorList.Items[i] as SelraTorConnectorCatalogue;
-                var z = lowerTargetBox.Items[i] as SelraTorConnectorCatalogue;
+                var newConnector = RightConnectorList.Items[i] as SelraTorConnectorCatalogue;
+                var originalConnector = lowerTargetBox.Items[i] as SelraTorConnectorCatalogue;
 
-                if (a == null && z == null)
+                if (newConnector == null && originalConnector == null)
                 {
                     continue;
                 }
 
-                if (z != null && a != null && !SelraTorConnectorCatalogue.CompatibilityOfDataType(z, a))
+                if (originalConnector != null && newConnector != null && !SelraTorConnectorCatalogue.CompatibilityOfDataType(originalConnector, newConnector))
                 {
                     return null;
                 }
 
-                result.Add(new RelationItem<SelraTorConnectorCatalogue>(z, a));
+                result.Add(new RelationItem<SelraTorConnectorCatalogue>(originalConnector, newConnector));
             }
 
             return result;

@@ -19,7 +19,7 @@ internal class InstancePickerForm<T> : Form where T : class
     ///   The Column name of the column that displays the string
     ///   representation of the instances in the list selection grid.
     /// </summary>
-    private const string nmeColumn = nameof(Name);
+    private const string nameColumn = nameof(Name);
 
     /// <summary>
     ///   The Column name of the supplemental bound column that is added to
@@ -229,7 +229,7 @@ internal class InstancePickerForm<T> : Form where T : class
 
         // This column gets the name "Name" from nameof, and the sort and the edit rules look it up
         // by that key.
-        dataTable.Columns.Add(columnName: nmeColumn, type: typeof(string));
+        dataTable.Columns.Add(columnName: nameColumn, type: typeof(string));
 
         // Painting is held off while the data source is bound and the sort is applied. EndUpdate
         // in the finally block runs even if the formatter or ToString throws.
@@ -247,7 +247,7 @@ internal class InstancePickerForm<T> : Form where T : class
 
                 // 'specify Name column value as the string representation of the object
                 // 'if the formatter is not null otherwise just call ToString.
-                dataRow[nmeColumn] = this.formatter != null ? this.formatter(instance) : instance.ToString();
+                dataRow[nameColumn] = this.formatter != null ? this.formatter(instance) : instance.ToString();
 
                 // 'check whether to show checkboxes, if yes, set selection checkbox to unchecked
                 if (this.showCheckBoxes)
@@ -265,7 +265,7 @@ internal class InstancePickerForm<T> : Form where T : class
             grid.DataSource = dataTable;
             // Passing false sorts ascending. The sort is added after binding because band 0 only
             // exists once DataSource is set.
-            grid.DisplayLayout.Bands[0].SortedColumns.Add(nmeColumn, false);
+            grid.DisplayLayout.Bands[0].SortedColumns.Add(nameColumn, false);
             // With an empty list no row is made active, so SelectedInstance returns null.
             if (grid.Rows.Count > 0)
             {
@@ -326,10 +326,10 @@ internal class InstancePickerForm<T> : Form where T : class
     {
         // Grid-wide AllowUpdate is on so the checkboxes can be edited, which means the name cell
         // has to be locked row by row.
-        if (e.Row.Cells.Exists(nmeColumn))
+        if (e.Row.Cells.Exists(nameColumn))
         {
             // the name column can not be edited
-            e.Row.Cells[nmeColumn].Activation = Activation.NoEdit;
+            e.Row.Cells[nameColumn].Activation = Activation.NoEdit;
         }
 
         if (e.Row.Cells.Exists(checkBoxColumn))

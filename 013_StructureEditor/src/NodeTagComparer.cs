@@ -18,14 +18,14 @@ internal sealed class NodeTagComparer : IComparer
     /// </summary>
     public int Compare(object x, object y)
     {
-        UltraTreeNode v = x as UltraTreeNode;
-        UltraTreeNode v2 = y as UltraTreeNode;
+        UltraTreeNode xNode = x as UltraTreeNode;
+        UltraTreeNode yNode = y as UltraTreeNode;
         int result;
-        if (v != null)
+        if (xNode != null)
         {
-            if (v2 != null)
+            if (yNode != null)
             {
-                result = CompareNodesByIndexTag(v, v2);
+                result = CompareNodesByIndexTag(xNode, yNode);
                 return result;
             }
         }

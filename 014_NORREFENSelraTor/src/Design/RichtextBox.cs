@@ -1373,38 +1373,38 @@ namespace NORREFEN.SelraTor.Design
             checkEditingStatus(m_alignRightToolStripButton, Block.TextAlignmentProperty, TextAlignment.Right);
             checkEditingStatus(m_alignJustifyToolStripButton, Block.TextAlignmentProperty, TextAlignment.Justify);
         }
-        private void checkEditingStatus(ToolStripButton button, DependencyProperty p, object v)
+        private void checkEditingStatus(ToolStripButton button, DependencyProperty property, object value)
         {
-            object propertyValue = m_richTextBox.Selection.GetPropertyValue(p);
+            object propertyValue = m_richTextBox.Selection.GetPropertyValue(property);
             // GetPropertyValue returns UnsetValue when the selection spans differing values, so a
             // partly bold selection leaves Bold unchecked.
-            button.Checked = (propertyValue != DependencyProperty.UnsetValue && propertyValue != null && propertyValue.Equals(v));
+            button.Checked = (propertyValue != DependencyProperty.UnsetValue && propertyValue != null && propertyValue.Equals(value));
         }
         private void updateLists()
         {
             System.Windows.TextMarkerStyle textMarkerStyle = System.Windows.TextMarkerStyle.None;
             // Starts true so that, outside a list, the marker stays None and neither branch below
             // matches.
-            bool flag = true;
-            System.Windows.Documents.Paragraph paragraph = m_richTextBox.Selection.Start.Paragraph;
-            System.Windows.Documents.Paragraph paragraph2 = m_richTextBox.Selection.End.Paragraph;
+            bool isDisc = true;
+            System.Windows.Documents.Paragraph startParagraph = m_richTextBox.Selection.Start.Paragraph;
+            System.Windows.Documents.Paragraph endParagraph = m_richTextBox.Selection.End.Paragraph;
             // Lists count only when both ends of the selection lie in items of the same List. A
             // selection that starts in one list and ends in another, or outside any list, shows
             // neither button checked.
-            if (paragraph != null && paragraph.Parent is System.Windows.Documents.ListItem && paragraph2 != null && paragraph2.Parent is System.Windows.Documents.ListItem && ((System.Windows.Documents.ListItem)paragraph.Parent).List == ((System.Windows.Documents.ListItem)paragraph2.Parent).List)
+            if (startParagraph != null && startParagraph.Parent is System.Windows.Documents.ListItem && endParagraph != null && endParagraph.Parent is System.Windows.Documents.ListItem && ((System.Windows.Documents.ListItem)startParagraph.Parent).List == ((System.Windows.Documents.ListItem)endParagraph.Parent).List)
             {
-                textMarkerStyle = ((System.Windows.Documents.ListItem)paragraph.Parent).List.MarkerStyle;
-                flag = (textMarkerStyle == System.Windows.TextMarkerStyle.Disc);
+                textMarkerStyle = ((System.Windows.Documents.ListItem)startParagraph.Parent).List.MarkerStyle;
+                isDisc = (textMarkerStyle == System.Windows.TextMarkerStyle.Disc);
             }
             // Decimal checks Numbering and Disc checks Bullets. Any other marker style, such as
             // Square, leaves both unchecked.
-            if (textMarkerStyle == System.Windows.TextMarkerStyle.Decimal && !flag)
+            if (textMarkerStyle == System.Windows.TextMarkerStyle.Decimal && !isDisc)
             {
                 m_bulletsToolStripButton.Checked = false;
                 m_numberingToolStripButton.Checked = true;
                 return;
             }
-            if (textMarkerStyle == System.Windows.TextMarkerStyle.Disc && flag)
+            if (textMarkerStyle == System.Windows.TextMarkerStyle.Disc && isDisc)
             {
                 m_bulletsToolStripButton.Checked = true;
                 m_numberingToolStripButton.Checked = false;

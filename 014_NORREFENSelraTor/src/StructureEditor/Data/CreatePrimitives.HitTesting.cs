@@ -91,7 +91,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
 				if (view.CreatingConnector == null)
 				{
-					float mx = location.X;
+					float mouseX = location.X;
 					RectangleF boundingBox = default(RectangleF);
 					boundingBox = designBlockNode.Bounds;
 
@@ -100,10 +100,10 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 					// first column holds inputs. A cursor on the right half snaps 2 units inside
 					// the right border, where the last column holds outputs. For example, a block
 					// at Left=100 and Width=80 sends X=130 to 102 and X=150 to 178.
-					float mn = mx - boundingBox.Left;
+					float offsetX = mouseX - boundingBox.Left;
 					boundingBox = designBlockNode.Bounds;
 
-					bool xIsClosedToCenter = mn < boundingBox.Width / 2f;
+					bool xIsClosedToCenter = offsetX < boundingBox.Width / 2f;
 
 					if (!xIsClosedToCenter)
 					{

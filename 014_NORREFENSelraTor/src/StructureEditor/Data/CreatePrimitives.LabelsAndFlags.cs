@@ -55,22 +55,22 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 			}
 		}
 
-		private static void AddConstantLabel(DiagramViewEx view, DesignBlock t, params SelraTorConnector[] connectors)
+		private static void AddConstantLabel(DiagramViewEx view, DesignBlock designBlock, params SelraTorConnector[] connectors)
 		{
 			if (!view.ShowConstantLabels)
 				return;
 
 			// Only blocks of the container being shown get labels; an empty connector list ends
 			// the call with no change.
-			if (t.Parent != view.ActiveContainer || connectors.Length == 0)
+			if (designBlock.Parent != view.ActiveContainer || connectors.Length == 0)
 				return;
 
 			var diagram = view.Diagram;
 
 			// Every block in the active container is expected to carry its table node in Tag; a
 			// missing node is treated as an invalid argument.
-			var n = t.Tag as DesignBlockNode;
-			if (n == null)
+			var designBlockNode = designBlock.Tag as DesignBlockNode;
+			if (designBlockNode == null)
 				throw new ArgumentException("", "");
 
 			foreach (var connector in connectors)
@@ -78,10 +78,10 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 				if (connector == null)
 					continue;
 
-				if (!t.Contains(connector))
+				if (!designBlock.Contains(connector))
 					continue;
 
-				var d = GetConstantLabel(t, connector);
+				var label = GetConstantLabel(designBlock, connector);
 
 				bool showLabel = true;
 				// An input connector gets a constant label only when it shows one and nothing else
@@ -91,7 +91,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 					|| !connector.ShowConstantLabel
 					|| connector.Variables.Any()
 					|| connector.EventEnabled
-					|| t.Parent.GetContainerFlag(connector) != null;
+					|| designBlock.Parent.GetContainerFlag(connector) != null;
 				if (hasDataFlags)
 					showLabel = false;
 
@@ -99,22 +99,22 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 				// clears stale labels; RemoveNode receives null when none exists yet.
 				if (!view.ShowConstantLabels || !showLabel)
 				{
-					RemoveNode(d);
+					RemoveNode(label);
 					continue;
 				}
 
 				// An existing label is only repositioned, so repeated refreshes never add a second
 				// label for the same connector.
-				if (d != null)
+				if (label != null)
 				{
-					SetBounds(d, d.Settings.Bounds);
+					SetBounds(label, label.Settings.Bounds);
 					continue;
 				}
 
-				d = new FlagNodeConstantLabel(view.DiagramEx, n, connector);
+				label = new FlagNodeConstantLabel(view.DiagramEx, designBlockNode, connector);
 
 				//Verlange fester Wert hinzufuegen
-				view.Diagram.Nodes.Add(d);
+				view.Diagram.Nodes.Add(label);
 
 				MindFusion.Diagramming.DiagramLink link;
 
@@ -122,9 +122,9 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 				// block row the target, for outputs the reverse, so the row index always sits on
 				// the table node end.
 				if (connector.IsInput)
-					link = diagram.Factory.CreateDiagramLink((DiagramNode)d, (TableNode)n, GetDesignBlockRowIndex(n, connector));
+					link = diagram.Factory.CreateDiagramLink((DiagramNode)label, (TableNode)designBlockNode, GetDesignBlockRowIndex(designBlockNode, connector));
 				else
-					link = diagram.Factory.CreateDiagramLink((TableNode)n, GetDesignBlockRowIndex(n, connector), (DiagramNode)d);
+					link = diagram.Factory.CreateDiagramLink((TableNode)designBlockNode, GetDesignBlockRowIndex(designBlockNode, connector), (DiagramNode)label);
 
 				//Nur die Verbindung ist interessant
 				link.BaseShape = MindFusion.Diagramming.ArrowHeads.None;
@@ -135,12 +135,12 @@ namespace NORREFEN.SelraTor.StructureEditor.Data
 
 				// Label and link reference each other through their tags, so whichever one is
 				// found can reach the other.
-				link.Tag = d;
-				d.Tag = link;
+				link.Tag = label;
+				label.Tag = link;
 				UpdateLink(link);
 				RouteSegmentImpl(link);
 
-				SetBounds(d, d.Settings.Bounds);
+				SetBounds(label, label.Settings.Bounds);
 			}
 		}
 

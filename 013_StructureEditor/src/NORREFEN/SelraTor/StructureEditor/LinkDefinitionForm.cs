@@ -116,9 +116,9 @@ namespace NORREFEN.SelraTor.StructureEditor
 		{
 			if (functionBlock1.GetVariableOutputs().Count(link => link.Destination.FunctionBlock == functionBlock2) < functionBlock2.GetVariableOutputs().Count(link => link.Destination.FunctionBlock == functionBlock1))
 			{
-				SelraTorFunctionBlock functionBlock3 = functionBlock2;
+				SelraTorFunctionBlock swap = functionBlock2;
 				functionBlock2 = functionBlock1;
-				functionBlock1 = functionBlock3;
+				functionBlock1 = swap;
 			}
 			SetDefinitionName(functionBlock1.Catalogue.Name + " - " + functionBlock2.Catalogue.Name);
 			currentDefinition = DynamicLinkDefinition.Create(DefinitionName, DefinitionDescription, functionBlock1, functionBlock2);
