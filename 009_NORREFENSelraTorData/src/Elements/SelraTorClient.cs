@@ -954,9 +954,9 @@ namespace NORREFEN.SelraTor.Data.Elements
             set
             {
                 // Early return in case the value is unchanged
-                var lValidate = mClientType == value;
+                var unchanged = mClientType == value;
                 // An unchanged type returns before the modification notice and the change mark.
-                if (lValidate) return;
+                if (unchanged) return;
 
                 // Notify about the modification
                 SelraTorElements.NotifyModification(this, "Client target type was modified.", "ClientType");
@@ -1178,9 +1178,9 @@ namespace NORREFEN.SelraTor.Data.Elements
             set
             {
                 // Early return in case the value is unchanged
-                var lValidate = mCommunicationType == value;
+                var unchanged = mCommunicationType == value;
                 // An unchanged value returns without a notice or change mark.
-                if (lValidate) return;
+                if (unchanged) return;
 
                 // Notify about the modification
                 SelraTorElements.NotifyModification(this, "Communication mode was modified.",
