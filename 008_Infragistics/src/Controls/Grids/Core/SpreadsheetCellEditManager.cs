@@ -89,8 +89,9 @@ namespace Infragistics.Controls.Grids.Core
 		#region CanExecuteCommandOverride
 
 		/// <summary>
-		/// Every branch returns true, so this base version never turns a command down once an
-		/// editor is found; subclasses can narrow it.
+		/// In edit mode wrap text and indentation are turned down, as ExecuteCommandOverride cannot
+		/// run them; every other command is offered once an editor is found, and subclasses can
+		/// narrow it.
 		/// </summary>
 		protected virtual bool CanExecuteCommandOverride(SpreadsheetCommandType command, TEditor editor)
 		{
@@ -98,13 +99,15 @@ namespace Infragistics.Controls.Grids.Core
 			{
 				switch (command)
 				{
-					// Wrap text and indentation fall through to the same true result as the font
-					// commands; the switch only groups them.
+					// Other commands, such as the clipboard and history commands that subclasses
+					// run, keep the true result below.
 					default:
+						break;
+
 					case SpreadsheetCommandType.ToggleWrapText:
 					case SpreadsheetCommandType.IncreaseIndentation:
 					case SpreadsheetCommandType.DecreaseIndentation:
-						break;
+						return false;
 
 					case SpreadsheetCommandType.ToggleBold:
 					case SpreadsheetCommandType.ToggleItalic:
