@@ -963,10 +963,14 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
 
 			++mSetValueCounter;
 
-			// The state is toggled for every accepted value before any connection is matched. A
-			// Boolean on the value connection then overwrites it, so the toggle only persists when
-			// no output connection matches or the value is not Boolean.
-			mValue = !mValue;
+			// In test mode the state is toggled for every accepted value before any connection is
+			// matched, to simulate changes. A Boolean on the value connection then overwrites it,
+			// so the toggle only persists when no output connection matches or the value is not
+			// Boolean. Outside test mode only the value connection changes the state.
+			if (isTestMode)
+			{
+				mValue = !mValue;
+			}
 
 			// controlElement is the position in mConnectionProperties and is advanced in the
 			// finally block for every entry, including skipped ones. Position 0 is the value, 1

@@ -151,6 +151,23 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void SetValueDrivesOnlyTheEntryItIsBoundTo()
+        {
+            var screen = ScreenExample.BuildScreen();
+            ScreenExample.Connect(screen);
+            using (var form = Ui.Show(screen))
+            {
+                // A caption leaves the on/off state as it is.
+                var onOff = (OnOff)screen.Controls["OnOff1"];
+                ScreenExample.SetValue(screen, "OnOff1.1", "Kitchen");
+                Assert.False(onOff.Value);
+                ScreenExample.SetValue(screen, "OnOff1.0", true);
+                ScreenExample.SetValue(screen, "OnOff1.1", "Living room");
+                Assert.True(onOff.Value);
+            }
+        }
+
+        [Fact]
         public void ClickRaisesControlValueChangedWithTheNewValue()
         {
             var screen = ScreenExample.BuildScreen();
