@@ -146,17 +146,17 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 if (string.Compare(property.ConnectionString, e.ConnectionString, StringComparison.OrdinalIgnoreCase) != 0) continue;
 
                 // The position in the collection, not ControlElement, picks the target: slot 0
-                // sets Enabled and slot 1 sets Visible. Reordering or inserting entries changes
-                // which property a value drives.
+                // sets Visible and slot 1 sets Enabled, as GetConnectionProperties builds them.
+                // Reordering or inserting entries changes which property a value drives.
                 if (i == 0)
                 {
-                    Enabled = (bool)e.Value;
+                    Visible = (bool)e.Value;
                     continue;
                 }
 
                 if (i == 1)
                 {
-                    Visible = (bool)e.Value;
+                    Enabled = (bool)e.Value;
                     continue;
                 }
             }

@@ -154,6 +154,8 @@ namespace NORREFEN.Tests.ScreenDesigner
         public void SetValueDrivesOnlyTheEntryItIsBoundTo()
         {
             var screen = ScreenExample.BuildScreen();
+            var panel = new NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Panel { Name = "Panel1", Location = new Point(700, 300) };
+            screen.Controls.Add(panel);
             ScreenExample.Connect(screen);
             using (var form = Ui.Show(screen))
             {
@@ -164,6 +166,13 @@ namespace NORREFEN.Tests.ScreenDesigner
                 ScreenExample.SetValue(screen, "OnOff1.0", true);
                 ScreenExample.SetValue(screen, "OnOff1.1", "Living room");
                 Assert.True(onOff.Value);
+
+                // The panel's entry 0 is Visible and entry 1 is Enabled.
+                ScreenExample.SetValue(screen, "Panel1.1", false);
+                Assert.False(panel.Enabled);
+                Assert.True(panel.Visible);
+                ScreenExample.SetValue(screen, "Panel1.0", false);
+                Assert.False(panel.Visible);
             }
         }
 
