@@ -177,6 +177,20 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void AScrollableSizeSetWithAutoScrollOffIsKept()
+        {
+            var control = new NORREFEN.SelraTor.ScreenDesigner.Controls.ScrollableControl { Size = new Size(200, 150), AutoScroll = true };
+            using (var form = Ui.Show(control))
+            {
+                control.AutoScroll = false;
+                control.ScrollableSize = new Size(200, 600);
+
+                Assert.Equal(new Size(200, 600), control.ScrollableSize);
+                Assert.True(control.VerticalScrollBar.Visible);
+            }
+        }
+
+        [Fact]
         public void ClickRaisesControlValueChangedWithTheNewValue()
         {
             var screen = ScreenExample.BuildScreen();

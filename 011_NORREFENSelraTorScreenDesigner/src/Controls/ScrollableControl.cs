@@ -58,14 +58,18 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 			set
 			{
 			    // Setting the same value again does nothing. Turning AutoScroll off keeps the bars
-			    // but goes on to refresh them. Touch scrolling is switched only after
-			    // initialization; before that, OnLoad does it.
+			    // but clears the measured size and goes on to refresh them. Touch scrolling is
+			    // switched only after initialization; before that, OnLoad does it.
 				if(this.mAutoScroll != value)
 				{
 					this.mAutoScroll = value;
 					if(this.mAutoScroll)
 					{
 						this.CreateScrollBars();
+					}
+					else
+					{
+						this.mScrollableSize = System.Drawing.Size.Empty;
 					}
 					this.UpdateScrollBars();
 					if(this.InitializeFinished)
@@ -442,11 +446,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             }
 
             Rectangle clientSize = this.DisplayRectangleInternal;
-            // The size is rebuilt from zero on every pass. With AutoScroll off, this discards any
-            // value set through ScrollableSize, so both scroll bars then count as not needed.
-            this.mScrollableSize = System.Drawing.Size.Empty;
+            // With AutoScroll on, the size is rebuilt from zero on every pass; with AutoScroll off,
+            // the value set through ScrollableSize is kept.
             if (this.mAutoScroll)
             {
+                this.mScrollableSize = System.Drawing.Size.Empty;
 
                 foreach(System.Windows.Forms.Control c in this.Controls)
                 {
