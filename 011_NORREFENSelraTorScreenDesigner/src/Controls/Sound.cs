@@ -21,6 +21,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         /// Solves a big time problem on Windows 10 where the wav file is locked and cannot be deleted.
         /// </summary>
         public static byte[] SoundData { get; set; } = GetByteArray(Resources.Click);
+
+        /// <summary>
+        /// Pins the buffer that the native side plays asynchronously from memory, so it is neither
+        /// moved nor collected until the next sound starts or StopSound runs.
+        /// </summary>
+        private static System.Runtime.InteropServices.GCHandle playingHandle;
         #endregion Static Properties
 
         #region Public Methods
@@ -49,6 +55,10 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             // A null sound with the purge flag stops playback without starting a new sound.
             NativeMethods.PlaySound(null, IntPtr.Zero, SND_PURGE);
 #pragma warning restore SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
+            if (playingHandle.IsAllocated)
+            {
+                playingHandle.Free();
+            }
         }
 
         /// <summary>
@@ -61,9 +71,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             if (source != null && source.Length > 0)
             {
                 // play the sound asynchronously
-#pragma warning disable SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
-                NativeMethods.PlaySound(source, IntPtr.Zero, SND_ASYNC | SND_MEMORY | SND_NOSTOP);
-#pragma warning restore SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
+                PlayPinned(source);
             }
         }
 
@@ -76,9 +84,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             {
 #pragma warning disable SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
                 // With the async flag the call returns at once while the native side keeps reading
-                // SoundData, so the array must stay alive and unchanged during playback; the
-                // no-stop flag means a sound already playing is not interrupted.
-                NativeMethods.PlaySound(SoundData, IntPtr.Zero, SND_ASYNC | SND_MEMORY | SND_NOSTOP);
+                // SoundData, so PlayPinned keeps the array pinned during playback; the no-stop flag
+                // means a sound already playing is not interrupted.
+                PlayPinned(SoundData);
 #pragma warning restore SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
             }
         }
@@ -126,5 +134,33 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
         }
 
         #endregion Public Methods
+
+        #region Private Methods
+
+        /// <summary>
+        /// Plays the buffer asynchronously from memory and keeps it pinned once the sound starts;
+        /// the previous buffer is released then, as the no-stop flag lets a sound start only when
+        /// none is playing. A refused sound releases its own pin.
+        /// </summary>
+        private static void PlayPinned(byte[] source)
+        {
+            var handle = System.Runtime.InteropServices.GCHandle.Alloc(source, System.Runtime.InteropServices.GCHandleType.Pinned);
+#pragma warning disable SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
+            if (NativeMethods.PlaySound(source, IntPtr.Zero, SND_ASYNC | SND_MEMORY | SND_NOSTOP))
+#pragma warning restore SEC0096 // Platform-Invoke: PInvoke functions should not be used without a security review.
+            {
+                if (playingHandle.IsAllocated)
+                {
+                    playingHandle.Free();
+                }
+                playingHandle = handle;
+            }
+            else
+            {
+                handle.Free();
+            }
+        }
+
+        #endregion Private Methods
     }
 }
