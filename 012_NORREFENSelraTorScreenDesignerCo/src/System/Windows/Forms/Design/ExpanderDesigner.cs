@@ -62,7 +62,6 @@ namespace System.Windows.Forms.Design
     {
       AutoResizeHandles = true;
       actionLists = base.ActionLists;
-      actionLists.Add(new ExpanderActionList(Component));
     }
 
     protected virtual void DrawBorder(Graphics graphics)
@@ -86,6 +85,8 @@ namespace System.Windows.Forms.Design
       if (expander != null)
         expander.ExpandedChanged += OnExpanderExpandedChanged;
       base.Initialize(component);
+      // The smart-tag list is bound here, once the component is known.
+      actionLists.Add(new ExpanderActionList(component));
     }
 
     protected override void Dispose(bool disposing)
