@@ -451,7 +451,6 @@ internal class ClusterNodeForm : BusyForm
 	{
 		if (disposing)
 		{
-			this.Controls.Clear();
 			if (this.node != null)
 			{
 				// Unsubscribing keeps the node from calling into a disposed form and from holding
@@ -480,6 +479,7 @@ internal class ClusterNodeForm : BusyForm
 				control.Parent = null;
 				control.Dispose();
 			}
+			this.Controls.Clear();
 			// The temp copy of the configuration is removed on close. A failed delete is ignored
 			// so disposal always completes.
 			if (File.Exists(this.localConfigPath))
