@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using System.Threading;
+using System.Threading.Tasks;
 using NORREFEN.Common.Hardware;
 using Xunit;
 
@@ -45,6 +47,19 @@ namespace NORREFEN.Tests.Common
                 Assert.True(disk.TotalSize > 0);
                 Assert.InRange(disk.FreeSpace, 0L, disk.TotalSize);
                 Assert.InRange(disk.Usage, 0f, 100f);
+            }
+        }
+
+        [Fact]
+        public void MonitorsDisposedRightAfterConstructionStop()
+        {
+            var network = NetworkInterface.GetAllNetworkInterfaces().First();
+            var monitors = new Func<IDisposable>[] { () => new MemoryInfo(), () => new ProcessorInfo(), () => new NetworkInterfaceInfo(network) };
+
+            foreach (var create in monitors)
+            {
+                var dispose = Task.Run(() => create().Dispose());
+                Assert.True(dispose.Wait(TimeSpan.FromSeconds(10)), "Dispose never returned");
             }
         }
 

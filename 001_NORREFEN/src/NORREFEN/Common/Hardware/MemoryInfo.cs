@@ -173,15 +173,13 @@ namespace NORREFEN.Common.Hardware
                 Priority = ThreadPriority.BelowNormal
             };
 
+            // Set before the start, so a Dispose called before the thread runs is not overwritten.
+            this.shouldRefresh = true;
             this.refreshThread.Start();
         }
 
         private void RefreshThreadMain()
         {
-            // Set on the worker thread, so a Dispose called before the thread starts can be
-            // overwritten and the loop keeps running.
-            this.shouldRefresh = true;
-
             do
             {
                 try

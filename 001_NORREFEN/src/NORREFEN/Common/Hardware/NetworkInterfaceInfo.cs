@@ -175,12 +175,13 @@ namespace NORREFEN.Common.Hardware
                 Priority = ThreadPriority.BelowNormal
             };
 
+            // Set before the start, so a Dispose called before the thread runs is not overwritten.
+            this.shouldRefresh = true;
             this.refreshThread.Start();
         }
 
         private void RefreshThreadMain()
         {
-            this.shouldRefresh = true;
             do
             {
                 try

@@ -154,15 +154,15 @@ namespace NORREFEN.Common.Hardware
                 Name = HardwareInfoResources.HardwareInfoRefreshThreadName + " " + Name,
                 Priority = ThreadPriority.BelowNormal
             };
+            // Set before the start, so a Dispose called before the thread runs is not overwritten.
+            isRefreshInfo = true;
             refreshThread.Start();
         }
 
         void RefreshInfo()
         {
-            // Dispose clears this flag, and the loop sees it only after the current read and sleep
+            // Dispose clears the flag, and the loop sees it only after the current read and sleep
             // finish.
-            isRefreshInfo = true;
-
             do
             {
                 try
