@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using NORREFEN.Common.Diagnostics;
 using Xunit;
 
@@ -18,6 +19,15 @@ namespace NORREFEN.Tests.Common
             Assert.Equal("first\n42", output);
             // The temporary script is removed again.
             Assert.Empty(Directory.GetFiles(Path.GetTempPath(), scriptName + "*"));
+        }
+
+        [Fact]
+        public void OutputLargerThanThePipeBufferIsCapturedWithoutHanging()
+        {
+            var run = Task.Run(() => CommonProcessAssistant.RunProcessAndGetResult("/usr/bin/seq", "100000"));
+
+            Assert.True(run.Wait(TimeSpan.FromSeconds(30)), "the process result never came back");
+            Assert.EndsWith("\n100000", run.Result);
         }
 
         [Fact]

@@ -160,11 +160,10 @@ namespace NORREFEN.Common.Diagnostics
 
             using (var process = Process.Start(processStartInfo))
             {
-                // Waiting for exit before reading all output can stall if the child fills the
-                // output pipe buffer, since nothing drains it meanwhile.
-                process.WaitForExit();
-                // Output is trimmed, so trailing newlines never reach callers.
+                // Output is read before waiting for exit, so a child that fills the output pipe
+                // buffer cannot stall. It is trimmed, so trailing newlines never reach callers.
                 result = process.StandardOutput.ReadToEnd().Trim();
+                process.WaitForExit();
             }
 
             return result;
