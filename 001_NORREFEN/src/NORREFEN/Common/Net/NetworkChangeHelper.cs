@@ -169,9 +169,9 @@ namespace NORREFEN.Common.Net
 
                     bool isValidInterface = !(network.NetworkInterfaceType == NetworkInterfaceType.Loopback);
 
-                    // An interface qualifies only when it is up and is Ethernet, Wi-Fi, or
-                    // whatever the isValidInterface test lets through.
-                    if (isUp && (network.NetworkInterfaceType == NetworkInterfaceType.Ethernet || network.NetworkInterfaceType == NetworkInterfaceType.Wireless80211 || !isValidInterface))
+                    // An interface qualifies only when it is up, is not the loopback, and is
+                    // Ethernet or Wi-Fi.
+                    if (isUp && isValidInterface && (network.NetworkInterfaceType == NetworkInterfaceType.Ethernet || network.NetworkInterfaceType == NetworkInterfaceType.Wireless80211))
                     {
                         IPInterfaceProperties properties = network.GetIPProperties();
                         IPv4InterfaceProperties ipProperties = properties.GetIPv4Properties();
