@@ -238,6 +238,20 @@ namespace NORREFEN.Tests.StructureEditor
         }
 
         [Fact]
+        public void TheLayerTreeToolsKeepTheBlocksOfALayerShown()
+        {
+            // With show-hidden off, neither the namespace colours nor hide-unassigned hide the
+            // blocks that sit in a layer.
+            var heating = LayerNode(Elements.ElementLayers.Single(l => l.Name == "Heating"));
+            var toolbars = (UltraToolbarsManager)EditorSession.Field(Editor, "ContextToolbars");
+            LayerToolClick("tscLayersToggleShowNamespaceColors");
+            Assert.Equal(2, heating.Nodes.Cast<UltraTreeNode>().Count(n => n.Visible));
+            ((StateButtonTool)toolbars.Tools["tscLayersHideUnassigned"]).Checked = true;
+            LayerToolClick("tscLayersHideUnassigned");
+            Assert.Equal(2, heating.Nodes.Cast<UltraTreeNode>().Count(n => n.Visible));
+        }
+
+        [Fact]
         public void ContainerFlagsAreReorderedInTheEditorWithItsPreview()
         {
             var box = Elements.GetContainerByName("Box");

@@ -206,9 +206,12 @@ namespace NORREFEN.SelraTor.StructureEditor {
             foreach (KeyValuePair<DesignBlock,
                      List<UltraTreeNode>> blockNodes in this.BlockNodes) {
                 // A block can appear under several layers, so every one of its nodes is updated.
+                // Only a block in no layer is hidden, while hide-unassigned is checked and
+                // show-hidden is not.
                 foreach (UltraTreeNode node in blockNodes.Value) {
                     ApplyNodeState(node, this.hideUnassignedTool.Checked,
-                        this.showHiddenTool.Checked, this.colorNamespacesTool.Checked);
+                        this.showHiddenTool.Checked || !this.hideUnassignedTool.Checked ||
+                        blockNodes.Key.Layers.Any(), this.colorNamespacesTool.Checked);
                 }
             }
 
