@@ -47,6 +47,8 @@ namespace NORREFEN.Tests.StructureEditorDiagramming
                 Application.DoEvents();
                 var grid = Field<UltraGrid>(form, "ultraGridConfig");
                 Assert.Equal(new[] { "Offset", "Label" }, RowNames(grid));
+                // a Double row shows its value, not a fixed text
+                Assert.Equal(2.5.ToString(), grid.Rows[0].Cells["Value"].Text);
 
                 // edit Offset as the user does: in the cell's editor
                 grid.ActiveCell = grid.Rows[0].Cells["Value"];

@@ -515,8 +515,10 @@ namespace NORREFEN.SelraTor.StructureEditor
                 case SelraTorDataType.Double:
                     var editorOwnerSettings2 = new DefaultEditorOwnerSettings();
                     editorOwnerSettings2.DataType = typeof(double);
-                    editorOwnerSettings2.Format = "DoubleFormat";
-                    editorOwnerSettings2.MaskInput = "DoubleMaskInput";
+                    // No format or mask of its own: the editor shows and takes the double with
+                    // its defaults for the type.
+                    editorOwnerSettings2.Format = null;
+                    editorOwnerSettings2.MaskInput = null;
                     e.Row.Cells["Value"].Editor = new EditorWithMask(new DefaultEditorOwner(editorOwnerSettings2));
                     break;
                 case SelraTorDataType.Integer:
