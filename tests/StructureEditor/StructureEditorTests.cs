@@ -304,5 +304,25 @@ namespace NORREFEN.Tests.StructureEditor
             }
             Assert.Equal(0, tabs.Tabs.Count);
         }
+
+        [Fact]
+        public void OpeningAFileClosesOnlyTheUnchangedNewDocuments()
+        {
+            // Two new documents, the second one edited; the first is active when a file opens.
+            EditorSession.Click(form, "com_ClearFilter");
+            EditorSession.Click(form, "com_ClearFilter");
+            var tabs = EditorSession.Tabs(form);
+            var edited = (ConfigEditor)tabs.Tabs[1].Tag;
+            edited.IsChanged = true;
+            tabs.SelectedTab = tabs.Tabs[0];
+
+            using (var watcher = new DialogWatcher())
+            {
+                Open(EditorSession.WriteProject(folder));
+                Assert.Empty(watcher.Seen);
+            }
+            Assert.Equal(new ConfigEditor[] { edited, Active }, tabs.Tabs.Select(t => t.Tag));
+            Assert.True(edited.IsChanged);
+        }
     }
 }

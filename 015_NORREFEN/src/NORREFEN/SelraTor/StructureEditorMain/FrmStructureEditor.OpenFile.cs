@@ -47,11 +47,10 @@ namespace NORREFEN.SelraTor.StructureEditorMain
                     }
 
                     // Walks backwards so closing a tab does not shift the indexes still to visit.
-                    // The test reads ActiveEditor rather than the tab at i, so whether a tab
-                    // closes depends on the active editor being unchanged and without a file name.
+                    // Only a tab whose own editor is unchanged and without a file name closes.
                     for (var i = documentTabs.Tabs.Count - 1; i >= 0; i--)
                     {
-                        if (!ActiveEditor.IsChanged && string.IsNullOrWhiteSpace(ActiveEditor.FileName))
+                        if (documentTabs.Tabs[i].Tag is ConfigEditor tabEditor && !tabEditor.IsChanged && string.IsNullOrWhiteSpace(tabEditor.FileName))
                             HandleTabClosing(this, new TabClosingEventArgs(documentTabs.Tabs[i], 0));
                     }
                 }
