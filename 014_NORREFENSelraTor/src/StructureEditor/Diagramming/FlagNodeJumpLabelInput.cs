@@ -95,7 +95,7 @@ namespace NORREFEN.SelraTor.StructureEditor.Diagramming
                     };
 
                         graphics.FillPolygon(brush, polygon);
-                        // The border brush is painted over the same polygon right after the fill.
+                        // The border pen outlines the same polygon right after the fill.
                         graphics.DrawPolygon(PenBorder, polygon);
                     }
                     finally
