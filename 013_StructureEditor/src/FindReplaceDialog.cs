@@ -144,9 +144,9 @@ internal class FindReplaceDialog : Form
 					}
 				}
 
-				// Names that differ only by case count as unchanged, so a case-only edit is never
-				// written and DataChanged stays false.
-				if (string.Compare(designBlock.Name, newName, StringComparison.OrdinalIgnoreCase) != 0)
+				// An ordinal compare, so a case-only edit is written too; Rename keeps such a name
+				// as typed, since names are unique ignoring case.
+				if (string.Compare(designBlock.Name, newName, StringComparison.Ordinal) != 0)
 				{
 					selraTorElements.RenameDesignBlock(designBlock, newName);
 					DataChanged = true;

@@ -491,6 +491,10 @@ namespace NORREFEN.Tests.StructureEditor
             // Case matching is on, so "x_p" leaves "X_P" as it is, also where the suffix lets the rename run.
             Rename("x_p", "Q", "", "_s");
             Assert.Equal(new[] { "Box_s", "X_P1_s", "X_P2_s" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name).OrderBy(n => n));
+
+            // A replace that changes only the case is written too.
+            Rename("X_P", "x_p", "", "");
+            Assert.Equal(new[] { "Box_s", "x_p1_s", "x_p2_s" }, Diagram.Nodes.OfType<DesignBlockNode>().Select(n => n.DesignBlock.Name).OrderBy(n => n));
         }
 
         /// <summary>
