@@ -112,8 +112,8 @@ namespace NORREFEN.Common.Hardware
                 }
 
                 string command = "/bin/sh";
-                // Both platforms run the script through "/bin/sh", so a Windows host needs a shell
-                // at that path.
+                // Only names the temporary script file; Windows runs the script as a batch file
+                // and Unix through /bin/bash, so no shell is needed at this path.
                 string totalMemoryText = CommonProcessAssistant.RunShellScriptAndGetResult(command, arguments);
                 // long.Parse throws on empty or non-numeric output; the exception is logged and
                 // rethrown to InitRefreshThread.
