@@ -187,6 +187,11 @@ namespace NORREFEN.Tests.ScreenDesigner
 
                 Assert.Equal(new Size(200, 600), control.ScrollableSize);
                 Assert.True(control.VerticalScrollBar.Visible);
+
+                // Growing the size while the bar is already needed lets the end be reached.
+                control.ScrollableSize = new Size(200, 900);
+                control.ScrollPosition = new Point(0, 900);
+                Assert.Equal(750, control.ScrollPosition.Y);
             }
         }
 

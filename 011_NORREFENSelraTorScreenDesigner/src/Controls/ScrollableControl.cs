@@ -482,28 +482,28 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             }
             bool horizontalNeeded = mScrollableSize.Width > clientSize.Width;
             bool verticalNeeded = mScrollableSize.Height > clientSize.Height;
-            // SmallChange, LargeChange, Maximum and Visible are refreshed only when the need for a
-            // bar changes. Growing content that was already overflowing leaves the old Maximum in
-            // place.
+            // Visible is refreshed only when the need for a bar changes. SmallChange, LargeChange
+            // and Maximum are refreshed on every pass, so content that grows, or a resize, while a
+            // bar is already needed still gives the new range and page size.
             bool changeScroll = this.mHorizontalScrollNeeded != horizontalNeeded || this.mVerticalScrollNeeded != verticalNeeded;
 
             if (changeScroll)
             {
                 this.mHorizontalScrollNeeded = horizontalNeeded;
                 this.mVerticalScrollNeeded = verticalNeeded;
-                // One small step is a tenth of the visible extent. Example: a width of 250 gives
-                // 25. For a width under 10 this is 0, so a wheel notch would not move anything.
-                this.mHorizontalScrollBar.SmallChange = clientSize.Width / 10;
-                this.mVerticalScrollBar.SmallChange = clientSize.Height / 10;
 
                 this.mHorizontalScrollBar.Visible = this.mHorizontalScrollBarVisible && this.mHorizontalScrollNeeded;
                 this.mVerticalScrollBar.Visible = this.mVerticalScrollBarVisible && this.mVerticalScrollNeeded;
-
-                this.mVerticalScrollBar.Maximum = this.mScrollableSize.Height;
-                this.mHorizontalScrollBar.Maximum = this.mScrollableSize.Width;
-                this.mVerticalScrollBar.LargeChange = clientSize.Height;
-                this.mHorizontalScrollBar.LargeChange = clientSize.Width;
             }
+            // One small step is a tenth of the visible extent. Example: a width of 250 gives
+            // 25. For a width under 10 this is 0, so a wheel notch would not move anything.
+            this.mHorizontalScrollBar.SmallChange = clientSize.Width / 10;
+            this.mVerticalScrollBar.SmallChange = clientSize.Height / 10;
+
+            this.mVerticalScrollBar.Maximum = this.mScrollableSize.Height;
+            this.mHorizontalScrollBar.Maximum = this.mScrollableSize.Width;
+            this.mVerticalScrollBar.LargeChange = clientSize.Height;
+            this.mHorizontalScrollBar.LargeChange = clientSize.Width;
 
             // The bars are placed just past the right and bottom edges of the display area.
             // BringToFront keeps them drawn above the children.
