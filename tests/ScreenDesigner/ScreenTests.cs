@@ -196,6 +196,22 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void ASoundFileHeldOpenElsewhereStillLoads()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllBytes(file, new byte[] { 82, 73, 70, 70 });
+                using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+                    Assert.Equal(new byte[] { 82, 73, 70, 70 }, Sound.GetByteArray(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ClickRaisesControlValueChangedWithTheNewValue()
         {
             var screen = ScreenExample.BuildScreen();

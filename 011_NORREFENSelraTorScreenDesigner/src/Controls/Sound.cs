@@ -101,7 +101,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             {
                 try
                 {
-                    using (var reader = new BinaryReader(File.Open(fileName, FileMode.Open)))
+                    using (var reader = new BinaryReader(File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
                     {
                         // The cast limits this to files under 2 GB.
                         return reader.ReadBytes((int)reader.BaseStream.Length);
