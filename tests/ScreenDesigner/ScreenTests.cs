@@ -196,6 +196,17 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void AGrayImageKeepsItsMiddleTones()
+        {
+            using (var image = new Bitmap(1, 1))
+            {
+                image.SetPixel(0, 0, Color.FromArgb(100, 100, 100));
+                using (var gray = (Bitmap)image.GetImageGray())
+                    Assert.InRange(gray.GetPixel(0, 0).R, 90, 110);
+            }
+        }
+
+        [Fact]
         public void ASoundFileHeldOpenElsewhereStillLoads()
         {
             string file = Path.GetTempFileName();

@@ -228,9 +228,6 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
             try
             {
                 grayAttibutes.SetColorMatrix(ColorMatrixGray, ColorMatrixFlag.Default, ColorAdjustType.Bitmap);
-                // The threshold applies together with the gray matrix, so how dark or light pixels
-                // are handled depends on this value as well as on the matrix.
-                grayAttibutes.SetThreshold(0.8f); // Change this threshold as needed
                 graph.DrawImage(original, new Rectangle(location.X, location.Y, size.Width, size.Height), 0, 0, original.Width, original.Height, GraphicsUnit.Pixel, grayAttibutes);
             }
             finally
