@@ -223,6 +223,21 @@ namespace NORREFEN.Tests.ScreenDesigner
         }
 
         [Fact]
+        public void APageClickOnTheScrollBarRaisesValueChanged()
+        {
+            var bar = new NORREFEN.SelraTor.ScreenDesigner.Controls.ScrollBar { Size = new Size(200, 14) };
+            int changed = 0;
+            bar.ValueChanged += (s, e) => changed++;
+            using (var form = Ui.Show(bar))
+            {
+                Ui.Click(bar, new Point(150, 7));
+
+                Assert.Equal(10, bar.Value);
+                Assert.Equal(1, changed);
+            }
+        }
+
+        [Fact]
         public void ClickRaisesControlValueChangedWithTheNewValue()
         {
             var screen = ScreenExample.BuildScreen();

@@ -327,8 +327,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 			if (Value == newValue)
 				return false;
 
-			// Writes the field directly, so the Value setter's clamping, thumb repositioning and
-			// Scroll event are all skipped while dragging.
+			// Writes the field directly, so the Value setter's clamping, thumb repositioning,
+			// Scroll event and ValueChanged event are all skipped while dragging.
 			this.pValue = newValue;
 
 			this.Refresh();
@@ -465,6 +465,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.Controls
 				this.AnimateSafe();
 
 				this.OnScroll(new ScrollEventArgs(ScrollEventType.ThumbPosition, pValue));
+				this.OnValueChanged(EventArgs.Empty);
 			}
 		}
 
