@@ -624,6 +624,12 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
         private Image mImage;
 
         /// <summary>
+        /// Guards the video buffer between the frame thread and painting.
+        /// </summary>
+        [NonSerialized]
+        private readonly object mImageLock = new object();
+
+        /// <summary>
         /// Motion detector.
         /// </summary>
         [NonSerialized]
@@ -915,9 +921,11 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
 
                 #region video image
                 // A disabled control shows no live picture, only the standby image greyed out.
-                if (mImage != null &&
-                    Enabled)
-                    g.DrawImage(mImage, 0, 0, Width, Height);
+                // Locked so the frame thread cannot dispose the picture while it is drawn.
+                lock (mImageLock)
+                    if (mImage != null &&
+                        Enabled)
+                        g.DrawImage(mImage, 0, 0, Width, Height);
                 #endregion
 
                 #region standby picture if not connected
@@ -1447,7 +1455,13 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 mMotionDetector.MotionAlarmLevel = mMotionAlertLevel;
             }
 
-            mImage = lImage;
+            // The frame before is disposed under the paint lock, so no paint still draws it.
+            lock (mImageLock) {
+                var lOldImage = mImage;
+                mImage = lImage;
+                if (lOldImage != null)
+                    lOldImage.Dispose();
+            }
             // Forces a header rebuild so the last frame time in the header matches this picture.
             mDesignModified = true;
             Invalidate();

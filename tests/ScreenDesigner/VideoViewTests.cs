@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using NORREFEN.StandIns.Camera;
@@ -63,6 +64,13 @@ namespace NORREFEN.Tests.ScreenDesigner
                     view.SetDesignAndTestMode(false);
                     Assert.True(Ui.WaitFor(() => Center(view, green).G > 150 && Center(view, green).R < 80, 15000), "no camera frame shown");
                     Assert.True(camera.FramesSent > 0);
+
+                    // A new frame replaces the one before, which is disposed.
+                    var image = typeof(VideoView).GetField("mImage", BindingFlags.Instance | BindingFlags.NonPublic);
+                    var first = (Image)image.GetValue(view);
+                    Assert.True(Ui.WaitFor(() => image.GetValue(view) != first, 5000), "no second frame");
+                    Assert.Throws<ArgumentException>(() => first.Width);
+
                     view.Reset();
                 }
             }
