@@ -19,8 +19,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
         {
             #region Constants
 
-            // specifies the size of internal MJPEG frame buffer, 40k
-            const int Length = 40960;                       
+            // specifies the size of internal MJPEG frame buffer, 1 MB, enough for ordinary camera frames
+            const int Length = 1024 * 1024;                       
 
             // size of one read chunk
             const int LengthOfJpegBuffer = 1024;
@@ -110,8 +110,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             private void RequestRunning() {
                 mReload = true;
 
-                // One image has to fit in 40960 bytes minus one chunk, or the buffer restarts and
-                // the image is lost.
+                // One image has to fit in 1 MB minus one chunk, or the buffer restarts, the image
+                // is lost and reading goes on at the next boundary.
                 var lChunkBuffer = new byte[Length];
                 var lFpsTime = DateTime.Now;
                 HttpWebRequest lRequest = null;
@@ -163,6 +163,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                                         lTotalBytes = 0;
                                         lPosition = 0;
                                         lBytesLeft = 0;
+                                        lDelimiter = null;
+                                        lAlign = 1;
                                     }
 
                                     int lRead;

@@ -71,6 +71,19 @@ namespace NORREFEN.Tests.ScreenDesigner
                     Assert.True(Ui.WaitFor(() => image.GetValue(view) != first, 5000), "no second frame");
                     Assert.Throws<ArgumentException>(() => first.Width);
 
+                    // Frames over 40 KB (noise around a small square) are shown too.
+                    var square = new Rectangle(140, 100, 40, 40);
+                    using (var scene = CameraServer.CreateScene(Color.Gray, square, Color.FromArgb(0, 0, 200)))
+                    {
+                        var random = new Random(1);
+                        for (int y = 0; y < 240; y++)
+                            for (int x = 0; x < 320; x++)
+                                if (!square.Contains(x, y))
+                                    scene.SetPixel(x, y, Color.FromArgb(random.Next(256), random.Next(256), random.Next(256)));
+                        camera.Scene = scene;
+                    }
+                    Assert.True(Ui.WaitFor(() => Center(view, square).B > 150 && Center(view, square).R < 80, 15000), "no large frame shown");
+
                     view.Reset();
                 }
             }
