@@ -56,6 +56,8 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
                 mFramesReceived = 0;
                 mBytesReceived = 0;
 
+                // Set here and not only by the worker, so a Stop right after Start still aborts it.
+                mReload = true;
                 mWebQueryThread = new Thread(RequestRunning);
                 mWebQueryThread.Name = "MJPEGSource";
                 mWebQueryThread.Start();
@@ -65,8 +67,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard
             /// Stops the request thread.
             /// </summary>
             public void Stop() {
-                // The reload flag is set by the worker; if it has not run yet, Stop returns
-                // without aborting it.
+                // The reload flag is set by Start, so Stop returns only when nothing was started.
                 if (!mReload)
                     return;
 
