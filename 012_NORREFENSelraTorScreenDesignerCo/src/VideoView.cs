@@ -178,9 +178,9 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                 // The old source is stopped first so that its thread no longer fires frames for
                 // the old camera type.
                 ReleaseVideo();
-                // A new stream is started at once only in designer test mode; otherwise the
-                // visibility or enabled handlers start it.
-                if (mDesignerMode)
+                // A new stream is started at once in designer test mode, or like the visibility
+                // and enabled handlers do when the control is on screen and enabled.
+                if (mDesignerMode || (mVisible && Enabled))
                     InitVideoSource(true);
             }
         }
@@ -210,7 +210,7 @@ namespace NORREFEN.SelraTor.ScreenDesigner.ControlsStandard {
                     mCameraUrl = "/" + mCameraUrl;
 
                 ReleaseVideo();
-                if (mDesignerMode)
+                if (mDesignerMode || (mVisible && Enabled))
                     InitVideoSource(true);
             }
         }

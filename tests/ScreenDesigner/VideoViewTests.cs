@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using NORREFEN.SelraTor.ScreenDesigner.Controls;
+using NORREFEN.SelraTor.ScreenDesigner.Controls.Events;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard;
 using NORREFEN.SelraTor.ScreenDesigner.ControlsStandard.Enums;
 using NORREFEN.StandIns.Camera;
@@ -84,6 +86,18 @@ namespace NORREFEN.Tests.ScreenDesigner
                     }
                     Assert.True(Ui.WaitFor(() => Center(view, square).B > 150 && Center(view, square).R < 80, 15000), "no large frame shown");
 
+                    // A new url, then a new camera type, while shown: the stream goes on. The
+                    // Windows visibility poll that reports the view on screen is raised by hand.
+                    typeof(VideoView).GetMethod("OnControlVisibilityStatusChanged", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(view, new object[] { null, new RealControlVisibilityEventArgs(ClipTypes.SimpleRegion) });
+                    view.CameraUrl = "/video.mjpg";
+                    using (var scene = CameraServer.CreateScene(Color.Gray, green, Color.FromArgb(200, 0, 0)))
+                        camera.Scene = scene;
+                    Assert.True(Ui.WaitFor(() => Center(view, green).R > 150 && Center(view, green).G < 80, 15000), "stream stopped after a url change");
+                    view.CameraType = CameraTypes.DLink;
+                    using (var scene = CameraServer.CreateScene(Color.Gray, green, Color.FromArgb(0, 200, 0)))
+                        camera.Scene = scene;
+                    Assert.True(Ui.WaitFor(() => Center(view, green).G > 150 && Center(view, green).R < 80, 15000), "stream stopped after a camera type change");
                     view.Reset();
                 }
             }
